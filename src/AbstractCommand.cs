@@ -1,0 +1,8 @@
+/// <summary>
+/// Base for commands. Subclasses must supply both Execute and Cancel.
+/// </summary>
+public abstract class AbstractCommand : ICommand
+{
+    public abstract void Cancel();
+    public abstract void Execute();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Koyaanisqatsi;
+
+/// <summary>
+/// Has no members and does nothing by itself.
+/// </summary>
+public class CharacterWeaponAnimationsOverride : MonoBehaviour
+{
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+
+public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
+{
+    /// <summary>
+    /// These counts follow the enum member counts, so adding an enum member changes list capacities
+    /// and the prefab type count passed to the base.
+    /// </summary>
+    public static readonly int CountKinds = Enum.GetValues(typeof (ClothKinds)).Length;
+    public static readonly int CountSubtypes = Enum.GetValues(typeof (ClothesSubTypes)).Length;
+    public static readonly int CountSlotType = Enum.GetValues(typeof (ClothesSlotType)).Length;
+    public static readonly int CountTypePrefabs = Enum.GetValues(typeof (TypePrefab)).Length;
+
+    public ClothStaticData()
+      : base(ClothStaticData.CountTypePrefabs)
+    {
+    }
+
+    /// <summary>
+    /// Builds two categories, Masks and Costumes. Array order differs from ID order, so items are
+    /// looked up by ID, not by position.
+    /// </summary>
+    protected override void Init(out List<ClothInfo> itemsList, out List<ClothData> categoryList)
+    {
+      itemsList = new List<ClothInfo>(ClothStaticData.CountKinds);
+      categoryList = new List<ClothData>(ClothStaticData.CountSubtypes);
+      ClothesSlotType slot1 = ClothesSlotType.HEAD;
+      ClothInfo cloth1 = new ClothInfo(slot1);
+      ClothData clothData1 = new ClothData(1, cloth1, new ClothInfo[4]
+      {
+        new ClothInfo(slot1, 0)
+        {
+          Name = "Jason D"
+        },
+        new ClothInfo(slot1, 1)
+        {
+          Name = "Wild Tiger"
+        },
+        new ClothInfo(slot1, 3)
+        {
+          Name = "Panda"
+        },
+        new ClothInfo(slot1, 2)
+        {
+          Name = "Grin"
+        }
+      })
+      {
+        Name = StaticData.RUL ? "Маски" : "Masks"
+      };
+      categoryList.Add(clothData1);
+      itemsList.AddRange((IEnumerable<ClothInfo>) clothData1.Items);
+      // At this point itemsList holds only masks, so only head prefabs are looked up.
+      this.InitPrefabs(0, itemsList, "Clothes/Game/Head/");
+      this.InitPrefabs(1, itemsList, "Clothes/Models/Head/");
+      ClothesSlotType slot2 = ClothesSlotType.BODY;
+      ClothInfo cloth2 = new ClothInfo(slot2);
+      ClothData clothData2 = new ClothData(0, cloth2, new ClothInfo[10]
+      {
+        new ClothInfo(slot2, 4)
+        {
+          Name = "Country Boy"
+        },
+        new ClothInfo(slot2, 5)
+        {
+          Name = "Danger Boy"
+        },
+        new ClothInfo(slot2, 9, isCap: true)
+        {
+          Name = "Gloomy Knight"
+        },
+        new ClothInfo(slot2, 10)
+        {
+          Name = "Living Pool"
+        },
+        new ClothInfo(slot2, 11)
+        {
+          Name = "Mister BadShot"
+        },
+        new ClothInfo(slot2, 12)
+        {
+          Name = "Sticky Man"
+        },
+        new ClothInfo(slot2, 7)
+        {
+          Name = "Sport Is My Life"
+        },
+        new ClothInfo(slot2, 8)
+        {
+          Name = "Biker Style"
+        },
+        new ClothInfo(slot2, 6)
+        {
+          Name = "Mister Classic"
+        },
+        new ClothInfo(slot2, 13)
+        {
+          Name = "Worker"
+        }
+      })
+      {
+        Name = StaticData.RUL ? "Костюмы" : "Costumes"
+      };
+      categoryList.Add(clothData2);
+      itemsList.AddRange((IEnumerable<ClothInfo>) clothData2.Items);
+      // itemsList now also holds the masks. A separate list of costumes only keeps mask prefabs
+      // from being looked up under the Body folders.
+      List<ClothInfo> initObjects = new List<ClothInfo>((IEnumerable<ClothInfo>) clothData2.Items);
+      this.InitPrefabs(1, initObjects, "Clothes/Models/Body/");
+      this.InitPrefabs(0, initObjects, "Clothes/Game/Body/");
+    }
+
+    /// <summary>
+    /// Finds the item by kind, then asks the category given by the item's Type for the stats.
+    /// </summary>
+    public Stats[] ViewStats(ClothKinds elem)
+    {
+      ClothInfo info = this.GetInfo((int) elem);
+      return this.GetData(info.Type).ViewStats(info);
+    }
+
+    public bool SubtypeByType(ClothKinds kind, out ClothesSubTypes subType)
+    {
+      int subType1;
+      // subType receives the cast value even when the lookup fails; check the returned flag first.
+      bool flag = base.SubtypeByType((int) kind, out subType1);
+      subType = (ClothesSubTypes) subType1;
+      return flag;
+    }
+}

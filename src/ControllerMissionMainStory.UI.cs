@@ -1,0 +1,106 @@
+using System;
+using UnityEngine;
+
+public class ControllerMissionMainStory : MonoBehaviour, IControllerMission
+{
+    public ControllerMissionUI ControllerUI;
+
+    private IMission<MissionInfo>[] openMissions;
+    private int countOpenMissions;
+    private State innterState;
+
+    private enum State
+    {
+        Undefined ,
+        Ready,
+        Stop,
+        Start,
+    }
+
+    private void OnEnable()
+    {
+        ControllerGlobalMission.I.Register(this);
+    }
+
+    private void OnDisable()
+    {
+        ControllerGlobalMission.I.UnRegister(this);
+    }
+
+    private void Start()
+    {
+        InitMissions();
+    }
+
+    public bool StartMission()
+    {
+        // Always returns false.
+        return false;
+    }
+
+    public void InitMissions()
+    {
+        innterState = State.Ready;
+        // One mission object is created per entry. openMissions[i] matches temp[i].
+        var temp = StaticMissionData.CurrentMission;
+        countOpenMissions = temp.Length;
+        openMissions = new IMission<MissionInfo>[countOpenMissions];
+        for (int i = countOpenMissions - 1; i >= 0; i--)
+        {
+            var zz = temp[i];
+            var obj = zz.Create().GetComponent<IMission<MissionInfo>>();
+            openMissions[i] = obj;
+            // Every mission is created and initialised before any is opened.
+            obj.InitMission(zz, this);
+        }
+
+        for (int i = countOpenMissions - 1; i >= 0; i--)
+        {
+            // Once the state leaves Ready, the remaining lower-index missions are not opened.
+            if (innterState == State.Ready)
+            {
+                openMissions[i].OpenMission();
+            }
+            else
+                break;
+        }
+    }
+
+    public event Action MissionStart;
+
+    public void OnChangeMission(MissionInfo info)
+    {
+        switch (info.State)
+        {
+            case MissionState.Start:
+            {
+                // Only Start is handled. Nothing here returns the state to Ready.
+                innterState = State.Start;
+                break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Enabling reopens missions only while Ready. Disabling closes them all whatever the state.
+    /// </summary>
+    public void Active(bool state)
+    {
+        for (int i = countOpenMissions - 1; i >= 0; i--)
+        {
+            if (state)
+            {
+                if (innterState == State.Ready)
+                    openMissions[i].OpenMission();
+            }
+            else
+                openMissions[i].CloseMission();
+        }
+    }
+
+    public event Action MissionEnd;
+
+    public void BreakMission()
+    {
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+
+public class ControllerMissionUI : MonoBehaviour
+{
+    public UIMissionCompletedInfo Completed;
+    public UIMissionFailedInfo Failed;
+    public UIMissionCanceledInfo Canceled;
+
+    private IPanelElementUI[] elements;
+    private int num;
+
+    public void Deactive()
+    {
+        if (num != -1)
+        {
+            // StopTimer's return value replaces the stored timer id.
+            num = TimerController.Instance.StopTimer(num);
+        }
+
+        for (int i = 0; i < elements.Length; i++)
+        {
+            elements[i].Active(false);
+        }
+    }
+
+    void Awake()
+    {
+        // IDs are array positions: Completed 0, Failed 1, Canceled 2.
+        elements = new IPanelElementUI[] {Completed, Failed, Canceled};
+        for (int i = 0; i < elements.Length; i++)
+        {
+            elements[i].ID = i;
+        }
+
+        Completed.Active(false);
+        Failed.Active(false);
+        Canceled.Active(false);
+    }
+
+    private void OnEnable()
+    {
+        Completed.OnActive += OnActivity;
+        Failed.OnActive += OnActivity;
+        Canceled.OnActive += OnActivity;
+    }
+
+    private void OnDisable()
+    {
+        Completed.OnActive -= OnActivity;
+        Failed.OnActive -= OnActivity;
+        Canceled.OnActive -= OnActivity;
+    }
+
+    void OnActivity(int id, bool status)
+    {
+        // Only showing matters. Showing one panel hides the other two.
+        if (!status) return;
+        for (int i = 0; i < elements.Length; i++)
+        {
+            var temp = elements[i];
+            if (temp.ID != id)
+            {
+                temp.Active(false);
+            }
+        }
+
+        // Each showing updates the same timer. After the 5 units it hides every panel via
+        // Deactive.
+        num = TimerController.Instance.UpdateTimer(num, 5, Deactive);
+    }
+}

@@ -1,0 +1,333 @@
+using System.Collections.Generic;
+using System.Text;
+
+public class DataParser
+{
+    public const char DefSprtBetweenValues = '|';
+    public const char DefSprtBetweenListValues = ',';
+    public const char DefSprtBetweenKeyValue = '=';
+
+    /// <summary>
+    /// Parses text such as "1=2,3|4=5" into {1:[2,3], 4:[5]}. A record with no '=' or more than one
+    /// '=' is logged and skipped. A record with an empty value is skipped silently, and so is a key
+    /// that fails to parse. For a repeated key, the first occurrence wins.
+    /// </summary>
+    public static Dictionary<T1, List<T2>> ConvertStringTo_T_TList_Dictionary<T1, T2>(
+      ref string inputString,
+      char separateBetweenListValues = ',',
+      char separateBetweenKey_Value = '=',
+      char separateBetweenValues = '|')
+    {
+      Dictionary<T1, List<T2>> dictionary = new Dictionary<T1, List<T2>>();
+      if (!string.IsNullOrEmpty(inputString))
+      {
+        string[] strArray = inputString.Split(new char[1]
+        {
+          separateBetweenValues
+        });
+        foreach (string str in strArray)
+        {
+          string[] strArray2 = str.Split(new char[1]
+          {
+            separateBetweenKey_Value
+          });
+          if (strArray2.Length != 2)
+          {
+            EditorDebugError.AnyError(typeof (DataParser), "record(key=value) is null");
+          }
+          else
+          {
+            if (!string.IsNullOrEmpty(strArray2[1]))
+            {
+              T1 arg1 = default (T1);
+              if (DataParser.StrToTemplate<T1>(strArray2[0], ref arg1) && !dictionary.ContainsKey(arg1))
+              {
+                string[] strArray3 = strArray2[1].Split(new char[1]
+                {
+                  separateBetweenListValues
+                });
+                int length = strArray3.Length;
+                // Split always returns at least one element, so this branch always runs. Elements
+                // that fail to parse are dropped, so "k=,," still yields key k with an empty list.
+                if (length != 0)
+                {
+                  List<T2> objList = new List<T2>(length);
+                  dictionary.Add(arg1, objList);
+                  for (int index = 0; index < length; ++index)
+                  {
+                    T2 arg2 = default (T2);
+                    if (DataParser.StrToTemplate<T2>(strArray3[index], ref arg2))
+                      objList.Add(arg2);
+                  }
+                }
+              }
+            }
+            else
+              continue;
+          }
+        }
+      }
+      return dictionary;
+    }
+
+    /// <summary>
+    /// Inverse of the parser: {1:[2,3], 4:[5]} becomes "1=2,3|4=5". Values are written through
+    /// ToString in dictionary enumeration order. A null or empty dictionary gives "".
+    /// </summary>
+    public static string Convert_T_TList_DictionaryToString<T1, T2>(
+      Dictionary<T1, List<T2>> innerDict,
+      char separateBetweenListValues = ',',
+      char separateBetweenKey_Value = '=',
+      char separateBetweenValues = '|')
+    {
+      if (innerDict != null && innerDict.Count != 0)
+      {
+        StringBuilder sb = new StringBuilder();
+        foreach (T1 key in innerDict.Keys)
+        {
+          sb.Append((object) key);
+          sb.Append(separateBetweenKey_Value);
+          List<T2> objList = innerDict[key];
+          foreach (T2 obj in objList)
+          {
+            sb.Append((object) obj);
+            sb.Append(separateBetweenListValues);
+          }
+          // An empty list appended no separator, so only trim when something was written. Such a
+          // key is written as "k=", and the parser skips it on reading.
+          if (objList.Count > 0)
+            sb.Remove(sb.Length - 1, 1);
+          sb.Append(separateBetweenValues);
+        }
+        // Drops the final entry separator. The dictionary is known to be non-empty here.
+        sb.Remove(sb.Length - 1, 1);
+        return sb.ToString();
+      }
+      return string.Empty;
+    }
+
+    /// <summary>
+    /// [1,2,3] becomes "1|2|3". A null or empty array gives "".
+    /// </summary>
+    public static string Convert_T_ArrayToString<T>(
+      T[] incomeMass,
+      char separateBetweenValues = '|')
+    {
+      if (incomeMass != null && incomeMass.Length != 0)
+      {
+        StringBuilder stringBuilder = new StringBuilder();
+        for (int index = 0; index < incomeMass.Length; ++index)
+        {
+          stringBuilder.Append((object) incomeMass[index]);
+          stringBuilder.Append(separateBetweenValues);
+        }
+        stringBuilder.Remove(stringBuilder.Length - 1, 1);
+        return stringBuilder.ToString();
+      }
+      return string.Empty;
+    }
+
+    /// <summary>
+    /// Keeps positions. An element that fails to parse becomes default(T), so "1|x|3" as int gives
+    /// [1,0,3]. Null or empty input gives an empty array.
+    /// </summary>
+    public static T[] ConvertStringTo_T_Array<T>(ref string inputString, char separateBetweenValues = '|')
+    {
+      if (!string.IsNullOrEmpty(inputString))
+      {
+        string[] strArray = inputString.Split(new char[1]
+        {
+          separateBetweenValues
+        });
+        T[] objArray = new T[strArray.Length];
+        for (int index = 0; index < strArray.Length; ++index)
+        {
+          T arg1 = default (T);
+          DataParser.StrToTemplate<T>(strArray[index], ref arg1);
+          objArray[index] = arg1;
+        }
+        return objArray;
+      }
+      return new T[0];
+    }
+
+    /// <summary>
+    /// Returns the fallback arg1 when parsing fails. The same rule holds for the float and long
+    /// versions below.
+    /// </summary>
+    public static int StrToInt(string arg0, int arg1) => int.TryParse(arg0, out int result) ? result : arg1;
+
+    public static float StrToFloat(string arg0, float arg1) => float.TryParse(arg0, out float result) ? result : arg1;
+
+    public static long StrToLong(string arg0, long arg1) => long.TryParse(arg0, out long result) ? result : arg1;
+
+    /// <summary>
+    /// Handles only int, float, long, string, double and byte; any other T returns false. On false,
+    /// arg1 is left unchanged. Numbers are parsed with the current culture.
+    /// </summary>
+    public static bool StrToTemplate<T>(string arg0, ref T arg1)
+    {
+      if (string.IsNullOrEmpty(arg0))
+        return false;
+      if (typeof (T) == typeof (int))
+      {
+        int result;
+        if (int.TryParse(arg0, out result))
+        {
+          arg1 = (T) (object) result;
+          return true;
+        }
+      }
+      else if (typeof (T) == typeof (float))
+      {
+        float result;
+        if (float.TryParse(arg0, out result))
+        {
+          arg1 = (T) (object) result;
+          return true;
+        }
+      }
+      else if (typeof (T) == typeof (long))
+      {
+        long result;
+        if (long.TryParse(arg0, out result))
+        {
+          arg1 = (T) (object) result;
+          return true;
+        }
+      }
+      else if (typeof (T) == typeof (string))
+      {
+        if (!string.IsNullOrEmpty(arg0))
+        {
+          arg1 = (T) (object) arg0;
+          return true;
+        }
+      }
+      else if (typeof (T) == typeof (double))
+      {
+        double result;
+        if (double.TryParse(arg0, out result))
+        {
+          arg1 = (T) (object) result;
+          return true;
+        }
+      }
+      else if (typeof (T) == typeof (byte))
+      {
+        byte result;
+        if (byte.TryParse(arg0, out result))
+        {
+          arg1 = (T) (object) result;
+          return true;
+        }
+      }
+      else
+        return false;
+      return false;
+    }
+
+    /// <summary>
+    /// Returns false and leaves dict unchanged if the key fails to parse, is already present, or
+    /// the value fails to parse.
+    /// </summary>
+    private static bool AddToDict<T1, T2>(Dictionary<T1, T2> dict, string key, string value)
+    {
+      T1 result1 = default (T1);
+      if (!DataParser.StrToTemplate<T1>(key, ref result1) || dict.ContainsKey(result1))
+        return false;
+      T2 result2 = default (T2);
+      if (!DataParser.StrToTemplate<T2>(value, ref result2))
+        return false;
+      dict.Add(result1, result2);
+      return true;
+    }
+
+    /// <summary>
+    /// Parses "1=10|2=20" into {1:10, 2:20}. Records without exactly one '=' are logged as "is
+    /// null". Unparsable or duplicate records are logged as "is BAD" and skipped, so the first
+    /// occurrence of a key wins.
+    /// </summary>
+    public static Dictionary<T1, T2> ConvertStringTo_T_T_Dictionary<T1, T2>(
+      string inputString,
+      char separateBetweenKey_Value = '=',
+      char separateBetweenValues = '|')
+    {
+      Dictionary<T1, T2> dictionary = new Dictionary<T1, T2>();
+      if (!string.IsNullOrEmpty(inputString))
+      {
+        string[] strArray = inputString.Split(new char[1]
+        {
+          separateBetweenValues
+        });
+        foreach (string str in strArray)
+        {
+          string[] strArray2 = str.Split(new char[1]
+          {
+            separateBetweenKey_Value
+          });
+          if (strArray2.Length != 2)
+          {
+            EditorDebugError.AnyError(typeof (DataParser), "record(key=value) is null");
+          }
+          else if (!DataParser.AddToDict<T1, T2>(dictionary, strArray2[0], strArray2[1]))
+          {
+            EditorDebugError.AnyError(typeof (DataParser), "record(key=value) is BAD");
+          }
+        }
+      }
+      return dictionary;
+    }
+
+    /// <summary>
+    /// {1:10, 2:20} becomes "1=10|2=20". A null or empty dictionary gives "".
+    /// </summary>
+    public static string Convert_T_T_DictionaryToString<T1, T2>(
+      Dictionary<T1, T2> innerDict,
+      char separateBetweenKey_Value = '=',
+      char separateBetweenValues = '|')
+    {
+      if (innerDict != null && innerDict.Count != 0)
+      {
+        StringBuilder sb = new StringBuilder(100);
+        foreach (T1 key in innerDict.Keys)
+        {
+          sb.Append((object) key);
+          sb.Append(separateBetweenKey_Value);
+          sb.Append((object) innerDict[key]);
+          sb.Append(separateBetweenValues);
+        }
+        sb.Remove(sb.Length - 1, 1);
+        return sb.ToString();
+      }
+      return string.Empty;
+    }
+
+    public static byte[] Convert_T_T_DictionaryTo_byte_Array<T1, T2>(
+      Dictionary<T1, T2> innerDict,
+      char separateBetweenKey_Value = '=',
+      char separateBetweenValues = '|')
+    {
+      return Encoding.UTF8.GetBytes(DataParser.Convert_T_T_DictionaryToString<T1, T2>(innerDict, separateBetweenKey_Value, separateBetweenValues));
+    }
+
+    /// <summary>
+    /// Null or empty bytes yield an empty dictionary rather than an error.
+    /// </summary>
+    public static Dictionary<T1, T2> Convert_byte_ArrayTo_T_T_Dictionary<T1, T2>(
+      byte[] inMassByte,
+      char separateBetweenKey_Value = '=',
+      char separateBetweenValues = '|')
+    {
+      string inputString;
+      if (inMassByte != null && inMassByte.Length != 0)
+        inputString = Encoding.UTF8.GetString(inMassByte);
+      else
+        inputString = string.Empty;
+      return DataParser.ConvertStringTo_T_T_Dictionary<T1, T2>(inputString, separateBetweenKey_Value, separateBetweenValues);
+    }
+
+    public static byte[] StringToMassByte(ref string inStr) => Encoding.UTF8.GetBytes(inStr.ToString());
+
+    public static string MassByteToString(byte[] inMassByte) => Encoding.UTF8.GetString(inMassByte);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it only marks or tags a GameObject.
+/// </summary>
+public class EditorLaneController : MonoBehaviour { }

@@ -1,0 +1,6 @@
+public interface IClientLog {
+    /// <summary>
+    /// Switches logging on or off for the implementer.
+    /// </summary>
+    void SetLog(bool state);
+}

@@ -1,0 +1,6 @@
+public interface IContainerInit<T> {
+    /// <summary>
+    /// Hands the implementer its container of type T.
+    /// </summary>
+    void InitContainer(T container);
+}

@@ -1,0 +1,6 @@
+public interface IID {
+    /// <summary>
+    /// TYPE is an int, so ids compare as plain numbers.
+    /// </summary>
+    int TYPE {get;}
+}

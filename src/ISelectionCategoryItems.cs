@@ -1,0 +1,4 @@
+public interface ISelectionCategoryItems
+{
+	DataCategory[] GetCategories();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// AttackTime is the base timing that IRangeWeaponInfo extends.
+/// </summary>
+public interface IWeaponInfo
+{
+	float AttackTime { get; }
+}

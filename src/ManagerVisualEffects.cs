@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so it adds nothing beyond being a MonoBehaviour component.
+/// </summary>
+public class ManagerVisualEffects : MonoBehaviour
+{
+}

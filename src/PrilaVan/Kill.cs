@@ -1,0 +1,49 @@
+using UnityEngine;
+
+namespace PrilaVan
+{
+    /// <summary>
+    /// Completes once the target's ILife reports Lived false.
+    /// </summary>
+    public class Kill : SimpleWaypoint
+    {
+        [SerializeField]
+        private Transform m_Target;
+
+        protected ILife m_Lifer;
+
+        private void Awake()
+        {
+            // m_Target must be set in the inspector, since its ILife is read here.
+            m_Lifer = m_Target.GetComponent<ILife>();
+
+            InitConditions();
+        }
+
+        public override void SetCostilTarget(Transform target)
+        {
+            // Changes only the reported Target. m_Lifer keeps the component read in Awake.
+            m_Target = target;
+        }
+
+        public override void Check(IData data)
+        {
+            if (FailedCondition())
+            {
+                Failed();
+                return;
+            }
+
+            // The data argument is not read; only the life state matters.
+            if (Condition() && m_Lifer.Lived == false)
+            {
+                Acivate();
+            }
+        }
+
+        public override Transform Target()
+        {
+            return m_Target;
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using SOLTAZO;
+using UnityEngine;
+
+public class SOLTAZOChangeDelegate : MonoBehaviour
+{
+	public bool BindOnStart = true;
+
+	/// <summary>
+	/// Starts with an empty handler so it can be raised without a null check. OnDestroy resets it
+	/// to the same empty handler.
+	/// </summary>
+	public static event SOLTAZOWrapper ChangeState = delegate(ref TaskParams prms) { };
+	// for help
+	private TaskParams helper;
+
+	void Start()
+	{
+		Bind (BindOnStart);
+	}
+
+	void OnDestroy()
+	{
+		ChangeState = delegate(ref TaskParams prms) { };
+	}
+
+	public void Bind(bool state)
+	{
+		// Unsubscribing first keeps repeated Bind(true) calls from registering the handler twice.
+		SOLTAZOMissionControl.MissionChangeState -= OnMissionStateChange;
+		if (state)
+		{
+			SOLTAZOMissionControl.MissionChangeState += OnMissionStateChange;
+		}
+	}
+
+	private void OnMissionStateChange(SOLTAZOMissionInfo info)
+	{
+		switch (info.State)
+		{
+			case SOLTAZOMissionState.Start:
+				helper.Set(info.TypeMission.ToString(), TaskDefStates.START);
+				break;
+			case SOLTAZOMissionState.Cancel:
+				helper.Set(info.TypeMission.ToString(), TaskDefStates.CANCEL);
+				break;
+			case SOLTAZOMissionState.Complete:
+				helper.Set(info.TypeMission.ToString(), TaskDefStates.COMPLETE);
+				break;
+			case SOLTAZOMissionState.Fail:
+				helper.Set(info.TypeMission.ToString(), TaskDefStates.FAIL);
+				break;
+			// Only the Start, Cancel, Complete and Fail states are forwarded. Any other state
+			// returns without raising ChangeState.
+			default:
+				return;
+		}
+
+		// Passed by ref, so a handler can change the reused helper field itself.
+		ChangeState (ref helper);
+	}
+
+	public delegate void SOLTAZOWrapper(ref TaskParams prms);
+}

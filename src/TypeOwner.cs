@@ -1,0 +1,7 @@
+/// <summary>
+/// With a single member, default(TypeOwner) equals Character.
+/// </summary>
+public enum TypeOwner
+{
+	Character
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace UserDialogMessage
+{
+    /// <summary>
+    /// Dialog content plus the callbacks run on accept or cancel.
+    /// </summary>
+    public class UserDialogMessageControllerParams
+    {
+        public UserMessageUIParams UIParams;
+        public Action OnAccept;
+        public Action OnCancel;
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Параметры транспорта
+/// </summary>
+public class VehicleStatsData<T> : TemplateData<T> where T : VehicleStatsInfo
+{
+    public string[] StatsName { get; set; }
+    /// <summary>
+    /// Each value is the item's stat divided by the category maximum; a maximum of zero or below
+    /// yields 0 rather than dividing. StatsName must hold at least three names.
+    /// </summary>
+    public override Stats[] ViewStats(T typeWI)
+    {
+        string[] _names = StatsName;
+        return new Stats[]{
+            new Stats            { Name = _names[0], Value = PrilaVan.MaxHealth  > 0 ? typeWI.MaxHealth  / PrilaVan.MaxHealth  : 0 },
+            new Stats            { Name = _names[1], Value = PrilaVan.MaxSpeed   > 0 ? typeWI.MaxSpeed   / PrilaVan.MaxSpeed   : 0 },
+            new Stats            { Name = _names[2], Value = PrilaVan.MaxControl > 0 ? typeWI.MaxControl / PrilaVan.MaxControl : 0 }
+        };
+    }
+    public VehicleStatsData(int id, T maxStats, T[] items) : base(id, maxStats, items) { }
+}
+
+public class CarStatsData : VehicleStatsData<CarStatsInfo>
+{
+    public CarStatsData(int id, CarStatsInfo maxStats, CarStatsInfo[] items) : base(id, maxStats, items) { }
+}
+
+public class MotoStatsData : VehicleStatsData<MotoStatsInfo>
+{
+    public MotoStatsData(int id, MotoStatsInfo maxStats, MotoStatsInfo[] items) : base(id, maxStats, items) { }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// None is 0 and the default value.
+/// </summary>
+public enum WindowState
+{
+	None,
+	Show,
+	Hide
+}
