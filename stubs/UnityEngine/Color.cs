@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: an RGBA colour.
+namespace UnityEngine
+{
+    public struct Color
+    {
+    }
+}

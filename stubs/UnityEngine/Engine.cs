@@ -1,0 +1,284 @@
+// Stands in for the Unity engine: the player loop. It keeps the live objects, sends the messages
+// in Unity's order, runs coroutines and invokes, and loads scenes. Its public members are the
+// stand-in's own, for the host and the tests: Unity itself has no such class.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        /// <summary>Seconds of one frame, unscaled.</summary>
+        internal const float FrameStep = 0.02f;
+
+        internal static readonly List<GameObject> Objects = new List<GameObject>();
+        internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
+        internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
+        internal static readonly List<Invocation> Invokes = new List<Invocation>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static List<MonoBehaviour> loading;
+        static float fixedTime;
+
+        internal sealed class Invocation
+        {
+            internal readonly MonoBehaviour owner;
+            internal readonly string method;
+            internal float at;
+            internal readonly float repeat;
+
+            internal Invocation(MonoBehaviour owner, string method, float at, float repeat)
+            {
+                this.owner = owner;
+                this.method = method;
+                this.at = at;
+                this.repeat = repeat;
+            }
+        }
+
+        /// <summary>Runs one frame: a pending scene load, Start, FixedUpdate, Update, invokes,
+        /// coroutines, LateUpdate and the end of the frame.</summary>
+        public static void Step()
+        {
+            SceneManager.LoadPending();
+            Time.Advance(FrameStep);
+            foreach (MonoBehaviour b in Live())
+            {
+                if (!b.started && b.isActiveAndEnabled)
+                {
+                    b.started = true;
+                    if (Send(b, "Start") is IEnumerator routine)
+                    {
+                        b.StartCoroutine(routine);
+                    }
+                }
+            }
+            for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
+            {
+                SendToStarted("FixedUpdate");
+            }
+            SendToStarted("Update");
+            foreach (Invocation i in Invokes.ToArray())
+            {
+                if (Time.time >= i.at && i.owner.gameObject.activeInHierarchy && Invokes.Contains(i))
+                {
+                    if (i.repeat < 0f)
+                    {
+                        Invokes.Remove(i);
+                    }
+                    else
+                    {
+                        i.at += i.repeat;
+                    }
+                    Send(i.owner, i.method);
+                }
+            }
+            ResumeCoroutines(false);
+            SendToStarted("LateUpdate");
+            ResumeCoroutines(true);
+        }
+
+        /// <summary>Runs frames for the given unscaled seconds.</summary>
+        public static void Run(float seconds)
+        {
+            for (float t = 0f; t < seconds - FrameStep / 2f; t += FrameStep)
+            {
+                Step();
+            }
+        }
+
+        /// <summary>Quits the application: OnApplicationQuit, then PlayerPrefs are written.</summary>
+        public static void Quit()
+        {
+            foreach (MonoBehaviour b in Live())
+            {
+                if (b.gameObject.activeInHierarchy)
+                {
+                    Send(b, "OnApplicationQuit");
+                }
+            }
+            PlayerPrefs.Save();
+        }
+
+        /// <summary>Destroys every object and forgets the frame state and the unsaved
+        /// PlayerPrefs, as a new start of the application would.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in Objects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
+            Coroutines.Clear();
+            Invokes.Clear();
+            Time.Reset();
+            fixedTime = 0f;
+            SceneManager.Reset();
+            PlayerPrefs.Reload();
+        }
+
+        static List<MonoBehaviour> Live()
+        {
+            return Behaviours.FindAll(b => !b.destroyed);
+        }
+
+        static void SendToStarted(string message)
+        {
+            foreach (MonoBehaviour b in Live())
+            {
+                if (b.started && b.isActiveAndEnabled)
+                {
+                    Send(b, message);
+                }
+            }
+        }
+
+        static void ResumeCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine c in Coroutines.ToArray())
+            {
+                if (!c.done && c.AtEndOfFrame == endOfFrame && c.Ready())
+                {
+                    c.Advance();
+                }
+            }
+            Coroutines.RemoveAll(c => c.done);
+        }
+
+        /// <summary>Calls the script's method of that name, of any access, as Unity does.</summary>
+        internal static object Send(MonoBehaviour target, string message)
+        {
+            var key = (target.GetType(), message);
+            if (!methods.TryGetValue(key, out MethodInfo method))
+            {
+                for (Type t = target.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                }
+                methods[key] = method;
+            }
+            try
+            {
+                return method?.Invoke(target, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.Log(e.InnerException);
+                return null;
+            }
+        }
+
+        internal static void Added(MonoBehaviour b)
+        {
+            Behaviours.Add(b);
+            if (loading != null)
+            {
+                loading.Add(b);
+            }
+            else if (b.gameObject.activeInHierarchy)
+            {
+                Wake(b);
+            }
+        }
+
+        static void Wake(MonoBehaviour b)
+        {
+            if (!b.awoken)
+            {
+                b.awoken = true;
+                Send(b, "Awake");
+            }
+            if (b.enabled && !b.destroyed)
+            {
+                Send(b, "OnEnable");
+            }
+        }
+
+        internal static void EnabledChanged(MonoBehaviour b, bool enabled)
+        {
+            if (b.awoken)
+            {
+                Send(b, enabled ? "OnEnable" : "OnDisable");
+            }
+        }
+
+        internal static void ActiveChanged(GameObject go, bool active)
+        {
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour b && (loading == null || !loading.Contains(b)))
+                {
+                    if (active)
+                    {
+                        Wake(b);
+                        continue;
+                    }
+                    // Deactivating an object stops its coroutines, disabling a script does not.
+                    b.StopAllCoroutines();
+                    if (b.awoken && b.enabled)
+                    {
+                        Send(b, "OnDisable");
+                    }
+                }
+            }
+            foreach (Transform child in go.transform.children.ToArray())
+            {
+                if (child.gameObject.activeSelf)
+                {
+                    ActiveChanged(child.gameObject, active);
+                }
+            }
+        }
+
+        /// <summary>Builds objects with their Awake and OnEnable held back until build returns,
+        /// as a scene's objects all have their references before the first Awake.</summary>
+        internal static void Build(Action build)
+        {
+            loading = new List<MonoBehaviour>();
+            try
+            {
+                build();
+            }
+            finally
+            {
+                List<MonoBehaviour> built = loading;
+                loading = null;
+                foreach (MonoBehaviour b in built)
+                {
+                    if (!b.destroyed && b.gameObject.activeInHierarchy)
+                    {
+                        Wake(b);
+                    }
+                }
+            }
+        }
+
+        internal static void DestroyNow(GameObject go)
+        {
+            if (go.activeInHierarchy)
+            {
+                go.SetActive(false);
+            }
+            foreach (Transform child in go.transform.children.ToArray())
+            {
+                DestroyNow(child.gameObject);
+            }
+            foreach (Component c in go.components)
+            {
+                if (c is MonoBehaviour b && b.awoken)
+                {
+                    Send(b, "OnDestroy");
+                }
+                c.destroyed = true;
+            }
+            Behaviours.RemoveAll(b => b.gameObject == go);
+            Invokes.RemoveAll(i => i.owner.gameObject == go);
+            Objects.Remove(go);
+            go.destroyed = true;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stands in for the Unity engine: the event-system handlers that a tap reaches.
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : UIBehaviour
+    {
+    }
+
+    public class UIBehaviour : MonoBehaviour
+    {
+    }
+
+    public class PointerEventData
+    {
+        public PointerEventData(EventSystem eventSystem)
+        {
+        }
+    }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+}

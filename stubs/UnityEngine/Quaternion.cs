@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: a rotation.
+namespace UnityEngine
+{
+    public struct Quaternion
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: random numbers.
+namespace UnityEngine
+{
+    public static class Random
+    {
+    }
+}
