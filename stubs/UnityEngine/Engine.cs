@@ -121,9 +121,11 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
+        // A copy, as scripts may add or destroy others while it is walked; destroyed ones have
+        // left Behaviours already.
         static List<MonoBehaviour> Live()
         {
-            return Behaviours.FindAll(b => !b.destroyed);
+            return new List<MonoBehaviour>(Behaviours);
         }
 
         static void SendToStarted(string message)
