@@ -2,15 +2,7 @@
 // drawn or animated here.
 namespace UnityEngine
 {
-    public class AnimationClip : Object
-    {
-    }
-
     public class Material : Object
-    {
-    }
-
-    public class Animator : Behaviour
     {
     }
 
