@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: a UI button, which a tap on it clicks when it can be used.
+// Stands in for the Unity engine: selectables and the UI button, which a tap on it clicks when it
+// can be used.
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
@@ -6,7 +7,16 @@ namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour
     {
+        Image targetImage;
+
         public bool interactable { get; set; } = true;
+
+        // The scene sets it; the image on the same object stands in for it, as the editor does.
+        public Image image
+        {
+            get { return targetImage ?? (targetImage = UIHelpers.Find<Image>(gameObject)); }
+            set { targetImage = value; }
+        }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -23,6 +33,52 @@ namespace UnityEngine.UI
             {
                 onClick.Invoke();
             }
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        float current;
+
+        public SliderEvent onValueChanged { get; } = new SliderEvent();
+
+        public float minValue { get; set; }
+
+        public float maxValue { get; set; } = 1f;
+
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                float v = value < minValue ? minValue : value > maxValue ? maxValue : value;
+                if (v != current)
+                {
+                    current = v;
+                    onValueChanged.Invoke(v);
+                }
+            }
+        }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+    }
+
+    public class Dropdown : Selectable
+    {
+    }
+
+    static class UIHelpers
+    {
+        internal static T Find<T>(GameObject go) where T : class
+        {
+            T[] found = go.GetComponents<T>();
+            return found.Length > 0 ? found[0] : null;
         }
     }
 }
