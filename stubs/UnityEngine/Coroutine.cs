@@ -15,6 +15,7 @@ namespace UnityEngine
         object waitFor;
         float resumeAt;
         internal bool done;
+        internal string methodName;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -127,5 +128,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
+
+        public float progress => isDone ? 1f : 0f;
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: the log, written to the console.
+// Stands in for the Unity engine: the log, written to the console; lines are not drawn.
 using System;
 
 namespace UnityEngine
@@ -8,6 +8,30 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.WriteLine("Error: " + message);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
+        {
+        }
+    }
+
+    public static class Gizmos
+    {
+        public static void DrawWireCube(Vector3 center, Vector3 size)
+        {
+        }
+
+        public static void DrawSphere(Vector3 center, float radius)
+        {
         }
     }
 }

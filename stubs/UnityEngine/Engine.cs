@@ -18,7 +18,8 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> Invokes = new List<Invocation>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        internal static readonly List<(Object target, float at)> Destroys = new List<(Object, float)>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static List<MonoBehaviour> loading;
         static float fixedTime;
 
@@ -78,6 +79,15 @@ namespace UnityEngine
             ResumeCoroutines(false);
             SendToStarted("LateUpdate");
             ResumeCoroutines(true);
+            AI.NavMeshAgent.MoveAll();
+            foreach ((Object target, float at) d in Destroys.ToArray())
+            {
+                if (Time.time >= d.at)
+                {
+                    Destroys.Remove(d);
+                    DestroyObject(d.target);
+                }
+            }
         }
 
         /// <summary>Runs frames for the given unscaled seconds.</summary>
@@ -115,6 +125,7 @@ namespace UnityEngine
             }
             Coroutines.Clear();
             Invokes.Clear();
+            Destroys.Clear();
             Time.Reset();
             fixedTime = 0f;
             SceneManager.Reset();
@@ -154,18 +165,37 @@ namespace UnityEngine
         /// <summary>Calls the script's method of that name, of any access, as Unity does.</summary>
         internal static object Send(MonoBehaviour target, string message)
         {
-            var key = (target.GetType(), message);
+            return Send(target, message, false, null);
+        }
+
+        /// <summary>The same, with the value as the argument when the method takes one.</summary>
+        internal static object Send(MonoBehaviour target, string message, object value)
+        {
+            return Send(target, message, true, value);
+        }
+
+        static object Send(MonoBehaviour target, string message, bool withValue, object value)
+        {
+            var key = (target.GetType(), message, withValue);
             if (!methods.TryGetValue(key, out MethodInfo method))
             {
+                const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 for (Type t = target.GetType(); method == null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
-                    method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    foreach (MethodInfo m in t.GetMethods(flags))
+                    {
+                        if (m.Name == message && m.GetParameters().Length == 1 && withValue)
+                        {
+                            method = m;
+                        }
+                    }
+                    method = method ?? t.GetMethod(message, flags, null, Type.EmptyTypes, null);
                 }
                 methods[key] = method;
             }
             try
             {
-                return method?.Invoke(target, null);
+                return method?.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { value });
             }
             catch (TargetInvocationException e)
             {
@@ -240,6 +270,11 @@ namespace UnityEngine
         /// as a scene's objects all have their references before the first Awake.</summary>
         internal static void Build(Action build)
         {
+            if (loading != null)
+            {
+                build();
+                return;
+            }
             loading = new List<MonoBehaviour>();
             try
             {
@@ -280,7 +315,45 @@ namespace UnityEngine
             Behaviours.RemoveAll(b => b.gameObject == go);
             Invokes.RemoveAll(i => i.owner.gameObject == go);
             Objects.Remove(go);
+            go.transform.parent?.children.Remove(go.transform);
             go.destroyed = true;
+        }
+
+        internal static void DestroyObject(Object target)
+        {
+            if (target == null)
+            {
+                return;
+            }
+            switch (target)
+            {
+                case GameObject go:
+                    DestroyNow(go);
+                    break;
+                case Transform _:
+                    break;
+                case Component c:
+                    if (c is MonoBehaviour b)
+                    {
+                        if (b.awoken && b.isActiveAndEnabled)
+                        {
+                            Send(b, "OnDisable");
+                        }
+                        if (b.awoken)
+                        {
+                            Send(b, "OnDestroy");
+                        }
+                        b.StopAllCoroutines();
+                        Behaviours.Remove(b);
+                        Invokes.RemoveAll(i => i.owner == b);
+                    }
+                    c.gameObject.components.Remove(c);
+                    c.destroyed = true;
+                    break;
+                default:
+                    target.destroyed = true;
+                    break;
+            }
         }
     }
 }

@@ -16,9 +16,32 @@ namespace UnityEngine
             return coroutine;
         }
 
+        /// <summary>Starts the coroutine method of that name; StopCoroutine(name) stops it.</summary>
+        public Coroutine StartCoroutine(string methodName)
+        {
+            if (!(Engine.Send(this, methodName) is IEnumerator routine))
+            {
+                return null;
+            }
+            Coroutine coroutine = StartCoroutine(routine);
+            coroutine.methodName = methodName;
+            return coroutine;
+        }
+
         public void StopCoroutine(Coroutine routine)
         {
             routine?.Stop();
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in Engine.Coroutines)
+            {
+                if (c.owner == this && c.methodName == methodName)
+                {
+                    c.Stop();
+                }
+            }
         }
 
         public void StopAllCoroutines()
@@ -30,6 +53,11 @@ namespace UnityEngine
                     c.Stop();
                 }
             }
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
         }
 
         public void Invoke(string methodName, float time)

@@ -39,6 +39,11 @@ namespace UnityEngine
             Values[key] = value.ToString(CultureInfo.InvariantCulture);
         }
 
+        public static bool HasKey(string key)
+        {
+            return Values.ContainsKey(key);
+        }
+
         public static void DeleteAll()
         {
             Values.Clear();

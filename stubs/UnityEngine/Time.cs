@@ -4,15 +4,23 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal const float fixedDeltaTime = 0.02f;
-        internal static float timeScale = 1f;
-        internal static float deltaTime;
-        internal static float unscaledTime;
+        public static float fixedDeltaTime => 0.02f;
+
+        public static float timeScale { get; private set; } = 1f;
+
+        public static float deltaTime { get; private set; }
+
+        public static float unscaledDeltaTime { get; private set; }
 
         public static float time { get; private set; }
 
+        public static float unscaledTime { get; private set; }
+
+        public static float realtimeSinceStartup => unscaledTime;
+
         internal static void Advance(float step)
         {
+            unscaledDeltaTime = step;
             deltaTime = step * timeScale;
             time += deltaTime;
             unscaledTime += step;
@@ -21,7 +29,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             timeScale = 1f;
-            time = deltaTime = unscaledTime = 0f;
+            time = deltaTime = unscaledDeltaTime = unscaledTime = 0f;
         }
     }
 }

@@ -1,0 +1,67 @@
+// Stands in for the Unity engine: cameras, the screen and input. Nothing is drawn; the screen is
+// 1280x720 and no device gives input.
+using System;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+
+        /// <summary>The ray from the camera through the screen point (pixels from the bottom
+        /// left), with the vertical field of view and the screen's aspect.</summary>
+        public Ray ScreenPointToRay(Vector3 pos)
+        {
+            float tan = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            float x = (2f * pos.x / Screen.width - 1f) * tan * Screen.width / Screen.height;
+            float y = (2f * pos.y / Screen.height - 1f) * tan;
+            return new Ray(transform.position, transform.TransformDirection(new Vector3(x, y, 1f)));
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width => 1280;
+
+        public static int height => 720;
+
+        public static float dpi => 160f;
+    }
+
+    public enum KeyCode
+    {
+        None = 0,
+        C = 99
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        public static int touchCount => 0;
+
+        public static Touch GetTouch(int index)
+        {
+            throw new ArgumentException("Index out of bounds.");
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return false;
+        }
+    }
+}
