@@ -56,7 +56,7 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
 
-        public Color color { get; set; }
+        public Color color { get; set; } = Color.white;
     }
 
     public class TrailRenderer : Renderer

@@ -8,6 +8,8 @@ namespace UnityEngine
     {
         public float fieldOfView { get; set; } = 60f;
 
+        public Rendering.OpaqueSortMode opaqueSortMode { get; set; }
+
         /// <summary>The ray from the camera through the screen point (pixels from the bottom
         /// left), with the vertical field of view and the screen's aspect.</summary>
         public Ray ScreenPointToRay(Vector3 pos)
@@ -26,6 +28,8 @@ namespace UnityEngine
         public static int height => 720;
 
         public static float dpi => 160f;
+
+        public static ScreenOrientation orientation { get; set; }
     }
 
     public enum KeyCode

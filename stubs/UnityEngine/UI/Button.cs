@@ -14,7 +14,7 @@ namespace UnityEngine.UI
         // The scene sets it; the image on the same object stands in for it, as the editor does.
         public Image image
         {
-            get { return targetImage ?? (targetImage = UIHelpers.Find<Image>(gameObject)); }
+            get { return targetImage ?? (targetImage = GetComponent<Image>()); }
             set { targetImage = value; }
         }
     }
@@ -71,14 +71,5 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable
     {
-    }
-
-    static class UIHelpers
-    {
-        internal static T Find<T>(GameObject go) where T : class
-        {
-            T[] found = go.GetComponents<T>();
-            return found.Length > 0 ? found[0] : null;
-        }
     }
 }

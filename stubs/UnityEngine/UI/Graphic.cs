@@ -7,7 +7,7 @@ namespace UnityEngine.UI
     {
         RectTransform rect;
 
-        public Color color { get; set; }
+        public Color color { get; set; } = Color.white;
 
         public bool raycastTarget { get; set; } = true;
 
@@ -17,7 +17,7 @@ namespace UnityEngine.UI
             {
                 if (rect == null)
                 {
-                    rect = transform as RectTransform ?? UIHelpers.Find<RectTransform>(gameObject) ?? gameObject.AddComponent<RectTransform>();
+                    rect = transform as RectTransform ?? gameObject.AddComponent<RectTransform>();
                 }
                 return rect;
             }
