@@ -38,7 +38,7 @@ public class AnalyticGameTime : MonoBehaviour
         else
             m_IsInit = true;
 
-        if (transform.root == null)
+        if (transform.parent == null)
             DontDestroyOnLoad(gameObject);
 
         // The first TimeEarlySession seconds are checked as the early phase. After that, checks

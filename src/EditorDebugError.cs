@@ -20,7 +20,7 @@ public static class EditorDebugError
         SendMessage(IsSendAnalytics);
     }
 
-    public static void DublicateScript(System.Type type, GameObject firstGo, GameObject curGo, bool IsSendAnalytics)
+    public static void DublicateScript(System.Type type, GameObject firstGo, GameObject curGo, bool IsSendAnalytics = true)
     {
         // Unity's bool conversion treats destroyed objects as null, so a missing or destroyed
         // object yields an empty name.
@@ -47,7 +47,7 @@ public static class EditorDebugError
         SendMessage(IsSendAnalytics);
     }
 
-    public static void AnyError(System.Type type, string sendText, bool IsSendAnalytics)
+    public static void AnyError(System.Type type, string sendText, bool IsSendAnalytics = true)
     {
         sb.Append("ERROR ").Append(type).Append(": ").Append(sendText);
         SendMessage(IsSendAnalytics);

@@ -59,7 +59,7 @@ public class LocalNotifications : MonoBehaviour
             {
                 // Arguments go in the order texts, period in seconds, signal code, realtime flag.
                 // CallStatic resolves ShowNotification by name and these argument types.
-                _class.CallStatic("ShowNotification", new object[] { texts, PeriodNotifyInSeconds, typeSignal(), RealtimeSend });
+                _class.CallStatic("ShowNotification", new object[] { argumetns, PeriodNotifyInSeconds, typeSignal(), RealtimeSend });
             }
         }
     }

@@ -144,6 +144,7 @@ public class UIPanelLoading : MonoBehaviour
         if (Async == null)
         {
             active = -1;
+            return;
         }
 
         // Unscaled time keeps the dots and tips moving while timeScale is 0.

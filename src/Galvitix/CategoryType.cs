@@ -1,0 +1,8 @@
+namespace Galvitix
+{
+    public enum CategoryType
+    {
+        Map,
+        Settings
+    }
+}

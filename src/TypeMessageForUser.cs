@@ -1,0 +1,5 @@
+public enum TypeMessageForUser
+{
+    Message,
+    MessageWithIcon
+}

@@ -1,0 +1,7 @@
+public static class UserAnalytics
+{
+    public static void PushMessageSent(string message)
+    {
+        AppMetrica.Instance.ReportEvent(message);
+    }
+}
