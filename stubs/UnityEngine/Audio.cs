@@ -10,6 +10,7 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         bool playing;
+        bool paused;
         float startedAt;
 
         public AudioClip clip { get; set; }
@@ -33,10 +34,28 @@ namespace UnityEngine
         public void Stop()
         {
             playing = false;
+            paused = false;
+        }
+
+        public void Pause()
+        {
+            paused = playing;
+            playing = false;
+        }
+
+        public void UnPause()
+        {
+            playing = playing || paused;
+            paused = false;
         }
 
         public void PlayOneShot(AudioClip clip)
         {
         }
+    }
+
+    public sealed class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
     }
 }

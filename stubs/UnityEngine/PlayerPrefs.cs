@@ -39,6 +39,28 @@ namespace UnityEngine
             Values[key] = value.ToString(CultureInfo.InvariantCulture);
         }
 
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            return Values.TryGetValue(key, out string value) && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float result)
+                ? result
+                : defaultValue;
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            Values[key] = value.ToString("R", CultureInfo.InvariantCulture);
+        }
+
+        public static string GetString(string key, string defaultValue = "")
+        {
+            return Values.TryGetValue(key, out string value) ? value : defaultValue;
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Values[key] = value;
+        }
+
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
