@@ -88,8 +88,8 @@ public sealed class WeaponsFamily : ImprovedObjectsFamily<GlobalWeapon>, IGeneri
         }
         int count = allCurrentChoosedInFamilies.Length;
         int res = 0;
-        for(int i = Count - 1; i >= 0; i--) {
-            if(res == count) {
+        for(int i = lastIndex - 1; i >= 0; i--) {
+            if(curCount + res == count) {
                 break;
             }
             // Writes start at curCount, so one array can be filled from several families in turn.

@@ -1,8 +1,10 @@
 /// <summary>
-/// MELEE is 0, and FISTS (8) is a separate value from MELEE.
+/// MELEE is 0, and FISTS (8) is a separate value from MELEE. NONE (-1) is the subtype reported
+/// when no weapon is held, and MELEE_FIST names the fists as the melee fallback.
 /// </summary>
 public enum WeaponsSubTypes
 {
+	NONE = -1,
 	MELEE,
 	SUBMACHINE,
 	PISTOL,
@@ -12,5 +14,6 @@ public enum WeaponsSubTypes
 	GRENADE,
 	LAUNCHER,
 	FISTS,
-	SPECIAL
+	SPECIAL,
+	MELEE_FIST = FISTS
 }

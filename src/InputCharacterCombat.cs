@@ -1,0 +1,11 @@
+/// <summary>
+/// The combat input of one frame; each field is 1 when its action is asked for and 0 otherwise.
+/// </summary>
+public class InputCharacterCombat
+{
+    public int Attack;
+    public int Reload;
+    public int Aim;
+    public int PickUpWeapon;
+    public int ReturnInBackWeapon;
+}
