@@ -67,7 +67,7 @@ public class PlayerCrosshair : MonoBehaviour
     Renderer meshChanged;
     Animator playerAnimator;
 
-    float weaponRange;
+    float weaponRange = 100;
 
     [SerializeField]
     public bool CheckRaycast = true;
@@ -368,10 +368,10 @@ public class PlayerCrosshair : MonoBehaviour
     {
         meshChanged = null;
         targetHealther = null;
-        targetTransform = null;
         carHealther = null;
         Crosshair.ClearTarget();
         if (targetTransform == null) { return; }
+        targetTransform = null;
         GetComponent<CharacterCombat>().Target = null;
     }
 
