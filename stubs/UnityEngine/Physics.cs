@@ -260,6 +260,18 @@ namespace UnityEngine
             return Cast(origin, direction, 0f, maxDistance, DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal).ToArray();
         }
 
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+        {
+            return Cast(origin, direction, 0f, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal).ToArray();
+        }
+
+        /// <summary>The capsule is taken as a sphere around its middle that holds both ends.</summary>
+        public static RaycastHit[] CapsuleCastAll(Vector3 point1, Vector3 point2, float radius, Vector3 direction, float maxDistance, int layerMask)
+        {
+            float half = Vector3.Distance(point1, point2) / 2f;
+            return Cast((point1 + point2) * 0.5f, direction, radius + half, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal).ToArray();
+        }
+
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
         {
             return Raycast(start, end - start, out hitInfo, Vector3.Distance(start, end), DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal);
