@@ -137,7 +137,7 @@ public class BuildingTutorial : MonoBehaviour, ITutorialScheme
 
         if (HomeDoor)
         {
-            HomeDoor.Enter -= StartTutorial;
+            HomeDoor.Enter -= AddEvents;
         }
 
         // Re-enable every panel button once the last step is done.

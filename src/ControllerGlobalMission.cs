@@ -46,6 +46,7 @@ public class ControllerGlobalMission : MonoBehaviour
 
     private void EndMission()
     {
+        currentActive = null;
         CloseOpenMissions = closeOpenMissions = false;
         ActiveMissions(true);
     }
@@ -57,6 +58,7 @@ public class ControllerGlobalMission : MonoBehaviour
         for (int i = countControllers - 1; i >= 0; --i)
             controllers[i] = controllersMission[i];
         controllers[countControllers] = control;
+        control.MissionStart += () => currentActive = control;
         control.MissionStart += StartMission;
         control.MissionEnd += EndMission;
         countControllers++;
@@ -83,6 +85,8 @@ public class ControllerGlobalMission : MonoBehaviour
             if (i != index)
                 controllers[j++] = controllersMission[i];
         }
+        if (currentActive == control)
+            currentActive = null;
         control.MissionStart -= StartMission;
         control.MissionEnd -= EndMission;
         countControllers--;
@@ -92,8 +96,8 @@ public class ControllerGlobalMission : MonoBehaviour
 
     private void DeathPlayer(GameObject sender)
     {
-        // Throws if no mission has been set as currentActive.
-        currentActive.BreakMission();
+        if (currentActive != null)
+            currentActive.BreakMission();
     }
 
     void Start()

@@ -257,6 +257,7 @@ public class EnemyHallway : MonoBehaviour {
 
     void CreateMarker() {
         selfTargetMarker = Instantiate(PrefabsData.Get("TargetMarkerNew"));
+        targeterPanel = ImageViewer.I.Places[1];
         selfTargetMarker.transform.SetParent(targeterPanel.transform);
         selfTargetMarker.transform.localScale = Vector3.one;
         selfTargeter = selfTargetMarker.GetComponent<NewTargeter>();

@@ -221,7 +221,7 @@ namespace PrilaVan
         private void EndEffect()
         {
             // The point's own end callback runs before the next point starts its delay.
-            curPoint.OnEnd();
+            curPoint.OnEnd.Invoke();
             SetNextPoint();
         }
 

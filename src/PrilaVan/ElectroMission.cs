@@ -140,7 +140,9 @@ namespace PrilaVan
             m_BuyShotgun = CharacterHelper.CheckAmmoMoreThan(WeaponsSubTypes.SHOTGUN, countForShotGun);
             if (!m_BuyShotgun)
             {
+                House.ShopWeapon.BuyEvent += OnBuyShotgun;
                 controllerShopWeapons = ControllerEnterToBuilding.I.GetComponentInChildren<ControllerShopWeapons>();
+                controllerShopWeapons.Enter += EnterInShop;
             }
 
             oldIBM = GetComponent<IBotMission>();

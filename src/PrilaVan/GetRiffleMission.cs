@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Tutorial;
 using Weapons;
-using RAHVDealership;
 using House;
 
 namespace PrilaVan

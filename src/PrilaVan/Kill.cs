@@ -22,8 +22,8 @@ namespace PrilaVan
 
         public override void SetCostilTarget(Transform target)
         {
-            // Changes only the reported Target. m_Lifer keeps the component read in Awake.
             m_Target = target;
+            m_Lifer = target.GetComponent<ILife>();
         }
 
         public override void Check(IData data)

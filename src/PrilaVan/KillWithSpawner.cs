@@ -20,7 +20,6 @@ namespace PrilaVan
 
         private void Start()
         {
-            // Set directly, since SetCostilTarget does not refresh m_Lifer.
             m_Lifer = m_Spawner.Get().GetComponent<ILife>();
 
             SetCostilTarget(m_Spawner.Get().transform);

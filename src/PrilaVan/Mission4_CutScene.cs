@@ -1,6 +1,5 @@
 using UnityEngine;
 using Tutorial;
-using House.Tasks;
 using System;
 using System.Collections;
 using House;

@@ -64,7 +64,8 @@ namespace PrilaVan
 		CarDrive,
 		CarSeat,
 		Moving,
-		PlusButton
+		PlusButton,
+		NotClick
 	}
 
 	[Serializable]

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using GameMaps;
-using Mono_helpers;
 using UnityEngine;
 using UserMessages;
 

@@ -50,7 +50,7 @@ namespace PrilaVan
         {
             // The task is checked first. While it is not activated, a character on foot shoots the
             // target; once it is activated, shooting stops.
-            task.Check(new ChaseTargetData());
+            task.Check(new ChaseTargetData(task.Target()));
 
             if (!task.IsActivated())
             {

@@ -1,0 +1,7 @@
+public enum MissionState
+{
+    Init,
+    Open,
+    Block,
+    Start
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One step of a UI tutorial: the element to highlight and how it is animated.
+/// </summary>
+[Serializable]
+public class TutorialStep
+{
+    public TutorialElement HighlightedElement;
+    public AnimationsInCanvas.TypeAnimation ElementAnimationType;
+}
