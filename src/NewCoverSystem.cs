@@ -70,10 +70,16 @@ public class NewCoverSystem : MonoBehaviour
 
         Transform player = Player.Info.TF;
         Vector3 goal = m_Target.selfTransform.position;
-        player.position = Vector3.MoveTowards(player.position, goal, m_RunSpeed * Time.deltaTime);
+        float distance = Vector3.Distance(player.position, goal);
+        float step = m_RunSpeed * Time.deltaTime;
 
-        if (player.position == goal)
+        if (distance > step)
         {
+            player.position = Vector3.Lerp(player.position, goal, step / distance);
+        }
+        else
+        {
+            player.position = goal;
             m_Character.SetCoverType(m_Target.type);
             m_Target = null;
             if (OnRunning != null)

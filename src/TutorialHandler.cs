@@ -16,7 +16,7 @@ public class TutorialHandler : MonoBehaviour
     [SerializeField] private float m_AngleToComplete = 90f;
 
     private float m_Turned;
-    private float m_LastYaw;
+    private Quaternion m_LastRotation;
 
     private void Awake()
     {
@@ -26,7 +26,7 @@ public class TutorialHandler : MonoBehaviour
     private void OnEnable()
     {
         m_Turned = 0f;
-        m_LastYaw = FreeLookCam.I.thisTrans.eulerAngles.y;
+        m_LastRotation = FreeLookCam.I.thisTrans.rotation;
         m_Hint.SetActive(true);
     }
 
@@ -37,9 +37,9 @@ public class TutorialHandler : MonoBehaviour
 
     private void Update()
     {
-        float yaw = FreeLookCam.I.thisTrans.eulerAngles.y;
-        m_Turned += Mathf.Abs(Mathf.DeltaAngle(m_LastYaw, yaw));
-        m_LastYaw = yaw;
+        Quaternion rotation = FreeLookCam.I.thisTrans.rotation;
+        m_Turned += Quaternion.Angle(m_LastRotation, rotation);
+        m_LastRotation = rotation;
 
         if (m_Turned >= m_AngleToComplete)
         {

@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class WayPointsPathInfo : MonoBehaviour
 {
-    public TSPath DataPath;
+    public WayPointsPathData DataPath;
 }

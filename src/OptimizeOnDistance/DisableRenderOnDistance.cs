@@ -3,7 +3,7 @@ using UnityEngine;
 namespace OptimizeOnDistance
 {
     /// <summary>
-    /// Shows the renderers under this object only within Distance of the main camera; a mission
+    /// Shows the renderers under this object only within m_Distance of the player; a mission
     /// widens it while the player looks far (the sniper scope).
     /// </summary>
     public class DisableRenderOnDistance : MonoBehaviour
@@ -29,10 +29,10 @@ namespace OptimizeOnDistance
 
         private void Update()
         {
-            Vector3 cam = Camera.main.transform.position;
+            Vector3 player = Player.CurrentObjectPlayerControl.position;
             float sqrDistance = (float)m_Distance * m_Distance;
             for (int i = 0; i < m_Renderers.Length; i++)
-                m_Renderers[i].enabled = (m_Renderers[i].transform.position - cam).sqrMagnitude <= sqrDistance;
+                m_Renderers[i].enabled = (m_Renderers[i].transform.position - player).sqrMagnitude <= sqrDistance;
         }
     }
 }

@@ -4,7 +4,8 @@ using UnityEngine;
 namespace PrilaVan
 {
     /// <summary>
-    /// The magnet of the player's crane: the first rigidbody it touches hangs from it until Drop.
+    /// The magnet of the player's crane: the first box (tag Box) it touches hangs from it until
+    /// Drop.
     /// </summary>
     public class MyCrane : MonoBehaviour
     {
@@ -14,9 +15,10 @@ namespace PrilaVan
 
         private void OnTriggerEnter(Collider other)
         {
-            Rigidbody rb = other.GetComponent<Rigidbody>();
-            if (m_Cargo != null || rb == null)
+            if (m_Cargo != null || !other.CompareTag("Box"))
                 return;
+
+            Rigidbody rb = other.GetComponentInParent<Rigidbody>();
 
             m_Cargo = rb.transform;
             rb.isKinematic = true;

@@ -34,9 +34,9 @@ namespace Tutorial
             // Only the three vehicle modes get special handling; every other mode uses the same
             // choice as the non-motorcycle path below.
             var mode = Player.Info.GetCarControl.Mode;
-            if (mode == GetVehicleMode.SeatProcess || mode == GetVehicleMode.StandUpProcess || mode == GetVehicleMode.InVehicle)
+            if (mode == GetVehicleMode.SeatProcess || mode == GetVehicleMode.StandUpProcess || mode == GetVehicleMode.Seat)
             {
-                if (mode == GetVehicleMode.InVehicle)
+                if (mode == GetVehicleMode.Seat)
                 {
                     // When the controlled object is not the player's own transform, the player is
                     // in a vehicle. A motorcycle is left first so that only the player body is
