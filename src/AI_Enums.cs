@@ -109,4 +109,5 @@ public enum AI_NPC_ExitOrderTypo
     SwitchState,
     ExitToRelevant,
     OnlyExit,
+    Null,
 }

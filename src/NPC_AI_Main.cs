@@ -125,7 +125,7 @@ public class NPC_AI_Main : MonoBehaviour {
     {
         // Handlers attach in their OnEnable, which Unity runs before any Start, so the default
         // setup reaches every subscriber present at startup.
-        NPC_AI_EventSetDefault(npc_AI_LifeForm, npc_AI_Occupation, npc_AI_Behavior);
+        NPC_AI_EventSetDefault?.Invoke(npc_AI_LifeForm, npc_AI_Occupation, npc_AI_Behavior);
     }
 
     void Awake()
