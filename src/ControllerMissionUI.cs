@@ -7,7 +7,7 @@ public class ControllerMissionUI : MonoBehaviour
     public UIMissionCanceledInfo Canceled;
 
     private IPanelElementUI[] elements;
-    private int num;
+    private int num = TimerController.NULL_ID;
 
     public void Deactive()
     {
@@ -66,6 +66,6 @@ public class ControllerMissionUI : MonoBehaviour
 
         // Each showing updates the same timer. After the 5 units it hides every panel via
         // Deactive.
-        num = TimerController.Instance.UpdateTimer(num, 5, Deactive);
+        num = TimerController.Instance.UpdateTimer(num, 5, Deactive, true, true);
     }
 }

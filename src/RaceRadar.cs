@@ -55,13 +55,11 @@ public class RaceRadar : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs for any vehicle entered. The argument is replaced by the race car, so whenever a race
-    /// car exists, the warning is hidden and the arrow returns to the checkpoint.
+    /// Getting back into the race car hides the warning and returns the arrow to the checkpoint.
     /// </summary>
     private void OnBackToVehicle(VehicleInfo car) {
         GroundVehicle PlayerVeh = RaceController.I.PlayerVeh;
-        car = PlayerVeh;
-        if (PlayerVeh) {
+        if (car == PlayerVeh) {
             DialogViewer.I.Hide();
             CheckPointArrow.Instance.Remove(RaceController.I.PlayerVeh.TF);
             CheckPointArrow.Instance.AddTarget(transformCheckPoint, new Vector3());

@@ -122,6 +122,7 @@ namespace SOLTAZO {
 				curVeh.LifeControlVehicle.OnDeath -= CarDestroyed;
 			CheckPointArrow.Instance.FullClear ();
 			CheckpointsCars.I.MainCheckPoint.Enter -= AddTime;
+			CheckpointsCars.I.Finish -= CompleteMission;
 			PlayerController.I.VehicleControl.InVeh -= EnterVeh;
 			PlayerController.I.VehicleControl.OutVeh -= ExitVeh;
 

@@ -41,7 +41,7 @@ namespace SOLTAZO
 
         protected override void AddMission()
         {
-            if (info.TypeMissionMod == TypeMissionMod.TimeRestriction)
+            if (info.TypeMissionMod == SOLTAZOTypeMissionMod.Timed)
             {
                 SOLTAZOTimeController.I.ActivateTimer(info.CurrentTimer, false);
                 SOLTAZOTimeController.I.TimedEvent += ChangeTime;
@@ -71,7 +71,7 @@ namespace SOLTAZO
             Healther.GlobalDeath -= KillSecured;
             Player.Info.LifeControl.OnDeath -= PlayerIsDead;
 
-            if (info.TypeMissionMod == TypeMissionMod.TimeRestriction)
+            if (info.TypeMissionMod == SOLTAZOTypeMissionMod.Timed)
             {
                 SOLTAZOTimeController.I.DeactivateTimer();
                 SOLTAZOTimeController.I.TimedEvent -= ChangeTime;

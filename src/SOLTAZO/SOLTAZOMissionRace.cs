@@ -44,6 +44,8 @@ namespace SOLTAZO {
 		/// Unsubscribes death handlers. The black screen is hidden only outside a locked zone.
 		/// </summary>
 		protected override void EndMission () {
+			RaceController.I.OnInterruptRace -= Interrupt;
+			RaceController.I.OnWin -= Win;
 			if (curVeh != null)
 				curVeh.LifeControlVehicle.OnDeath -= CarDestroyed;
 			if (!TasksPanelUI.lockZone) {

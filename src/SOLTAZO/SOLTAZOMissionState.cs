@@ -1,0 +1,11 @@
+namespace SOLTAZO
+{
+	public enum SOLTAZOMissionState
+	{
+		None,
+		Start,
+		Complete,
+		Fail,
+		Cancel
+	}
+}

@@ -1,0 +1,8 @@
+namespace SOLTAZO
+{
+	public enum SOLTAZOQuestGiverState
+	{
+		Ready,
+		Wait
+	}
+}
