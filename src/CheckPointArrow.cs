@@ -85,8 +85,6 @@ public class CheckPointArrow : MonoBehaviour
     void LateUpdate()
     {
         if (cam == null)
-            cam = Camera.main;
-        if (cam == null)
             return;
 
         for (int i = 0; i < targets.Count; i++)
@@ -131,10 +129,10 @@ public class CheckPointArrow : MonoBehaviour
             dir.y = -dir.y;
         float halfW = center.x - edgeMargin;
         float halfH = center.y - edgeMargin;
-        float scale = Mathf.Min(halfW / Mathf.Max(Mathf.Abs(dir.x), 0.001f), halfH / Mathf.Max(Mathf.Abs(dir.y), 0.001f));
+        float scale = Mathf.Min(halfW / (Mathf.Abs(dir.x) + 0.001f), halfH / (Mathf.Abs(dir.y) + 0.001f));
         Vector2 pos = center + dir * scale;
 
         target.Marker.position = new Vector3(pos.x, pos.y, 0);
-        target.Marker.localRotation = Quaternion.Euler(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg - 90f);
+        target.Marker.localRotation = Quaternion.Euler(0, 0, (float)(System.Math.Atan2(dir.y, dir.x) * 180.0 / System.Math.PI) - 90f);
     }
 }

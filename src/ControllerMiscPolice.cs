@@ -84,7 +84,7 @@ public class ControllerMiscPolice : MonoBehaviour
         {
             newStars++;
         }
-        SetStars(Mathf.Clamp(Mathf.Max(newStars, stars), minStar, maxStar));
+        SetStars(Mathf.Clamp(newStars > stars ? newStars : stars, minStar, maxStar));
     }
 
     private void SetStars(int newStars)

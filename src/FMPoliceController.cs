@@ -109,8 +109,8 @@ public class FMPoliceController : MonoBehaviour
 
     private void Spawn(GameObject prefab, Vector3 center)
     {
-        Vector2 dir = Random.insideUnitCircle.normalized;
-        Vector3 pos = center + new Vector3(dir.x, 0, dir.y) * spawnDistance;
+        Vector3 dir = Quaternion.Euler(0, Random.Range(0f, 360f), 0) * Vector3.forward;
+        Vector3 pos = center + dir * spawnDistance;
         GameObject go = Instantiate(prefab, pos, Quaternion.LookRotation(center - pos));
 
         NPC_HumanAI_Townspeople townspeople = go.GetComponent<NPC_HumanAI_Townspeople>();

@@ -82,8 +82,8 @@ public class FMPoliceTraffic : MonoBehaviour
         if (prefab == null)
             return;
 
-        Vector2 dir = Random.insideUnitCircle.normalized;
-        Vector3 pos = player.position + new Vector3(dir.x, 0, dir.y) * spawnDistance;
+        Vector3 dir = Quaternion.Euler(0, Random.Range(0f, 360f), 0) * Vector3.forward;
+        Vector3 pos = player.position + dir * spawnDistance;
         cars.Add(Instantiate(prefab, pos, Quaternion.LookRotation(player.position - pos)));
     }
 }
