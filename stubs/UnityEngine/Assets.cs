@@ -11,6 +11,8 @@ namespace UnityEngine
     public class Material : Object
     {
         public Vector2 mainTextureOffset { get; set; }
+
+        public Color color { get; set; } = Color.white;
     }
 
     public class MeshFilter : Component
@@ -34,6 +36,12 @@ namespace UnityEngine
         {
             get { return stored.Length > 0 ? stored[0] : null; }
             set { stored = new[] { value }; }
+        }
+
+        public Material material
+        {
+            get { return sharedMaterial ?? (sharedMaterial = new Material()); }
+            set { sharedMaterial = value; }
         }
 
         // As in Unity, the array handed out is a copy: changes count once it is set back.

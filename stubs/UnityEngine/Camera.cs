@@ -8,6 +8,8 @@ namespace UnityEngine
     {
         public float fieldOfView { get; set; } = 60f;
 
+        public float orthographicSize { get; set; } = 5f;
+
         public Rendering.OpaqueSortMode opaqueSortMode { get; set; }
 
         /// <summary>The ray from the camera through the screen point (pixels from the bottom
@@ -18,6 +20,16 @@ namespace UnityEngine
             float x = (2f * pos.x / Screen.width - 1f) * tan * Screen.width / Screen.height;
             float y = (2f * pos.y / Screen.height - 1f) * tan;
             return new Ray(transform.position, transform.TransformDirection(new Vector3(x, y, 1f)));
+        }
+
+        /// <summary>Pixels from the bottom left, and the depth in front of the camera in z.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = transform.InverseTransformPoint(position);
+            float tan = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            float x = local.x / (local.z * tan * Screen.width / Screen.height);
+            float y = local.y / (local.z * tan);
+            return new Vector3((x + 1f) * Screen.width / 2f, (y + 1f) * Screen.height / 2f, local.z);
         }
     }
 

@@ -215,5 +215,11 @@ namespace UnityEngine
             }
             return null;
         }
+
+        /// <summary>The active objects with the tag.</summary>
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.Objects.FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();
+        }
     }
 }

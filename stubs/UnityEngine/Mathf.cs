@@ -34,6 +34,11 @@ namespace UnityEngine
             return a < b ? a : b;
         }
 
+        public static float Max(float a, float b)
+        {
+            return a > b ? a : b;
+        }
+
         public static float Abs(float f)
         {
             return Math.Abs(f);
