@@ -8,4 +8,5 @@ public enum GetVehicleMode
     Seat,
     SeatProcess,
     StandUpProcess,
+    InVehicle = Seat,
 }

@@ -41,7 +41,7 @@ public class MotoStaticData : TemplateStaticData<MotoStatsInfo, MotoStatsData>
         // Prefab paths are prefix plus per-item naming; the order of these calls does not matter,
         // only the slot index does.
         InitPrefabs((int)PrefabTypeVehicle.Model, itemsList, "Vehicles/Bikes/Models/M_");
-        InitPrefabs((int)PrefabTypeVehicle.InGame, itemsList, "Vehicles/Bikes/Game/");
+        InitPrefabs((int)PrefabTypeVehicle.Game, itemsList, "Vehicles/Bikes/Game/");
         InitPrefabs((int)PrefabTypeVehicle.Wrecked, itemsList, "Vehicles/Bikes/Wrecked/W_");
 
     }
@@ -63,7 +63,7 @@ public class MotoStaticData : TemplateStaticData<MotoStatsInfo, MotoStatsData>
     {
         // Returns null if the prefab could not be instantiated, and the color variant below does
         // not check for that.
-        GameObject vehicleGO = GameObject.Instantiate(GetPrefab(ID, (int)PrefabTypeVehicle.InGame), pos, qua) as GameObject;
+        GameObject vehicleGO = GameObject.Instantiate(GetPrefab(ID, (int)PrefabTypeVehicle.Game), pos, qua) as GameObject;
         if (vehicleGO == null) return null;
         MotoInfo vehicle = vehicleGO.GetComponent<MotoInfo>();
         // The spawned bike starts with AI and navigation switched off; the caller enables them if

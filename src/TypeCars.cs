@@ -1,7 +1,8 @@
 public enum CategoryVehicle
 {
     CAR,
-    MOTORCYCLE
+    MOTORCYCLE,
+    Groundvehicle = CAR
 }
 
 public enum CategoryCar

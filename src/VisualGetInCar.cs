@@ -946,9 +946,6 @@ public class VisualGetInCar : MonoBehaviour
             switch (curVeh.VehicleType)
             {
                 case CategoryVehicle.CAR:
-                case CategoryVehicle.BOAT:
-                case CategoryVehicle.AIRPLANE:
-                case CategoryVehicle.HELICOPTER:
                     break;
                 case CategoryVehicle.MOTORCYCLE:
                     if (CharInVeh)

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [Serializable]
-public class WayPointsPathData {
+public partial class WayPointsPathData {
     public WayPointsData[] Path;
     /// <summary>
     /// Count is stored separately, and nothing here keeps it equal to Path.Length.

@@ -1,0 +1,4 @@
+public class CarInfo : GroundVehicle
+{
+    public GtaStyleCarController Controller { get { return linkToController; } }
+}

@@ -1,0 +1,5 @@
+public class Stats
+{
+    public string Name;
+    public float Value;
+}
