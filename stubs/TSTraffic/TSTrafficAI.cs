@@ -101,7 +101,7 @@ public class TSTrafficAI : MonoBehaviour
             return;
         }
 
-        carSpeed = brake > 0 ? Mathf.Max(0, carSpeed - brake * brakePower * dt) : Mathf.Min(top, carSpeed + acceleration * dt);
+        carSpeed = brake > 0 ? System.Math.Max(0, carSpeed - brake * brakePower * dt) : Mathf.Min(top, carSpeed + acceleration * dt);
         Vector3 to = target - transform.position;
         to.y = 0;
         _dist = to.magnitude;
