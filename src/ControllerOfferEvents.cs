@@ -492,7 +492,7 @@ public class ControllerOfferEvents : MonoBehaviour
     }
     bool VehicleIsTank(VehicleInfo veh)
     {
-        return CheckVehicle(veh, (int)CategoryVehicle.Groundvehicle, (int)GroundVehicleKind.Tank);
+        return CheckVehicle(veh, (int)CategoryVehicle.CAR, (int)CarsKinds.Tank);
     }
     bool CheckBonus(GiftType type)
     {
@@ -743,7 +743,7 @@ public class ControllerOfferEvents : MonoBehaviour
         // The offer is queued 10 s after the wanted level reaches 5 while not in a tank. Any other
         // level change cancels a pending wait.
         if (args.ChangeLevel)
-            WaitForPoliceStars(PoliceStarsIsMax() && !CheckPlayerInVehicle((int)CategoryVehicle.Groundvehicle, (int)GroundVehicleKind.Tank));
+            WaitForPoliceStars(PoliceStarsIsMax() && !CheckPlayerInVehicle((int)CategoryVehicle.CAR, (int)CarsKinds.Tank));
     }
 
     void InitPoliceStars()

@@ -121,7 +121,7 @@ public class PackagesControl : MonoBehaviour {
 	/// <param name="count">количество данного объекта</param>
 	/// <returns></returns>
 	public bool GetData(int id, ref int count) {
-		if (id > CountTypePackages || id < 0)
+		if (id >= CountTypePackages || id < 0)
 			return false;
 		switch (id)
 		{

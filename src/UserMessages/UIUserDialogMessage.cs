@@ -2,26 +2,13 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace UserDialogMessage
+namespace UserMessages
 {
-    public class UserMessageUIParams
-    {
-        public string main;
-        public string cancel;
-        public string accept;
-        public Sprite mainSprite;
-        public Sprite cancelSprite;
-        public Sprite acceptSprite;
-
-        public bool isAccept;
-        public TypeSpriteButton TypeCancel;
-    }
-
     /// <summary>
     /// Dialog panel with a main message, a cancel button and an optional accept button.
     /// ButtonStatus is raised when a button is released.
     /// </summary>
-    public class UIUserDialogMessage : IPanelElementUI
+    public class UIUserDialogMessage : UIUserMessageElement
     {
         /// <summary>
         /// These ids must match the ids that Buttons reports. iCancel defaults to 0.
@@ -49,8 +36,6 @@ namespace UserDialogMessage
         [SerializeField] Color Gray;
 
         [SerializeField]private UISlideEvent SlideEvent;
-
-        public event Action<TypeButton> ButtonStatus;
 
         void Validate()
         {
@@ -84,24 +69,30 @@ namespace UserDialogMessage
             if (state)
                 return;
             Active(false);
-            if (ButtonStatus != null)
+            // An id that matches none of the three ids is reported as Error.
+            TypeButton type = TypeButton.Error;
+            if (id == iAccept)
             {
-                // An id that matches none of the three ids is reported as Error.
-                TypeButton type = TypeButton.Error;
-                if (id == iAccept)
-                {
-                    type = TypeButton.Accept;
-                }
-                else if (id == iCancel)
-                {
-                    type = TypeButton.Cancel;
-                }
-                else if (id == iExit)
-                {
-                    type = TypeButton.Exit;
-                }
-                ButtonStatus(type);
+                type = TypeButton.Accept;
             }
+            else if (id == iCancel)
+            {
+                type = TypeButton.Cancel;
+            }
+            else if (id == iExit)
+            {
+                type = TypeButton.Exit;
+            }
+            CallButtonStatus(type);
+        }
+
+        public override bool SetParameters(DefaultUserMessageUIParams prmts)
+        {
+            UserMessageUIParams dialogParams = prmts as UserMessageUIParams;
+            if (dialogParams == null)
+                return false;
+            SetParameters(dialogParams);
+            return true;
         }
 
         public void SetParameters(UserMessageUIParams prmts)

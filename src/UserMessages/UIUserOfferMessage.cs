@@ -1,13 +1,13 @@
 using System;
 using UnityEngine;
 
-namespace UserDialogMessage
+namespace UserMessages
 {
     /// <summary>
     /// Offer panel with one container per TypeOffer. ActiveOffer shows the matching container and
     /// hides the others.
     /// </summary>
-    public class UIUserOfferMessage : IPanelElementUI
+    public class UIUserOfferMessage : UIUserMessageElement
     {
         [System.Serializable]
         class OfferContainer
@@ -42,8 +42,6 @@ namespace UserDialogMessage
         [SerializeField] int iAccept = 1;
         [SerializeField] int iExit = 2;
 
-        public event Action<TypeButton> ButtonStatus;
-
         void Validate()
         {
         }
@@ -71,43 +69,47 @@ namespace UserDialogMessage
             if (state)
                 return;
             Active(false);
-            if (ButtonStatus != null)
+            TypeButton type = TypeButton.Error;
+            if (id == iAccept)
             {
-                TypeButton type = TypeButton.Error;
-                if (id == iAccept)
-                {
-                    type = TypeButton.Accept;
-                }
-                else if (id == iCancel)
-                {
-                    type = TypeButton.Cancel;
-                }
-                else if (id == iExit)
-                {
-                    type = TypeButton.Exit;
-                }
-                ButtonStatus(type);
+                type = TypeButton.Accept;
             }
+            else if (id == iCancel)
+            {
+                type = TypeButton.Cancel;
+            }
+            else if (id == iExit)
+            {
+                type = TypeButton.Exit;
+            }
+            CallButtonStatus(type);
         }
 
-        public bool ActiveOffer(OfferParams prms)
+        public override bool SetParameters(DefaultUserMessageUIParams prmts)
         {
-            bool state = false;
+            UserOfferMessageUIParams offerParams = prmts as UserOfferMessageUIParams;
+            return offerParams != null && ActiveOffer(offerParams);
+        }
+
+        public bool ActiveOffer(UserOfferMessageUIParams prms)
+        {
+            bool shown = false;
             for (int i = 0; i < Offers.Length; i++)
             {
                 var offer = Offers[i];
                 // Every container is updated, so containers that don't match are hidden. The panel
                 // is activated only when a match is found.
-                state = offer.Type == prms.Type;
+                bool state = offer.Type == prms.Type;
                 if (state)
                 {
+                    shown = true;
                     Active(true);
                 }
 
                 // The Review show type is passed through as the additional flag.
                 offer.Active(state,prms.ButtonAcceptMessage, prms.ShowType == ShowTypeOffer.Review);
             }
-            return state;
+            return shown;
         }
     }
 }

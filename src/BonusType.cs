@@ -1,0 +1,8 @@
+/// <summary>
+/// ByTime bonuses sit in the timed containers, InMoment bonuses in the quick ones.
+/// </summary>
+public enum BonusType
+{
+    ByTime,
+    InMoment
+}
