@@ -4,7 +4,7 @@ public sealed class ClothFamilies : Families<ClothFamily, ClothInfo>, IGenericPo
       : base(2, (DefferedTableObject<ClothFamily>) null, (IIDTranslation) null, capacity)
     {
       // This instance serves as both the pool module and the ID switcher for the base class.
-      this.ObjectModule = (PoolModule<int, ClothFamily>) this;
+      this.ObjectModule = (IGenericPoolByIntID<ClothFamily>) this;
       this.switcher = (ISwitcherIDs) this;
     }
 

@@ -1,0 +1,5 @@
+public enum ShopType
+{
+    CLOTHES,
+    WEAPONS
+}

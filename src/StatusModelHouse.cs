@@ -1,0 +1,6 @@
+public enum StatusModelHouse
+{
+    Unavailable,
+    Used,
+    CanUse
+}
