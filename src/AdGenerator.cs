@@ -194,7 +194,7 @@ public class AdGenerator : MonoBehaviour
                     result = false;
             }
         }
-        else if (m_CallBack != null)
+        if (!result && m_CallBack != null)
             m_CallBack(false);
 
         return result;
