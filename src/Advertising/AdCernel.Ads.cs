@@ -67,9 +67,7 @@ namespace Advertising
         static AdCallbackForAppodeal listener;
         static bool initialized;
 
-        static partial void ResetAds();
-
-        static partial void ResetAds()
+        static void ResetAds()
         {
             ChangeState = null;
             lock (locker)

@@ -4,9 +4,7 @@ namespace Advertising
     {
         public static void SetDefault()
         {
-            ResetState();
+            ResetAds();
         }
-
-        static partial void ResetState();
     }
 }
