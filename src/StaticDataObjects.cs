@@ -1,7 +1,10 @@
 /// <summary>
-/// The static catalogues; each part of the game adds its own in a partial file.
+/// The static catalogues of weapons, vehicles and clothes.
 /// </summary>
-public static partial class StaticDataObjects
+public static class StaticDataObjects
 {
     public static readonly WeaponStaticData Weapons = new WeaponStaticData();
+    public static readonly CarStaticData Cars = new CarStaticData();
+    public static readonly MotoStaticData Moto = new MotoStaticData();
+    public static readonly ClothStaticData Clothes = new ClothStaticData();
 }

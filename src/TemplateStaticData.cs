@@ -81,7 +81,7 @@ public abstract class TemplateStaticData<TInfo, TData> where TInfo : IdentifierC
         return prefab;
     }
 
-    protected bool SubtypeByType(int id, out int subType)
+    public bool SubtypeByType(int id, out int subType)
     {
         TInfo info = GetInfo(id);
         subType = info == null ? int.MinValue : info.Type;
