@@ -10,6 +10,28 @@ namespace UnityEngine
 
         public float orthographicSize { get; set; } = 5f;
 
+        /// <summary>The first enabled camera on an active object tagged MainCamera.</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in Engine.Objects)
+                {
+                    if (go.tag == "MainCamera" && go.activeInHierarchy)
+                    {
+                        foreach (Camera c in go.GetComponents<Camera>())
+                        {
+                            if (c.enabled)
+                            {
+                                return c;
+                            }
+                        }
+                    }
+                }
+                return null;
+            }
+        }
+
         public Rendering.OpaqueSortMode opaqueSortMode { get; set; }
 
         /// <summary>The ray from the camera through the screen point (pixels from the bottom

@@ -34,6 +34,11 @@ namespace UnityEngine
             return a < b ? a : b;
         }
 
+        public static int RoundToInt(float f)
+        {
+            return (int)Math.Round(f, MidpointRounding.ToEven);
+        }
+
         public static float Max(float a, float b)
         {
             return a > b ? a : b;

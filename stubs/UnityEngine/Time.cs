@@ -6,7 +6,7 @@ namespace UnityEngine
     {
         public static float fixedDeltaTime => 0.02f;
 
-        public static float timeScale { get; private set; } = 1f;
+        public static float timeScale { get; set; } = 1f;
 
         public static float deltaTime { get; private set; }
 
