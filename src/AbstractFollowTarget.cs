@@ -82,7 +82,7 @@ public abstract class AbstractFollowTarget : MonoBehaviour
         // rot is both the previous and the result value, so the stored state updates in place.
         if (Rot.InnerFollow(ref newRot, ref rot, ref rot))
         {
-            Target.rotation = Quaternion.Euler(rot);
+            thisTrans.rotation = Quaternion.Euler(rot);
         }
     }
 
@@ -90,7 +90,7 @@ public abstract class AbstractFollowTarget : MonoBehaviour
     {
         if (Pos.InnerFollow(ref newPos, ref pos, ref pos))
         {
-            Target.position = pos;
+            thisTrans.position = pos;
         }
     }
 

@@ -53,6 +53,7 @@ public enum CharacterFallState {
 }
 
 public enum CharacterFightState {
+    None,
     Fight
 }
 
@@ -69,11 +70,13 @@ public enum CharacterWeaponCombat
 }
 
 public enum CharacterGroundState {
-    None,
+    Temp,
     Move,
     Fall,
     Jump,
-    Fight
+    Fight,
+    PrepareFight,
+    None
 }
 
 /// <summary>
@@ -83,7 +86,9 @@ public enum CharacterEventAnimator {
     GetUp = 1,
     Attack = 3,
     FallState = 4,
-    VehicleGetOut = 5
+    VehicleGetOut = 5,
+    MoveExit = 6,
+    CrouchStart = 7
 }
 
 public enum CharacterDropType {

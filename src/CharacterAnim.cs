@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public interface IContainerInit<T>
-	where T : MonoBehaviour
-{
-	void InitContainer(T container);
-}
-
 public class CharacterAnim : ImprovedLifeControl,IContainerInit<CharacterInfo>
 {
 	public CharacterAnim(): base()

@@ -1,5 +1,5 @@
 /// <summary>
-/// Neck is last (6), and adding a member before it renumbers the later ones.
+/// Neck is 6, and adding a member before it renumbers the later ones.
 /// </summary>
 public enum TypeCharacterLimb
 {
@@ -9,5 +9,9 @@ public enum TypeCharacterLimb
 	Foot,
 	Arm,
 	Body,
-	Neck
+	Neck,
+	Heart,
+	Liver,
+	Kidneys,
+	Tommy
 }

@@ -144,8 +144,8 @@ public class WalkLifeController : MonoBehaviour {
         // When IClickedRestart is set, the menu is skipped and the restart begins at once.
         if (!IClickedRestart) {
             UserMessages.ControllerUserDialogMessage.I.OnDeathPlayer(AdContinue, RestartAction);
-            I.IClickedRestart = false;
         }else {
+            I.IClickedRestart = false;
             RestartAction();
         }
     }

@@ -1,0 +1,6 @@
+public enum CameraMode
+{
+    NONE,
+    THIRD_PERSON,
+    CAR_MODE
+}

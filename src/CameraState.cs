@@ -1,0 +1,10 @@
+public enum CameraState
+{
+    HANDLE,
+    AUTO,
+    AUTO_CAR,
+    LOCK,
+    FixedDirection,
+    FixedDirection_HANDLE,
+    FREE_LOOK = HANDLE
+}

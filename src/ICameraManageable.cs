@@ -1,0 +1,6 @@
+public interface ICameraManageable
+{
+    void TurnOn();
+
+    void TurnOff();
+}
