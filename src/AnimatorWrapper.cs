@@ -13,7 +13,7 @@ public class AnimatorWrapper : MonoBehaviour
 
     private Animator anim;
     private AnimatorOverrideController overrideController;
-    private readonly List<AnimationInfo> pending = new List<AnimationInfo>();
+    private readonly List<AnimationClip> pending = new List<AnimationClip>();
 
     private void Awake()
     {
@@ -21,16 +21,13 @@ public class AnimatorWrapper : MonoBehaviour
     }
 
     /// <summary>
-    /// Queues clips for the next OverrideAnim.
+    /// Queues clips for the next OverrideAnim. Each clip replaces the clip of its own name.
     /// </summary>
-    public void AddOverrideAnim(AnimationInfo[] anims)
+    public void AddOverrideAnim(AnimationClip[] clips)
     {
-        pending.AddRange(anims);
+        pending.AddRange(clips);
     }
 
-    /// <summary>
-    /// Applies the queued clips by state name; a None entry gives the state its own clip back.
-    /// </summary>
     public void OverrideAnim()
     {
         if (overrideController == null)
@@ -40,7 +37,7 @@ public class AnimatorWrapper : MonoBehaviour
         }
         for (int i = 0; i < pending.Count; i++)
         {
-            overrideController[pending[i].Name] = pending[i].State == StateOverrideAnimation.Override ? pending[i].Clip : null;
+            overrideController[pending[i].name] = pending[i];
         }
         pending.Clear();
     }

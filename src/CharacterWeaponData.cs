@@ -12,7 +12,7 @@ public class CharacterWeaponData : MonoBehaviour
     public class WeaponAnimations
     {
         public WeaponsKinds Kind;
-        public AnimationInfo[] Anims;
+        public AnimationClip[] Anims;
     }
 
     [SerializeField] private WeaponAnimations[] weapons;

@@ -46,10 +46,7 @@ public class Healther : MonoBehaviour, IDamageReceiver
     private int armorPoints;
     private DamageArgs lastDamage;
 
-    public bool isLived
-    {
-        get { return hp > 0; }
-    }
+    public bool isLived { get; set; }
 
     public bool CanDamage
     {
@@ -73,19 +70,22 @@ public class Healther : MonoBehaviour, IDamageReceiver
         get { return hp; }
         set
         {
-            bool wasLived = isLived;
             hp = Mathf.Clamp(value, 0, health);
             if (OnChangeHealth != null)
             {
                 OnChangeHealth(hp, health);
             }
-            if (wasLived && !isLived)
+            if (isLived && hp == 0)
             {
                 Death();
             }
-            else if (!wasLived && isLived && OnResurrection != null)
+            else if (!isLived && hp > 0)
             {
-                OnResurrection();
+                isLived = true;
+                if (OnResurrection != null)
+                {
+                    OnResurrection();
+                }
             }
         }
     }
@@ -107,6 +107,7 @@ public class Healther : MonoBehaviour, IDamageReceiver
     {
         hp = health;
         armorPoints = startArmor;
+        isLived = true;
     }
 
     public void SetDamage(float dmg, bool ignoreArmor, GameObject source)
@@ -165,6 +166,7 @@ public class Healther : MonoBehaviour, IDamageReceiver
 
     private void Death()
     {
+        isLived = false;
         DamageArgs args = lastDamage ?? new DamageArgs();
         lastDamage = null;
         if (OnDeath != null)

@@ -19,17 +19,22 @@ public static class Player
     }
 
     /// <summary>
-    /// The character itself, or the vehicle it drives once that is set here.
+    /// The vehicle the player sits in; otherwise the object set here, or the character itself.
     /// </summary>
     public static Transform CurrentObjectPlayerControl
     {
         get
         {
+            CharacterInfo info = Info;
+            if (info != null && info.GetCarControl != null && info.GetCarControl.CharInVehicle)
+            {
+                return info.GetCarControl.GetCurrentVehicle().TF;
+            }
             if (currentObject != null)
             {
                 return currentObject;
             }
-            return Info != null ? Info.TF : null;
+            return info != null ? info.TF : null;
         }
         set { currentObject = value; }
     }
