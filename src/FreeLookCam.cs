@@ -403,7 +403,8 @@ public class FreeLookCam : MonoBehaviour, ICameraManageable
         Vector3 eul = targ.eulerAngles;
         eul.x = eul.z = 0f;
 
-        SetRot(targ.rotation);
+        new_ThisEulers = eul;
+        SetRot(Quaternion.Euler(eul));
     }
 
     /// <summary>
