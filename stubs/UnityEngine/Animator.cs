@@ -15,6 +15,38 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>Keeps the clips put in place of the controller's clips, by name.</summary>
+    public class AnimatorOverrideController : RuntimeAnimatorController
+    {
+        readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+
+        public AnimatorOverrideController(RuntimeAnimatorController controller)
+        {
+            runtimeAnimatorController = controller;
+        }
+
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        public AnimationClip this[string name]
+        {
+            get { return clips.TryGetValue(name, out AnimationClip clip) ? clip : null; }
+            set { clips[name] = value; }
+        }
+    }
+
+    public class AnimatorControllerParameter
+    {
+        public int nameHash { get; internal set; }
+    }
+
+    public enum AvatarIKGoal
+    {
+        LeftFoot = 0,
+        RightFoot = 1,
+        LeftHand = 2,
+        RightHand = 3
+    }
+
     public enum AnimatorCullingMode
     {
         AlwaysAnimate,
@@ -125,6 +157,49 @@ namespace UnityEngine
                 }
             }
             return (int)~crc;
+        }
+
+        /// <summary>The parameters set so far: there is no controller asset to list them.</summary>
+        public AnimatorControllerParameter[] parameters
+        {
+            get
+            {
+                var list = new List<AnimatorControllerParameter>();
+                foreach (int id in floats.Keys)
+                {
+                    list.Add(new AnimatorControllerParameter { nameHash = id });
+                }
+                foreach (int id in bools.Keys)
+                {
+                    list.Add(new AnimatorControllerParameter { nameHash = id });
+                }
+                return list.ToArray();
+            }
+        }
+
+        // Inverse kinematics moves bones when a pose is drawn: nothing is drawn here.
+        public void SetIKPositionWeight(AvatarIKGoal goal, float value)
+        {
+        }
+
+        public void SetIKRotationWeight(AvatarIKGoal goal, float value)
+        {
+        }
+
+        public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition)
+        {
+        }
+
+        public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation)
+        {
+        }
+
+        public void SetLookAtWeight(float weight)
+        {
+        }
+
+        public void SetLookAtPosition(Vector3 lookAtPosition)
+        {
         }
 
         public void SetBool(int id, bool value)

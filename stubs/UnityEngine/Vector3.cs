@@ -23,6 +23,7 @@ namespace UnityEngine
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
         public static Vector3 up => new Vector3(0f, 1f, 0f);
+        public static Vector3 down => new Vector3(0f, -1f, 0f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
 
@@ -160,6 +161,10 @@ namespace UnityEngine
 
         public static Vector2 zero => new Vector2(0f, 0f);
 
+        public float magnitude => (float)System.Math.Sqrt(x * x + y * y);
+
+        public Vector2 normalized => magnitude > 1E-05f ? this / magnitude : zero;
+
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -179,6 +184,11 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d)
         {
             return new Vector2(a.x * d, a.y * d);
+        }
+
+        public static Vector2 operator /(Vector2 a, float d)
+        {
+            return new Vector2(a.x / d, a.y / d);
         }
 
         public override string ToString()

@@ -14,6 +14,13 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem)
         {
         }
+
+        public Vector2 position { get; set; }
+    }
+
+    public interface IDragHandler
+    {
+        void OnDrag(PointerEventData eventData);
     }
 
     public interface IPointerDownHandler

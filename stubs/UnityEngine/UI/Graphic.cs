@@ -42,3 +42,15 @@ namespace UnityEngine.UI
         public float fillAmount { get; set; } = 1f;
     }
 }
+
+namespace UnityEngine
+{
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+
+        public bool interactable { get; set; } = true;
+
+        public bool blocksRaycasts { get; set; } = true;
+    }
+}
