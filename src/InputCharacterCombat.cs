@@ -1,11 +1,11 @@
 /// <summary>
-/// The combat input of one frame; each field is 1 when its action is asked for and 0 otherwise.
+/// The combat input of one frame; each field is 1 when its action is asked for and 0 otherwise; Aim may be a part.
 /// </summary>
 public class InputCharacterCombat
 {
     public int Attack;
     public int Reload;
-    public int Aim;
+    public float Aim;
     public int PickUpWeapon;
     public int ReturnInBackWeapon;
 }
