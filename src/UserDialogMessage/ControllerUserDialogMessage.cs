@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 
+using UserMessages;
+
 namespace UserDialogMessage
 {
     /// <summary>
@@ -36,7 +38,7 @@ namespace UserDialogMessage
         /// </summary>
         void Start()
         {
-            UIUserDialogMessagePanel.ButtonStatus += OnButtonsStatus;
+            UIUserDialogMessagePanel.ButtonStatus += (type, status) => OnButtonsStatus(status);
             InitKostili();
         }
 

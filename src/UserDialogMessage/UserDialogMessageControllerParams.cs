@@ -1,5 +1,7 @@
 using System;
 
+using UserMessages;
+
 namespace UserDialogMessage
 {
     /// <summary>
