@@ -294,6 +294,22 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Takes the hierarchy out of the scene: a prefab gets no messages, is not found
+        /// and outlives scene loads. Built during a scene build, it never wakes.</summary>
+        internal static void MakeAsset(GameObject go)
+        {
+            Objects.Remove(go);
+            foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
+            {
+                Behaviours.Remove(b);
+                loading?.Remove(b);
+            }
+            foreach (Transform child in go.transform)
+            {
+                MakeAsset(child.gameObject);
+            }
+        }
+
         internal static void DestroyNow(GameObject go)
         {
             if (go.activeInHierarchy)

@@ -14,10 +14,15 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 
         /// <summary>The stand-in's own, for the host and the tests: makes the asset loadable
-        /// under the path (without extension, relative to a Resources folder).</summary>
+        /// under the path (without extension, relative to a Resources folder). A game object
+        /// becomes a prefab: it leaves the scene.</summary>
         public static void Register(string path, Object asset)
         {
             registered[path] = asset;
+            if (asset is GameObject prefab)
+            {
+                Engine.MakeAsset(prefab);
+            }
         }
 
         public static Object Load(string path)
