@@ -124,6 +124,7 @@ public class AI_Ctrl_TasksFightHandler
         while (true)
         {
             yield return wait;
+            fight.Attack();
             Transform target = fight.Target;
             if (target == null || !Player.Info.LifeControl.isLived
                 || Vector3.Distance(target.position, ctrl.CharTF.position) > LoseDistance)

@@ -1,10 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Sets an NPC on a target: its AI runs to the target and hunts it until the fight ends.
+/// Sets an NPC on a target: its AI runs to the target and hunts it until the fight ends. An armed
+/// NPC takes its weapon in hand and fires at the target; an unarmed one punches it within reach.
 /// </summary>
 public class NPC_AI_FightController
 {
+    private const float PunchReach = 1.5f;
+
     public Transform Target { get; private set; }
 
     private readonly NPC_HumanAI_Controller ctrl;
@@ -21,6 +24,29 @@ public class NPC_AI_FightController
         ai.TypeMove = TypeLinearMove.Run;
         ai.HuntTarget = true;
         ai.SetTarget(target);
+
+        if (ctrl.haveWeapon)
+        {
+            ctrl.character.Inventory.Weapons.SetCurrentWeapon(ctrl.npcWeapon);
+            ctrl.character.CombatControl.Target = target;
+            ctrl.character.CombatControl.InputData.Attack = 1;
+        }
+    }
+
+    /// <summary>
+    /// Called while the fight goes on: an unarmed NPC next to its target hits it with its fists.
+    /// </summary>
+    public void Attack()
+    {
+        if (Target == null || ctrl.haveWeapon)
+            return;
+
+        if (Vector3.Distance(Target.position, ctrl.CharTF.position) > PunchReach)
+            return;
+
+        CharacterInfo victim = Target.GetComponent<CharacterInfo>();
+        if (victim != null && victim.LifeControl != null)
+            victim.LifeControl.SetDamage(StaticDataObjects.Weapons.GetInfo((int)WeaponsKinds.Fists).Damage, false, ctrl.gameObject, ctrl.character);
     }
 
     public void ExitFight()
@@ -33,5 +59,7 @@ public class NPC_AI_FightController
         ai.HuntTarget = false;
         ai.SetTarget(null);
         ai.TypeMove = TypeLinearMove.Walk;
+        ctrl.character.CombatControl.InputData.Attack = 0;
+        ctrl.character.CombatControl.Target = null;
     }
 }

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Spawns townspeople on the lanes around the player and despawns those left behind. Each child
-/// with an EditorLaneController is a lane, and its children are the lane's points in order.
+/// with an EditorLaneController is a lane, and its children are the lane's points in order. About
+/// one walker in copEvery is a cop on patrol.
 /// </summary>
 public class WalkerMetaController : MonoBehaviour
 {
@@ -17,6 +18,7 @@ public class WalkerMetaController : MonoBehaviour
     [SerializeField] private float maxSpawnDistance = 50f;
     [SerializeField] private float despawnDistance = 70f;
     [SerializeField] private float checkPeriod = 1f;
+    [SerializeField] private int copEvery = 6;
 
     private readonly List<GameObject> people = new List<GameObject>();
     private Transform[][] lanes;
@@ -83,6 +85,7 @@ public class WalkerMetaController : MonoBehaviour
     private void Spawn(Vector3 center)
     {
         GameObject prefab = PrefabsData.Get("Townsperson");
+        GameObject copPrefab = PrefabsData.Get("Cop");
         if (prefab == null)
             return;
 
@@ -96,9 +99,15 @@ public class WalkerMetaController : MonoBehaviour
             if (dist < minSpawnDistance || dist > maxSpawnDistance)
                 continue;
 
-            GameObject man = Instantiate(prefab, point.position, point.rotation);
+            bool cop = copPrefab != null && Random.Range(0, copEvery) == 0;
+            GameObject man = Instantiate(cop ? copPrefab : prefab, point.position, point.rotation);
             people.Add(man);
             NPC_HumanAI_Controller ctrl = man.GetComponent<NPC_HumanAI_Controller>();
+            if (cop)
+            {
+                man.GetComponent<NPC_HumanAI_Townspeople>().IsCop = true;
+                ctrl.fearPoints = AI_NPC_FearPoints.Fear_Never;
+            }
             if (ctrl != null)
                 ctrl.GoRelevant();
         }
