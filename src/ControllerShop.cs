@@ -23,6 +23,7 @@ public abstract class ControllerShop<TCategory, TModel> : MonoBehaviour, IStore
 
     int currentCategory;
     int currentItem;
+    readonly ForegroundController foregrounds = new ForegroundController();
 
     public ShopType Type { get; protected set; }
 
@@ -94,6 +95,7 @@ public abstract class ControllerShop<TCategory, TModel> : MonoBehaviour, IStore
     {
         if (UI)
             UI.Active(true);
+        foregrounds.SetElementByPosition(currentCategory);
         Refresh();
         if (Enter != null)
             Enter(id);
@@ -168,6 +170,9 @@ public abstract class ControllerShop<TCategory, TModel> : MonoBehaviour, IStore
 
     void BindUI()
     {
+        foregrounds.Init();
+        for (int i = 0; i < UI.ButtonForegrounds.Length; i++)
+            foregrounds.AddElement(UI.ButtonForegrounds[i]);
         if (UI.BuyButton)
             UI.BuyButton.onClick.AddListener(() => BuySelected());
         if (UI.NextItemButton)
