@@ -25,7 +25,8 @@ public static class Program
     }
 
     /// <summary>
-    /// One line of input: "click NAME" taps the UI object of that name, "wait SECONDS" runs frames.
+    /// One line of input: "click NAME" taps the UI object of that name, "wait SECONDS" runs frames,
+    /// "drag NAME DX DY SECONDS" holds a touch on it moved by DX, DY pixels for that long.
     /// </summary>
     public static void Command(string line)
     {
@@ -39,9 +40,41 @@ public static class Program
         {
             Engine.Run(seconds);
         }
+        else if (words.Length == 2 && words[0] == "drag" && words[1].Split(' ') is string[] drag && drag.Length == 4)
+        {
+            Console.WriteLine(line.Trim());
+            float[] v = Array.ConvertAll(drag[1..], w => float.Parse(w, CultureInfo.InvariantCulture));
+            Drag(drag[0], new Vector2(v[0], v[1]), v[2]);
+        }
         else if (words.Length > 0)
         {
             Console.WriteLine("unknown command: " + line);
+        }
+    }
+
+    // A touch held on an object: pointer down, a drag by delta, frames for the seconds, then up.
+    static void Drag(string name, Vector2 delta, float seconds)
+    {
+        GameObject target = GameObject.Find(name);
+        if (target == null)
+        {
+            Console.WriteLine("nothing to drag: " + name);
+            return;
+        }
+        var data = new PointerEventData(null);
+        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
+        {
+            handler.OnPointerDown(data);
+        }
+        data.position = delta;
+        foreach (IDragHandler handler in target.GetComponents<IDragHandler>())
+        {
+            handler.OnDrag(data);
+        }
+        Engine.Run(seconds);
+        foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>())
+        {
+            handler.OnPointerUp(data);
         }
     }
 

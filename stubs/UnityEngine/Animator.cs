@@ -1,6 +1,7 @@
 // Stands in for the Unity engine: animation. Nothing is played: the Animator keeps its
 // parameters, its layers' weights and the state that PlayInFixedTime and CrossFadeInFixedTime
-// set; every clip lasts one second and the root does not move.
+// set; every clip lasts one second. The root moves as a locomotion blend tree would: the float
+// parameters "X" and "Z" are the sideways and forward speed, one unit being RootSpeed.
 using System;
 using System.Collections.Generic;
 
@@ -140,7 +141,22 @@ namespace UnityEngine
 
         public bool isMatchingTarget => false;
 
-        public Vector3 deltaPosition => Vector3.zero;
+        /// <summary>Metres per second of the root at a locomotion parameter of 1 (a run).</summary>
+        const float RootSpeed = 4f;
+
+        static readonly int x = StringToHash("X");
+        static readonly int z = StringToHash("Z");
+
+        /// <summary>The root's move in this frame, from the locomotion parameters.</summary>
+        public Vector3 deltaPosition
+        {
+            get
+            {
+                floats.TryGetValue(x, out float side);
+                floats.TryGetValue(z, out float forward);
+                return transform.rotation * new Vector3(side, 0f, forward) * (RootSpeed * Time.deltaTime);
+            }
+        }
 
         public Quaternion deltaRotation => Quaternion.identity;
 
