@@ -40,7 +40,10 @@ public static partial class Scenes
         player.AddComponent<CharacterCombat>();
         player.AddComponent<CharacterInventory>();
         player.AddComponent<CharacterEffectReceiver>();
-        player.AddComponent<CharacterVisualEffects>();
+        var blood = new GameObject("HitBlood");
+        blood.SetActive(false);
+        Resources.Register("Effects/HitBlood", blood);
+        player.AddComponent<CharacterVisualEffects>().Prefab_HitBlood = blood;
         player.AddComponent<PlayerSoundControl>();
         player.AddComponent<VisualGetInCar>();
         player.AddComponent<PlayerController>().PlayerTarget = info;
@@ -76,6 +79,7 @@ public static partial class Scenes
         Set(black.AddComponent<BlackScreen>(), "Fader", fader);
 
         var respawnPlace = new GameObject("PlayerRespawnPlace");
+        respawnPlace.transform.position = new Vector3(10f, 0f, 10f);
         var life = new GameObject("WalkLifeController").AddComponent<WalkLifeController>();
         life.VisualDamagePanel = damagePanel;
         life.PlayerRespawnPlace = respawnPlace.transform;
@@ -88,6 +92,7 @@ public static partial class Scenes
         camera.AddComponent<Camera>();
         var freeLook = rig.AddComponent<FreeLookCam>();
         Set(freeLook, "TPad", pad);
+        Set(freeLook, "m_TurnSmoothing", 10f);
         Set(freeLook, "protect", rig.AddComponent<ProtectCameraFromWallClip>());
         rig.AddComponent<CamerasManager>();
         rig.AddComponent<CameraSwitcher>().MainCamera = freeLook;

@@ -24,8 +24,65 @@ public class PlayerTests
         Vector3 start = Player.Info.TF.position;
         Program.Command("drag MoveJoystick 0 100 1");
         Vector3 moved = Player.Info.TF.position - start;
-        System.Console.WriteLine("moved " + moved);
         Assert.True(moved.z > 2f);
         Assert.Equal(Player.Info.TF.position, FreeLookCam.I.transform.position);
+        Program.Command("click CrouchButton");
+        Assert.Equal(0.9f, Player.Info.CLD.height);
+    }
+}
+
+public class PlayerLifeTests
+{
+    [Fact]
+    public void DragOnTheTouchPadTurnsTheCameraAndTheMiniMapFollows()
+    {
+        City.Start();
+        Program.Command("drag TouchPad 100 0 1");
+        Assert.InRange(FreeLookCam.I.transform.eulerAngles.y, 20f, 90f);
+        Player.Info.TF.position = new Vector3(5f, 0f, -3f);
+        Engine.Step();
+        Transform miniMap = GameObject.Find("MiniMapCamera").transform;
+        Assert.Equal(new Vector3(5f, 50f, -3f), miniMap.position);
+    }
+
+    [Fact]
+    public void DamageTakesArmourFirstAndIsSaved()
+    {
+        City.Start();
+        PlayerController.I.ControlHealth.CurrentArmor = 50;
+        Player.Info.LifeControl.SetDamage(80, false, null);
+        Assert.Equal(0, StaticData.PD.CurrentArmor);
+        Assert.Equal(70, StaticData.PD.CurrentHealth);
+        Assert.True(GameObject.Find("DamagePanel") != null);
+        Engine.Run(0.3f);
+        Assert.Null(GameObject.Find("DamagePanel"));
+    }
+
+    [Fact]
+    public void DeathRestartsAtTheRespawnPlaceForMoney()
+    {
+        City.Start();
+        PlayerController.I.ControlCurrency.Money = 500;
+        WalkLifeController.I.IClickedRestart = true;
+        Player.Info.LifeControl.SetDamage(150, true, null);
+        Assert.False(Player.Info.LifeControl.isLived);
+        Engine.Run(5f);
+        Assert.True(Player.Info.LifeControl.isLived);
+        Assert.Equal(100, Player.Info.LifeControl.HP);
+        Assert.Equal(new Vector3(10f, 0f, 10f), Player.Info.TF.position);
+        Assert.Equal(300, StaticData.PD.Money);
+        Assert.False(WalkLifeController.I.IClickedRestart);
+    }
+
+    [Fact]
+    public void MoneyAndGemsAreClampedSavedAndAnnounced()
+    {
+        City.Start();
+        int announced = -1;
+        PlayerController.I.ControlCurrency.ChangeMoney += m => announced = m;
+        PlayerController.I.ControlCurrency.Money = -20;
+        Assert.Equal(0, announced);
+        PlayerController.I.ControlCurrency.Gems = 7;
+        Assert.Equal(7, StaticData.PD.Gems);
     }
 }
