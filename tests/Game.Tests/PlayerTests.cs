@@ -83,6 +83,8 @@ public class PlayerLifeTests
         PlayerController.I.ControlCurrency.Money = -20;
         Assert.Equal(0, announced);
         PlayerController.I.ControlCurrency.Gems = 7;
-        Assert.Equal(7, StaticData.PD.Gems);
+        Engine.Quit();
+        City.Start(false);
+        Assert.Equal(7, PlayerController.I.ControlCurrency.Gems);
     }
 }
