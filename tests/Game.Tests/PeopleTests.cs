@@ -79,24 +79,29 @@ public class PeopleTests
     }
 
     [Fact]
-    public void ADeathNearbyOrALostCarScaresTownspeople()
+    public void TownspeopleReactToADeathNearbyAPushAndALostCar()
     {
         City.Start();
         Engine.Run(3f);
         var people = People().Where(p => !IsCop(p)).ToArray();
         var witness = people[0];
         var driver = people[1];
+        var pushed = people[3];
         witness.npc_main.npc_AI_Behavior = NPC_AI_MBehavior.Cowardly;
         driver.npc_main.npc_AI_Behavior = NPC_AI_MBehavior.Neutral;
         people[2].transform.position = witness.transform.position + new Vector3(10f, 0f, 0f);
 
         Hit(people[2], 500);
         driver.NPC_ExitFromCar();
+        pushed.gameObject.SendMessage("OnCollisionEnter", new Collision(Player.Info.CLD));
         Engine.Run(0.5f);
         Assert.Equal(AI_NPC_States.FearState, witness.currState);
+        Assert.Equal(AI_NPC_FreedomScenario.ScenarioPushWithTarget, pushed.currFreedomTask);
+        Assert.Equal(Player.Info.TF, pushed.character.AI.RotateTarget);
         Assert.Equal(AI_NPC_States.FreedomState, driver.currState);
         Engine.Run(3f);
         Assert.Equal(AI_NPC_States.FearState, driver.currState);
+        Assert.Equal(AI_NPC_FreedomScenario.ScenarioLookAtTF, pushed.currFreedomTask);
     }
 
     [Fact]
