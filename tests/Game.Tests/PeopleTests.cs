@@ -89,6 +89,7 @@ public class PeopleTests
         var pushed = people[3];
         witness.npc_main.npc_AI_Behavior = NPC_AI_MBehavior.Cowardly;
         driver.npc_main.npc_AI_Behavior = NPC_AI_MBehavior.Neutral;
+        pushed.npc_main.npc_AI_Behavior = NPC_AI_MBehavior.Neutral;
         people[2].transform.position = witness.transform.position + new Vector3(10f, 0f, 0f);
 
         Hit(people[2], 500);
