@@ -149,6 +149,15 @@ public class CoreTests
         Assert.NotNull(GameObject.Find("QuickMessagePanel"));
         Engine.Run(1.1f);
         Assert.Null(GameObject.Find("QuickMessagePanel"));
+
+        var bar = GameObject.Find("InformationPanel").GetComponent<InformationPanel>();
+        Text barText = GameObject.Find("InformationText").GetComponent<Text>();
+        bar.SetPanelText("Mission complete");
+        bar.StartPanel();
+        Engine.Run(2.5f);
+        Assert.True(barText.enabled);
+        Engine.Run(6.5f);
+        Assert.False(barText.enabled);
     }
 
     [Fact]
