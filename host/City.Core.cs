@@ -25,6 +25,7 @@ public static partial class Scenes
             new AudioData { Loop = true }
         });
         audio.AddComponent<AudioSettings>();
+        new GameObject("AudioListener").AddComponent<AudioListener>().gameObject.AddComponent<AudioListenerController>();
 
         new GameObject("AnalyticGameTime").AddComponent<AnalyticGameTime>().LimitTimers = new[] { 60f, 300f, 600f, 1200f };
 
@@ -39,6 +40,12 @@ public static partial class Scenes
         CoreMessages(canvas);
         CorePauseMenu(canvas);
         CoreLoadingPanel();
+    }
+
+    // The city ambience, which listens to the player's vehicle: built after the player.
+    static partial void CityCoreAmbience()
+    {
+        new GameObject("EnvironmentSound").AddComponent<EnvironmentSoundComponent>().citySoundsClip = new AudioClip();
     }
 
     // The system message with its button, the quick message and the information bar.

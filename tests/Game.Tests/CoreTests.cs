@@ -91,6 +91,18 @@ public class CoreTests
     }
 
     [Fact]
+    public void TheAmbienceLoopsAndTheListenerFollowsThePlayer()
+    {
+        City.Start();
+        AudioSource ambience = GameObject.Find("AudioSource").GetComponent<AudioSource>();
+        Assert.True(ambience.isPlaying && ambience.loop);
+
+        Player.CurrentObjectPlayerControl.position = new Vector3(5f, 0f, 7f);
+        Engine.Step();
+        Assert.Equal(Player.CurrentObjectPlayerControl.position, GameObject.Find("AudioListener").transform.position);
+    }
+
+    [Fact]
     public void AShortSoundIsFreedAfterItsLifeTime()
     {
         City.Start();
@@ -140,9 +152,11 @@ public class CoreTests
         Engine.Step();
 
         Assert.True(GameController.Paused);
+        Assert.False(MobileJoystick.I.IsShow);
         Assert.Equal("No internet", GameObject.Find("MessageWithIconText").GetComponent<Text>().text);
         Program.Command("click MessageButton");
         Assert.False(GameController.Paused);
+        Assert.True(MobileJoystick.I.IsShow);
         Assert.Null(GameObject.Find("MessageForUser"));
 
         QuickMessageController.Instance.SetText("Hello", 1f);
