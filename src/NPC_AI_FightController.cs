@@ -7,10 +7,12 @@ using UnityEngine;
 public class NPC_AI_FightController
 {
     private const float PunchReach = 1.5f;
+    private const float ShootDistance = 10f;
 
     public Transform Target { get; private set; }
 
     private readonly NPC_HumanAI_Controller ctrl;
+    private float stoppingDistance;
 
     public NPC_AI_FightController(NPC_HumanAI_Controller controller)
     {
@@ -23,6 +25,8 @@ public class NPC_AI_FightController
         ImprovedAICharacterControl ai = ctrl.character.AI;
         ai.TypeMove = TypeLinearMove.Run;
         ai.HuntTarget = true;
+        stoppingDistance = ai.Agent.stoppingDistance;
+        ai.SetStoppingDistance(ctrl.haveWeapon ? ShootDistance : PunchReach - 0.5f);
         ai.SetTarget(target);
 
         if (ctrl.haveWeapon)
@@ -58,6 +62,7 @@ public class NPC_AI_FightController
         ImprovedAICharacterControl ai = ctrl.character.AI;
         ai.HuntTarget = false;
         ai.SetTarget(null);
+        ai.SetStoppingDistance(stoppingDistance);
         ai.TypeMove = TypeLinearMove.Walk;
         ctrl.character.CombatControl.InputData.Attack = 0;
         ctrl.character.CombatControl.Target = null;

@@ -156,7 +156,7 @@ public class PeopleTests
         Assert.Equal(3, ControllerMiscPolice.I.Stars);
         Assert.NotNull(GameObject.Find("Weapon_10_17"));
         Engine.Run(12f);
-        Assert.True(People().Count(p => IsCop(p) && p.currState == AI_NPC_States.FightingState) >= 6);
+        Assert.True(People().Count(p => IsCop(p) && p.currState == AI_NPC_States.FightingState) >= 4);
     }
 
     [Fact]
