@@ -1,4 +1,4 @@
-// Part I: the big map in the pause panel, the corner map, the icons on them and the districts.
+// Part I: the big map on the pause menu's map tab, the corner map, the icons on them and the districts.
 using GameMaps;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,7 +23,7 @@ public static partial class Scenes
         control.BigMap.MapCamera = Child("MapCamera", maps).AddComponent<Camera>();
         control.BigMap.MapCamera.transform.position = new Vector3(0f, 400f, 0f);
         control.BigMap.MapCamera.transform.eulerAngles = new Vector3(90f, 0f, 0f);
-        control.BigMap.View = Child("MapView", pausePanel.gameObject);
+        control.BigMap.View = Child("MapView", GameObject.Find("MapTabPanel"));
         MapIcon("WeaponShop", new Vector3(180f, 200f, -240f), control.BigMap);
         MapIcon("ClothShop", new Vector3(-320f, 200f, 150f), control.BigMap);
 

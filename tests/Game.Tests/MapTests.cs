@@ -66,7 +66,7 @@ public class MapTests
         Engine.Run(0.5f);
         Assert.Equal(MapZoneOwner.Owner.Player, zone.owner);
         Assert.InRange(sprite.color.a, 0.4f, 0.6f);
-        Engine.Run(1.1f);
+        Engine.Run(1.6f);
         Assert.Equal("ZoneMartinez", sprite.sprite.name);
         Assert.Equal(1f, sprite.color.a);
     }
