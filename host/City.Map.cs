@@ -28,6 +28,11 @@ public static partial class Scenes
         MapIcon("ClothShop", new Vector3(-320f, 200f, 150f), control.BigMap);
 
         control.MiniMap = Child("MiniMap", canvas).AddComponent<NewMiniMapController>();
+        GameObject.Find("MiniMapButton").AddComponent<Button>().onClick.AddListener(() => pausePanel.Active(true));
+
+        var player = GameObject.Find("Player").AddComponent<MappedObject>();
+        player.Sprite = new Sprite { name = "PlayerIcon" };
+        player.isAlwaysVisible = true;
 
         var follower = new GameObject("Icon");
         follower.AddComponent<SpriteRenderer>();

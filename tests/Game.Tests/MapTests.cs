@@ -83,6 +83,6 @@ public class MapTests
         Engine.Step();
 
         Assert.Equal(new Vector3(70f, height, 20f), camera.position);
-        Assert.Equal(new Vector3(90f, 40f, 0f), camera.eulerAngles);
+        Assert.True(camera.eulerAngles == new Vector3(90f, 40f, 0f));
     }
 }
