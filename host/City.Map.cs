@@ -8,12 +8,8 @@ public static partial class Scenes
     static partial void CityMap()
     {
         GameObject canvas = GameObject.Find("Canvas");
-        UIPausePanel pausePanel = Object.FindObjectOfType<UIPausePanel>();
-        if (pausePanel == null)
-        {
-            pausePanel = Child("PausePanel", canvas).AddComponent<UIPausePanel>();
-            Child("PauseCloseButton", pausePanel.gameObject).AddComponent<Button>().onClick.AddListener(() => pausePanel.Active(false));
-        }
+        UIPausePanel pausePanel = Object.FindObjectOfType<UIPausePanel>() ?? GameObject.Find("PauseMenu").AddComponent<UIPausePanel>();
+        Child("PauseCloseButton", pausePanel.gameObject).AddComponent<Button>().onClick.AddListener(() => pausePanel.Active(false));
 
         var maps = new GameObject("Maps");
         var control = maps.AddComponent<MapsControl>();
