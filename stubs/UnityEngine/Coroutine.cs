@@ -125,10 +125,20 @@ namespace UnityEngine
         public override bool keepWaiting => predicate();
     }
 
+    /// <summary>A scene load that takes a second of unscaled time; as in Unity, its progress
+    /// stops at 0.9 until the scene is switched.</summary>
     public class AsyncOperation : YieldInstruction
     {
+        internal const float Loaded = 0.9f;
+        readonly float startedAt;
+
+        internal AsyncOperation(float startedAt)
+        {
+            this.startedAt = startedAt;
+        }
+
         public bool isDone { get; internal set; }
 
-        public float progress => isDone ? 1f : 0f;
+        public float progress => isDone ? 1f : Mathf.Min(Loaded, (Time.unscaledTime - startedAt) * Loaded);
     }
 }

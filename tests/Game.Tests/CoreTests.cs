@@ -126,7 +126,11 @@ public class CoreTests
         Assert.True(loading.LoadPercent.enabled);
         Assert.Equal(3, PlayerPrefs.GetInt("PD.Gems"));
 
-        Engine.Step();
+        Engine.Run(0.5f);
+        Assert.NotEqual("0%", loading.LoadPercent.text);
+        Assert.True(loading.LoadSlider.value > 0f);
+
+        Engine.Run(0.6f);
         Assert.Null(GameObject.Find("Canvas").GetComponentInChildren<UIPanelLoading>());
         Assert.NotNull(GameController.Instance);
     }

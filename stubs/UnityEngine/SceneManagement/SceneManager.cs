@@ -1,5 +1,5 @@
-// Stands in for the Unity engine: scene loading. A load happens at the start of the next frame:
-// it destroys the loaded scene's objects, but those kept by DontDestroyOnLoad, then raises
+// Stands in for the Unity engine: scene loading. A load happens at the start of the next frame,
+// an asynchronous one once its second of loading has passed: it destroys the loaded scene's objects, but those kept by DontDestroyOnLoad, then raises
 // sceneLoaded, whose handlers (the host) create the new scene's objects.
 using UnityEngine.Events;
 
@@ -36,13 +36,13 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             pending = sceneBuildIndex;
-            operation = new AsyncOperation();
+            operation = new AsyncOperation(Time.unscaledTime);
             return operation;
         }
 
         internal static void LoadPending()
         {
-            if (pending < 0)
+            if (pending < 0 || (operation != null && operation.progress < AsyncOperation.Loaded))
             {
                 return;
             }
