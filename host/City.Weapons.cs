@@ -94,10 +94,14 @@ public static partial class Scenes
         target.AddComponent<CharacterEffectReceiver>();
         var body = Child("Body", target);
         body.tag = "AI";
-        body.transform.localPosition = new Vector3(0f, 1f, 0f);
-        body.AddComponent<CapsuleCollider>().height = 2f;
+        body.transform.localPosition = new Vector3(0f, 0.8f, 0f);
+        body.AddComponent<CapsuleCollider>().height = 1.2f;
         body.AddComponent<CharacterLimb>().Limb = TypeCharacterLimb.Body;
-        Child("AimPoint", target).transform.localPosition = new Vector3(0f, 1.2f, 0f);
+        var head = Child("Head", target);
+        head.transform.localPosition = new Vector3(0f, 1.7f, 0f);
+        head.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
+        head.AddComponent<CharacterLimb>().Limb = TypeCharacterLimb.Head;
+        Child("AimPoint", head).transform.localPosition = Vector3.zero;
         Child("Mesh", target).AddComponent<SkinnedMeshRenderer>();
         target.AddComponent<NPC_AI_Main>();
     }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The visible side of a fire arm: where it is held, where its shots leave from (TargetAim, else
-/// the arm itself), and its flash, sounds and skin as its Settings allow.
+/// the arm itself), and its flash, sounds and skin as its Settings allow. A TargetAim taken away
+/// (the scope gives it back as null) returns to the arm's own muzzle.
 /// </summary>
 public class ViewFireArm : MonoBehaviour, IViewFireArm
 {
@@ -14,10 +15,17 @@ public class ViewFireArm : MonoBehaviour, IViewFireArm
     [SerializeField] private AudioClip reloadClip;
     [SerializeField] private AudioClip emptyClip;
 
+    private Transform muzzle;
+
     public Transform TargetAim
     {
         get { return targetAim; }
-        set { targetAim = value; }
+        set { targetAim = value != null ? value : muzzle; }
+    }
+
+    void Awake()
+    {
+        muzzle = targetAim;
     }
 
     public ViewGunSettings Settings

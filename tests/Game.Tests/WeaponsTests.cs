@@ -86,12 +86,12 @@ public class WeaponsTests
         int hp = target.HP;
 
         // Two shots, half a second apart: the first leaves straight ahead before the target is
-        // locked, the second goes to the target.
+        // locked, the second goes to the target's aim point, its head, which takes double damage.
         Hold(GameObject.Find("AttackButton"), 0.6f);
 
         Assert.Equal(32, Weapons.GetAmmoInfo(WeaponsKinds.G_17).FullAmmo);
         Assert.Equal(15, Weapons.GetAmmoInfo(WeaponsKinds.G_17).CurCountAmmoInCage);
-        Assert.Equal(hp - 10, target.HP);
+        Assert.Equal(hp - 20, target.HP);
 
         Hold(UIGamePanel.I.ButtonsCharControl.transform.Find("ReloadButton").gameObject, 0f);
         Engine.Run(3.1f);
@@ -163,5 +163,9 @@ public class WeaponsTests
         Assert.Equal(SniperControlState.Off, sniper.State);
         Assert.True(sniper.MainCamera.enabled);
         Assert.Null(GameObject.Find("SniperPanel"));
+
+        // Out of the scope, the rifle shoots from its muzzle again, to the target's head.
+        Hold(GameObject.Find("AttackButton"), 0.6f);
+        Assert.False(GameObject.Find("ShootingTarget").GetComponent<Healther>().isLived);
     }
 }
