@@ -91,6 +91,18 @@ public class CoreTests
     }
 
     [Fact]
+    public void TheAmbienceLoopsAndTheListenerFollowsThePlayer()
+    {
+        City.Start();
+        AudioSource ambience = GameObject.Find("AudioSource").GetComponent<AudioSource>();
+        Assert.True(ambience.isPlaying && ambience.loop);
+
+        Player.CurrentObjectPlayerControl.position = new Vector3(5f, 0f, 7f);
+        Engine.Step();
+        Assert.Equal(Player.CurrentObjectPlayerControl.position, GameObject.Find("AudioListener").transform.position);
+    }
+
+    [Fact]
     public void AShortSoundIsFreedAfterItsLifeTime()
     {
         City.Start();
@@ -140,15 +152,26 @@ public class CoreTests
         Engine.Step();
 
         Assert.True(GameController.Paused);
+        Assert.False(MobileJoystick.I.IsShow);
         Assert.Equal("No internet", GameObject.Find("MessageWithIconText").GetComponent<Text>().text);
         Program.Command("click MessageButton");
         Assert.False(GameController.Paused);
+        Assert.True(MobileJoystick.I.IsShow);
         Assert.Null(GameObject.Find("MessageForUser"));
 
         QuickMessageController.Instance.SetText("Hello", 1f);
         Assert.NotNull(GameObject.Find("QuickMessagePanel"));
         Engine.Run(1.1f);
         Assert.Null(GameObject.Find("QuickMessagePanel"));
+
+        var bar = GameObject.Find("InformationPanel").GetComponent<InformationPanel>();
+        Text barText = GameObject.Find("InformationText").GetComponent<Text>();
+        bar.SetPanelText("Mission complete");
+        bar.StartPanel();
+        Engine.Run(2.5f);
+        Assert.True(barText.enabled);
+        Engine.Run(6.5f);
+        Assert.False(barText.enabled);
     }
 
     [Fact]
