@@ -65,7 +65,7 @@ public static partial class Scenes
         var panel = panelGo.AddComponent<UIGamePanel>();
         panel.AttackButton = attack;
         panel.MoveJoystick = joystick;
-        panel.ButtonsCharControl = Buttons(Child("ButtonsCharControl", panelGo), "AimButton", "JumpButton", "CrouchButton", "ReloadButton");
+        panel.ButtonsCharControl = Buttons(Child("ButtonsCharControl", panelGo), "AimButton", "JumpButton", "CrouchButton", "WeaponReloadButton");
         var common = Buttons(Child("ButtonsCommon", panelGo), "VehicleButton", "MiniMapButton");
         Set(panel, "ButtonsCommon", common);
         panel.CEB = GameObject.Find("VehicleButton").AddComponent<CarEnterButton>();

@@ -93,7 +93,7 @@ public class WeaponsTests
         Assert.Equal(15, Weapons.GetAmmoInfo(WeaponsKinds.G_17).CurCountAmmoInCage);
         Assert.Equal(hp - 20, target.HP);
 
-        Hold(UIGamePanel.I.ButtonsCharControl.transform.Find("ReloadButton").gameObject, 0f);
+        Hold(UIGamePanel.I.ButtonsCharControl.transform.Find("WeaponReloadButton").gameObject, 0f);
         Engine.Run(3.1f);
         Assert.Equal(17, Weapons.GetAmmoInfo(WeaponsKinds.G_17).CurCountAmmoInCage);
         Assert.Equal(32, Weapons.GetAmmoInfo(WeaponsKinds.G_17).FullAmmo);
