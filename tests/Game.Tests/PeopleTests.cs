@@ -144,7 +144,7 @@ public class PeopleTests
     public void KillsRaiseTheStarsAndThePoliceCome()
     {
         City.Start();
-        Player.Info.LifeControl.isInvulnerable = true;
+        Player.Info.LifeControl.Immortal = true;
         Engine.Run(3f);
         Hit(People().First(p => !IsCop(p)), 500);
         Assert.Equal(1, ControllerMiscPolice.I.Stars);
@@ -157,6 +157,7 @@ public class PeopleTests
         Assert.NotNull(GameObject.Find("Weapon_10_17"));
         Engine.Run(12f);
         Assert.True(People().Count(p => IsCop(p) && p.currState == AI_NPC_States.FightingState) >= 4);
+        Assert.True(Player.Info.LifeControl.HP < 100);
     }
 
     [Fact]
