@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -103,6 +104,31 @@ public class PeopleTests
         Engine.Run(3f);
         Assert.Equal(AI_NPC_States.FearState, driver.currState);
         Assert.Equal(AI_NPC_FreedomScenario.ScenarioLookAtTF, pushed.currFreedomTask);
+    }
+
+    [Fact]
+    public void ThePlayersShotsScareTownspeopleAndCountAsACrime()
+    {
+        City.Start();
+        Engine.Run(3f);
+        var witness = People().First(p => !IsCop(p));
+        witness.npc_main.npc_AI_Behavior = NPC_AI_MBehavior.Cowardly;
+        witness.transform.position = new Vector3(-15f, 0f, -15f);
+        PlayerController.I.ControlWeapon.AddWeaponAmmo(WeaponsKinds.G_17, 34);
+        Program.Command("click ChooseWeaponPISTOL");
+
+        var data = new PointerEventData(null);
+        var attack = GameObject.Find("AttackButton").GetComponent<IPointerDownHandler>();
+        for (int i = 0; i < 5; i++)
+        {
+            attack.OnPointerDown(data);
+            Engine.Step();
+            ((IPointerUpHandler)attack).OnPointerUp(data);
+            Engine.Step();
+        }
+
+        Assert.Equal(AI_NPC_States.FearState, witness.currState);
+        Assert.Equal(1, ControllerMiscPolice.I.Stars);
     }
 
     [Fact]
