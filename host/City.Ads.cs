@@ -12,7 +12,6 @@ public static partial class Scenes
     {
         var advertising = new GameObject("Advertising");
         advertising.AddComponent<AdGenerator>();
-        advertising.AddComponent<ControllerFocusApplication>();
 
         var soltazoAd = new GameObject("SOLTAZO_AD");
         soltazoAd.AddComponent<SOLTAZOEventsWrapper>();
@@ -31,7 +30,7 @@ public static partial class Scenes
         sprites.Money = new Sprite();
         sprites.Ammo = new Sprite();
 
-        GameObject canvas = GameObject.Find("Canvas") ?? new GameObject("Canvas");
+        GameObject canvas = GameObject.Find("Canvas");
 
         // One panel per kind of message; the offer panel has a view per offer.
         var messages = new GameObject("UserMessages");
@@ -90,9 +89,7 @@ public static partial class Scenes
         kits.ButtonObjects = new[] { GameObject.Find("KitHealth"), GameObject.Find("KitArmor") };
 
         // Gems: the label opens the gems panel of the pause menu; a pickup in the street.
-        GameObject pause = Child("PausePanel", canvas);
-        // Active at the load, as its Awake makes it the pause menu that others find.
-        var pausePanel = pause.AddComponent<UIPausePanel>();
+        var pausePanel = GameObject.Find("PauseMenu").AddComponent<UIPausePanel>();
         GameObject gemsPanel = Child("GemsPanel", canvas);
         pausePanel.GemsPanel = gemsPanel.AddComponent<UIGemsPanel>();
         pausePanel.GemsPanel.BackButton = Buttons(gemsPanel, "GemsBack");
