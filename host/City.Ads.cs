@@ -54,7 +54,7 @@ public static partial class Scenes
 
         // The bonus panel opens from the plus button; its slots follow the bonuses' order.
         var bonuses = new GameObject("Bonuses").AddComponent<BonusesController>();
-        bonuses.PlusButton = PressButtons(Child("BonusPlus", canvas), "BonusPlusButton");
+        bonuses.PlusButton = Buttons(Child("BonusPlus", canvas), "BonusPlusButton");
         GameObject bonusPanel = Child("BonusesPanel", canvas);
         var uiBonuses = bonusPanel.AddComponent<UIBonusesPanel>();
         bonuses.UIPanel = uiBonuses;
@@ -84,7 +84,7 @@ public static partial class Scenes
         // The health and armour kits.
         new GameObject("PackagesControl").AddComponent<PackagesControl>();
         var kits = Child("PackagePanel", canvas).AddComponent<UIPanelPackage>();
-        kits.Buttons = PressButtons(kits.gameObject, "KitHealth", "KitArmor");
+        kits.Buttons = Buttons(kits.gameObject, "KitHealth", "KitArmor");
         kits.Texts = new[] { Child("KitHealthCount", kits.gameObject).AddComponent<Text>(), Child("KitArmorCount", kits.gameObject).AddComponent<Text>() };
         kits.ButtonObjects = new[] { GameObject.Find("KitHealth"), GameObject.Find("KitArmor") };
 
@@ -92,12 +92,12 @@ public static partial class Scenes
         var pausePanel = GameObject.Find("PauseMenu").AddComponent<UIPausePanel>();
         GameObject gemsPanel = Child("GemsPanel", canvas);
         pausePanel.GemsPanel = gemsPanel.AddComponent<UIGemsPanel>();
-        pausePanel.GemsPanel.BackButton = PressButtons(gemsPanel, "GemsBack");
+        pausePanel.GemsPanel.BackButton = Buttons(gemsPanel, "GemsBack");
         pausePanel.GemsPanel.Gems = Child("GemsCount", gemsPanel).AddComponent<Text>();
         gemsPanel.SetActive(false);
         var gemsLabel = Child("GemsLabel", canvas);
         gemsLabel.AddComponent<UIGemsLabel>().Label = gemsLabel.AddComponent<Text>();
-        gemsLabel.GetComponent<UIGemsLabel>().GemsButton = PressButtons(gemsLabel, "GemsLabelButton");
+        gemsLabel.GetComponent<UIGemsLabel>().GemsButton = Buttons(gemsLabel, "GemsLabelButton");
         var gems = new GameObject("GemsCash");
         gems.transform.position = new Vector3(5f, 0f, 5f);
         gems.AddComponent<BoxCollider>();
@@ -121,7 +121,7 @@ public static partial class Scenes
         Set(panel, "MainMesageOnly", Child(name + "MessageOnly", go).AddComponent<Text>());
         Set(panel, "CancelMessage", Child(name + "CancelText", go).AddComponent<Text>());
         Set(panel, "AcceptMesssage", Child(name + "AcceptText", go).AddComponent<Text>());
-        Set(panel, "Buttons", PressButtons(go, name + "Cancel", name + "Accept"));
+        Set(panel, "Buttons", Buttons(go, name + "Cancel", name + "Accept"));
         Set(panel, "Green", new Color(0f, 1f, 0f, 1f));
         Set(panel, "Gray", new Color(0.5f, 0.5f, 0.5f, 1f));
         go.SetActive(false);
@@ -133,7 +133,7 @@ public static partial class Scenes
         GameObject go = Child("OfferPanel", canvas);
         var panel = go.AddComponent<UIUserOfferMessage>();
         panel.TypeMessage = TypeUserMessage.Offer;
-        UIPointerDownUpElements buttons = PressButtons(go, "OfferCancel", "OfferAccept");
+        UIPointerDownUpElements buttons = Buttons(go, "OfferCancel", "OfferAccept");
         TypeOffer[] types = { TypeOffer.RemoveCrimeLevel, TypeOffer.RepairCar, TypeOffer.RepairTank, TypeOffer.GetTank };
         Type containerType = typeof(UIUserOfferMessage).GetNestedType("OfferContainer", BindingFlags.NonPublic);
         Array containers = Array.CreateInstance(containerType, types.Length);
@@ -151,19 +151,6 @@ public static partial class Scenes
         Set(panel, "Offers", containers);
         go.SetActive(false);
         return panel;
-    }
-
-    // A set of press buttons with ids 0, 1 ... in the order of the names, each a child of parent.
-    static UIPointerDownUpElements PressButtons(GameObject parent, params string[] names)
-    {
-        var set = parent.AddComponent<UIPointerDownUpElements>();
-        var elements = new UIPointerDownUpElements.Element[names.Length];
-        for (int i = 0; i < names.Length; i++)
-        {
-            elements[i] = new UIPointerDownUpElements.Element { ID = i, Visual = Child(names[i], parent).AddComponent<Image>() };
-        }
-        Set(set, "Elements", elements);
-        return set;
     }
 
     static Array AdChoices(params (TaskDefStates state, PriorityADForTaskStates.TypeAD priority)[] choices)
