@@ -5,6 +5,23 @@ using Xunit;
 public class MessagesTests
 {
     [Fact]
+    public void APlayerWhoDiesContinuesFreeAfterAnAd()
+    {
+        City.Start();
+        PlayerController.I.ControlCurrency.Money = 500;
+        Player.Info.LifeControl.SetDamage(150, true, null);
+        Engine.Run(5f);
+        Assert.False(Player.Info.LifeControl.isLived);
+
+        Program.Command("click DialogAccept");
+        Engine.Run(3f);
+
+        Assert.True(Player.Info.LifeControl.isLived);
+        Assert.Equal(500, PlayerController.I.ControlCurrency.Money);
+        Assert.Null(GameObject.Find("DialogPanel"));
+    }
+
+    [Fact]
     public void TheContinueDialogRunsTheTappedChoiceAndANewOneAbandonsTheOld()
     {
         City.Start();
