@@ -804,6 +804,7 @@ public static class StaticMissionData
     {
         TextAsset ta = Resources.Load<TextAsset>(MainMissionTreePath);
         MainTreeMissions = JsonUtility.FromJson<TableTreeMission>(ta.text);
+        CurrentMission = new MissionInfo[0];
     }
 
     public static GameObject Get(string path)

@@ -1,0 +1,65 @@
+using PrilaVan;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class TutorialTests
+{
+    static bool Live(string name)
+    {
+        return GameObject.Find(name).GetComponent<Button>().enabled;
+    }
+
+    [Fact]
+    public void APlayerDeathWithTheStoryControllerRegisteredGoesOnToTheRespawn()
+    {
+        City.Start();
+        Assert.NotNull(ControllerGlobalMission.I);
+        WalkLifeController.I.IClickedRestart = true;
+        Player.Info.LifeControl.SetDamage(150, true, null);
+        Engine.Run(5f);
+        Assert.True(Player.Info.LifeControl.isLived);
+    }
+
+    [Fact]
+    public void TheSplashHintPausesTheGameAndTheBackgroundClosesItAfterADelay()
+    {
+        City.Start();
+        SplashTutorial.I.SetOnTutorial(SplashTutorialType.NotClick);
+        Assert.True(GameController.Paused);
+        Assert.NotNull(GameObject.Find("SplashNotClick"));
+        Program.Command("click SplashBackground");
+        Assert.True(GameController.Paused);
+
+        Engine.Run(1.6f);
+        Program.Command("click SplashBackground");
+        Assert.False(GameController.Paused);
+        Assert.Null(GameObject.Find("SplashOverlay"));
+    }
+
+    [Fact]
+    public void TheRifleShopTutorialLeavesOnlyTheLitButtonLiveAndEachClickAdvances()
+    {
+        City.Start();
+        WeaponShopEnabler.I.SetAvailableCategory(WeaponsSubTypes.RIFLE);
+        PlayerController.I.ControlCurrency.Money += 3000;
+        KostylForTutorial.I.StartWeaponRifleTutor();
+        Engine.Step();
+        GameObject.Find("WeaponShopDoor").SendMessage("OnTriggerEnter", GameObject.Find("Player").GetComponent<Collider>());
+        Program.Command("click EnterHouseApply");
+        Assert.True(Live("WeaponShopCategory3"));
+        Assert.False(Live("WeaponShopBuy"));
+        Assert.False(Live("WeaponShopBack"));
+
+        Program.Command("click WeaponShopBack");
+        Assert.NotNull(GameObject.Find("WeaponShopUI"));
+        Program.Command("click WeaponShopCategory3");
+        Assert.True(Live("WeaponShopBuy"));
+        Assert.False(Live("WeaponShopCategory3"));
+        Program.Command("click WeaponShopBuy");
+        Assert.True(Live("WeaponShopBack"));
+        Program.Command("click WeaponShopBack");
+        Assert.Null(GameObject.Find("WeaponShopUI"));
+        Assert.True(GameObject.Find("Canvas").transform.Find("WeaponShopUI/WeaponShopBuy").GetComponent<Button>().enabled);
+    }
+}
