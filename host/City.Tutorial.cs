@@ -16,6 +16,88 @@ public static partial class Scenes
 
         SplashScreen(canvas);
         ShopTutorials(canvas);
+        Hallway(canvas);
+    }
+
+    // The hallway shoot-out: two lines of cover points, each held by two gunmen; the player's cover
+    // controller (off while the hallway is not played: it answers the attack button) and the run
+    // between the points; the targeters' layers and the blood pool. The hallway is off until it is
+    // played: its gunmen and cover controller answer the player's weapons and buttons.
+    static void Hallway(GameObject canvas)
+    {
+        GameObject layers = Child("ImageViewer", canvas);
+        layers.AddComponent<ImageViewer>().Places = new[] { Child("ImageLayer0", layers), Child("ImageLayer1", layers) };
+        var marker = new GameObject("TargetMarkerNew");
+        marker.AddComponent<RectTransform>();
+        marker.AddComponent<Image>();
+        marker.AddComponent<NewTargeter>();
+        Resources.Register("UI/TargetMarkerNew", marker);
+        var pool = new GameObject("BulletHitPool").AddComponent<BulletHitPoolController>();
+        var blood = new GameObject("HallwayBlood");
+        blood.AddComponent<ParticleSystem>();
+        Set(pool, "m_BloodPrefab", blood);
+        Set(pool, "m_HitPrefab", new GameObject("HallwayHit"));
+
+        var hallway = Child("Hallway", new GameObject("HallwayScene"));
+        hallway.SetActive(false);
+        hallway.transform.position = new Vector3(0f, 0f, -200f);
+        var mission = hallway.AddComponent<HallwayMission>();
+        mission.Lines = new NewCoverLine[2];
+        CoverPoint previous = null;
+        for (int line = 0; line < 2; line++)
+        {
+            mission.Lines[line] = new NewCoverLine { LinePoints = new CoverPoint[2], EnemiesInLine = new EnemyHallway[2] };
+            for (int i = 0; i < 2; i++)
+            {
+                var point = Child("CoverPoint" + line + i, hallway).AddComponent<CoverPoint>();
+                point.transform.position = hallway.transform.position + new Vector3(i * 4f, 0f, line * 8f);
+                point.type = i == 0 ? CoverType.TALL_L : CoverType.TALL_R;
+                GameObject highlight = Child("CoverHighlight" + line + i, point.gameObject);
+                highlight.SetActive(false);
+                Set(point, "m_Highlight", highlight);
+                if (previous != null)
+                {
+                    point.LeftNode = previous;
+                    previous.RightNode = point;
+                    point.CanReturnToParentNode = true;
+                }
+                previous = point;
+                mission.Lines[line].LinePoints[i] = point;
+
+                var enemyPoint = Child("EnemyCover" + line + i, hallway).AddComponent<CoverPoint>();
+                enemyPoint.transform.position = point.transform.position + new Vector3(0f, 0f, 12f);
+                enemyPoint.type = point.type;
+                Set(enemyPoint, "m_IsFreePoint", false);
+                GameObject enemyHighlight = Child("EnemyCoverHighlight" + line + i, enemyPoint.gameObject);
+                enemyHighlight.SetActive(false);
+                Set(enemyPoint, "m_Highlight", enemyHighlight);
+                mission.Lines[line].EnemiesInLine[i] = HallwayEnemy("HallwayEnemy" + line + i, hallway, enemyPoint, line * 2 + i);
+            }
+        }
+        mission.StartPoint = mission.Lines[0].LinePoints[0];
+
+        GameObject characterGo = Child("HallwayCharacter", hallway);
+        characterGo.SetActive(false);
+        var character = characterGo.AddComponent<MainCharacterHallwayController>();
+        var cover = hallway.AddComponent<NewCoverSystem>();
+        Set(cover, "m_Mission", mission);
+        Set(cover, "m_Character", character);
+    }
+
+    static EnemyHallway HallwayEnemy(string name, GameObject hallway, CoverPoint cover, int id)
+    {
+        GameObject root = Child(name, hallway);
+        root.transform.position = cover.transform.position;
+        GameObject model = Child(name + "Model", root);
+        model.AddComponent<Animator>();
+        model.AddComponent<CapsuleCollider>();
+        model.AddComponent<Healther>();
+        model.AddComponent<EnemyHallwayAnimator>();
+        var enemy = root.AddComponent<EnemyHallway>();
+        enemy.ID = id;
+        enemy.coverPoint = cover;
+        enemy.targetPos = Child(name + "Aim", model);
+        return enemy;
     }
 
     // The hint overlay: its hand and fingers, the background that closes it, the car-seat and

@@ -62,4 +62,30 @@ public class TutorialTests
         Assert.Null(GameObject.Find("WeaponShopUI"));
         Assert.True(GameObject.Find("Canvas").transform.Find("WeaponShopUI/WeaponShopBuy").GetComponent<Button>().enabled);
     }
+
+    [Fact]
+    public void TheHallwayShootOutClearsLineAfterLineToItsEnd()
+    {
+        City.Start();
+        GameObject.Find("HallwayScene").transform.Find("Hallway").gameObject.SetActive(true);
+        var hallway = GameObject.Find("Hallway").GetComponent<HallwayMission>();
+        bool complete = false;
+        hallway.MissionCompleteEvent += () => complete = true;
+        hallway.ActivateMobsAndLines();
+        Engine.Run(1f);
+
+        foreach (NewCoverLine line in hallway.Lines)
+        {
+            foreach (EnemyHallway enemy in line.EnemiesInLine)
+            {
+                enemy.selfHealther.SetDamage(200, true, null);
+            }
+            Assert.True(line.isFreeLine);
+            Engine.Run(1.5f);
+        }
+        Assert.True(complete);
+        Assert.Equal(HallwayMissionState.COMPLETE, hallway.MissionState);
+        Assert.Null(GameObject.Find("HallwayEnemy00"));
+        Assert.Equal(13, hallway.Lines[1].EnemiesInLine[1].gameObject.layer);
+    }
 }
