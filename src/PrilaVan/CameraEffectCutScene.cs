@@ -259,7 +259,7 @@ namespace PrilaVan
                              m_CameraTF.rotation = Quaternion.Slerp(m_CameraTF.rotation,
                     curPoint.Target == null
                         ? curPoint.Position.rotation
-                        : Quaternion.LookRotation(moveTik - curPoint.Target.position, m_CameraTF.up), tik);
+                        : Quaternion.LookRotation(curPoint.Target.position - moveTik, m_CameraTF.up), tik);
             }
             // The point ends once the timer reaches Commit. With Commit at zero or less, the
             // camera does not move and the point ends on the first frame.

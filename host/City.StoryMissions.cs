@@ -1,0 +1,141 @@
+// Part K of the city: the story missions. The mission controller, the dialog panel, the tooltip,
+// the checkpoint arrows, the cut-scene camera, the analytics of the story, and the story chain
+// with its sub-missions (prefabs under Missions/Story/) and their waypoint steps.
+using System.Collections.Generic;
+using PrilaVan;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static partial void CityStoryMissions()
+    {
+        GameObject canvas = GameObject.Find("Canvas");
+
+        // The mission controller and the checkpoint arrows are shared with the side missions,
+        // whichever part builds them first.
+        var keeper = GameObject.Find("MiniKostilMissionController") ?? new GameObject("MiniKostilMissionController");
+        if (keeper.GetComponent<MiniKostilMissionController>() == null)
+        {
+            keeper.AddComponent<MiniKostilMissionController>().MissionUI = Object.FindObjectOfType<ControllerMissionUI>();
+        }
+        new GameObject("M5_Analytic").AddComponent<M5_Analytic>();
+        new GameObject("WreckedVehiclesController").AddComponent<WreckedVehiclesController>();
+
+        var dialog = Child("DialogViewer", canvas);
+        var dialogPanel = Child("DialogPanel", dialog);
+        var viewer = dialog.AddComponent<DialogViewer>();
+        Set(viewer, "Panel", dialogPanel);
+        Set(viewer, "NameText", Child("DialogName", dialogPanel).AddComponent<Text>());
+        Set(viewer, "DialogText", Child("DialogText", dialogPanel).AddComponent<Text>());
+        Child("DialogNext", dialogPanel).AddComponent<Button>().onClick.AddListener(viewer.Next);
+
+        var tooltip = Child("MissionTooltip", canvas);
+        tooltip.AddComponent<Text>();
+        tooltip.AddComponent<MissionTooltip>();
+
+        if (Object.FindObjectOfType<CheckPointArrow>() == null)
+        {
+            var arrow = new GameObject("CheckPointArrow");
+            arrow.AddComponent<RectTransform>();
+            Resources.Register("UI/CheckPointArrow", arrow);
+            var arrows = Child("CheckPointArrows", canvas);
+            Set(arrows.AddComponent<MiniPullCheckArrow>(), "ParentArrows", arrows.AddComponent<RectTransform>());
+            var checkPoints = arrows.AddComponent<CheckPointArrow>();
+            Set(checkPoints, "pool", arrows.GetComponent<MiniPullCheckArrow>());
+            Set(checkPoints, "cam", Camera.main);
+        }
+
+        var cutSceneCamera = new GameObject("CutSceneCamera");
+        cutSceneCamera.AddComponent<Camera>();
+        cutSceneCamera.AddComponent<CutSceneCamera>();
+
+        StoryChain();
+    }
+
+    // The story chain: get on the roof (GoToHouseMission), then, after a cut-scene over the
+    // meeting place, meet Zed and go to the hideout (Mission1_3).
+    static void StoryChain()
+    {
+        var chain = new GameObject("StoryMission");
+        chain.SetActive(false);
+        var spawner = chain.AddComponent<WholeMissionControllerSpawner>();
+
+        var meet = SubMission<Mission1_3>(new Vector3(40f, 0f, 30f));
+        var meetPoint = Waypoint<Destination>(meet.Mission, "MeetZed", new Vector3(20f, 0f, 0f));
+        Set(meetPoint, "m_Radius", 3f);
+        meet.Before = CutScene(meet.gameObject, "MeetZedCutScene", meetPoint.transform);
+        Set(Waypoint<Destination>(meet.Mission, "Hideout", new Vector3(20f, 0f, 30f)), "m_Radius", 3f);
+
+        var house = SubMission<GoToHouseMission>(new Vector3(10f, 0f, 10f));
+        var goToHouse = (GoToHouseMission)house.Mission;
+        var portal = Waypoint<Destination>(goToHouse, "RoofPortal", new Vector3(40f, 0f, 30f));
+        Set(portal, "m_Radius", 3f);
+        portal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        Set(goToHouse, "gotoInTrigger", portal.gameObject.AddComponent<TriggerZone>());
+        var roof = Waypoint<Trigger>(goToHouse, "OnRoof", new Vector3(40f, 20f, 30f));
+        roof.m_Condition.Target = goToHouse.gameObject;
+        roof.m_Condition.Script = typeof(GoToHouseMission).FullName;
+        roof.m_Condition.Event = "CheckGotoInTrigger";
+        Set(goToHouse, "targetTeleport", roof.transform);
+        Set(goToHouse, "looooooooook", Child("RoofView", house.gameObject).transform);
+
+        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(house), Prefab(meet) });
+        chain.SetActive(true);
+    }
+
+    // A sub-mission with its respawn point and its mission, which waits inactive for its turn.
+    static SubMission SubMission<T>(Vector3 respawn) where T : IMission
+    {
+        var sub = new GameObject("SubMission" + typeof(T).Name).AddComponent<SubMission>();
+        sub.MissionRespawnPoint = Child("RespawnPoint", sub.gameObject).transform;
+        sub.MissionRespawnPoint.position = respawn;
+        var mission = Child(typeof(T).Name, sub.gameObject);
+        mission.SetActive(false);
+        sub.Mission = mission.AddComponent<T>();
+        return sub;
+    }
+
+    static SubMission Prefab(SubMission sub)
+    {
+        Resources.Register("Missions/Story/" + sub.name, sub.gameObject);
+        return sub;
+    }
+
+    // A step of the mission, checked every half second.
+    static T Waypoint<T>(IMission mission, string name, Vector3 position) where T : SimpleWaypoint
+    {
+        var step = Child(name, mission.gameObject);
+        step.transform.position = position;
+        var waypoint = step.AddComponent<T>();
+        waypoint.m_Condition = new FuncEvent();
+        waypoint.m_ConditionFailed = new FuncEvent();
+        waypoint.m_OnActivation = new UnityEvent();
+        waypoint.m_OnDeactivation = new UnityEvent();
+        Set(waypoint, "m_Timer", 0.5f);
+        var tasks = (List<SimpleWaypoint>)typeof(IMission).GetField("m_Tasks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(mission);
+        if (tasks == null)
+        {
+            tasks = new List<SimpleWaypoint>();
+            Set(mission, "m_Tasks", tasks);
+        }
+        tasks.Add(waypoint);
+        return waypoint;
+    }
+
+    // A cut-scene that looks at the target from above for two seconds.
+    static CameraEffectCutScene CutScene(GameObject parent, string name, Transform target)
+    {
+        var go = Child(name, parent);
+        go.SetActive(false);
+        var view = Child("View", go).transform;
+        view.position = target.position + new Vector3(0f, 10f, -10f);
+        var cutScene = go.AddComponent<CameraEffectCutScene>();
+        Set(cutScene, "m_ControlPoints", new List<CameraControlPoint>
+        {
+            new CameraControlPoint { Name = "Look", Position = view, Target = target, Commit = 2f, Precisely = true, OnEnd = new UnityEvent() }
+        });
+        return cutScene;
+    }
+}

@@ -1,0 +1,52 @@
+using PrilaVan;
+using UnityEngine;
+using Xunit;
+
+public class StoryMissionsTests
+{
+    static GameObject Find(string name)
+    {
+        return GameObject.Find(name);
+    }
+
+    [Fact]
+    public void TheRoofStepsAdvanceOnThePlayersMovesThenTheNextMissionOpensWithACutScene()
+    {
+        City.Start();
+        Engine.Step();
+        Assert.Equal("Get on the roof", MissionTooltip.Instance.GetMessage());
+
+        GameObject portal = Find("RoofPortal");
+        Player.Info.TF.position = portal.transform.position;
+        Engine.Run(1f);
+        portal.SendMessage("OnTriggerEnter", Player.Info.GO.GetComponent<Collider>());
+        Engine.Run(4.6f);
+
+        Assert.Equal(new Vector3(40f, 20f, 30f), Player.Info.TF.position);
+        Assert.Null(Find("SubMissionGoToHouseMission(Clone)"));
+        Assert.NotNull(Find("SubMissionMission1_3(Clone)"));
+        Assert.True(CutSceneCamera.I.gameObject.activeSelf);
+        Assert.False(UIGamePanel.I.gameObject.activeSelf);
+        Engine.Run(2f);
+        Assert.False(CutSceneCamera.I.gameObject.activeSelf);
+        Assert.True(UIGamePanel.I.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ADialogShowsItsLinesUntilTappedInTheChosenLanguage()
+    {
+        City.Start();
+        bool shown = false;
+        MissionsDialogs.PlayDialog(1, 1, () => shown = true, true);
+        Engine.Step();
+        Assert.True(DialogViewer.I.IsDialogShow);
+        Assert.StartsWith("Zed: ", Find("DialogText").GetComponent<UnityEngine.UI.Text>().text);
+
+        Engine.Run(10f);
+        Assert.True(DialogViewer.I.IsDialogShow);
+        Program.Command("click DialogNext");
+        Engine.Step();
+        Assert.False(DialogViewer.I.IsDialogShow);
+        Assert.True(shown);
+    }
+}
