@@ -54,7 +54,8 @@ public static partial class Scenes
         StoryChain();
     }
 
-    // The story chain: get on the roof (GoToHouseMission), then, after a cut-scene over the
+    // The story chain: buy a sniper rifle in the gun shop (GetRiffleMission), get on the roof
+    // (GoToHouseMission), then, after a cut-scene over the
     // meeting place, meet Zed and go to the hideout (Mission1_3).
     static void StoryChain()
     {
@@ -68,7 +69,7 @@ public static partial class Scenes
         meet.Before = CutScene(meet.gameObject, "MeetZedCutScene", meetPoint.transform);
         Set(Waypoint<Destination>(meet.Mission, "Hideout", new Vector3(20f, 0f, 30f)), "m_Radius", 3f);
 
-        var house = SubMission<GoToHouseMission>(new Vector3(10f, 0f, 10f));
+        var house = SubMission<GoToHouseMission>(new Vector3(40f, 0f, 20f));
         var goToHouse = (GoToHouseMission)house.Mission;
         var portal = Waypoint<Destination>(goToHouse, "RoofPortal", new Vector3(40f, 0f, 30f));
         Set(portal, "m_Radius", 3f);
@@ -81,7 +82,17 @@ public static partial class Scenes
         Set(goToHouse, "targetTeleport", roof.transform);
         Set(goToHouse, "looooooooook", Child("RoofView", house.gameObject).transform);
 
-        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(house), Prefab(meet) });
+        var rifle = SubMission<GetRiffleMission>(new Vector3(10f, 0f, 10f));
+        var shop = Waypoint<Destination>(rifle.Mission, "GunShop", new Vector3(40f, 0f, 20f));
+        Set(shop, "m_Radius", 3f);
+        // Reaching the shop opens its sniper rifles, which are locked until then.
+        shop.m_OnActivation.AddListener(() => WeaponShopEnabler.I.SetAvailableCategory(WeaponsSubTypes.SNIPER));
+        var bought = Waypoint<Trigger>(rifle.Mission, "SniperRifleBought", new Vector3(40f, 0f, 20f));
+        bought.m_Condition.Target = rifle.Mission.gameObject;
+        bought.m_Condition.Script = typeof(GetRiffleMission).FullName;
+        bought.m_Condition.Event = "CheckBuyWeapon";
+
+        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet) });
         chain.SetActive(true);
     }
 

@@ -21,11 +21,10 @@ namespace PrilaVan
         void Start()
         {
             IsMissionEnd = true;
-            StartMission();
-
             // When the ammo check passes, the shop event is never subscribed, so no purchase is
             // needed.
             buyWeapon = CharacterHelper.CheckAmmoMoreThan(WeaponsSubTypes.SNIPER, 50);
+            StartMission();
 
             if (!buyWeapon)
                 ShopWeapon.BuyEvent += InnerBuyWeapon;

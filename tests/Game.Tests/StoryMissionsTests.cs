@@ -9,10 +9,42 @@ public class StoryMissionsTests
         return GameObject.Find(name);
     }
 
+    // The player walks to the gun shop, goes in and buys the first sniper rifle.
+    static void BuySniperRifle()
+    {
+        GameObject door = Find("WeaponShopDoor");
+        Player.Info.TF.position = door.transform.position;
+        Engine.Run(1f);
+        door.SendMessage("OnTriggerEnter", Player.Info.GO.GetComponent<Collider>());
+        Engine.Step();
+        Program.Command("click EnterHouseApply");
+        Engine.Step();
+        PlayerController.I.ControlCurrency.Money = 100000;
+        Program.Command("click WeaponShopCategory4");
+        Program.Command("click WeaponShopBuy");
+        Program.Command("click WeaponShopBack");
+        Engine.Run(1f);
+    }
+
+    [Fact]
+    public void TheFirstStoryMissionAsksForASniperRifleAndEndsWhenOneIsBought()
+    {
+        City.Start();
+        Engine.Step();
+        Assert.Equal("Buy Sniper Riffle!", MissionTooltip.Instance.GetMessage());
+        Assert.NotNull(Find("GunShop"));
+
+        BuySniperRifle();
+
+        Assert.Null(Find("SubMissionGetRiffleMission(Clone)"));
+        Assert.NotNull(Find("SubMissionGoToHouseMission(Clone)"));
+    }
+
     [Fact]
     public void TheRoofStepsAdvanceOnThePlayersMovesThenTheNextMissionOpensWithACutScene()
     {
         City.Start();
+        BuySniperRifle();
         Engine.Step();
         Assert.Equal("Get on the roof", MissionTooltip.Instance.GetMessage());
 
