@@ -23,13 +23,13 @@ public static partial class Scenes
         new GameObject("M5_Analytic").AddComponent<M5_Analytic>();
         new GameObject("WreckedVehiclesController").AddComponent<WreckedVehiclesController>();
 
-        var dialog = Child("DialogViewer", canvas);
-        var dialogPanel = Child("DialogPanel", dialog);
+        var dialog = Child("StoryDialogViewer", canvas);
+        var dialogPanel = Child("StoryDialogPanel", dialog);
         var viewer = dialog.AddComponent<DialogViewer>();
         Set(viewer, "Panel", dialogPanel);
-        Set(viewer, "NameText", Child("DialogName", dialogPanel).AddComponent<Text>());
-        Set(viewer, "DialogText", Child("DialogText", dialogPanel).AddComponent<Text>());
-        Child("DialogNext", dialogPanel).AddComponent<Button>().onClick.AddListener(viewer.Next);
+        Set(viewer, "NameText", Child("StoryDialogName", dialogPanel).AddComponent<Text>());
+        Set(viewer, "DialogText", Child("StoryDialogText", dialogPanel).AddComponent<Text>());
+        Child("StoryDialogNext", dialogPanel).AddComponent<Button>().onClick.AddListener(viewer.Next);
 
         var tooltip = Child("MissionTooltip", canvas);
         tooltip.AddComponent<Text>();

@@ -72,13 +72,30 @@ public class StoryMissionsTests
         MissionsDialogs.PlayDialog(1, 1, () => shown = true, true);
         Engine.Step();
         Assert.True(DialogViewer.I.IsDialogShow);
-        Assert.StartsWith("Zed: ", Find("DialogText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.StartsWith("Zed: ", Find("StoryDialogText").GetComponent<UnityEngine.UI.Text>().text);
 
         Engine.Run(10f);
         Assert.True(DialogViewer.I.IsDialogShow);
-        Program.Command("click DialogNext");
+        Program.Command("click StoryDialogNext");
         Engine.Step();
         Assert.False(DialogViewer.I.IsDialogShow);
         Assert.True(shown);
+    }
+}
+
+public class StoryMissionFailTests
+{
+    [Fact]
+    public void AMissionFailedByDeathOffersTheRestart()
+    {
+        City.Start();
+        Engine.Step();
+        Player.Info.LifeControl.SetDamage(150, true, null);
+        Engine.Run(3f);
+
+        Assert.Equal("", MissionTooltip.Instance.GetMessage());
+        Assert.Null(GameObject.Find("SubMissionGetRiffleMission(Clone)/GetRiffleMission"));
+        Assert.NotNull(GameObject.Find("DialogPanel"));
+        Assert.True(WalkLifeController.I.IClickedRestart);
     }
 }
