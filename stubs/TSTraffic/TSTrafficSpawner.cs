@@ -1,5 +1,6 @@
 // Stands in for the TS Traffic System asset: the traffic spawner. It keeps one car of its traffic
-// at each spawn point; a car that is gone or dead is replaced while the spawner is on.
+// at each spawn point; a car that is gone or dead is replaced while the spawner is on. The spawn
+// points make a round that the cars drive, each from its point to the next.
 using UnityEngine;
 
 public class TSTrafficSpawner : MonoBehaviour
@@ -10,11 +11,30 @@ public class TSTrafficSpawner : MonoBehaviour
     public Transform[] SpawnPoints = new Transform[0];
 
     private GameObject[] cars;
+    private Round round;
+
+    private class Round : ITrafficPath
+    {
+        internal Transform[] Points;
+
+        public int PointsCount { get { return Points.Length; } }
+
+        public Vector3 PointPosition(int index)
+        {
+            return Points[index].position;
+        }
+
+        public float PointMaxSpeed(int index)
+        {
+            return 0;
+        }
+    }
 
     private void Awake()
     {
         I = this;
         cars = new GameObject[SpawnPoints.Length];
+        round = new Round { Points = SpawnPoints };
     }
 
     private void Update()
@@ -32,6 +52,9 @@ public class TSTrafficSpawner : MonoBehaviour
                     Destroy(cars[i]);
                 }
                 cars[i] = Instantiate(TrafficCars[Random.Range(0, TrafficCars.Length)], SpawnPoints[i].position, SpawnPoints[i].rotation);
+                TSTrafficAI ai = cars[i].GetComponent<TSTrafficAI>();
+                ai.SetPath(round);
+                ai.SetCurrentWPPointNum((i + 1) % SpawnPoints.Length);
             }
         }
     }
