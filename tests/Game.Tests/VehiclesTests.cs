@@ -24,6 +24,7 @@ public class VehiclesTests
         Assert.False(tank.AI.enabled);
         var bike = (MotoInfo)VehiclesMiscStaticData.CreateVehicle((int)CategoryVehicle.MOTORCYCLE, 2, Vector3.zero, Quaternion.identity);
         Assert.Equal(CategoryVehicle.MOTORCYCLE, bike.VehicleType);
+        Assert.True(VehiclesMiscStaticData.CreateRandomVehicle((int)CategoryVehicle.CAR) is CarInfo);
     }
 
     [Fact]
