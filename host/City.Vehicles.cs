@@ -1,6 +1,6 @@
 // The city's vehicles: the car and bike prefabs that the catalogue instantiates (game, wrecked),
 // the vehicles' visual effects, the traffic spawner with its points, a car parked beside the
-// player, the enter button, the car's HP bar and the bike animation sets.
+// player, the car's HP bar and the bike animation sets.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
@@ -34,6 +34,14 @@ public static partial class Scenes
         MotoAnimationClips.I = clips;
 
         VehiclesTraffic();
+
+        // A car parked beside the player, free to take.
+        var parked = Object.Instantiate(StaticDataObjects.Cars.GetPrefab(0, (int)PrefabTypeVehicle.Game), new Vector3(2.5f, 0f, 0f), Quaternion.identity);
+        parked.name = "ParkedCar";
+        parked.GetComponent<TSTrafficAI>().enabled = false;
+
+        var hpBar = Child("CarHPBar", GameObject.Find("Canvas"));
+        Set(hpBar.AddComponent<CarHPBar>(), "carHPSlider", Child("CarHPSlider", hpBar).AddComponent<Slider>());
     }
 
     // A vehicle of the catalogue: its info, seats and entrances, life, controller, traffic AI,

@@ -26,9 +26,13 @@ public class CarDetails : VehicleDetails
         return true;
     }
 
+    /// <summary>
+    /// The passenger shows up at its seat's entrance, facing the car's way, and looks for a
+    /// vehicle again.
+    /// </summary>
     protected override void Out(CharacterInfo pass, int seat, MotoVisualRemove mvr)
     {
-        pass.TF.position = ExitPoint(seat);
         landing.PassengersOut(pass, vehicle);
+        pass.GetCarControl.VehicleForceOut(ExitPoint(seat), Quaternion.Euler(0f, vehicle.TF.eulerAngles.y, 0f));
     }
 }

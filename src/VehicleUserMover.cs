@@ -2,7 +2,8 @@ using System;
 
 /// <summary>
 /// The player's side of getting in and out of vehicles: the enter button, the vehicle icon and
-/// the events of the player's seating. The player always takes the driver's seat and drives.
+/// the events of the player's seating. The player always takes the driver's seat and drives, with
+/// the car's HP bar shown.
 /// </summary>
 public class VehicleUserMover
 {
@@ -19,6 +20,7 @@ public class VehicleUserMover
         character.GetCarControl.InVehicle += OnInVehicle;
         character.GetCarControl.OutVehicle += OnOutVehicle;
         UserInterfaceCallback.ClickButtonVeh += OnClickButtonVeh;
+        DetectVehicle(true);
     }
 
     public VehicleInfo GetVehicle()
@@ -61,7 +63,7 @@ public class VehicleUserMover
     }
 
     /// <summary>
-    /// Turns the search for a vehicle nearby on or off.
+    /// Turns the search for a vehicle nearby on or off; it is on from the start.
     /// </summary>
     public void DetectVehicle(bool state)
     {
@@ -113,6 +115,11 @@ public class VehicleUserMover
         if (ground != null && ground.linkToController != null)
         {
             ground.linkToController.UserControl = true;
+            ground.AI.enabled = false;
+        }
+        if (CarHPBar.Instance != null)
+        {
+            CarHPBar.Instance.WatchCar(veh.GO);
         }
         VehicleIconSetActive(true);
         if (InVeh != null)

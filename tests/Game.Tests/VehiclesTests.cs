@@ -1,5 +1,7 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class VehiclesTests
@@ -7,6 +9,16 @@ public class VehiclesTests
     static CarInfo NewCar(int id, Vector3 pos)
     {
         return (CarInfo)VehiclesMiscStaticData.CreateVehicle((int)CategoryVehicle.CAR, id, pos, Quaternion.identity);
+    }
+
+    // The player takes the car parked beside it with the enter button.
+    static CarInfo GetInParkedCar()
+    {
+        City.Start();
+        Engine.Run(1f);
+        Program.Command("click VehicleButton");
+        Engine.Run(1f);
+        return (CarInfo)Player.Info.GetCarControl.GetCurrentVehicle();
     }
 
     [Fact]
@@ -28,24 +40,62 @@ public class VehiclesTests
     }
 
     [Fact]
-    public void ADamagedCarBurnsDownAndLeavesAWreck()
+    public void TheEnterButtonSeatsThePlayerAndLetsItOut()
     {
-        City.Start();
-        CarInfo car = NewCar(0, new Vector3(10f, 0f, 0f));
-        Engine.Step();
+        CarInfo car = GetInParkedCar();
+
+        Assert.Equal("ParkedCar", car.name);
+        Assert.False(Player.Info.GO.activeSelf);
+        Assert.Equal(CameraMode.CAR_MODE, CameraSwitcher.Instance.Mode);
+        Assert.Same(car.TF, Player.CurrentObjectPlayerControl);
+
+        Program.Command("click VehicleButton");
+        Engine.Run(1f);
+
+        Assert.False(Player.Info.GetCarControl.CharInVehicle);
+        Assert.True(Player.Info.GO.activeSelf);
+        Assert.Equal(CameraMode.THIRD_PERSON, CameraSwitcher.Instance.Mode);
+        Assert.Same(car, Player.Info.GetCarControl.GetTargetVehicle());
+        Assert.True(GameObject.Find("VehicleButton").activeSelf);
+    }
+
+    [Fact]
+    public void TheStickDrivesThePlayersCar()
+    {
+        CarInfo car = GetInParkedCar();
+        Vector3 start = car.TF.position;
+        MobileJoystick.I.OnPointerDown(new PointerEventData(null));
+        MobileJoystick.I.OnDrag(new PointerEventData(null) { position = new Vector2(50f, 100f) });
+
+        Engine.Run(2f);
+
+        Assert.True(car.Controller.Speed > 30f);
+        Assert.True(Vector3.Distance(start, car.TF.position) > 10f);
+        Assert.True(car.TF.eulerAngles.y > 10f);
+        MobileJoystick.I.OnPointerUp(null);
+        Engine.Run(10f);
+        Assert.Equal(0f, car.Controller.Speed);
+    }
+
+    [Fact]
+    public void ADamagedCarBurnsDownThrowsThePlayerOutAndLeavesAWreck()
+    {
+        CarInfo car = GetInParkedCar();
         CarLife life = car.LifeControl;
-        GameObject dead = null;
-        life.OnDeath += go => dead = go;
+        Slider hp = GameObject.Find("CarHPSlider").GetComponent<Slider>();
 
         life.SetDamage(life.MaxLifes * 0.8f);
         Engine.Step();
 
+        Assert.Equal(0.2f, hp.value, 2);
         Assert.True(life.IsFire);
         Assert.NotNull(GameObject.Find("CarEngineFire(Clone)"));
         Engine.Run(10f);
-        Assert.Same(car.GO, dead);
         Assert.False(car.GO.activeSelf);
-        Assert.Equal(new Vector3(10f, 0f, 0f), GameObject.Find("W_0(Clone)").transform.position);
+        Assert.False(Player.Info.GetCarControl.CharInVehicle);
+        Assert.True(Player.Info.GO.activeSelf);
+        Assert.Null(GameObject.Find("CarHPBar"));
+        Assert.Equal(car.TF.position, GameObject.Find("W_0(Clone)").transform.position);
     }
 
     [Fact]
