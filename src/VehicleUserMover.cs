@@ -140,6 +140,7 @@ public class VehicleUserMover
             ground.linkToController.UserControl = false;
             ground.linkToController.ResetInput();
         }
+        UIGamePanel.I.CarUI(false);
         VehicleIconSetActive(false);
         if (OutVeh != null)
         {

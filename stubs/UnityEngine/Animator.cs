@@ -297,8 +297,13 @@ namespace UnityEngine
         {
         }
 
+        /// <summary>No clip plays: the root is at the target at once, as far as the mask weighs.</summary>
         public void MatchTarget(Vector3 matchPosition, Quaternion matchRotation, AvatarTarget targetBodyPart, MatchTargetWeightMask weightMask, float startNormalizedTime, float targetNormalizedTime)
         {
+            Vector3 p = transform.position;
+            Vector3 w = weightMask.positionXYZWeight;
+            transform.position = new Vector3(p.x + (matchPosition.x - p.x) * w.x, p.y + (matchPosition.y - p.y) * w.y, p.z + (matchPosition.z - p.z) * w.z);
+            transform.rotation = Quaternion.Lerp(transform.rotation, matchRotation, weightMask.rotationWeight);
         }
 
         public void InterruptMatchTarget(bool completeMatch)

@@ -60,6 +60,29 @@ public class VehiclesTests
     }
 
     [Fact]
+    public void ABikeIsMountedAndLeftWithItsAnimations()
+    {
+        City.Start();
+        VehicleInfo bike = VehiclesMiscStaticData.CreateVehicle((int)CategoryVehicle.MOTORCYCLE, 2, new Vector3(0f, 0f, -2f), Quaternion.identity);
+        Engine.Run(1f);
+        Program.Command("click VehicleButton");
+        Engine.Run(3f);
+
+        Assert.Same(bike, Player.Info.GetCarControl.GetCurrentVehicle());
+        Assert.Equal(GetVehicleMode.Seat, Player.Info.GetCarControl.Mode);
+        Assert.Equal("SeatF", Player.Info.TF.parent.name);
+        Assert.False(MobileJoystick.I.IsShow);
+
+        Program.Command("click VehicleButton");
+        Engine.Run(2f);
+
+        Assert.Null(Player.Info.TF.parent);
+        Assert.Equal(new Vector3(-0.8f, 0f, -2f), Player.Info.TF.position);
+        Assert.Equal(GetVehicleMode.Detect, Player.Info.GetCarControl.Mode);
+        Assert.True(MobileJoystick.I.IsShow);
+    }
+
+    [Fact]
     public void TheStickDrivesThePlayersCar()
     {
         CarInfo car = GetInParkedCar();
