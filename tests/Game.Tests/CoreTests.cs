@@ -91,6 +91,18 @@ public class CoreTests
     }
 
     [Fact]
+    public void TheAmbienceLoopsAndTheListenerFollowsThePlayer()
+    {
+        City.Start();
+        AudioSource ambience = GameObject.Find("AudioSource").GetComponent<AudioSource>();
+        Assert.True(ambience.isPlaying && ambience.loop);
+
+        Player.CurrentObjectPlayerControl.position = new Vector3(5f, 0f, 7f);
+        Engine.Step();
+        Assert.Equal(Player.CurrentObjectPlayerControl.position, GameObject.Find("AudioListener").transform.position);
+    }
+
+    [Fact]
     public void AShortSoundIsFreedAfterItsLifeTime()
     {
         City.Start();
@@ -114,7 +126,11 @@ public class CoreTests
         Assert.True(loading.LoadPercent.enabled);
         Assert.Equal(3, PlayerPrefs.GetInt("PD.Gems"));
 
-        Engine.Step();
+        Engine.Run(0.5f);
+        Assert.NotEqual("0%", loading.LoadPercent.text);
+        Assert.True(loading.LoadSlider.value > 0f);
+
+        Engine.Run(0.6f);
         Assert.Null(GameObject.Find("Canvas").GetComponentInChildren<UIPanelLoading>());
         Assert.NotNull(GameController.Instance);
     }
@@ -140,15 +156,26 @@ public class CoreTests
         Engine.Step();
 
         Assert.True(GameController.Paused);
+        Assert.False(MobileJoystick.I.IsShow);
         Assert.Equal("No internet", GameObject.Find("MessageWithIconText").GetComponent<Text>().text);
         Program.Command("click MessageButton");
         Assert.False(GameController.Paused);
+        Assert.True(MobileJoystick.I.IsShow);
         Assert.Null(GameObject.Find("MessageForUser"));
 
         QuickMessageController.Instance.SetText("Hello", 1f);
         Assert.NotNull(GameObject.Find("QuickMessagePanel"));
         Engine.Run(1.1f);
         Assert.Null(GameObject.Find("QuickMessagePanel"));
+
+        var bar = GameObject.Find("InformationPanel").GetComponent<InformationPanel>();
+        Text barText = GameObject.Find("InformationText").GetComponent<Text>();
+        bar.SetPanelText("Mission complete");
+        bar.StartPanel();
+        Engine.Run(2.5f);
+        Assert.True(barText.enabled);
+        Engine.Run(6.5f);
+        Assert.False(barText.enabled);
     }
 
     [Fact]
