@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -87,15 +86,12 @@ public class VehiclesTests
     {
         CarInfo car = GetInParkedCar();
         Vector3 start = car.TF.position;
-        MobileJoystick.I.OnPointerDown(new PointerEventData(null));
-        MobileJoystick.I.OnDrag(new PointerEventData(null) { position = new Vector2(50f, 100f) });
 
-        Engine.Run(2f);
+        Program.Command("drag MoveJoystick 50 100 2");
 
         Assert.True(car.Controller.Speed > 30f);
         Assert.True(Vector3.Distance(start, car.TF.position) > 10f);
         Assert.True(car.TF.eulerAngles.y > 10f);
-        MobileJoystick.I.OnPointerUp(null);
         Engine.Run(10f);
         Assert.Equal(0f, car.Controller.Speed);
     }
