@@ -28,6 +28,10 @@ public static partial class Scenes
         Resources.Register("NPC/Townsperson", Human("Townsperson", NPC_AI_MGender.Male, true));
         Resources.Register("NPC/Cop", Human("Cop", NPC_AI_MGender.Male, false));
         Resources.Register("Drop/" + CharacterDropType.Weapon, new GameObject("DropWeapon"));
+        // The police car that FMPoliceTraffic brings in: a car of the catalogue marked as police.
+        GameObject policeCar = Vehicle<CarInfo, CarDetails>("PoliceCar", CategoryVehicle.CAR, StaticDataObjects.Cars.GetData((int)CategoryVehicle.CAR).Items[0]);
+        policeCar.GetComponent<CarDetails>().Police = true;
+        Resources.Register("Vehicles/Cars/PoliceCar", policeCar);
 
         foreach (string lang in new[] { "RUS", "ENG" })
         {

@@ -184,6 +184,8 @@ public class PeopleTests
         Engine.Run(12f);
         Assert.True(People().Count(p => IsCop(p) && p.currState == AI_NPC_States.FightingState) >= 4);
         Assert.True(Player.Info.LifeControl.HP < 100);
+        var car = GameObject.Find("PoliceCar(Clone)");
+        Assert.True(car.GetComponent<CarDetails>().Police);
     }
 
     [Fact]
