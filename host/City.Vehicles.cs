@@ -1,7 +1,8 @@
 // The city's vehicles: the car and bike prefabs that the catalogue instantiates (game, wrecked),
 // the vehicles' visual effects, the traffic spawner with its points, a car parked beside the
-// player, the car's HP bar and the bike animation sets.
+// player, the tank with its attack button, the car's HP bar and the bike animation sets.
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -39,6 +40,8 @@ public static partial class Scenes
         var parked = Object.Instantiate(StaticDataObjects.Cars.GetPrefab(0, (int)PrefabTypeVehicle.Game), new Vector3(2.5f, 0f, 0f), Quaternion.identity);
         parked.name = "ParkedCar";
         parked.GetComponent<TSTrafficAI>().enabled = false;
+
+        VehiclesTank();
 
         var hpBar = Child("CarHPBar", GameObject.Find("Canvas"));
         Set(hpBar.AddComponent<CarHPBar>(), "carHPSlider", Child("CarHPSlider", hpBar).AddComponent<Slider>());
@@ -108,6 +111,32 @@ public static partial class Scenes
             go.AddComponent<AutoDeactiveOrDestroyParticleSystem>().OnlyDeactivate = false;
         }
         return go;
+    }
+
+    // The tank that the player finds in the city, with its tower and the cannon at its muzzle.
+    static void VehiclesTank()
+    {
+        var tank = Object.Instantiate(StaticDataObjects.Cars.GetPrefab(19, (int)PrefabTypeVehicle.Game), new Vector3(-10f, 0f, 10f), Quaternion.identity);
+        tank.name = "Tank";
+        tank.GetComponent<TSTrafficAI>().enabled = false;
+        var tower = Child("Tower", tank);
+        var muzzle = Point("Muzzle", tower, new Vector3(0f, 1.5f, 4f));
+        var cannon = Child("TankCannon", tower).AddComponent<PropertiesWeapon>();
+        var view = Child("View", cannon.gameObject).AddComponent<ViewFireArm>();
+        Set(view, "settings", new ViewGunSettings { Fire = true });
+        var move = tank.AddComponent<PrilaVan.MoveTowerTank>();
+        Set(move, "m_Tower", tower.transform);
+        Set(move, "m_TowerPivot", tank.transform);
+        Set(move, "m_Weapon", cannon);
+        Set(move, "m_FirePivot", muzzle);
+        Set(move, "m_VI", tank.GetComponent<CarInfo>());
+        Set(move, "Kostil_FindPlayerTank", true);
+
+        // The vehicle's attack button, beside the player's attack buttons.
+        var attack = GameObject.Find("AttackButtons").GetComponent<UIPointerDownUpElements>();
+        var elements = (UIPointerDownUpElements.Element[])typeof(UIPointerDownUpElements).GetField("Elements", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(attack);
+        var vehicleButton = new UIPointerDownUpElements.Element { ID = ButtonAttack.Vehicle, Visual = Child("AttackButtonVehicle", attack.gameObject).AddComponent<Image>() };
+        Set(attack, "Elements", elements.Append(vehicleButton).ToArray());
     }
 
     // The traffic: a spawner keeps a car at each point of its round; the cars drive the round.

@@ -118,6 +118,22 @@ public class VehiclesTests
     }
 
     [Fact]
+    public void TheTanksCannonFiresWhileTheAttackButtonIsHeld()
+    {
+        City.Start();
+        var tank = GameObject.Find("Tank").GetComponent<CarInfo>();
+        IAmmo shells = GameObject.Find("TankCannon").GetComponent<PropertiesWeapon>().Ammo;
+
+        Assert.True(PlayerController.I.VehicleControl.ForceSeatInVehicle(tank));
+        Engine.Run(1f);
+        Assert.Equal(30, shells.Ammo.CurCountAmmoInCage);
+        Program.Command("drag AttackButtonVehicle 0 0 0.1");
+
+        Assert.Same(tank, Player.Info.GetCarControl.GetCurrentVehicle());
+        Assert.Equal(29, shells.Ammo.CurCountAmmoInCage);
+    }
+
+    [Fact]
     public void TrafficDrivesItsRoundAndStopsWhenTheMissionsSaySo()
     {
         City.Start();
