@@ -86,7 +86,7 @@ public class StoryMissionsTests
 public class StoryMissionFailTests
 {
     [Fact]
-    public void AMissionFailedByDeathOffersTheRestart()
+    public void AMissionFailedByDeathOffersTheRestartWhichRebuildsItAtItsRespawnPoint()
     {
         City.Start();
         Engine.Step();
@@ -94,8 +94,16 @@ public class StoryMissionFailTests
         Engine.Run(3f);
 
         Assert.Equal("", MissionTooltip.Instance.GetMessage());
-        Assert.Null(GameObject.Find("SubMissionGetRiffleMission(Clone)/GetRiffleMission"));
+        Assert.Null(GameObject.Find("GetRiffleMission"));
         Assert.NotNull(GameObject.Find("DialogPanel"));
         Assert.True(WalkLifeController.I.IClickedRestart);
+
+        Program.Command("click DialogAccept");
+        Engine.Run(1f);
+        Assert.Null(GameObject.Find("DialogPanel"));
+        Assert.NotNull(GameObject.Find("GetRiffleMission"));
+        Assert.True(Player.Info.LifeControl.isLived);
+        Assert.Equal(new Vector3(10f, 0f, 10f), Player.Info.TF.position);
+        Assert.Equal("Buy Sniper Riffle!", MissionTooltip.Instance.GetMessage());
     }
 }
