@@ -92,8 +92,42 @@ public static partial class Scenes
         bought.m_Condition.Script = typeof(GetRiffleMission).FullName;
         bought.m_Condition.Event = "CheckBuyWeapon";
 
-        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet) });
+        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), Prefab(TommysCar()) });
         chain.SetActive(true);
+    }
+
+    // Tommy's car to the garage (Mission2_3): get in the car waiting by the respawn point, drive
+    // it to the garage gate, which puts it in the garage.
+    static SubMission TommysCar()
+    {
+        var sub = SubMission<Mission2_3>(new Vector3(-40f, 0f, 20f));
+        var car = Child("TommyCarSpawner", sub.Mission.gameObject);
+        car.transform.position = new Vector3(-40f, 0f, 23f);
+        var carSpawner = car.AddComponent<SpawnerForWaypoint>();
+        Set(carSpawner, "m_Prefab", Resources.Load<GameObject>("Vehicles/Cars/Game/7"));
+        Set(sub.Mission, "m_TommyCar", carSpawner);
+        var getIn = Waypoint<GetInWithSpawner>(sub.Mission, "TommyCar", car.transform.position);
+        Set(getIn, "m_Spawner", carSpawner);
+        getIn.m_OnActivation.AddListener(() => Live<Mission2_3>().SeatCarTommy());
+        var gate = Waypoint<Destination>(sub.Mission, "GarageGate", new Vector3(-60f, 0f, 35f));
+        Set(gate, "m_Radius", 4f);
+        gate.m_OnActivation.AddListener(() => Live<Mission2_3>().SetInGarage());
+        Condition(Waypoint<Trigger>(sub.Mission, "CarInGarage", gate.transform.position), sub.Mission, "IsDovezTachky");
+        return sub;
+    }
+
+    // The running copy of a mission: a listener added here is not carried into the copy, as a
+    // scene's listener would be.
+    static T Live<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    static void Condition(SimpleWaypoint waypoint, IMission mission, string method)
+    {
+        waypoint.m_Condition.Target = mission.gameObject;
+        waypoint.m_Condition.Script = mission.GetType().FullName;
+        waypoint.m_Condition.Event = method;
     }
 
     // A sub-mission with its respawn point and its mission, which waits inactive for its turn.

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using PrilaVan;
 using UnityEngine;
 using Xunit;
@@ -80,6 +82,46 @@ public class StoryMissionsTests
         Engine.Step();
         Assert.False(DialogViewer.I.IsDialogShow);
         Assert.True(shown);
+    }
+}
+
+// The later missions of the chain, each started as the chain starts it.
+public class StoryChainTests
+{
+    static void StartAt(string subMission)
+    {
+        City.Start();
+        Object.Destroy(GameObject.Find("StoryMission"));
+        var chain = new GameObject("StoryChainFrom" + subMission);
+        chain.SetActive(false);
+        var sub = Resources.Load<GameObject>("Missions/Story/" + subMission).GetComponent<SubMission>();
+        typeof(WholeMissionControllerSpawner).GetField("m_SubMissions", BindingFlags.Instance | BindingFlags.NonPublic)
+            .SetValue(chain.AddComponent<WholeMissionControllerSpawner>(), new List<SubMission> { sub });
+        chain.SetActive(true);
+        Engine.Run(1f);
+    }
+
+    static void Drive(Vector3 to)
+    {
+        Player.CurrentObjectPlayerControl.position = to;
+        Engine.Run(1f);
+    }
+
+    [Fact]
+    public void TommysCarIsDrivenIntoTheGarage()
+    {
+        StartAt("SubMissionMission2_3");
+        Player.Info.TF.position = GameObject.Find("TommyCarSpawner").transform.position + new Vector3(1f, 0f, 0f);
+        Engine.Run(1f);
+        Program.Command("click VehicleButton");
+        Engine.Run(3f);
+        Assert.Equal("Go to garage", MissionTooltip.Instance.GetMessage());
+
+        Drive(GameObject.Find("GarageGate").transform.position);
+
+        Assert.Null(GameObject.Find("Mission2_3"));
+        Assert.Single(StaticData.PD.CarTypes);
+        Assert.NotNull(GameObject.Find("GarageInside"));
     }
 }
 
