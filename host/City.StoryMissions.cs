@@ -92,7 +92,7 @@ public static partial class Scenes
         bought.m_Condition.Script = typeof(GetRiffleMission).FullName;
         bought.m_Condition.Event = "CheckBuyWeapon";
 
-        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), Prefab(TommysCar()) });
+        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), Prefab(TommysCar()), Prefab(Storage()) });
         chain.SetActive(true);
     }
 
@@ -113,6 +113,26 @@ public static partial class Scenes
         Set(gate, "m_Radius", 4f);
         gate.m_OnActivation.AddListener(() => Live<Mission2_3>().SetInGarage());
         Condition(Waypoint<Trigger>(sub.Mission, "CarInGarage", gate.transform.position), sub.Mission, "IsDovezTachky");
+        return sub;
+    }
+
+    // The drive to the storage (GoToStorageKostyl): get in the truck with Zed, who can't die on
+    // the way, and take it to the Martinas factory.
+    static SubMission Storage()
+    {
+        var sub = SubMission<GoToStorageKostyl>(new Vector3(-20f, 0f, -20f));
+        var zed = Object.Instantiate(Resources.Load<GameObject>("NPC/Townsperson"), new Vector3(-18f, 0f, -20f), Quaternion.identity);
+        zed.name = "Zed";
+        zed.transform.SetParent(sub.Mission.transform, true);
+        Set(sub.Mission, "m_Zed", zed.GetComponent<CharacterInfo>());
+        var truck = Waypoint<GetIn>(sub.Mission, "Truck", new Vector3(-20f, 0f, -24f));
+        Set(truck.gameObject.AddComponent<PrefabSpawnerForGetin>(), "m_Prefab", Resources.Load<GameObject>("Vehicles/Cars/Game/7"));
+        Set(sub.Mission, "Car1", truck.GetComponent<PrefabSpawnerForGetin>());
+        truck.m_OnActivation.AddListener(() => Live<GoToStorageKostyl>().PlayerSeatInTruck());
+        var storage = Waypoint<Destination>(sub.Mission, "Storage", new Vector3(-20f, 0f, -80f));
+        Set(storage, "m_Radius", 4f);
+        Condition(storage, sub.Mission, "IsThisTrueCargo");
+        storage.m_OnActivation.AddListener(() => Live<GoToStorageKostyl>().Storage_OnActivation());
         return sub;
     }
 

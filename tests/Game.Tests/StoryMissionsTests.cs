@@ -123,6 +123,24 @@ public class StoryChainTests
         Assert.Single(StaticData.PD.CarTypes);
         Assert.NotNull(GameObject.Find("GarageInside"));
     }
+
+    [Fact]
+    public void TheTruckTakesZedToTheStorage()
+    {
+        StartAt("SubMissionGoToStorageKostyl");
+        Assert.Equal("Get in the truck", MissionTooltip.Instance.GetMessage());
+        Assert.True(GameObject.Find("Zed").GetComponent<Healther>().Immortal);
+        Player.Info.TF.position = GameObject.Find("Truck").transform.position + new Vector3(1f, 0f, 0f);
+        Engine.Run(1f);
+        Program.Command("click VehicleButton");
+        Engine.Run(3f);
+        Assert.Equal("Go to the Martinas factory", MissionTooltip.Instance.GetMessage());
+
+        Drive(GameObject.Find("Storage").transform.position);
+
+        Assert.Null(GameObject.Find("GoToStorageKostyl"));
+        Assert.Equal("", MissionTooltip.Instance.GetMessage());
+    }
 }
 
 public class StoryMissionFailTests
