@@ -92,7 +92,7 @@ public static partial class Scenes
         bought.m_Condition.Script = typeof(GetRiffleMission).FullName;
         bought.m_Condition.Event = "CheckBuyWeapon";
 
-        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), Prefab(TommysCar()), Prefab(Storage()) });
+        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), Prefab(Escape()), Prefab(TommysCar()), Prefab(Storage()) });
         chain.SetActive(true);
     }
 
@@ -101,12 +101,9 @@ public static partial class Scenes
     static SubMission TommysCar()
     {
         var sub = SubMission<Mission2_3>(new Vector3(-40f, 0f, 20f));
-        var car = Child("TommyCarSpawner", sub.Mission.gameObject);
-        car.transform.position = new Vector3(-40f, 0f, 23f);
-        var carSpawner = car.AddComponent<SpawnerForWaypoint>();
-        Set(carSpawner, "m_Prefab", Resources.Load<GameObject>("Vehicles/Cars/Game/7"));
+        var carSpawner = Spawner(sub.Mission, "TommyCarSpawner", "Vehicles/Cars/Game/7", new Vector3(-40f, 0f, 23f));
         Set(sub.Mission, "m_TommyCar", carSpawner);
-        var getIn = Waypoint<GetInWithSpawner>(sub.Mission, "TommyCar", car.transform.position);
+        var getIn = Waypoint<GetInWithSpawner>(sub.Mission, "TommyCar", carSpawner.transform.position);
         Set(getIn, "m_Spawner", carSpawner);
         getIn.m_OnActivation.AddListener(() => Live<Mission2_3>().SeatCarTommy());
         var gate = Waypoint<Destination>(sub.Mission, "GarageGate", new Vector3(-60f, 0f, 35f));
@@ -116,15 +113,48 @@ public static partial class Scenes
         return sub;
     }
 
+    // The escape from the police (Mission1_1): four stars and a police car on the getaway car's
+    // tail; after PokatyshkyInSec seconds it is enough.
+    static SubMission Escape()
+    {
+        var sub = SubMission<Mission1_1>(new Vector3(30f, 0f, -30f));
+        Set(sub.Mission, "m_Zed", Zed(sub.Mission, new Vector3(32f, 0f, -30f)));
+        var car = Spawner(sub.Mission, "GetawayCarSpawner", "Vehicles/Cars/Game/7", new Vector3(30f, 0f, -34f));
+        Set(sub.Mission, "m_CarSpawner", car);
+        Set(sub.Mission, "m_Police", new IObjectForWaypoint[] { Spawner(sub.Mission, "PoliceCarSpawner", "Vehicles/Cars/PoliceCar", new Vector3(30f, 0f, -60f)) });
+        Set(sub.Mission, "PokatyshkyInSec", 20f);
+        var enough = Child("Enough", sub.Mission.gameObject).AddComponent<SwitchTrigger>();
+        Set(sub.Mission, "Enough", enough);
+        var escaped = Waypoint<Trigger>(sub.Mission, "Escaped", car.transform.position);
+        escaped.m_Condition.Target = enough.gameObject;
+        escaped.m_Condition.Script = typeof(SwitchTrigger).FullName;
+        escaped.m_Condition.Event = "IsActive";
+        return sub;
+    }
+
+    static CharacterInfo Zed(IMission mission, Vector3 position)
+    {
+        var zed = Object.Instantiate(Resources.Load<GameObject>("NPC/Townsperson"), position, Quaternion.identity);
+        zed.name = "Zed";
+        zed.transform.SetParent(mission.transform, true);
+        return zed.GetComponent<CharacterInfo>();
+    }
+
+    static SpawnerForWaypoint Spawner(IMission mission, string name, string prefab, Vector3 position)
+    {
+        var go = Child(name, mission.gameObject);
+        go.transform.position = position;
+        var spawner = go.AddComponent<SpawnerForWaypoint>();
+        Set(spawner, "m_Prefab", Resources.Load<GameObject>(prefab));
+        return spawner;
+    }
+
     // The drive to the storage (GoToStorageKostyl): get in the truck with Zed, who can't die on
     // the way, and take it to the Martinas factory.
     static SubMission Storage()
     {
         var sub = SubMission<GoToStorageKostyl>(new Vector3(-20f, 0f, -20f));
-        var zed = Object.Instantiate(Resources.Load<GameObject>("NPC/Townsperson"), new Vector3(-18f, 0f, -20f), Quaternion.identity);
-        zed.name = "Zed";
-        zed.transform.SetParent(sub.Mission.transform, true);
-        Set(sub.Mission, "m_Zed", zed.GetComponent<CharacterInfo>());
+        Set(sub.Mission, "m_Zed", Zed(sub.Mission, new Vector3(-18f, 0f, -20f)));
         var truck = Waypoint<GetIn>(sub.Mission, "Truck", new Vector3(-20f, 0f, -24f));
         Set(truck.gameObject.AddComponent<PrefabSpawnerForGetin>(), "m_Prefab", Resources.Load<GameObject>("Vehicles/Cars/Game/7"));
         Set(sub.Mission, "Car1", truck.GetComponent<PrefabSpawnerForGetin>());

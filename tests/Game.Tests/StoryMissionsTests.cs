@@ -125,6 +125,23 @@ public class StoryChainTests
     }
 
     [Fact]
+    public void TheEscapeFromThePoliceHoldsFourStarsUntilItsTimeIsUp()
+    {
+        // The driving hint, shown once, has no button that closes it here: marked as seen.
+        typeof(Mission1_1).GetField("IsTutorShown", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+        StartAt("SubMissionMission1_1");
+        Assert.Equal(4, ControllerMiscPolice.I.Stars);
+        Engine.Run(4f);
+        Assert.Equal("Get away from the police", MissionTooltip.Instance.GetMessage());
+        Assert.NotNull(GameObject.Find("Mission1_1"));
+
+        Engine.Run(17f);
+
+        Assert.Null(GameObject.Find("Mission1_1"));
+        Assert.Null(GameObject.Find("Zed"));
+    }
+
+    [Fact]
     public void TheTruckTakesZedToTheStorage()
     {
         StartAt("SubMissionGoToStorageKostyl");
