@@ -32,6 +32,7 @@ namespace SOLTAZO {
 		
 		public void Show (SOLTAZOQuestGiverInfo info) {
 			Active (true);
+			SOLTAZOQuestGiverControl.Change -= Show;
 			// Stops any running countdown first. DeactivateTimer also raises TimerEnd, so handlers
 			// left from an earlier Wait display unsubscribe.
 			SOLTAZOTimeController.I.DeactivateTimer ();

@@ -51,6 +51,8 @@ public class SideMissionsTests
     public void AKillMissionFromAGiverShowsOnTheTaskPanelAndFailsWhenItsTimeRunsOut()
     {
         City.Start();
+        Engine.Step();
+        Assert.Equal(1, GameObject.Find("CheckPointArrows").transform.childCount);
         SOLTAZOQuestGiver giver = Meet(3);
         SOLTAZOMissionInfo mission = giver.Info.MissionInfo;
         Assert.True(Shown("QuestGiverReady"));
@@ -72,5 +74,51 @@ public class SideMissionsTests
         Assert.True(Shown("MissionFailed"));
         Engine.Run(6f);
         Assert.False(Shown("MissionFailed"));
+    }
+
+    [Fact]
+    public void TheTaskTabRestartsTheMissionAndSkipsIt()
+    {
+        City.Start();
+        SOLTAZOMissionInfo mission = Meet(3).Info.MissionInfo;
+        Program.Command("click QuestGiverAccept");
+        Engine.Run(5f);
+        Assert.True(mission.CurrentTimer < mission.TargetTimer);
+
+        Program.Command("click TasksButton");
+        Program.Command("click TaskRestart");
+        Assert.True(Running);
+        Assert.Equal(mission.TargetTimer, mission.CurrentTimer);
+
+        Program.Command("click TaskSkip");
+        Assert.False(Running);
+        Assert.Equal(SOLTAZOMissionState.Cancel, mission.State);
+        Assert.True(Shown("TaskNotAvailable"));
+        Assert.False(Shown("MissionTaskPanel"));
+    }
+
+    [Fact]
+    public void AWaitingGiverCountsDownAndOffersItsNextMissionWhenTheDelayIsOver()
+    {
+        City.Start();
+        SOLTAZOQuestGiver giver = Meet(3);
+        Program.Command("click QuestGiverAccept");
+        Program.Command("click TasksButton");
+        Program.Command("click TaskSkip");
+
+        Meet(3);
+        Assert.True(Shown("QuestGiverWait"));
+        Engine.Run(1.1f);
+        Assert.StartsWith("04:5", TextOf("QuestGiverWaitTime"));
+
+        // The player stays until the delay, counted in real time, is over.
+        giver.Info.BeginTimeDelay = giver.Info.BeginTimeDelay.AddSeconds(-giver.Info.SecondsDelay);
+        Engine.Step();
+        Assert.True(Shown("QuestGiverReady"));
+        SOLTAZOMissionInfo mission = giver.Info.MissionInfo;
+        Program.Command("click QuestGiverAccept");
+        Engine.Run(3f);
+        Assert.True(Running);
+        Assert.True(mission.CurrentTimer < mission.TargetTimer);
     }
 }
