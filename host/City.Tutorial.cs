@@ -1,0 +1,183 @@
+// Part L: the tutorials. The story-mission arbitration, the splash hints over the game, and the
+// shop tutorials that the story missions switch on.
+using PrilaVan;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static partial void CityTutorial()
+    {
+        GameObject canvas = GameObject.Find("Canvas");
+
+        var missions = new GameObject("ControllerGlobalMission");
+        missions.AddComponent<ControllerGlobalMission>();
+        Child("ControllerMissionMainStory", missions).AddComponent<ControllerMissionMainStory>();
+
+        SplashScreen(canvas);
+        ShopTutorials(canvas);
+        Hallway(canvas);
+    }
+
+    // The hallway shoot-out: two lines of cover points, each held by two gunmen; the player's cover
+    // controller (off while the hallway is not played: it answers the attack button) and the run
+    // between the points; the targeters' layers and the blood pool. The hallway is off until it is
+    // played: its gunmen and cover controller answer the player's weapons and buttons.
+    static void Hallway(GameObject canvas)
+    {
+        GameObject layers = Child("ImageViewer", canvas);
+        layers.AddComponent<ImageViewer>().Places = new[] { Child("ImageLayer0", layers), Child("ImageLayer1", layers) };
+        var marker = new GameObject("TargetMarkerNew");
+        marker.AddComponent<RectTransform>();
+        marker.AddComponent<Image>();
+        marker.AddComponent<NewTargeter>();
+        Resources.Register("UI/TargetMarkerNew", marker);
+        var pool = new GameObject("BulletHitPool").AddComponent<BulletHitPoolController>();
+        var blood = new GameObject("HallwayBlood");
+        blood.AddComponent<ParticleSystem>();
+        Set(pool, "m_BloodPrefab", blood);
+        Set(pool, "m_HitPrefab", new GameObject("HallwayHit"));
+
+        var hallway = Child("Hallway", new GameObject("HallwayScene"));
+        hallway.SetActive(false);
+        hallway.transform.position = new Vector3(0f, 0f, -200f);
+        var mission = hallway.AddComponent<HallwayMission>();
+        mission.Lines = new NewCoverLine[2];
+        CoverPoint previous = null;
+        for (int line = 0; line < 2; line++)
+        {
+            mission.Lines[line] = new NewCoverLine { LinePoints = new CoverPoint[2], EnemiesInLine = new EnemyHallway[2] };
+            for (int i = 0; i < 2; i++)
+            {
+                var point = Child("CoverPoint" + line + i, hallway).AddComponent<CoverPoint>();
+                point.transform.position = hallway.transform.position + new Vector3(i * 4f, 0f, line * 8f);
+                point.type = i == 0 ? CoverType.TALL_L : CoverType.TALL_R;
+                GameObject highlight = Child("CoverHighlight" + line + i, point.gameObject);
+                highlight.SetActive(false);
+                Set(point, "m_Highlight", highlight);
+                if (previous != null)
+                {
+                    point.LeftNode = previous;
+                    previous.RightNode = point;
+                    point.CanReturnToParentNode = true;
+                }
+                previous = point;
+                mission.Lines[line].LinePoints[i] = point;
+
+                var enemyPoint = Child("EnemyCover" + line + i, hallway).AddComponent<CoverPoint>();
+                enemyPoint.transform.position = point.transform.position + new Vector3(0f, 0f, 12f);
+                enemyPoint.type = point.type;
+                Set(enemyPoint, "m_IsFreePoint", false);
+                GameObject enemyHighlight = Child("EnemyCoverHighlight" + line + i, enemyPoint.gameObject);
+                enemyHighlight.SetActive(false);
+                Set(enemyPoint, "m_Highlight", enemyHighlight);
+                mission.Lines[line].EnemiesInLine[i] = HallwayEnemy("HallwayEnemy" + line + i, hallway, enemyPoint, line * 2 + i);
+            }
+        }
+        mission.StartPoint = mission.Lines[0].LinePoints[0];
+
+        GameObject characterGo = Child("HallwayCharacter", hallway);
+        characterGo.SetActive(false);
+        var character = characterGo.AddComponent<MainCharacterHallwayController>();
+        var cover = hallway.AddComponent<NewCoverSystem>();
+        Set(cover, "m_Mission", mission);
+        Set(cover, "m_Character", character);
+    }
+
+    static EnemyHallway HallwayEnemy(string name, GameObject hallway, CoverPoint cover, int id)
+    {
+        GameObject root = Child(name, hallway);
+        root.transform.position = cover.transform.position;
+        GameObject model = Child(name + "Model", root);
+        model.AddComponent<Animator>();
+        model.AddComponent<CapsuleCollider>();
+        model.AddComponent<Healther>();
+        model.AddComponent<EnemyHallwayAnimator>();
+        var enemy = root.AddComponent<EnemyHallway>();
+        enemy.ID = id;
+        enemy.coverPoint = cover;
+        enemy.targetPos = Child(name + "Aim", model);
+        return enemy;
+    }
+
+    // The hint overlay: its hand and fingers, the background that closes it, the car-seat and
+    // plus buttons, and one group of texts per hint type in the enum's order.
+    static void SplashScreen(GameObject canvas)
+    {
+        GameObject root = Child("SplashTutorial", canvas);
+        GameObject overlay = Child("SplashOverlay", root);
+        var splash = root.AddComponent<SplashTutorial>();
+        GameObject background = Child("SplashBackground", overlay);
+        var closer = background.AddComponent<UIPointerDownUpElements>();
+        Set(closer, "Elements", new[] { new UIPointerDownUpElements.Element { ID = 0, Visual = background.AddComponent<Image>() } });
+        Set(splash, "m_BackGround", closer);
+        Set(splash, "hand", Child("SplashHand", overlay).AddComponent<RectTransform>());
+        Set(splash, "m_leftFinger", Child("SplashLeftFinger", overlay).AddComponent<RectTransform>());
+        Set(splash, "m_rightFinger", Child("SplashRightFinger", overlay).AddComponent<RectTransform>());
+        Set(splash, "m_TriangleForPlus", Child("SplashPlusTriangle", overlay).AddComponent<RectTransform>());
+        Set(splash, "m_InteractiveButtons", Buttons(Child("SplashButtons", overlay), "SplashCarSeatButton", "SplashPlusButton"));
+        Set(splash, "buttonText", Child("SplashOkText", overlay).AddComponent<Text>());
+        Set(splash, "m_ForShootingTutorial", Child("ShootingTutorialText", root).AddComponent<Text>());
+        Set(splash, "m_ForShootoutTutorial", Child("ShootoutFinger", root).AddComponent<RectTransform>());
+        Set(splash, "m_ForShootoutTraceTutorial", Child("ShootoutFingerTrace", root).AddComponent<RectTransform>());
+        GameObject points = Child("ShootoutPoints", root);
+        Child("ShootoutPoint0", points).AddComponent<RectTransform>();
+        Child("ShootoutPoint1", points).AddComponent<RectTransform>();
+        Set(splash, "m_ParentPointsForShootoutTutorial", points.transform);
+
+        int[] texts = { 5, 1, 2, 1, 0 };
+        var elements = new SplashTutorial.TextElements[texts.Length];
+        for (int i = 0; i < texts.Length; i++)
+        {
+            var type = (SplashTutorialType)i;
+            GameObject group = Child("Splash" + type, overlay);
+            elements[i] = new SplashTutorial.TextElements { Type = type, GO = group, Texts = new SplashTutorial.TextInfo[texts[i]] };
+            for (int t = 0; t < texts[i]; t++)
+            {
+                elements[i].Texts[t] = new SplashTutorial.TextInfo { Name = "Text" + t, Txt = Child("Splash" + type + "Text" + t, group).AddComponent<Text>() };
+            }
+            if (type != SplashTutorialType.NotClick)
+            {
+                elements[i].HandPosition = Child("Splash" + type + "Hand", group).AddComponent<RectTransform>();
+            }
+        }
+        Set(splash, "textElem", elements);
+    }
+
+    // The weapon-shop tutorials (rifle, shotgun) and the clothes-shop tutorial, each off until
+    // its story mission switches it on; every step lights up one button of the shop's screen.
+    static void ShopTutorials(GameObject canvas)
+    {
+        GameObject holder = new GameObject("ShopTutorials");
+        var kostyl = holder.AddComponent<KostylForTutorial>();
+        Set(kostyl, "m_WeaponRifleTutor", ShopTutorial("WeaponRifleTutorial", holder, canvas, "WeaponShopDoor", "WeaponShop", "Category3", "Buy", "Back"));
+        Set(kostyl, "m_WeaponShotgunTutor", ShopTutorial("WeaponShotgunTutorial", holder, canvas, "WeaponShopDoor", "WeaponShop", "Category2", "Buy", "Back"));
+        Set(kostyl, "m_ClothTutor", ShopTutorial("ClothTutorial", holder, canvas, "ClothesShopDoor", "ClothesShop", "Category0", "Buy", "Dress", "Back"));
+    }
+
+    static GameObject ShopTutorial(string name, GameObject holder, GameObject canvas, string door, string shop, params string[] buttons)
+    {
+        GameObject go = Child(name, holder);
+        go.SetActive(false);
+        var tutorial = go.AddComponent<BuildingTutorial>();
+        tutorial.HomeDoor = GameObject.Find(door).GetComponent<MapInteractiveObject>();
+        tutorial.BuildingPanelUI = canvas.transform.Find(shop + "UI").gameObject;
+        tutorial.StepsForTutorial = new TutorialStep[buttons.Length];
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            GameObject button = tutorial.BuildingPanelUI.transform.Find(shop + buttons[i]).gameObject;
+            var element = button.GetComponent<TutorialElement>();
+            if (element == null)
+            {
+                var animation = button.AddComponent<TutorialAnimations>();
+                animation.Target = button.GetComponent<Image>();
+                animation.EndColor = Color.red;
+                element = button.AddComponent<TutorialElement>();
+                element.SelfButton = button.GetComponent<Button>();
+                element.AnimatedComponent = animation;
+            }
+            tutorial.StepsForTutorial[i] = new TutorialStep { HighlightedElement = element, ElementAnimationType = AnimationsInCanvas.TypeAnimation.ImageFlashColor };
+        }
+        return go;
+    }
+}
