@@ -3,7 +3,6 @@
 // pop-ups, the checkpoint arrows, the car-steal delivery point, the courier courses and the race
 // with its start grids and tracks.
 using System;
-using System.Reflection;
 using SOLTAZO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,9 +19,6 @@ public static partial class Scenes
         hub.AddComponent<SOLTAZOChangeDelegate>();
         hub.AddComponent<SOLTAZOEventsWrapper>();
         Child("SOLTAZOAnalytics", hub).AddComponent<SOLTAZOAnalytics>();
-        var ads = new PriorityADForTaskStates();
-        Set(ads, "AdType", AdForStates(TaskDefStates.COMPLETE, TaskDefStates.FAIL));
-        Set(Child("SOLTAZO_AD", hub).AddComponent<SOLTAZO_AD>(), "ad", ads);
 
         var icons = new GameObject("IconsData").AddComponent<IconsData>();
         icons.Icons = Array.ConvertAll(Enum.GetNames(typeof(SOLTAZOIconMission)), n => new Sprite { name = "Mission" + n });
@@ -63,21 +59,6 @@ public static partial class Scenes
         courier.AddComponent<CheckpointsCars>();
 
         Race(canvas);
-    }
-
-    // The ad chosen for each mission state, one entry each.
-    static Array AdForStates(params TaskDefStates[] states)
-    {
-        Type pair = typeof(PriorityADForTaskStates).GetNestedType("LocalValuePair", BindingFlags.NonPublic);
-        Array entries = Array.CreateInstance(pair, states.Length);
-        for (int i = 0; i < states.Length; i++)
-        {
-            object entry = Activator.CreateInstance(pair, true);
-            Set(entry, "State", states[i]);
-            Set(entry, "Priority", PriorityADForTaskStates.TypeAD.Interstitial);
-            entries.SetValue(entry, i);
-        }
-        return entries;
     }
 
     static TriggerZone CheckPoint(string name, GameObject parent, Vector3 position)

@@ -82,6 +82,7 @@ public class RaceController : MonoBehaviour
             NpcAIs[i] = NPCVehicles[i].GetComponent<TSTrafficAI>();
             NpcAIs[i].SetPath(path);
             NpcAIs[i].Mode = TSTrafficAI.AIMode.None;
+            NpcAIs[i].enabled = true;
         }
 
         RPV = PlayerVeh.GO.AddComponent<RacePlayerVeh>();
@@ -129,7 +130,7 @@ public class RaceController : MonoBehaviour
         for (int i = 0; i < NpcAIs.Length; i++)
         {
             TSTrafficAI ai = NpcAIs[i];
-            if (ai.isNextPointFinal && ai._dist < RivalPointRadius)
+            if (ai.GetCurrentWPPointNum() == ai.GetPathLength() - 1 && ai._dist < RivalPointRadius)
             {
                 NpcCicles[i]++;
                 ai.SetCurrentWPPointNum(0);

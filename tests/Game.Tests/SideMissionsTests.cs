@@ -1,3 +1,4 @@
+using System.Linq;
 using SOLTAZO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,7 +53,7 @@ public class SideMissionsTests
     {
         City.Start();
         Engine.Step();
-        Assert.Equal(1, GameObject.Find("CheckPointArrows").transform.childCount);
+        Assert.True(GameObject.Find("RailsGiverArrow").GetComponent<RailsGiverArrow>().arrowEnabled);
         SOLTAZOQuestGiver giver = Meet(3);
         SOLTAZOMissionInfo mission = giver.Info.MissionInfo;
         Assert.True(Shown("QuestGiverReady"));
@@ -120,5 +121,111 @@ public class SideMissionsTests
         Engine.Run(3f);
         Assert.True(Running);
         Assert.True(mission.CurrentTimer < mission.TargetTimer);
+    }
+
+    // The one vehicle standing at one of the places.
+    static VehicleInfo VehicleAt(params Transform[] places)
+    {
+        return places.SelectMany(place => Physics.OverlapSphere(place.position, 1f))
+            .Select(c => c.GetComponent<VehicleInfo>()).Single(v => v != null);
+    }
+
+    // The player walks up to the vehicle and gets in with the enter button.
+    static void GetIn(VehicleInfo vehicle)
+    {
+        Player.Info.TF.position = vehicle.TF.position + new Vector3(-2.5f, 0f, 0f);
+        Engine.Run(1f);
+        Program.Command("click VehicleButton");
+        Engine.Run(4f);
+        Assert.Same(vehicle, Player.Info.GetCarControl.GetCurrentVehicle());
+    }
+
+    // The player's vehicle reaches the point: the engine reports the contact.
+    static void Reach(string point)
+    {
+        VehicleInfo vehicle = Player.Info.GetCarControl.GetCurrentVehicle();
+        GameObject target = GameObject.Find(point);
+        vehicle.TF.position = target.transform.position;
+        target.SendMessage("OnTriggerEnter", vehicle.GetComponent<Collider>());
+    }
+
+    [Fact]
+    public void AStolenCarDeliveredToThePointPaysTheReward()
+    {
+        City.Start();
+        SOLTAZOMissionInfo mission = Meet(1).Info.MissionInfo;
+        int money = PlayerController.I.ControlCurrency.Money;
+        Program.Command("click QuestGiverAccept");
+        Assert.Null(GameObject.Find("StealDeliveryPoint"));
+
+        VehicleInfo car = VehicleAt(GameObject.Find("StealCarPlace1").transform, GameObject.Find("StealCarPlace2").transform);
+        GetIn(car);
+        Assert.True(Shown("StealDeliveryPoint"));
+
+        Reach("StealDeliveryPoint");
+        Assert.Equal(SOLTAZOMissionState.Complete, mission.State);
+        Assert.Equal(money + mission.Reward.Rewards["money"], PlayerController.I.ControlCurrency.Money);
+        Assert.True(Shown("MissionCompleted"));
+        Assert.Equal(mission.Reward.Rewards["money"].ToString(), TextOf("MissionCompletedCoins"));
+    }
+
+    [Fact]
+    public void ACourierCourseAddsTimeAtEachCheckpointAndCompletesAtTheLast()
+    {
+        City.Start();
+        SOLTAZOMissionInfo mission = Meet(2).Info.MissionInfo;
+        Program.Command("click QuestGiverAccept");
+        string course = Shown("CourierCourse1") ? "CourierCourse1" : "CourierCourse2";
+        GetIn(VehicleAt(GameObject.Find(course).transform.GetChild(0)));
+
+        System.TimeSpan left = mission.CurrentTimer;
+        Reach(course + "Point1");
+        Engine.Run(1.1f);
+        Assert.True(mission.CurrentTimer.TotalSeconds > left.TotalSeconds + 18);
+        Assert.True(Shown(course + "Point2"));
+        Reach(course + "Point2");
+        Assert.Equal(SOLTAZOMissionState.Start, mission.State);
+        Reach(course + "Point3");
+        Assert.Equal(SOLTAZOMissionState.Complete, mission.State);
+        Assert.True(Shown("MissionCompleted"));
+    }
+
+    [Fact]
+    public void ARaceIsWonByDrivingItsLapsFirst()
+    {
+        City.Start();
+        SOLTAZOMissionInfo mission = Meet(5).Info.MissionInfo;
+        int money = PlayerController.I.ControlCurrency.Money;
+        Program.Command("click QuestGiverAccept");
+        VehicleInfo car = Player.Info.GetCarControl.GetCurrentVehicle();
+        Assert.NotNull(car);
+        Engine.Run(3.5f);
+        Assert.Equal("GO!", TextOf("RaceTimer"));
+
+        Transform checkPoint = GameObject.Find("RaceCheckPoint").transform;
+        for (int lap = 0; lap < mission.Difficulty / 2; lap++)
+        {
+            Engine.Step();
+            Assert.Equal((lap + 1) + "/" + mission.Difficulty / 2, TextOf("RaceLaps"));
+            for (int point = 0; point < 4; point++)
+            {
+                car.TF.position = checkPoint.position;
+                Engine.Step();
+            }
+        }
+        Assert.Equal(SOLTAZOMissionState.Complete, mission.State);
+        Assert.Equal(money + mission.Reward.Rewards["money"], PlayerController.I.ControlCurrency.Money);
+        Assert.False(Shown("RaceInfo"));
+    }
+
+    [Fact]
+    public void ARaceIsLostWhenARivalDrivesItsLapsFirst()
+    {
+        City.Start();
+        SOLTAZOMissionInfo mission = Meet(5).Info.MissionInfo;
+        Program.Command("click QuestGiverAccept");
+        Assert.True(RunUntil(() => mission.State != SOLTAZOMissionState.Start, 300f));
+        Assert.Equal(SOLTAZOMissionState.Fail, mission.State);
+        Assert.True(Shown("MissionFailed"));
     }
 }
