@@ -228,4 +228,23 @@ public class SideMissionsTests
         Assert.Equal(SOLTAZOMissionState.Fail, mission.State);
         Assert.True(Shown("MissionFailed"));
     }
+
+    [Fact]
+    public void TheTaskListShowsActiveOrCompletedTasksInEitherOrder()
+    {
+        City.Start();
+        Program.Command("click TasksListButton");
+        TasksControl list = GameObject.Find("TasksListPanel").GetComponent<TasksControl>();
+        int active = list.taskModels.Count(t => !t.isComplete);
+        Assert.Equal(active.ToString(), TextOf("TasksNumber"));
+        Assert.Equal(active, list.taskViews.Count(v => v.gameObject.activeSelf));
+
+        Program.Command("click TasksModeButton");
+        Assert.Equal("COMPLETE", TextOf("TasksMode"));
+        Assert.Equal((list.taskModels.Count - active).ToString(), TextOf("TasksNumber"));
+
+        Program.Command("click TasksOrderButton");
+        Assert.Equal("DESCENDING", TextOf("TasksOrderButtonText"));
+        Assert.Equal(list.taskModels.Count, list.taskViews[0].model.ID);
+    }
 }
