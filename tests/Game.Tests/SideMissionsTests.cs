@@ -247,4 +247,49 @@ public class SideMissionsTests
         Assert.Equal("DESCENDING", TextOf("TasksOrderButtonText"));
         Assert.Equal(list.taskModels.Count, list.taskViews[0].model.ID);
     }
+
+    [Fact]
+    public void AKillMissionCountsTheKillsItAsksForUntilItsTarget()
+    {
+        City.Start();
+        SOLTAZOMissionInfo mission = Meet(3).Info.MissionInfo;
+        Program.Command("click QuestGiverAccept");
+        bool copsOnly = mission.TypeMission == SOLTAZOTypeMission.KillingPeople && mission.Difficulty >= 5;
+        for (int second = 0; second < 60 && mission.State == SOLTAZOMissionState.Start; second++)
+        {
+            NPC_HumanAI_Controller[] people = GameObject.FindGameObjectsWithTag("AI").Select(go => go.GetComponent<NPC_HumanAI_Controller>()).ToArray();
+            Engine.Run(1f);
+            foreach (NPC_HumanAI_Controller npc in people)
+            {
+                if (npc == null || !npc.character.LifeControl.isLived || mission.State != SOLTAZOMissionState.Start)
+                {
+                    continue;
+                }
+                int count = mission.CurrentCount;
+                npc.character.LifeControl.SetDamage(1000, true, Player.Info.GO, Player.Info);
+                bool counts = !copsOnly || npc.GetComponent<NPC_HumanAI_Townspeople>().IsCop;
+                Assert.Equal(counts ? count + 1 : count, mission.CurrentCount);
+            }
+        }
+        Assert.Equal(SOLTAZOMissionState.Complete, mission.State);
+        Assert.Equal(mission.TargetCount, mission.CurrentCount);
+    }
+
+    [Fact]
+    public void SurvivalHoldsTheWantedLevelUntilItsTimeIsOver()
+    {
+        City.Start();
+        SOLTAZOMissionInfo mission = Meet(4).Info.MissionInfo;
+        int money = PlayerController.I.ControlCurrency.Money;
+        Player.Info.LifeControl.Immortal = true;
+        Program.Command("click QuestGiverAccept");
+        Assert.Equal(mission.TargetCount, ControllerMiscPolice.I.Stars);
+
+        Engine.Run((float)mission.TargetTimer.TotalSeconds - 5f);
+        Assert.Equal(SOLTAZOMissionState.Start, mission.State);
+        Assert.True(RunUntil(() => mission.State != SOLTAZOMissionState.Start, 10f));
+        Assert.Equal(SOLTAZOMissionState.Complete, mission.State);
+        Assert.Equal(0, ControllerMiscPolice.I.Stars);
+        Assert.Equal(money + mission.Reward.Rewards["money"], PlayerController.I.ControlCurrency.Money);
+    }
 }
