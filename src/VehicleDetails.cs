@@ -1,11 +1,15 @@
+using System;
 using UnityEngine;
 
 /// <summary>
 /// The seats of a vehicle and who sits in them (seat 0 is the driver's), its entrances, size and
 /// colour. A passenger counts as seated once its landing is over.
 /// </summary>
-public abstract class VehicleDetails : MonoBehaviour
+public abstract class VehicleDetails : MonoBehaviour, IPassengers
 {
+    public event Action<GameObject, GameObject> OnAddPassenger;
+    public event Action<GameObject, GameObject> OnRemovePassenger;
+
     public bool BlockSeat;
     public bool BlockHowTarget;
     public bool BlockEnterToGarage;
@@ -64,6 +68,10 @@ public abstract class VehicleDetails : MonoBehaviour
             {
                 passengers[i] = pass;
                 seated[i] = Land(pass.GetComponent<CharacterInfo>(), i, force);
+                if (OnAddPassenger != null)
+                {
+                    OnAddPassenger(pass, gameObject);
+                }
                 return true;
             }
         }
@@ -89,6 +97,10 @@ public abstract class VehicleDetails : MonoBehaviour
         passengers[seat] = null;
         seated[seat] = false;
         Out(pass.GetComponent<CharacterInfo>(), seat, mvr);
+        if (OnRemovePassenger != null)
+        {
+            OnRemovePassenger(pass, gameObject);
+        }
         return true;
     }
 
@@ -161,6 +173,6 @@ public abstract class VehicleDetails : MonoBehaviour
 
     private int IndexOf(GameObject pass)
     {
-        return System.Array.IndexOf(passengers, pass);
+        return Array.IndexOf(passengers, pass);
     }
 }

@@ -1,0 +1,85 @@
+using PrilaVan;
+using UnityEngine;
+using Xunit;
+
+public class HeistAndCraneTests
+{
+    static void Walk(string to)
+    {
+        Player.CurrentObjectPlayerControl.position = GameObject.Find(to).transform.position;
+        Engine.Run(1f);
+    }
+
+    static GameObject Crane(int i)
+    {
+        return GameObject.Find("CranesEnvironment").transform.GetChild(i).gameObject;
+    }
+
+    // Zed's lines, tapped through.
+    static void Talk()
+    {
+        while (DialogViewer.I.IsDialogShow)
+        {
+            Tap("StoryDialogNext");
+        }
+    }
+
+    static void Tap(string name)
+    {
+        Program.Command("click " + name);
+        Engine.Run(1f);
+    }
+
+    [Fact]
+    public void TheVanIsStolenFromItsGuardsInAMaskAndDrivenToThePort()
+    {
+        StoryChainTests.StartAt("SubMissionHiJackMissionPrototype");
+        Assert.Equal("Go to Z!", MissionTooltip.Instance.GetMessage());
+        Walk("HeistZed");
+        Talk();
+
+        GameObject.Find("ClothesShopDoor").SendMessage("OnTriggerEnter", Player.Info.GO.GetComponent<Collider>());
+        Engine.Step();
+        Tap("EnterHouseApply");
+        Assert.Equal(5000, PlayerController.I.ControlCurrency.Money);
+        Tap("ClothesShopCategory0");
+        Tap("ClothesShopBuy");
+        Tap("ClothesShopBack");
+        Talk();
+        Assert.Equal("Intercept cars!", MissionTooltip.Instance.GetMessage());
+        Assert.True(GameObject.Find("Van1").GetComponentInChildren<CarLife>().Immortal);
+
+        Walk("InterceptVans");
+        Talk();
+        Walk("BlockRoad");
+        Assert.Equal("Kill them!", MissionTooltip.Instance.GetMessage());
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject.Find("VanGuard" + i).GetComponent<CharacterInfo>().LifeControl.SetDamage(1000, true, null);
+        }
+        Engine.Run(1f);
+        Assert.Equal("Steal the van!", MissionTooltip.Instance.GetMessage());
+        Assert.False(GameObject.Find("Van1").GetComponentInChildren<CarLife>().Immortal);
+
+        Player.Info.TF.position = GameObject.Find("Van1").transform.position + new Vector3(1f, 0f, 0f);
+        Engine.Run(1f);
+        Tap("VehicleButton");
+        Engine.Run(2f);
+        Assert.Equal(3, ControllerMiscPolice.I.Stars);
+        Assert.Equal("Get away from the police", MissionTooltip.Instance.GetMessage());
+        // The police are shaken off (the stars fall to none).
+        ControllerMiscPolice.I.Stars = 0;
+        Engine.Run(1f);
+        Assert.Equal("Go to port!", MissionTooltip.Instance.GetMessage());
+
+        Walk("Port");
+
+        Assert.Null(GameObject.Find("HiJackMissionPrototype"));
+        Assert.True(CutSceneCamera.I.gameObject.activeSelf);
+        Assert.False(Crane(2).activeSelf);
+        Engine.Run(3f);
+        Assert.Equal(1, StaticData.PD.CompletedMissions[3]);
+        Assert.True(Crane(2).activeSelf);
+        Assert.Equal(new Vector3(220f, 0f, -110f), Player.Info.TF.position);
+    }
+}
