@@ -88,6 +88,43 @@ public static partial class Scenes
         return sub;
     }
 
+    // The crane at the port (CraneMission): its magnet picks up the two containers in turn, and
+    // each is carried into its drop zone.
+    static SubMission Crane()
+    {
+        var sub = SubMission<CraneMission>(new Vector3(220f, 0f, -110f));
+        var mission = (CraneMission)sub.Mission;
+        var crane = Child("MissionCrane", mission.gameObject).AddComponent<PickingCrane>();
+        crane.transform.position = new Vector3(230f, 0f, -120f);
+        crane.Arrow = Child("CraneArrow", crane.gameObject).transform;
+        crane.Arrow.localPosition = new Vector3(0f, 20f, 0f);
+        crane.Magnet = Child("CraneMagnet", crane.Arrow.gameObject).transform;
+        crane.Magnet.localPosition = new Vector3(0f, -2f, 10f);
+        crane.Magnet.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        Set(mission, "m_Crane", crane.Magnet.gameObject.AddComponent<MyCrane>());
+        for (int i = 1; i <= 2; i++)
+        {
+            var container = Child("Container" + i, mission.gameObject);
+            container.tag = "Box";
+            container.transform.position = new Vector3(230f + 5f * i, 0f, -130f);
+            container.AddComponent<Rigidbody>();
+            container.AddComponent<BoxCollider>();
+            Set(mission, "m_Container" + i, container.transform);
+            var take = Waypoint<TakeCargo>(mission, "TakeContainer" + i, container.transform.position);
+            Set(take, "m_Target", container.transform);
+            Condition(take, mission, "Container" + i + "Capture");
+            var deliver = Waypoint<DeliverCargo>(mission, "DeliverContainer" + i, new Vector3(240f + 5f * i, 0f, -100f));
+            Set(deliver, "m_Radius", 3f);
+            var zone = Child("DropZone" + i, mission.gameObject);
+            zone.transform.position = deliver.transform.position;
+            zone.SetActive(false);
+            Set(mission, "Trigger" + i, zone);
+            deliver.m_OnActivation.AddListener(i == 1 ? (UnityAction)(() => Live<CraneMission>().Drop1()) : () => Live<CraneMission>().Drop2());
+        }
+        PortCranes();
+        return sub;
+    }
+
     // The port's standing cranes, which the missions and the tutorial switch off by number.
     static void PortCranes()
     {

@@ -101,14 +101,14 @@ namespace PrilaVan
 
         void PikedUp(Transform target)
         {
-            // Both checks use the first task's target. The container 1 delivery flag decides
-            // whether a pickup counts as container 1 or 2.
+            // Container 1 is the first task's target; container 2 counts once container 1 is
+            // delivered.
             if (!m_Container1Delivered && target == m_Tasks[0].Target())
             {
                 m_Container1Capture = true;
                 Trigger1.SetActive(true);
             }
-            if (m_Container1Delivered && target == m_Tasks[0].Target())
+            if (m_Container1Delivered && target == m_Container2)
             {
                 m_Container2Capture = true;
                 Trigger2.SetActive(true);

@@ -82,4 +82,28 @@ public class HeistAndCraneTests
         Assert.True(Crane(2).activeSelf);
         Assert.Equal(new Vector3(220f, 0f, -110f), Player.Info.TF.position);
     }
+
+    // The crane's magnet touches a container, as the engine reports it, and swings it over its
+    // drop zone.
+    static void Carry(string container, string zone)
+    {
+        GameObject magnet = GameObject.Find("CraneMagnet");
+        Transform box = GameObject.Find(container).transform;
+        magnet.SendMessage("OnTriggerEnter", box.GetComponent<Collider>());
+        Engine.Run(1f);
+        magnet.transform.position += GameObject.Find(zone).transform.position - box.position;
+        Engine.Run(1f);
+    }
+
+    [Fact]
+    public void TheCraneCarriesBothContainersIntoTheirZones()
+    {
+        StoryChainTests.StartAt("SubMissionCraneMission");
+        Carry("Container1", "DeliverContainer1");
+        Assert.Equal(GameObject.Find("DeliverContainer1").transform.position, GameObject.Find("Container1").transform.position);
+        Carry("Container2", "DeliverContainer2");
+
+        Assert.Null(GameObject.Find("CraneMission"));
+        Assert.Equal(1, StaticData.PD.CompletedMissions[3]);
+    }
 }
