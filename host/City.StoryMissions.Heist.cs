@@ -125,6 +125,149 @@ public static partial class Scenes
         return sub;
     }
 
+    // A link of the story that is only a cut-scene, with its scene hook on the cut-scene.
+    static T CutSceneLink<T>(Vector3 view) where T : MonoBehaviour
+    {
+        var sub = new GameObject("SubMission" + typeof(T).Name).AddComponent<SubMission>();
+        sub.MissionRespawnPoint = Child("RespawnPoint", sub.gameObject).transform;
+        sub.MissionRespawnPoint.position = view;
+        var target = Child("CutSceneTarget", sub.gameObject).transform;
+        target.position = view;
+        sub.Before = CutScene(sub.gameObject, typeof(T).Name, target);
+        return sub.Before.gameObject.AddComponent<T>();
+    }
+
+    static Transform Place(Component hook, string name, Vector3 position)
+    {
+        var place = Child(name, hook.gameObject).transform;
+        place.position = position;
+        return place;
+    }
+
+    static SubMission Link(Component hook)
+    {
+        return Prefab(hook.transform.parent.GetComponent<SubMission>());
+    }
+
+    static SpawnerForWaypoint CutSceneSpawner(Component hook, string name, GameObject prefab, Vector3 position)
+    {
+        var spawner = Place(hook, name, position).gameObject.AddComponent<SpawnerForWaypoint>();
+        Set(spawner, "m_Prefab", prefab);
+        return spawner;
+    }
+
+    // Before the escape: the player stands by the getaway car with three stars pinned.
+    static SubMission CutSceneBeforeEscape()
+    {
+        var hook = CutSceneLink<CutScene1_1>(new Vector3(30f, 0f, -30f));
+        Set(hook, "m_PlayerPosition", Place(hook, "PlayerPosition", new Vector3(31f, 0f, -31f)));
+        OnEnd(hook.GetComponent<CameraEffectCutScene>(), () => Live<CutScene1_1>().End());
+        return Link(hook);
+    }
+
+    // After the escape: the police chase the truck with no traffic about, their sirens wail.
+    static SubMission PoliceChaseCutScene()
+    {
+        var hook = CutSceneLink<CutScene1_2>(new Vector3(0f, 0f, -100f));
+        Set(hook, "m_PlayerPosition", Place(hook, "PlayerPosition", new Vector3(0f, 0f, -95f)));
+        Set(hook, "m_Truck", CutSceneSpawner(hook, "ChaseTruck", Resources.Load<GameObject>("Vehicles/Cars/Game/7"), new Vector3(0f, 0f, -100f)));
+        Set(hook, "m_Police1", CutSceneSpawner(hook, "ChasePolice1", Resources.Load<GameObject>("Vehicles/Cars/PoliceCar"), new Vector3(0f, 0f, -120f)));
+        Set(hook, "m_Police2", CutSceneSpawner(hook, "ChasePolice2", Resources.Load<GameObject>("Vehicles/Cars/PoliceCar"), new Vector3(4f, 0f, -120f)));
+        // Zed made a prefab before he wakes (under an inactive holder). His shooting pins him to
+        // the seat he sits in; standing by the truck, he holds his fire.
+        var holder = new GameObject("ZedShootingCops");
+        holder.SetActive(false);
+        var zed = Object.Instantiate(Resources.Load<GameObject>("NPC/Townsperson"), holder.transform);
+        zed.name = "Zed";
+        zed.AddComponent<ZedShootCops>().enabled = false;
+        Resources.Register("NPC/ZedShootingCops", zed);
+        Set(hook, "m_Zed", CutSceneSpawner(hook, "ChaseZed", zed, new Vector3(2f, 0f, -100f)));
+        foreach (string sound in new[] { "Explosion", "Alarm", "Alarm2" })
+        {
+            Set(hook, sound, Child(sound, hook.gameObject).AddComponent<AudioSource>());
+        }
+        OnEnd(hook.GetComponent<CameraEffectCutScene>(), () => Live<CutScene1_2>().OnEnd());
+        return Link(hook);
+    }
+
+    // Before Tommy's car: the streets by the garage are emptied and Zed speaks.
+    static SubMission TommyCutScene()
+    {
+        var hook = CutSceneLink<SceneForMission2>(new Vector3(-40f, 0f, 23f));
+        Set(hook, "PlayerPosition", Place(hook, "PlayerPosition", new Vector3(-38f, 0f, 20f)));
+        Set(hook, "TommyPosition", Place(hook, "TommyPosition", new Vector3(-40f, 0f, 25f)));
+        OnEnd(hook.GetComponent<CameraEffectCutScene>(), () => Live<SceneForMission2>().Dialog1());
+        return Link(hook);
+    }
+
+    // At the storage: the player and Zed are armed with rifles and the player is taken onto the
+    // roof.
+    static SubMission StorageCutScene()
+    {
+        var hook = CutSceneLink<CutScene5_1>(new Vector3(-20f, 0f, -80f));
+        Set(hook, "PlayerPosition", Place(hook, "PlayerPosition", new Vector3(-22f, 0f, -80f)));
+        Set(hook, "m_Zed", CutSceneSpawner(hook, "StorageZed", Resources.Load<GameObject>("NPC/Townsperson"), new Vector3(-18f, 0f, -80f)));
+        var teleporter = hook.gameObject.AddComponent<CutSceneStoargeTeleporter>();
+        Set(teleporter, "Target", Place(hook, "StorageRoof", new Vector3(-20f, 20f, -85f)));
+        OnEnd(hook.GetComponent<CameraEffectCutScene>(), () =>
+        {
+            Live<CutScene5_1>().PrepareGun();
+            Live<CutSceneStoargeTeleporter>().Teleport();
+            Live<CutSceneStoargeTeleporter>().GetOnRoof();
+        });
+        return Link(hook);
+    }
+
+    // After the crane: the scope is put away, the player watches from one place and ends in
+    // another, and mission 4 is complete.
+    static SubMission CoolCutScene()
+    {
+        var hook = CutSceneLink<Mission3CoolCutScene>(new Vector3(0f, 0f, 100f));
+        Set(hook, "Target", Place(hook, "Target", new Vector3(0f, 0f, 95f)));
+        Set(hook, "Target2", Place(hook, "Target2", new Vector3(0f, 0f, 110f)));
+        OnEnd(hook.GetComponent<CameraEffectCutScene>(), () =>
+        {
+            Live<Mission3CoolCutScene>().EndTeleport();
+            Live<Mission3CoolCutScene>().Complete();
+        });
+        return Link(hook);
+    }
+
+    // The cops, standing by, take aim at the player, the screen clears, and Zed's bot is let go.
+    static SubMission CopsAimCutScene()
+    {
+        var hook = CutSceneLink<Mission4_CutScene>(new Vector3(0f, 0f, 130f));
+        var cops = new SimplePrefabSpawner[2];
+        for (int i = 0; i < cops.Length; i++)
+        {
+            cops[i] = Place(hook.transform.parent, "AimingCop" + i, new Vector3(3f * i, 0f, 135f)).gameObject.AddComponent<SimplePrefabSpawner>();
+            Set(cops[i], "m_Prefab", Resources.Load<GameObject>("NPC/Cop"));
+        }
+        Set(hook, "m_Cops", cops);
+        var zed = Object.Instantiate(Resources.Load<GameObject>("NPC/Townsperson"), new Vector3(2f, 0f, 128f), Quaternion.identity);
+        zed.name = "Zed";
+        zed.transform.SetParent(hook.transform.parent, true);
+        var bot = zed.AddComponent<IBotMission>();
+        bot.enabled = false;
+        Set(bot, "m_Character", zed.GetComponent<CharacterInfo>());
+        Set(bot, "m_Tasks", new List<SimpleWaypoint>());
+        Set(hook, "m_Zed", zed.transform);
+        Set(hook, "m_ZedIBot", bot);
+        var points = ControlPoints(hook.GetComponent<CameraEffectCutScene>());
+        points[0].OnEnd.AddListener(() =>
+        {
+            Live<Mission4_CutScene>().PoliceAim();
+            Live<Mission4_CutScene>().SetOffBlackScreen();
+        });
+        points.Add(new CameraControlPoint { Name = "ZedGo", Position = points[0].Position, Target = points[0].Target, Commit = 2f, Precisely = true, OnEnd = new UnityEvent() });
+        OnEnd(hook.GetComponent<CameraEffectCutScene>(), () =>
+        {
+            Live<Mission4_CutScene>().GoZedGo();
+            Live<Mission4_CutScene>().TheEnd();
+        });
+        return Link(hook);
+    }
+
     // The port's standing cranes, which the missions and the tutorial switch off by number.
     static void PortCranes()
     {
@@ -142,9 +285,14 @@ public static partial class Scenes
         Set(port.AddComponent<CranesEnvironment>(), "m_Cranes", cranes);
     }
 
+    static List<CameraControlPoint> ControlPoints(CameraEffectCutScene cutScene)
+    {
+        return (List<CameraControlPoint>)typeof(CameraEffectCutScene).GetField("m_ControlPoints", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(cutScene);
+    }
+
     static void OnEnd(CameraEffectCutScene cutScene, UnityAction action)
     {
-        var points = (List<CameraControlPoint>)typeof(CameraEffectCutScene).GetField("m_ControlPoints", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(cutScene);
+        var points = ControlPoints(cutScene);
         points[points.Count - 1].OnEnd.AddListener(action);
     }
 }

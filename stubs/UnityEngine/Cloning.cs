@@ -59,6 +59,10 @@ namespace UnityEngine
                 return;
             }
             CopyFields(source, copy, source.GetType(), typeof(Component), map);
+            if (source is Behaviour b)
+            {
+                ((Behaviour)copy).enabled = b.enabled;
+            }
         }
 
         internal static void CopyFields(object source, object copy, Type type, Type stop, Dictionary<Object, Object> map)

@@ -240,6 +240,8 @@ namespace UnityEngine
 
         internal static void ActiveChanged(GameObject go, bool active)
         {
+            // Children that the scripts add now (a spawner's object) wake as they are made.
+            Transform[] children = go.transform.children.ToArray();
             foreach (Component c in go.components.ToArray())
             {
                 if (c is MonoBehaviour b && (loading == null || !loading.Contains(b)))
@@ -257,7 +259,7 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Transform child in go.transform.children.ToArray())
+            foreach (Transform child in children)
             {
                 if (child.gameObject.activeSelf)
                 {

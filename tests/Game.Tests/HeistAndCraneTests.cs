@@ -106,4 +106,40 @@ public class HeistAndCraneTests
         Assert.Null(GameObject.Find("CraneMission"));
         Assert.Equal(1, StaticData.PD.CompletedMissions[3]);
     }
+
+    [Fact]
+    public void TheCutScenesAroundTheEscapePinTheStarsChaseTheTruckAndEmptyTheStreets()
+    {
+        StoryChainTests.StartAt("SubMissionCutScene1_1", "SubMissionCutScene1_2", "SubMissionSceneForMission2");
+        Assert.Equal(3, ControllerMiscPolice.I.Stars);
+        Assert.Equal(new Vector3(31f, 0f, -31f), Player.Info.TF.position);
+
+        Engine.Run(2f);
+        Assert.Equal(0, ControllerMiscPolice.I.Stars);
+        Assert.Equal(new Vector3(0f, 0f, -95f), Player.Info.TF.position);
+        Assert.NotNull(GameObject.Find("ChasePolice2").transform.GetChild(0).GetComponent<CarLife>());
+
+        Engine.Run(2f);
+        Assert.Equal(new Vector3(-38f, 0f, 20f), Player.Info.TF.position);
+        Assert.False(WalkerMetaController.I.IsSpawningOnDistance);
+        Engine.Run(2f);
+        Assert.True(DialogViewer.I.IsDialogShow);
+    }
+
+    [Fact]
+    public void TheLaterCutScenesArmThePlayerOnTheStorageRoofCompleteMissionFourAndSetTheCopsOnHim()
+    {
+        StoryChainTests.StartAt("SubMissionCutScene5_1", "SubMissionMission3CoolCutScene", "SubMissionMission4_CutScene");
+        Assert.Equal(new Vector3(-22f, 0f, -80f), Player.Info.TF.position);
+        Engine.Run(2f);
+        Assert.Equal(WeaponsKinds.M_2004, PlayerController.I.ControlWeapon.CurrentTypeWeapon);
+
+        Assert.Equal(new Vector3(0f, 0f, 95f), Player.Info.TF.position);
+        Engine.Run(2f);
+        Assert.Equal(new Vector3(0f, 0f, 110f), Player.Info.TF.position);
+        Assert.Equal(1, StaticData.PD.CompletedMissions[4]);
+
+        Engine.Run(2.5f);
+        Assert.Equal(Player.Info.TF, GameObject.Find("AimingCop1").transform.GetChild(0).GetComponent<CharacterInfo>().CombatControl.Target);
+    }
 }

@@ -88,15 +88,19 @@ public class StoryMissionsTests
 // The later missions of the chain, each started as the chain starts it.
 public class StoryChainTests
 {
-    internal static void StartAt(string subMission)
+    internal static void StartAt(params string[] subMissions)
     {
         City.Start();
         Object.Destroy(GameObject.Find("StoryMission"));
-        var chain = new GameObject("StoryChainFrom" + subMission);
+        var chain = new GameObject("StoryChainFrom" + subMissions[0]);
         chain.SetActive(false);
-        var sub = Resources.Load<GameObject>("Missions/Story/" + subMission).GetComponent<SubMission>();
+        var subs = new List<SubMission>();
+        foreach (string subMission in subMissions)
+        {
+            subs.Add(Resources.Load<GameObject>("Missions/Story/" + subMission).GetComponent<SubMission>());
+        }
         typeof(WholeMissionControllerSpawner).GetField("m_SubMissions", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(chain.AddComponent<WholeMissionControllerSpawner>(), new List<SubMission> { sub });
+            .SetValue(chain.AddComponent<WholeMissionControllerSpawner>(), subs);
         chain.SetActive(true);
         Engine.Run(1f);
     }
