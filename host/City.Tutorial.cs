@@ -2,6 +2,7 @@
 // shop tutorials that the story missions switch on.
 using PrilaVan;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -17,6 +18,98 @@ public static partial class Scenes
         SplashScreen(canvas);
         ShopTutorials(canvas);
         Hallway(canvas);
+        if (!StaticData.PD.CompletedMissions.ContainsKey(1))
+        {
+            TutorialMission();
+        }
+    }
+
+    // The tutorial mission of a new player (until mission 1 is completed): its parts are prefabs
+    // under Missions/MissionPrefabs/Tutorial/. Part 2: Zed walks up, then the drive in the
+    // mission's car to the port; part 3: the port's crane lifts the container.
+    static void TutorialMission()
+    {
+        if (Object.FindObjectOfType<CranesEnvironment>() == null)
+        {
+            var cranes = new GameObject("CranesEnvironment");
+            Set(cranes.AddComponent<CranesEnvironment>(), "m_Cranes", new[] { Child("PortCrane", cranes) });
+        }
+
+        var part2 = new GameObject("MissionTutorialPart2").AddComponent<MissionTutorialPart2>();
+        GameObject root = part2.gameObject;
+        part2.CarStartPos = Point("CarStartPos", root, new Vector3(-10f, 0f, -10f));
+        part2.PlayerStartPos = Point("PlayerStartPos", root, new Vector3(-20f, 0f, -10f));
+        part2.PosZ = Point("PosZ", root, new Vector3(-20f, 0f, -6f));
+        part2.prefabCar = Vehicle<CarInfo, CarDetails>("TutorialCar", CategoryVehicle.CAR, StaticDataObjects.Cars.GetData((int)CategoryVehicle.CAR).Items[0]);
+        part2.prefabCar.GetComponent<CarDetails>().SpecialColors = new[] { Color.white, Color.red };
+        Resources.Register("Missions/MissionPrefabs/Tutorial/Car", part2.prefabCar);
+        part2.Z = Zed(root, new Vector3(-20f, 0f, 0f));
+        part2.Checkpoint = Zone("PortCheckpoint", root, new Vector3(60f, 0f, 60f));
+        Set(part2, "m_ForAnalytics", Zone("PortEntrance", root, new Vector3(55f, 0f, 55f)));
+        var zones = System.Activator.CreateInstance(typeof(MissionTutorialPart2).GetNestedType("AnalyticZonesForPart2", System.Reflection.BindingFlags.NonPublic));
+        foreach (string side in new[] { "North", "South", "Center", "West", "East" })
+        {
+            Set(zones, side, Child("Zone" + side, root).AddComponent<BoxCollider>());
+        }
+        Set(part2, "m_AnalyticZones", zones);
+        part2.Fliper = root.AddComponent<CarFliper>();
+
+        GameObject crane = Child("TutorialCrane", root);
+        crane.transform.position = new Vector3(70f, 0f, 60f);
+        crane.SetActive(false);
+        var picking = crane.AddComponent<PickingCrane>();
+        picking.Arrow = Child("Arrow", crane).transform;
+        picking.Magnet = Point("Magnet", picking.Arrow.gameObject, new Vector3(0f, 0f, 10f));
+        picking.Magnet.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        picking.Magnet.gameObject.AddComponent<PickingCraneMagnet>();
+        part2.Crane = crane;
+        GameObject container = Child("TutorialContainer", root);
+        container.transform.position = new Vector3(70f, 0f, 70f);
+        container.AddComponent<BoxCollider>();
+        container.AddComponent<Rigidbody>().isKinematic = true;
+        part2.Container = container;
+        part2.ContainerDoors = new[] { Point("ContainerDoorLeft", root, new Vector3(69f, 0f, 68f)), Point("ContainerDoorRight", root, new Vector3(71f, 0f, 68f)) };
+        Resources.Register("Missions/MissionPrefabs/Tutorial/MissionTutorialPart2", root);
+
+        var part3 = new GameObject("MissionTutorialPart3").AddComponent<MissionTutorialPart3>();
+        GameObject craneCam = Child("CraneCamera", part3.gameObject);
+        craneCam.AddComponent<Camera>();
+        craneCam.SetActive(false);
+        part3.CraneCam = craneCam.transform;
+        part3.CameraPosCrane = Point("CameraPosCrane", part3.gameObject, new Vector3(60f, 20f, 40f));
+        part3.PlayerPosCrane = Point("PlayerPosCrane", part3.gameObject, new Vector3(62f, 0f, 60f));
+        Resources.Register("Missions/MissionPrefabs/Tutorial/MissionTutorialPart3", part3.gameObject);
+
+        new GameObject("MissionTutorialMain").AddComponent<MissionTutorialMain>().trigger = new GameObject("TutorialEnd").AddComponent<SwitchTrigger>();
+    }
+
+    static TriggerZone Zone(string name, GameObject parent, Vector3 position)
+    {
+        GameObject zone = Child(name, parent);
+        zone.transform.position = position;
+        zone.AddComponent<BoxCollider>().isTrigger = true;
+        return zone.AddComponent<TriggerZone>();
+    }
+
+    // Zed, who walks up to the player at the start of part 2.
+    static CharacterInfo Zed(GameObject parent, Vector3 position)
+    {
+        GameObject zed = Child("Zed", parent);
+        zed.transform.position = position;
+        zed.AddComponent<Animator>();
+        zed.AddComponent<Rigidbody>();
+        zed.AddComponent<CapsuleCollider>();
+        zed.AddComponent<NavMeshAgent>();
+        var info = zed.AddComponent<CharacterInfo>();
+        zed.AddComponent<Healther>();
+        zed.AddComponent<ThirdPersonCharacter>();
+        zed.AddComponent<Character>();
+        zed.AddComponent<ImprovedAICharacterControl>();
+        zed.AddComponent<IKController>();
+        zed.AddComponent<AnimatorWrapper>();
+        zed.AddComponent<CharacterCombat>();
+        zed.AddComponent<CharacterInventory>();
+        return info;
     }
 
     // The hallway shoot-out: two lines of cover points, each held by two gunmen; the player's cover

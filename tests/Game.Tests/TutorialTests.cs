@@ -88,4 +88,36 @@ public class TutorialTests
         Assert.Null(GameObject.Find("HallwayEnemy00"));
         Assert.Equal(13, hallway.Lines[1].EnemiesInLine[1].gameObject.layer);
     }
+
+    static string Tooltip()
+    {
+        return MissionTooltip.Instance.GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void ANewPlayersTutorialMissionRunsToTheCraneAndCompletesMissionOne()
+    {
+        City.Start(true, true);
+        Engine.Run(12f);
+        Assert.Null(GameObject.Find("Zed"));
+        Assert.Equal("Get in the car", Tooltip());
+
+        Player.Info.TF.position = new Vector3(-12f, 0f, -10f);
+        Engine.Run(2f);
+        Assert.True(GameController.Paused);
+        Program.Command("click SplashCarSeatButton");
+        Engine.Run(3f);
+        var car = (CarInfo)Player.Info.GetCarControl.GetCurrentVehicle();
+        Assert.Equal("TutorialCar(Clone)", car.name);
+        Assert.Equal("Go to port", Tooltip());
+
+        GameObject.Find("PortCheckpoint").SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
+        Engine.Run(3f);
+        Assert.False(Player.Info.GO.activeSelf);
+        GameObject.Find("Magnet").SendMessage("OnTriggerEnter", GameObject.Find("TutorialContainer").GetComponent<Collider>());
+        Engine.Run(35f);
+        Assert.True(StaticData.PD.CompletedMissions.ContainsKey(1));
+        Assert.True(Player.Info.GO.activeSelf);
+        Assert.Null(GameObject.Find("MissionTutorialMain"));
+    }
 }
