@@ -39,6 +39,7 @@ public static partial class Scenes
         player.AddComponent<AnimatorWrapper>();
         player.AddComponent<CharacterCombat>();
         player.AddComponent<CharacterInventory>();
+        player.AddComponent<Weapon>();
         player.AddComponent<CharacterEffectReceiver>();
         var blood = new GameObject("HitBlood");
         blood.SetActive(false);

@@ -96,19 +96,25 @@ public static partial class Scenes
     {
         GameObject zed = Child("Zed", parent);
         zed.transform.position = position;
-        zed.AddComponent<Animator>();
-        zed.AddComponent<Rigidbody>();
-        zed.AddComponent<CapsuleCollider>();
-        zed.AddComponent<NavMeshAgent>();
-        var info = zed.AddComponent<CharacterInfo>();
-        zed.AddComponent<Healther>();
-        zed.AddComponent<ThirdPersonCharacter>();
-        zed.AddComponent<Character>();
-        zed.AddComponent<ImprovedAICharacterControl>();
-        zed.AddComponent<IKController>();
-        zed.AddComponent<AnimatorWrapper>();
-        zed.AddComponent<CharacterCombat>();
-        zed.AddComponent<CharacterInventory>();
+        return Character(zed);
+    }
+
+    // A character of a mission: its body, mover and AI, and its combat with its inventory.
+    static CharacterInfo Character(GameObject go)
+    {
+        go.AddComponent<Animator>();
+        go.AddComponent<Rigidbody>();
+        go.AddComponent<CapsuleCollider>();
+        go.AddComponent<NavMeshAgent>();
+        var info = go.AddComponent<CharacterInfo>();
+        go.AddComponent<Healther>();
+        go.AddComponent<ThirdPersonCharacter>();
+        go.AddComponent<Character>();
+        go.AddComponent<ImprovedAICharacterControl>();
+        go.AddComponent<IKController>();
+        go.AddComponent<AnimatorWrapper>();
+        go.AddComponent<CharacterCombat>();
+        go.AddComponent<CharacterInventory>();
         return info;
     }
 
@@ -170,7 +176,6 @@ public static partial class Scenes
         mission.StartPoint = mission.Lines[0].LinePoints[0];
 
         GameObject characterGo = Child("HallwayCharacter", hallway);
-        characterGo.SetActive(false);
         var character = characterGo.AddComponent<MainCharacterHallwayController>();
         var cover = hallway.AddComponent<NewCoverSystem>();
         Set(cover, "m_Mission", mission);
@@ -182,9 +187,7 @@ public static partial class Scenes
         GameObject root = Child(name, hallway);
         root.transform.position = cover.transform.position;
         GameObject model = Child(name + "Model", root);
-        model.AddComponent<Animator>();
-        model.AddComponent<CapsuleCollider>();
-        model.AddComponent<Healther>();
+        Character(model);
         model.AddComponent<EnemyHallwayAnimator>();
         var enemy = root.AddComponent<EnemyHallway>();
         enemy.ID = id;

@@ -522,6 +522,7 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 		Inventory = GO.GetComponentInChildren<CharacterInventory>(true);
 		CharacterEffectReceiver = GO.GetComponentInChildren<CharacterEffectReceiver>(true);
 		NPC_AI = GO.GetComponentInChildren<NPC_HumanAI_Controller>(true);
+		WeaponControl = GO.GetComponentInChildren<Weapon>(true);
 
 		var io = GO.GetComponentsInChildren<IContainerInit<CharacterInfo> >(true);
 

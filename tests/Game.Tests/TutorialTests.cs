@@ -72,7 +72,14 @@ public class TutorialTests
         bool complete = false;
         hallway.MissionCompleteEvent += () => complete = true;
         hallway.ActivateMobsAndLines();
-        Engine.Run(1f);
+        Engine.Step();
+        Player.Info.TF.position = new Vector3(0f, 0f, -205f);
+        NewCoverSystem.Instance.RunToStart();
+        Engine.Run(6f);
+        Assert.Equal(hallway.Lines[0].LinePoints[0].transform.position, Player.Info.TF.position);
+        NewCoverSystem.Instance.RunRight();
+        Engine.Run(2f);
+        Assert.Equal(hallway.Lines[0].LinePoints[1].transform.position, Player.Info.TF.position);
 
         foreach (NewCoverLine line in hallway.Lines)
         {
