@@ -109,7 +109,7 @@ public class TutorialTests
         Assert.Null(GameObject.Find("Zed"));
         Assert.Equal("Get in the car", Tooltip());
 
-        Player.Info.TF.position = new Vector3(-12f, 0f, -10f);
+        Program.Command("drag MoveJoystick 100 0 2.2");
         Engine.Run(2f);
         Assert.True(GameController.Paused);
         Program.Command("click SplashCarSeatButton");
