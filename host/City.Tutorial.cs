@@ -175,6 +175,20 @@ public static partial class Scenes
         }
         mission.StartPoint = mission.Lines[0].LinePoints[0];
 
+        // Its tutorial: the targeter over the first line's gunmen, the HOLD hint and the swipe.
+        var targeter = new GameObject("ShootoutTargeter");
+        targeter.AddComponent<RectTransform>();
+        var targeterImage = targeter.AddComponent<Image>();
+        var targeterAnimation = targeter.AddComponent<TutorialAnimations>();
+        targeterAnimation.Target = targeterImage;
+        var targeterController = targeter.AddComponent<TargeterController>();
+        Set(targeterController, "m_Image", targeterImage);
+        Set(targeterController, "m_Animation", targeterAnimation);
+        Resources.Register("UI/ShootoutTargeter", targeter);
+        var shootout = hallway.AddComponent<Tutorial.NewShootoutTutorial>();
+        Set(shootout, "m_TargeterPrefab", targeter);
+        Set(shootout, "m_TutorialHallwayMobs", new[] { mission.Lines[0].EnemiesInLine[0].transform, mission.Lines[0].EnemiesInLine[1].transform });
+
         GameObject characterGo = Child("HallwayCharacter", hallway);
         var character = characterGo.AddComponent<MainCharacterHallwayController>();
         var cover = hallway.AddComponent<NewCoverSystem>();
@@ -188,6 +202,7 @@ public static partial class Scenes
         root.transform.position = cover.transform.position;
         GameObject model = Child(name + "Model", root);
         Character(model);
+        Child("Hips", model);
         model.AddComponent<EnemyHallwayAnimator>();
         var enemy = root.AddComponent<EnemyHallway>();
         enemy.ID = id;
@@ -214,11 +229,15 @@ public static partial class Scenes
         Set(splash, "m_InteractiveButtons", Buttons(Child("SplashButtons", overlay), "SplashCarSeatButton", "SplashPlusButton"));
         Set(splash, "buttonText", Child("SplashOkText", overlay).AddComponent<Text>());
         Set(splash, "m_ForShootingTutorial", Child("ShootingTutorialText", root).AddComponent<Text>());
-        Set(splash, "m_ForShootoutTutorial", Child("ShootoutFinger", root).AddComponent<RectTransform>());
+        GameObject finger = Child("ShootoutFinger", root);
+        finger.SetActive(false);
+        Set(splash, "m_ForShootoutTutorial", finger.AddComponent<RectTransform>());
         Set(splash, "m_ForShootoutTraceTutorial", Child("ShootoutFingerTrace", root).AddComponent<RectTransform>());
         GameObject points = Child("ShootoutPoints", root);
-        Child("ShootoutPoint0", points).AddComponent<RectTransform>();
-        Child("ShootoutPoint1", points).AddComponent<RectTransform>();
+        for (int i = 0; i < 8; i++)
+        {
+            Child("ShootoutPoint" + i, points).AddComponent<RectTransform>().anchoredPosition = new Vector2(i * 10f, 0f);
+        }
         Set(splash, "m_ParentPointsForShootoutTutorial", points.transform);
 
         int[] texts = { 5, 1, 2, 1, 0 };

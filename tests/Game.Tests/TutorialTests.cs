@@ -127,4 +127,29 @@ public class TutorialTests
         Assert.True(Player.Info.GO.activeSelf);
         Assert.Null(GameObject.Find("MissionTutorialMain"));
     }
+
+    [Fact]
+    public void TheShootOutTutorialMarksEachGunmanInTurnAndShowsTheSwipeAfterAKill()
+    {
+        City.Start();
+        GameObject.Find("HallwayScene").transform.Find("Hallway").gameObject.SetActive(true);
+        var hallway = GameObject.Find("Hallway").GetComponent<HallwayMission>();
+        hallway.ActivateMobsAndLines();
+        Engine.Step();
+        Player.Info.TF.position = new Vector3(0f, 0f, -205f);
+        Tutorial.NewShootoutTutorial.I.StartShootoutTutorial();
+        NewCoverSystem.Instance.RunToStart();
+        Engine.Run(2f);
+        var targeter = Object.FindObjectOfType<TargeterController>();
+        EnemyHallway[] gunmen = hallway.Lines[0].EnemiesInLine;
+        Assert.Equal("HallwayEnemy00Model", targeter.target.transform.parent.name);
+        Assert.True(targeter.highlighted);
+
+        gunmen[0].selfHealther.SetDamage(200, true, null);
+        Assert.True(GameObject.Find("ShootoutFinger") != null);
+        NewCoverSystem.Instance.RunRight();
+        Assert.Null(GameObject.Find("ShootoutFinger"));
+        Engine.Run(2f);
+        Assert.Equal("HallwayEnemy01Model", targeter.target.transform.parent.name);
+    }
 }
