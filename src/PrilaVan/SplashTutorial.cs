@@ -196,7 +196,7 @@ namespace PrilaVan
             }
 
             // NotClick and Moving close on a background release. Other types close only through a
-            // button: CarSeat enables button 0 and PlusButton button 1.
+            // button: CarSeat and CarDrive enable button 0 and PlusButton button 1.
             if (type == SplashTutorialType.NotClick || type == SplashTutorialType.Moving)
             {
                 m_BackGround.Callback += OnClick;
@@ -206,7 +206,7 @@ namespace PrilaVan
             {
                 m_InteractiveButtons.Callback += OnClickInteractive;
 
-                if (type == SplashTutorialType.CarSeat)
+                if (type == SplashTutorialType.CarSeat || type == SplashTutorialType.CarDrive)
                 {
                     m_InteractiveButtons.ActiveClickable(0, true);
                 }
