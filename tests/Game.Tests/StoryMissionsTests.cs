@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using PrilaVan;
 using UnityEngine;
 using Xunit;
@@ -83,10 +85,85 @@ public class StoryMissionsTests
     }
 }
 
+// The later missions of the chain, each started as the chain starts it.
+public class StoryChainTests
+{
+    static void StartAt(string subMission)
+    {
+        City.Start();
+        Object.Destroy(GameObject.Find("StoryMission"));
+        var chain = new GameObject("StoryChainFrom" + subMission);
+        chain.SetActive(false);
+        var sub = Resources.Load<GameObject>("Missions/Story/" + subMission).GetComponent<SubMission>();
+        typeof(WholeMissionControllerSpawner).GetField("m_SubMissions", BindingFlags.Instance | BindingFlags.NonPublic)
+            .SetValue(chain.AddComponent<WholeMissionControllerSpawner>(), new List<SubMission> { sub });
+        chain.SetActive(true);
+        Engine.Run(1f);
+    }
+
+    static void Drive(Vector3 to)
+    {
+        Player.CurrentObjectPlayerControl.position = to;
+        Engine.Run(1f);
+    }
+
+    [Fact]
+    public void TommysCarIsDrivenIntoTheGarage()
+    {
+        StartAt("SubMissionMission2_3");
+        Player.Info.TF.position = GameObject.Find("TommyCarSpawner").transform.position + new Vector3(1f, 0f, 0f);
+        Engine.Run(1f);
+        Program.Command("click VehicleButton");
+        Engine.Run(3f);
+        Assert.Equal("Go to garage", MissionTooltip.Instance.GetMessage());
+
+        Drive(GameObject.Find("GarageGate").transform.position);
+
+        Assert.Null(GameObject.Find("Mission2_3"));
+        Assert.Single(StaticData.PD.CarTypes);
+        Assert.NotNull(GameObject.Find("GarageInside"));
+    }
+
+    [Fact]
+    public void TheEscapeFromThePoliceHoldsFourStarsUntilItsTimeIsUp()
+    {
+        // The driving hint, shown once, has no button that closes it here: marked as seen.
+        typeof(Mission1_1).GetField("IsTutorShown", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+        StartAt("SubMissionMission1_1");
+        Assert.Equal(4, ControllerMiscPolice.I.Stars);
+        Engine.Run(4f);
+        Assert.Equal("Get away from the police", MissionTooltip.Instance.GetMessage());
+        Assert.NotNull(GameObject.Find("Mission1_1"));
+
+        Engine.Run(17f);
+
+        Assert.Null(GameObject.Find("Mission1_1"));
+        Assert.Null(GameObject.Find("Zed"));
+    }
+
+    [Fact]
+    public void TheTruckTakesZedToTheStorage()
+    {
+        StartAt("SubMissionGoToStorageKostyl");
+        Assert.Equal("Get in the truck", MissionTooltip.Instance.GetMessage());
+        Assert.True(GameObject.Find("Zed").GetComponent<Healther>().Immortal);
+        Player.Info.TF.position = GameObject.Find("Truck").transform.position + new Vector3(1f, 0f, 0f);
+        Engine.Run(1f);
+        Program.Command("click VehicleButton");
+        Engine.Run(3f);
+        Assert.Equal("Go to the Martinas factory", MissionTooltip.Instance.GetMessage());
+
+        Drive(GameObject.Find("Storage").transform.position);
+
+        Assert.Null(GameObject.Find("GoToStorageKostyl"));
+        Assert.Equal("", MissionTooltip.Instance.GetMessage());
+    }
+}
+
 public class StoryMissionFailTests
 {
     [Fact]
-    public void AMissionFailedByDeathOffersTheRestart()
+    public void AMissionFailedByDeathOffersTheRestartWhichRebuildsItAtItsRespawnPoint()
     {
         City.Start();
         Engine.Step();
@@ -94,8 +171,16 @@ public class StoryMissionFailTests
         Engine.Run(3f);
 
         Assert.Equal("", MissionTooltip.Instance.GetMessage());
-        Assert.Null(GameObject.Find("SubMissionGetRiffleMission(Clone)/GetRiffleMission"));
+        Assert.Null(GameObject.Find("GetRiffleMission"));
         Assert.NotNull(GameObject.Find("DialogPanel"));
         Assert.True(WalkLifeController.I.IClickedRestart);
+
+        Program.Command("click DialogAccept");
+        Engine.Run(1f);
+        Assert.Null(GameObject.Find("DialogPanel"));
+        Assert.NotNull(GameObject.Find("GetRiffleMission"));
+        Assert.True(Player.Info.LifeControl.isLived);
+        Assert.Equal(new Vector3(10f, 0f, 10f), Player.Info.TF.position);
+        Assert.Equal("Buy Sniper Riffle!", MissionTooltip.Instance.GetMessage());
     }
 }
