@@ -152,4 +152,21 @@ public class TutorialTests
         Engine.Run(2f);
         Assert.Equal("HallwayEnemy01Model", targeter.target.transform.parent.name);
     }
+
+    [Fact]
+    public void LosingTheTutorialCarReplaysTheDriveToThePort()
+    {
+        City.Start(true, true);
+        Engine.Run(12f);
+        var part = Object.FindObjectOfType<MissionTutorialPart2>();
+        CarInfo car = GameObject.Find("TutorialCar(Clone)").GetComponent<CarInfo>();
+        car.LifeControl.SetDamage(100000f);
+        Engine.Run(4f);
+        Assert.True(part == null);
+        Assert.True(Object.FindObjectOfType<MissionTutorialPart2>() != null);
+        Engine.Run(12f);
+        Assert.Equal("Get in the car", Tooltip());
+        Assert.Equal(new Vector3(-10f, 0f, -10f), car.TF.position);
+        Assert.True(car.GO.activeSelf);
+    }
 }
