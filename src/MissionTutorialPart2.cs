@@ -218,7 +218,6 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
         {
             ///Инициализация машины
             var CI = Instantiate(prefabCar).GetComponent<CarInfo>();
-            vehInf = CI;
             var CD = CI.GetComponent<CarDetails>();
             CD.IsSpecialColor = true;
             CD.p_SpecialColor = 1;
@@ -226,6 +225,7 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
 
         }
 
+        vehInf = manager.Global.PlayerCar;
         target = manager.Global.PlayerCar.TF;
 
         InitDefault();

@@ -166,6 +166,7 @@ public class TutorialTests
         Assert.True(Object.FindObjectOfType<MissionTutorialPart2>() != null);
         Engine.Run(12f);
         Assert.Equal("Get in the car", Tooltip());
+        Assert.False(GameController.Paused);
         Assert.Equal(new Vector3(-10f, 0f, -10f), car.TF.position);
         Assert.True(car.GO.activeSelf);
     }
