@@ -37,4 +37,47 @@ public class MessagesTests
         Assert.Null(GameObject.Find("DialogPanel"));
         Assert.Equal(new[] { 0, 1, 1, 0 }, new[] { deathAccepted, deathCancelled, failAccepted, failCancelled });
     }
+
+    [Fact]
+    public void LowHealthOffersAFullRefillForAnAdOrIsCancelled()
+    {
+        City.Start();
+        Healther life = Player.Info.LifeControl;
+
+        life.SetDamage(75, true, null);
+        Assert.NotNull(GameObject.Find("DialogPanel"));
+        Program.Command("click DialogAccept");
+        Engine.Step();
+        Assert.Equal(PlayerData.MaxPlayerHealth, life.HP);
+        Assert.Null(GameObject.Find("DialogPanel"));
+
+        life.SetDamage(75, true, null);
+        Assert.Null(GameObject.Find("DialogPanel"));
+        Engine.Run(31f);
+        life.SetDamage(5, true, null);
+        Program.Command("click DialogCancel");
+        Engine.Step();
+        Assert.Equal(20, life.HP);
+        Assert.Null(GameObject.Find("DialogPanel"));
+    }
+
+    [Fact]
+    public void FiveStarsHeldTenSecondsOfferToClearTheCrimeForAnAd()
+    {
+        City.Start();
+        ControllerMiscPolice.I.Stars = 5;
+        for (int i = 0; i < 19; i++)
+        {
+            Assert.Null(GameObject.Find("OfferPanel"));
+            Player.Info.LifeControl.HP = PlayerData.MaxPlayerHealth;
+            Engine.Run(0.5f);
+        }
+        Engine.Run(1f);
+        Assert.NotNull(GameObject.Find("OfferRemoveCrimeLevel"));
+
+        Program.Command("click OfferAccept");
+        Engine.Step();
+        Assert.Equal(0, ControllerMiscPolice.I.Stars);
+        Assert.Null(GameObject.Find("OfferPanel"));
+    }
 }
