@@ -53,4 +53,28 @@ public class BonusesTests
         Assert.Equal(80, life.HP);
         Assert.Equal(kits + 1, StaticData.PD.CountHealthPackage);
     }
+
+    [Fact]
+    public void TheTankBonusTakesTwoAdsAndSetsATankBeforeThePlayer()
+    {
+        City.Start();
+        Program.Command("click BonusPlusButton");
+
+        Program.Command("click BonusTank");
+        Engine.Step();
+        Assert.Equal("1/2", GameObject.Find("BonusTankWatched").GetComponent<Text>().text);
+        Assert.Null(GameObject.Find("Car19(Clone)"));
+
+        Program.Command("click BonusTank");
+        Engine.Step();
+        Transform player = Player.Info.TF;
+        GameObject tank = GameObject.Find("Car19(Clone)");
+        Assert.Equal(player.position + player.forward * 10 + Vector3.up * 2, tank.transform.position);
+        Assert.True(MiniKostilMissionController.IsTank);
+        Assert.False(Live("BonusTank"));
+        Engine.Run(10f);
+        Assert.False(Live("BonusTank"));
+        Engine.Run(6f);
+        Assert.True(Live("BonusTank"));
+    }
 }
