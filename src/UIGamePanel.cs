@@ -96,19 +96,12 @@ public class UIGamePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// In a vehicle the stick and the on-foot buttons give way, and the vehicle button shows
-    /// getting out.
+    /// In a vehicle the on-foot buttons give way and the vehicle button shows getting out; the
+    /// stick stays, as it steers the vehicle.
     /// </summary>
     public void CarUI(bool state)
     {
-        if (state)
-        {
-            MoveJoystick.Hide();
-        }
-        else
-        {
-            MoveJoystick.Show();
-        }
+        MoveJoystick.Show();
         ButtonsCharControl.gameObject.SetActive(!state);
         CEB.SetSprite(state);
     }

@@ -59,7 +59,7 @@ public class VehiclesTests
     }
 
     [Fact]
-    public void ABikeIsMountedAndLeftWithItsAnimations()
+    public void ABikeIsMountedRiddenWithTheStickAndLeft()
     {
         City.Start();
         VehicleInfo bike = VehiclesMiscStaticData.CreateVehicle((int)CategoryVehicle.MOTORCYCLE, 2, new Vector3(0f, 0f, -2f), Quaternion.identity);
@@ -70,13 +70,16 @@ public class VehiclesTests
         Assert.Same(bike, Player.Info.GetCarControl.GetCurrentVehicle());
         Assert.Equal(GetVehicleMode.Seat, Player.Info.GetCarControl.Mode);
         Assert.Equal("SeatF", Player.Info.TF.parent.name);
-        Assert.False(MobileJoystick.I.IsShow);
+        Vector3 start = bike.TF.position;
+        Program.Command("drag MoveJoystick 0 100 2");
+        Assert.True(Vector3.Distance(start, bike.TF.position) > 5f);
+        Engine.Run(10f);
 
         Program.Command("click VehicleButton");
         Engine.Run(2f);
 
         Assert.Null(Player.Info.TF.parent);
-        Assert.Equal(new Vector3(-0.8f, 0f, -2f), Player.Info.TF.position);
+        Assert.Equal(0.8f, Vector3.Distance(bike.TF.position, Player.Info.TF.position), 3);
         Assert.Equal(GetVehicleMode.Detect, Player.Info.GetCarControl.Mode);
         Assert.True(MobileJoystick.I.IsShow);
     }
