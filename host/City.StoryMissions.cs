@@ -92,8 +92,92 @@ public static partial class Scenes
         bought.m_Condition.Script = typeof(GetRiffleMission).FullName;
         bought.m_Condition.Event = "CheckBuyWeapon";
 
-        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet) });
+        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), Prefab(Escape()), Prefab(TommysCar()), Prefab(Storage()) });
         chain.SetActive(true);
+    }
+
+    // Tommy's car to the garage (Mission2_3): get in the car waiting by the respawn point, drive
+    // it to the garage gate, which puts it in the garage.
+    static SubMission TommysCar()
+    {
+        var sub = SubMission<Mission2_3>(new Vector3(-40f, 0f, 20f));
+        var carSpawner = Spawner(sub.Mission, "TommyCarSpawner", "Vehicles/Cars/Game/7", new Vector3(-40f, 0f, 23f));
+        Set(sub.Mission, "m_TommyCar", carSpawner);
+        var getIn = Waypoint<GetInWithSpawner>(sub.Mission, "TommyCar", carSpawner.transform.position);
+        Set(getIn, "m_Spawner", carSpawner);
+        getIn.m_OnActivation.AddListener(() => Live<Mission2_3>().SeatCarTommy());
+        var gate = Waypoint<Destination>(sub.Mission, "GarageGate", new Vector3(-60f, 0f, 35f));
+        Set(gate, "m_Radius", 4f);
+        gate.m_OnActivation.AddListener(() => Live<Mission2_3>().SetInGarage());
+        Condition(Waypoint<Trigger>(sub.Mission, "CarInGarage", gate.transform.position), sub.Mission, "IsDovezTachky");
+        return sub;
+    }
+
+    // The escape from the police (Mission1_1): four stars and a police car on the getaway car's
+    // tail; after PokatyshkyInSec seconds it is enough.
+    static SubMission Escape()
+    {
+        var sub = SubMission<Mission1_1>(new Vector3(30f, 0f, -30f));
+        Set(sub.Mission, "m_Zed", Zed(sub.Mission, new Vector3(32f, 0f, -30f)));
+        var car = Spawner(sub.Mission, "GetawayCarSpawner", "Vehicles/Cars/Game/7", new Vector3(30f, 0f, -34f));
+        Set(sub.Mission, "m_CarSpawner", car);
+        Set(sub.Mission, "m_Police", new IObjectForWaypoint[] { Spawner(sub.Mission, "PoliceCarSpawner", "Vehicles/Cars/PoliceCar", new Vector3(30f, 0f, -60f)) });
+        Set(sub.Mission, "PokatyshkyInSec", 20f);
+        var enough = Child("Enough", sub.Mission.gameObject).AddComponent<SwitchTrigger>();
+        Set(sub.Mission, "Enough", enough);
+        var escaped = Waypoint<Trigger>(sub.Mission, "Escaped", car.transform.position);
+        escaped.m_Condition.Target = enough.gameObject;
+        escaped.m_Condition.Script = typeof(SwitchTrigger).FullName;
+        escaped.m_Condition.Event = "IsActive";
+        return sub;
+    }
+
+    static CharacterInfo Zed(IMission mission, Vector3 position)
+    {
+        var zed = Object.Instantiate(Resources.Load<GameObject>("NPC/Townsperson"), position, Quaternion.identity);
+        zed.name = "Zed";
+        zed.transform.SetParent(mission.transform, true);
+        return zed.GetComponent<CharacterInfo>();
+    }
+
+    static SpawnerForWaypoint Spawner(IMission mission, string name, string prefab, Vector3 position)
+    {
+        var go = Child(name, mission.gameObject);
+        go.transform.position = position;
+        var spawner = go.AddComponent<SpawnerForWaypoint>();
+        Set(spawner, "m_Prefab", Resources.Load<GameObject>(prefab));
+        return spawner;
+    }
+
+    // The drive to the storage (GoToStorageKostyl): get in the truck with Zed, who can't die on
+    // the way, and take it to the Martinas factory.
+    static SubMission Storage()
+    {
+        var sub = SubMission<GoToStorageKostyl>(new Vector3(-20f, 0f, -20f));
+        Set(sub.Mission, "m_Zed", Zed(sub.Mission, new Vector3(-18f, 0f, -20f)));
+        var truck = Waypoint<GetIn>(sub.Mission, "Truck", new Vector3(-20f, 0f, -24f));
+        Set(truck.gameObject.AddComponent<PrefabSpawnerForGetin>(), "m_Prefab", Resources.Load<GameObject>("Vehicles/Cars/Game/7"));
+        Set(sub.Mission, "Car1", truck.GetComponent<PrefabSpawnerForGetin>());
+        truck.m_OnActivation.AddListener(() => Live<GoToStorageKostyl>().PlayerSeatInTruck());
+        var storage = Waypoint<Destination>(sub.Mission, "Storage", new Vector3(-20f, 0f, -80f));
+        Set(storage, "m_Radius", 4f);
+        Condition(storage, sub.Mission, "IsThisTrueCargo");
+        storage.m_OnActivation.AddListener(() => Live<GoToStorageKostyl>().Storage_OnActivation());
+        return sub;
+    }
+
+    // The running copy of a mission: a listener added here is not carried into the copy, as a
+    // scene's listener would be.
+    static T Live<T>() where T : Object
+    {
+        return Object.FindObjectOfType<T>();
+    }
+
+    static void Condition(SimpleWaypoint waypoint, IMission mission, string method)
+    {
+        waypoint.m_Condition.Target = mission.gameObject;
+        waypoint.m_Condition.Script = mission.GetType().FullName;
+        waypoint.m_Condition.Event = method;
     }
 
     // A sub-mission with its respawn point and its mission, which waits inactive for its turn.
