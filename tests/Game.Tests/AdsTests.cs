@@ -83,18 +83,21 @@ public class AdsTests
     }
 
     [Fact]
-    public void AFinishedSideMissionShowsAnAdButAStartedOneDoesNot()
+    public void AnAbandonedSideMissionShowsAnAdButAStartedOneDoesNot()
     {
         City.Start();
-        var handler = GameObject.Find("SOLTAZO_AD").GetComponent<SOLTAZO_AD>();
         int shown = 0;
         Action<AdCernel.StateInfo> count = s => { if (s.StateAdvert == AdCernel.StateAdvert.Showing) shown++; };
         AdCernel.ChangeState += count;
         try
         {
-            handler.OnStart(new TaskParams());
+            GameObject.Find("QuestGiver3").SendMessage("OnTriggerEnter", GameObject.Find("Player").GetComponent<Collider>());
+            Program.Command("click QuestGiverAccept");
+            Engine.Step();
             Assert.Equal(0, shown);
-            handler.OnComplete(new TaskParams());
+            Program.Command("click TasksButton");
+            Program.Command("click TaskSkip");
+            Engine.Step();
             Assert.Equal(1, shown);
         }
         finally
