@@ -92,7 +92,7 @@ public static partial class Scenes
         bought.m_Condition.Script = typeof(GetRiffleMission).FullName;
         bought.m_Condition.Event = "CheckBuyWeapon";
 
-        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), Prefab(Escape()), Prefab(TommysCar()), Prefab(Storage()) });
+        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), Prefab(Escape()), Prefab(TommysCar()), Prefab(Storage()), Prefab(BuyRifle()), Prefab(GetTruck()), Prefab(DefendZed()), Prefab(Electro()) });
         chain.SetActive(true);
     }
 

@@ -88,7 +88,7 @@ public class StoryMissionsTests
 // The later missions of the chain, each started as the chain starts it.
 public class StoryChainTests
 {
-    static void StartAt(string subMission)
+    internal static void StartAt(string subMission)
     {
         City.Start();
         Object.Destroy(GameObject.Find("StoryMission"));
