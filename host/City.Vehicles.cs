@@ -15,7 +15,12 @@ public static partial class Scenes
     {
         foreach (CarStatsInfo car in StaticDataObjects.Cars.GetData((int)CategoryVehicle.CAR).Items)
         {
-            Resources.Register("Vehicles/Cars/Game/" + car.ID, Vehicle<CarInfo, CarDetails>("Car" + car.ID, CategoryVehicle.CAR, car));
+            var vehicle = Vehicle<CarInfo, CarDetails>("Car" + car.ID, CategoryVehicle.CAR, car);
+            if (car.ID == TankID)
+            {
+                TankTower(vehicle);
+            }
+            Resources.Register("Vehicles/Cars/Game/" + car.ID, vehicle);
             Resources.Register("Vehicles/Cars/Wrecked/W_" + car.ID, Wreck("W_" + car.ID));
         }
         foreach (MotoStatsInfo bike in StaticDataObjects.Moto.GetData((int)CategoryVehicle.MOTORCYCLE).Items)
@@ -113,12 +118,26 @@ public static partial class Scenes
         return go;
     }
 
-    // The tank that the player finds in the city, with its tower and the cannon at its muzzle.
+    const int TankID = 19;
+
+    // The tank that the player finds in the city.
     static void VehiclesTank()
     {
-        var tank = Object.Instantiate(StaticDataObjects.Cars.GetPrefab(19, (int)PrefabTypeVehicle.Game), new Vector3(-10f, 0f, 10f), Quaternion.identity);
+        var tank = Object.Instantiate(StaticDataObjects.Cars.GetPrefab(TankID, (int)PrefabTypeVehicle.Game), new Vector3(-10f, 0f, 10f), Quaternion.identity);
         tank.name = "Tank";
         tank.GetComponent<TSTrafficAI>().enabled = false;
+        Set(tank.GetComponent<PrilaVan.MoveTowerTank>(), "Kostil_FindPlayerTank", true);
+
+        // The vehicle's attack button, beside the player's attack buttons.
+        var attack = GameObject.Find("AttackButtons").GetComponent<UIPointerDownUpElements>();
+        var elements = (UIPointerDownUpElements.Element[])typeof(UIPointerDownUpElements).GetField("Elements", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(attack);
+        var vehicleButton = new UIPointerDownUpElements.Element { ID = ButtonAttack.Vehicle, Visual = Child("AttackButtonVehicle", attack.gameObject).AddComponent<Image>() };
+        Set(attack, "Elements", elements.Append(vehicleButton).ToArray());
+    }
+
+    // The tank's tower, turned by the camera, with the cannon at its muzzle.
+    static void TankTower(GameObject tank)
+    {
         var tower = Child("Tower", tank);
         var muzzle = Point("Muzzle", tower, new Vector3(0f, 1.5f, 4f));
         var cannon = Child("TankCannon", tower).AddComponent<PropertiesWeapon>();
@@ -130,13 +149,6 @@ public static partial class Scenes
         Set(move, "m_Weapon", cannon);
         Set(move, "m_FirePivot", muzzle);
         Set(move, "m_VI", tank.GetComponent<CarInfo>());
-        Set(move, "Kostil_FindPlayerTank", true);
-
-        // The vehicle's attack button, beside the player's attack buttons.
-        var attack = GameObject.Find("AttackButtons").GetComponent<UIPointerDownUpElements>();
-        var elements = (UIPointerDownUpElements.Element[])typeof(UIPointerDownUpElements).GetField("Elements", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(attack);
-        var vehicleButton = new UIPointerDownUpElements.Element { ID = ButtonAttack.Vehicle, Visual = Child("AttackButtonVehicle", attack.gameObject).AddComponent<Image>() };
-        Set(attack, "Elements", elements.Append(vehicleButton).ToArray());
     }
 
     // The traffic: a spawner keeps a car at each point of its round; the cars drive the round.

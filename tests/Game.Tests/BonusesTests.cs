@@ -76,5 +76,12 @@ public class BonusesTests
         Assert.False(Live("BonusTank"));
         Engine.Run(6f);
         Assert.True(Live("BonusTank"));
+
+        // The tank fires its cannon, as the tank in the city does.
+        IAmmo shells = tank.GetComponentInChildren<PropertiesWeapon>().Ammo;
+        Assert.True(PlayerController.I.VehicleControl.ForceSeatInVehicle(tank.GetComponent<CarInfo>()));
+        Engine.Run(1f);
+        Program.Command("drag AttackButtonVehicle 0 0 0.1");
+        Assert.Equal(29, shells.Ammo.CurCountAmmoInCage);
     }
 }
