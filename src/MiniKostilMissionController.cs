@@ -41,12 +41,6 @@ public class MiniKostilMissionController : MonoBehaviour
         I = this;
     }
 
-    void OnDestroy()
-    {
-        if (I == this)
-            I = null;
-    }
-
     public void START_MISSION(int id)
     {
         currentMission = id;
