@@ -72,7 +72,14 @@ public class TutorialTests
         bool complete = false;
         hallway.MissionCompleteEvent += () => complete = true;
         hallway.ActivateMobsAndLines();
-        Engine.Run(1f);
+        Engine.Step();
+        Player.Info.TF.position = new Vector3(0f, 0f, -205f);
+        NewCoverSystem.Instance.RunToStart();
+        Engine.Run(6f);
+        Assert.Equal(hallway.Lines[0].LinePoints[0].transform.position, Player.Info.TF.position);
+        NewCoverSystem.Instance.RunRight();
+        Engine.Run(2f);
+        Assert.Equal(hallway.Lines[0].LinePoints[1].transform.position, Player.Info.TF.position);
 
         foreach (NewCoverLine line in hallway.Lines)
         {
@@ -87,5 +94,80 @@ public class TutorialTests
         Assert.Equal(HallwayMissionState.COMPLETE, hallway.MissionState);
         Assert.Null(GameObject.Find("HallwayEnemy00"));
         Assert.Equal(13, hallway.Lines[1].EnemiesInLine[1].gameObject.layer);
+    }
+
+    static string Tooltip()
+    {
+        return MissionTooltip.Instance.GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void ANewPlayersTutorialMissionRunsToTheCraneAndCompletesMissionOne()
+    {
+        City.Start(true, true);
+        Engine.Run(12f);
+        Assert.Null(GameObject.Find("Zed"));
+        Assert.Equal("Get in the car", Tooltip());
+
+        Program.Command("drag MoveJoystick 100 0 2.2");
+        Engine.Run(2f);
+        Assert.True(GameController.Paused);
+        Program.Command("click SplashCarSeatButton");
+        Engine.Run(3f);
+        var car = (CarInfo)Player.Info.GetCarControl.GetCurrentVehicle();
+        Assert.Equal("TutorialCar(Clone)", car.name);
+        Assert.Equal("Go to port", Tooltip());
+
+        GameObject.Find("PortCheckpoint").SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
+        Engine.Run(3f);
+        Assert.False(Player.Info.GO.activeSelf);
+        GameObject.Find("Magnet").SendMessage("OnTriggerEnter", GameObject.Find("TutorialContainer").GetComponent<Collider>());
+        Engine.Run(35f);
+        Assert.True(StaticData.PD.CompletedMissions.ContainsKey(1));
+        Assert.True(Player.Info.GO.activeSelf);
+        Assert.Null(GameObject.Find("MissionTutorialMain"));
+    }
+
+    [Fact]
+    public void TheShootOutTutorialMarksEachGunmanInTurnAndShowsTheSwipeAfterAKill()
+    {
+        City.Start();
+        GameObject.Find("HallwayScene").transform.Find("Hallway").gameObject.SetActive(true);
+        var hallway = GameObject.Find("Hallway").GetComponent<HallwayMission>();
+        hallway.ActivateMobsAndLines();
+        Engine.Step();
+        Player.Info.TF.position = new Vector3(0f, 0f, -205f);
+        Tutorial.NewShootoutTutorial.I.StartShootoutTutorial();
+        NewCoverSystem.Instance.RunToStart();
+        Engine.Run(2f);
+        var targeter = Object.FindObjectOfType<TargeterController>();
+        EnemyHallway[] gunmen = hallway.Lines[0].EnemiesInLine;
+        Assert.Equal("HallwayEnemy00Model", targeter.target.transform.parent.name);
+        Assert.True(targeter.highlighted);
+
+        gunmen[0].selfHealther.SetDamage(200, true, null);
+        Assert.True(GameObject.Find("ShootoutFinger") != null);
+        NewCoverSystem.Instance.RunRight();
+        Assert.Null(GameObject.Find("ShootoutFinger"));
+        Engine.Run(2f);
+        Assert.Equal("HallwayEnemy01Model", targeter.target.transform.parent.name);
+    }
+
+    [Fact]
+    public void LosingTheTutorialCarReplaysTheDriveToThePort()
+    {
+        City.Start(true, true);
+        Engine.Run(12f);
+        var part = Object.FindObjectOfType<MissionTutorialPart2>();
+        CarInfo car = GameObject.Find("TutorialCar(Clone)").GetComponent<CarInfo>();
+        car.LifeControl.SetDamage(100000f);
+        Engine.Run(4f);
+        Assert.True(part == null);
+        Assert.True(Object.FindObjectOfType<MissionTutorialPart2>() != null);
+        Engine.Run(12f);
+        Assert.Equal("Get in the car", Tooltip());
+        Assert.False(GameController.Paused);
+        Assert.Equal(new Vector3(-10f, 0f, -10f), car.TF.position);
+        Assert.True(car.GO.activeSelf);
     }
 }
