@@ -127,10 +127,14 @@ public class StoryChainTests
     [Fact]
     public void TheEscapeFromThePoliceHoldsFourStarsUntilItsTimeIsUp()
     {
-        // The driving hint, shown once, has no button that closes it here: marked as seen.
-        typeof(Mission1_1).GetField("IsTutorShown", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+        // The driving hint, shown once a run, pauses the game until its seat button is tapped.
+        typeof(Mission1_1).GetField("IsTutorShown", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         StartAt("SubMissionMission1_1");
         Assert.Equal(4, ControllerMiscPolice.I.Stars);
+        Engine.Run(2f);
+        Assert.True(GameController.Paused);
+        Program.Command("click SplashCarSeatButton");
+        Assert.False(GameController.Paused);
         Engine.Run(4f);
         Assert.Equal("Get away from the police", MissionTooltip.Instance.GetMessage());
         Assert.NotNull(GameObject.Find("Mission1_1"));
