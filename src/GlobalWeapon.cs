@@ -12,9 +12,11 @@ public class GlobalWeapon : InventoryItem, IAmmo
     private AmmoInfo ammo;
     private int skinID;
 
+    // Each weapon holds its own copy of the catalogue's info: a character's weapon may be given a
+    // damage of its own (CharacterHelper.GiveCharacterWeapon) without changing anyone else's.
     public GlobalWeapon(WeaponInfo info)
     {
-        Info = info;
+        Info = info.Copy();
         ammo.CountAmmo = info.DefaultCountAmmo;
     }
 

@@ -110,4 +110,9 @@ public class WeaponInfo : IdentifierClass, IRangeWeaponInfo
         TwoHands = twoHands;
         return this;
     }
+
+    public WeaponInfo Copy()
+    {
+        return (WeaponInfo)MemberwiseClone();
+    }
 }

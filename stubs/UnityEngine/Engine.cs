@@ -130,6 +130,7 @@ namespace UnityEngine
             fixedTime = 0f;
             SceneManager.Reset();
             PlayerPrefs.Reload();
+            Random.Reset();
         }
 
         // A copy, as scripts may add or destroy others while it is walked; destroyed ones have

@@ -9,6 +9,10 @@ namespace UnityEngine
     {
         internal bool destroyed;
         string objectName;
+        static int lastInstanceID;
+        // As in Unity, the hash code is the object's instance number: sets and dictionaries of
+        // objects keep the same order from one run to the next.
+        readonly int instanceID = ++lastInstanceID;
 
         // A component has the name of its game object.
         public string name
@@ -56,7 +60,7 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return instanceID;
         }
 
         public override string ToString()

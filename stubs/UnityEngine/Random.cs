@@ -5,7 +5,13 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static readonly System.Random random = new System.Random();
+        static System.Random random = new System.Random();
+
+        /// <summary>The same draws again, for the tests' new starts (Engine.Reset).</summary>
+        internal static void Reset()
+        {
+            random = new System.Random(0);
+        }
 
         /// <summary>From min to max, both included.</summary>
         public static float Range(float min, float max)
