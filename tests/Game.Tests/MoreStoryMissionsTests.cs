@@ -12,22 +12,6 @@ public class MoreStoryMissionsTests
         Engine.Run(1f);
     }
 
-    // The player goes into the gun shop and buys the first weapon of a category.
-    static void Buy(int category)
-    {
-        GameObject door = GameObject.Find("WeaponShopDoor");
-        Player.Info.TF.position = door.transform.position;
-        Engine.Run(1f);
-        door.SendMessage("OnTriggerEnter", Player.Info.GO.GetComponent<Collider>());
-        Engine.Step();
-        Program.Command("click EnterHouseApply");
-        Engine.Step();
-        Program.Command("click WeaponShopCategory" + category);
-        Program.Command("click WeaponShopBuy");
-        Program.Command("click WeaponShopBack");
-        Engine.Run(1f);
-    }
-
     [Fact]
     public void ARifleIsBoughtOnTheWayFromZedToTommy()
     {
@@ -36,7 +20,7 @@ public class MoreStoryMissionsTests
         Walk("ReachZed");
         Assert.Equal("Go to weapon shop", MissionTooltip.Instance.GetMessage());
 
-        Buy(3);
+        StoryMissionsTests.Buy(3);
         Assert.Equal("Go to Tommy", MissionTooltip.Instance.GetMessage());
         Walk("Tommy");
 
@@ -100,7 +84,7 @@ public class MoreStoryMissionsTests
     {
         StoryChainTests.StartAt("SubMissionElectroMission");
         Assert.Equal("Go to weapon shop", MissionTooltip.Instance.GetMessage());
-        Buy(2);
+        StoryMissionsTests.Buy(2);
         Assert.Equal("Go to Z", MissionTooltip.Instance.GetMessage());
 
         Walk("ElectroZed");

@@ -14,6 +14,13 @@ public class StoryMissionsTests
     // The player walks to the gun shop, goes in and buys the first sniper rifle.
     static void BuySniperRifle()
     {
+        PlayerController.I.ControlCurrency.Money = 100000;
+        Buy(4);
+    }
+
+    // The player goes into the gun shop and buys the first weapon of a category.
+    internal static void Buy(int category)
+    {
         GameObject door = Find("WeaponShopDoor");
         Player.Info.TF.position = door.transform.position;
         Engine.Run(1f);
@@ -21,8 +28,7 @@ public class StoryMissionsTests
         Engine.Step();
         Program.Command("click EnterHouseApply");
         Engine.Step();
-        PlayerController.I.ControlCurrency.Money = 100000;
-        Program.Command("click WeaponShopCategory4");
+        Program.Command("click WeaponShopCategory" + category);
         Program.Command("click WeaponShopBuy");
         Program.Command("click WeaponShopBack");
         Engine.Run(1f);
