@@ -122,10 +122,9 @@ public static partial class Scenes
 
     static GameObject Button(GameObject parent, string name, UnityEngine.Events.UnityAction onClick)
     {
-        var button = Child(name, parent);
-        button.AddComponent<Image>();
-        button.AddComponent<Button>().onClick.AddListener(onClick);
-        return button;
+        Button button = UIButton(name, parent);
+        button.onClick.AddListener(onClick);
+        return button.gameObject;
     }
 
     // "UI/LoadingPanel": the percent, the tip, the slider, the promo background and the spinner.
