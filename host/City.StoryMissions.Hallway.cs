@@ -1,5 +1,6 @@
 // Part K of the city, the story mission in the hallway (Mission2_2): a look down the hallway
-// switches it on with its gunmen, then each gunman must fall; the shoot-out tutorial marks them.
+// takes the player to its start and switches it on with its gunmen, then each gunman must fall;
+// the shoot-out tutorial marks them. A last look takes the player back to the street.
 using PrilaVan;
 using UnityEngine;
 
@@ -11,8 +12,10 @@ public static partial class Scenes
         var mission = hallway.GetComponent<HallwayMission>();
         var sub = SubMission<Mission2_2>(mission.StartPoint.transform.position);
         sub.Before = CutScene(sub.gameObject, "HallwayCutScene", mission.StartPoint.transform);
+        Set(sub.Before.gameObject.AddComponent<SceneForMission2_2>(), "PlayerPosition", mission.StartPoint.transform);
         OnEnd(sub.Before, () =>
         {
+            Live<SceneForMission2_2>().Dialog1();
             hallway.SetActive(true);
             mission.ActivateMobsAndLines();
         });
@@ -26,6 +29,10 @@ public static partial class Scenes
                 step.m_Condition.Event = "IsDead";
             }
         }
+        var street = Place(sub, "StreetPosition", new Vector3(-30f, 0f, -150f));
+        sub.After = CutScene(sub.gameObject, "HallwayExitCutScene", street);
+        Set(sub.After.gameObject.AddComponent<SceneForMission2_3>(), "PlayerPosition", street);
+        OnEnd(sub.After, () => Live<SceneForMission2_3>().Dialog1());
         return sub;
     }
 }

@@ -14,6 +14,8 @@ public class HallwayMissionTests
         Engine.Run(3f);
         var hallway = GameObject.Find("Hallway").GetComponent<HallwayMission>();
         Assert.NotNull(Object.FindObjectOfType<Mission2_2>());
+        Assert.Equal(hallway.StartPoint.transform.position, Player.Info.TF.position);
+        Assert.Equal("Tommy: The cops are coming. Hold them off!", GameObject.Find("StoryDialogText").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("HallwayEnemy00Model", Object.FindObjectOfType<TargeterController>().target.transform.parent.name);
 
         foreach (NewCoverLine line in hallway.Lines)
@@ -29,6 +31,9 @@ public class HallwayMissionTests
 
         Assert.True(killed);
         Assert.Null(Object.FindObjectOfType<Mission2_2>());
+        Assert.Equal(new Vector3(-30f, 0f, -150f), Player.Info.TF.position);
+        Engine.Run(2f);
+        Assert.Equal("Tommy: Not bad at all.", GameObject.Find("StoryDialogText").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(5, ControllerMiscPolice.I.MaxStar);
     }
 }
