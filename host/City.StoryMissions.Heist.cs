@@ -200,6 +200,66 @@ public static partial class Scenes
         return Link(hook);
     }
 
+    // After the chase: Zed walks off, the streets are emptied and the player stands on foot by
+    // the hideout; then the traffic comes back and mission 1 is complete.
+    static SubMission ZedWalksOffCutScene()
+    {
+        var hook = CutSceneLink<CutScene1_3>(new Vector3(10f, 0f, -110f));
+        Set(hook, "m_PlayerPos", Place(hook, "PlayerPosition", new Vector3(12f, 0f, -110f)));
+        Set(hook, "m_ZTarget", Place(hook, "ZedTarget", new Vector3(10f, 0f, -130f)));
+        Set(hook, "m_Z", Actor(hook, "Zed", new Vector3(10f, 0f, -112f)));
+        OnEnd(hook.GetComponent<CameraEffectCutScene>(), () => Live<CutScene1_3>().End());
+        return Link(hook);
+    }
+
+    // Zed settles with Tommy: he takes aim at him with the player, the screen goes black for a
+    // moment, three shots, and the two leave.
+    static SubMission KillTommyCutScene()
+    {
+        var hook = CutSceneLink<SceneForMission2_5>(new Vector3(-40f, 0f, 28f));
+        Set(hook, "PlayerPosition", Place(hook, "PlayerPosition", new Vector3(-38f, 0f, 24f)));
+        Set(hook, "Z", Actor(hook, "Zed", new Vector3(-42f, 0f, 24f)));
+        Set(hook, "Tommy", Actor(hook, "Tommy", new Vector3(-40f, 0f, 28f)));
+        var blood = Child("BloodTommy", hook.gameObject);
+        blood.SetActive(false);
+        Set(hook, "BloodTommy", blood);
+        var extras = Child("Extras", hook.gameObject);
+        extras.SetActive(false);
+        Set(hook, "Rasxodimc9", extras);
+        Set(hook, "shotAudio", new AudioClip());
+        var points = ControlPoints(hook.GetComponent<CameraEffectCutScene>());
+        points[0].OnEnd.AddListener(() =>
+        {
+            Live<SceneForMission2_5>().AimToTommy();
+            Live<SceneForMission2_5>().ShowBlackScreen();
+        });
+        foreach (string name in new[] { "Shots", "Away" })
+        {
+            points.Add(new CameraControlPoint { Name = name, Position = points[0].Position, Target = points[0].Target, Commit = 2f, Precisely = true, OnEnd = new UnityEvent() });
+        }
+        points[1].OnEnd.AddListener(() =>
+        {
+            Live<SceneForMission2_5>().HideBlackScreen();
+            Live<SceneForMission2_5>().Dialog2();
+            Live<SceneForMission2_5>().KillTommy();
+        });
+        points[2].OnEnd.AddListener(() =>
+        {
+            Live<SceneForMission2_5>().Dialog3();
+            Live<SceneForMission2_5>().GoAway();
+        });
+        return Link(hook);
+    }
+
+    // A townsperson who plays a part in a cut-scene, waiting inside it until it plays.
+    static CharacterInfo Actor(Component hook, string name, Vector3 position)
+    {
+        var actor = Object.Instantiate(Resources.Load<GameObject>("NPC/Townsperson"), position, Quaternion.identity);
+        actor.name = name;
+        actor.transform.SetParent(hook.transform, true);
+        return actor.GetComponent<CharacterInfo>();
+    }
+
     // At the storage: the player and Zed are armed with rifles and the player is taken onto the
     // roof.
     static SubMission StorageCutScene()

@@ -92,7 +92,7 @@ public static partial class Scenes
         bought.m_Condition.Script = typeof(GetRiffleMission).FullName;
         bought.m_Condition.Event = "CheckBuyWeapon";
 
-        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), CutSceneBeforeEscape(), Prefab(Escape()), PoliceChaseCutScene(), TommyCutScene(), Prefab(TommysCar()), Prefab(Storage()), StorageCutScene(), Prefab(BuyRifle()), Prefab(GetTruck()), Prefab(DefendZed()), Prefab(Electro()), Prefab(KillCops()), Prefab(Heist()), Prefab(Crane()), CoolCutScene(), CopsAimCutScene() });
+        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), CutSceneBeforeEscape(), Prefab(Escape()), PoliceChaseCutScene(), ZedWalksOffCutScene(), Prefab(BuyRifle()), TommyCutScene(), Prefab(KillCops()), KillTommyCutScene(), Prefab(TommysCar()), Prefab(Storage()), StorageCutScene(), Prefab(GetTruck()), Prefab(DefendZed()), Prefab(Electro()), Prefab(Heist()), Prefab(Crane()), CoolCutScene(), CopsAimCutScene() });
         chain.SetActive(true);
     }
 

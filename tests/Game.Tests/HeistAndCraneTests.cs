@@ -110,7 +110,7 @@ public class HeistAndCraneTests
     [Fact]
     public void TheCutScenesAroundTheEscapePinTheStarsChaseTheTruckAndEmptyTheStreets()
     {
-        StoryChainTests.StartAt("SubMissionCutScene1_1", "SubMissionCutScene1_2", "SubMissionSceneForMission2");
+        StoryChainTests.StartAt("SubMissionCutScene1_1", "SubMissionCutScene1_2", "SubMissionCutScene1_3", "SubMissionSceneForMission2");
         Assert.Equal(3, ControllerMiscPolice.I.Stars);
         Assert.Equal(new Vector3(31f, 0f, -31f), Player.Info.TF.position);
 
@@ -119,7 +119,15 @@ public class HeistAndCraneTests
         Assert.Equal(new Vector3(0f, 0f, -95f), Player.Info.TF.position);
         Assert.NotNull(GameObject.Find("ChasePolice2").transform.GetChild(0).GetComponent<CarLife>());
 
+        int completed = 0;
+        MiniKostilMissionController.I.CompleteMission += id => completed = id;
         Engine.Run(2f);
+        Assert.Equal(new Vector3(12f, 0f, -110f), Player.Info.TF.position);
+        Assert.Equal("Zed: We made it. Lie low for a while.", GameObject.Find("StoryDialogText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.False(WalkerMetaController.I.IsSpawningOnDistance);
+        Engine.Run(2f);
+        Assert.Equal(1, completed);
+
         Assert.Equal(new Vector3(-38f, 0f, 20f), Player.Info.TF.position);
         Assert.False(WalkerMetaController.I.IsSpawningOnDistance);
         Engine.Run(2f);
@@ -141,5 +149,23 @@ public class HeistAndCraneTests
 
         Engine.Run(2.5f);
         Assert.Equal(Player.Info.TF, GameObject.Find("AimingCop1").transform.GetChild(0).GetComponent<CharacterInfo>().CombatControl.Target);
+    }
+
+    [Fact]
+    public void ZedShootsTommyWhileThePlayerAimsAtHim()
+    {
+        StoryChainTests.StartAt("SubMissionSceneForMission2_5");
+        Assert.Equal(new Vector3(-38f, 0f, 24f), Player.Info.TF.position);
+
+        Engine.Run(2f);
+        var weapons = PlayerController.I.ControlWeapon;
+        Assert.Equal(WeaponsKinds.G_17, weapons.CurrentTypeWeapon);
+        Assert.Equal(GameObject.Find("Tommy").transform, GameObject.Find("Zed").GetComponent<CharacterInfo>().CombatControl.Target);
+
+        Engine.Run(2f);
+        Assert.NotNull(GameObject.Find("BloodTommy"));
+        Assert.Null(GameObject.Find("Zed").GetComponent<CharacterInfo>().CombatControl.Target);
+        Engine.Run(2f);
+        Assert.Equal("Zed: It's done. Take his car to the garage.", GameObject.Find("StoryDialogText").GetComponent<UnityEngine.UI.Text>().text);
     }
 }
