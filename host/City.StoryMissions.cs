@@ -201,14 +201,7 @@ public static partial class Scenes
     // A step of the mission, checked every half second.
     static T Waypoint<T>(IMission mission, string name, Vector3 position) where T : SimpleWaypoint
     {
-        var step = Child(name, mission.gameObject);
-        step.transform.position = position;
-        var waypoint = step.AddComponent<T>();
-        waypoint.m_Condition = new FuncEvent();
-        waypoint.m_ConditionFailed = new FuncEvent();
-        waypoint.m_OnActivation = new UnityEvent();
-        waypoint.m_OnDeactivation = new UnityEvent();
-        Set(waypoint, "m_Timer", 0.5f);
+        var waypoint = NewWaypoint<T>(mission.gameObject, name, position);
         var tasks = (List<SimpleWaypoint>)typeof(IMission).GetField("m_Tasks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(mission);
         if (tasks == null)
         {
@@ -216,6 +209,20 @@ public static partial class Scenes
             Set(mission, "m_Tasks", tasks);
         }
         tasks.Add(waypoint);
+        return waypoint;
+    }
+
+    // A waypoint with no condition, checked every half second.
+    static T NewWaypoint<T>(GameObject parent, string name, Vector3 position) where T : SimpleWaypoint
+    {
+        var step = Child(name, parent);
+        step.transform.position = position;
+        var waypoint = step.AddComponent<T>();
+        waypoint.m_Condition = new FuncEvent();
+        waypoint.m_ConditionFailed = new FuncEvent();
+        waypoint.m_OnActivation = new UnityEvent();
+        waypoint.m_OnDeactivation = new UnityEvent();
+        Set(waypoint, "m_Timer", 0.5f);
         return waypoint;
     }
 

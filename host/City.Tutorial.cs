@@ -24,9 +24,9 @@ public static partial class Scenes
         }
     }
 
-    // The tutorial mission of a new player (until mission 1 is completed): its parts are prefabs
-    // under Missions/MissionPrefabs/Tutorial/. Part 2: Zed walks up, then the drive in the
-    // mission's car to the port; part 3: the port's crane lifts the container.
+    // The tutorial mission of a new player (until mission 1 is completed), after the intro: its
+    // parts are prefabs under Missions/MissionPrefabs/Tutorial/. Part 2: Zed walks up, then the
+    // drive in the mission's car to the port; part 3: the port's crane lifts the container.
     static void TutorialMission()
     {
         if (Object.FindObjectOfType<CranesEnvironment>() == null)
@@ -80,7 +80,11 @@ public static partial class Scenes
         part3.PlayerPosCrane = Point("PlayerPosCrane", part3.gameObject, new Vector3(62f, 0f, 60f));
         Resources.Register("Missions/MissionPrefabs/Tutorial/MissionTutorialPart3", part3.gameObject);
 
-        new GameObject("MissionTutorialMain").AddComponent<MissionTutorialMain>().trigger = new GameObject("TutorialEnd").AddComponent<SwitchTrigger>();
+        // It starts when the intro has been played (host/City.Tutorial.Intro.cs).
+        var main = new GameObject("MissionTutorialMain");
+        main.SetActive(false);
+        main.AddComponent<MissionTutorialMain>().trigger = new GameObject("TutorialEnd").AddComponent<SwitchTrigger>();
+        TutorialIntro(main);
     }
 
     static TriggerZone Zone(string name, GameObject parent, Vector3 position)

@@ -101,13 +101,50 @@ public class TutorialTests
         return MissionTooltip.Instance.GetComponent<Text>().text;
     }
 
+    // The tutorial scene's intro before the tutorial mission: the cut-scene's part 1, the look
+    // around on the camera's touch pad, part 2.
+    static void PlayTheIntro()
+    {
+        Engine.Run(12.5f);
+        Program.Command("drag TouchPad 600 0 1");
+        Engine.Run(4.5f);
+    }
+
+    [Fact]
+    public void ANewPlayersFirstGamePlaysTheRobberyIntroThenTheTutorialMission()
+    {
+        City.Start(true, true);
+        Assert.Null(Object.FindObjectOfType<MissionTutorialMain>());
+        // Part 1: the camera has fallen after the explosion, Zed speaks, the robbers run.
+        Engine.Run(4.5f);
+        Assert.Equal("Zed: Wake up, we have to move. The police are right behind us.", GameObject.Find("StoryDialogText").GetComponent<Text>().text);
+        Engine.Run(1.5f);
+        Vector3 start = GameObject.Find("PlayerStart").transform.position;
+        Assert.NotEqual(start, GameObject.Find("RobberPlayer").transform.position);
+
+        // The look around, then part 2 hands over and the tutorial mission starts.
+        Engine.Run(6.5f);
+        Assert.NotNull(GameObject.Find("LookHint"));
+        Program.Command("drag TouchPad 600 0 1");
+        Assert.Null(GameObject.Find("LookHint"));
+        Engine.Run(4.5f);
+        Assert.Null(GameObject.Find("RobberPlayer"));
+        Assert.True(GameObject.Find("OldZed").GetComponent<ZedTutorialAI>().enabled);
+        Assert.Equal(ImprovedAICharacterControl.AIStateControl.NoActive, Player.Info.AI.State);
+        Assert.True(UIGamePanel.I.gameObject.activeSelf);
+        Assert.NotNull(Object.FindObjectOfType<MissionTutorialPart2>());
+    }
+
     [Fact]
     public void ANewPlayersTutorialMissionRunsToTheCraneAndCompletesMissionOne()
     {
         City.Start(true, true);
+        PlayTheIntro();
         Engine.Run(12f);
         Assert.Null(GameObject.Find("Zed"));
         Assert.Equal("Get in the car", Tooltip());
+        // The intro's second look around turns the camera back.
+        Program.Command("drag TouchPad -600 0 1");
 
         Program.Command("drag MoveJoystick 100 0 2.2");
         Engine.Run(2f);
@@ -157,6 +194,7 @@ public class TutorialTests
     public void LosingTheTutorialCarReplaysTheDriveToThePort()
     {
         City.Start(true, true);
+        PlayTheIntro();
         Engine.Run(12f);
         var part = Object.FindObjectOfType<MissionTutorialPart2>();
         CarInfo car = GameObject.Find("TutorialCar(Clone)").GetComponent<CarInfo>();
