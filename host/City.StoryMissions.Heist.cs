@@ -227,23 +227,19 @@ public static partial class Scenes
         extras.SetActive(false);
         Set(hook, "Rasxodimc9", extras);
         Set(hook, "shotAudio", new AudioClip());
-        var points = ControlPoints(hook.GetComponent<CameraEffectCutScene>());
-        points[0].OnEnd.AddListener(() =>
+        var cutScene = hook.GetComponent<CameraEffectCutScene>();
+        OnEnd(cutScene, () =>
         {
             Live<SceneForMission2_5>().AimToTommy();
             Live<SceneForMission2_5>().ShowBlackScreen();
         });
-        foreach (string name in new[] { "Shots", "Away" })
-        {
-            points.Add(new CameraControlPoint { Name = name, Position = points[0].Position, Target = points[0].Target, Commit = 2f, Precisely = true, OnEnd = new UnityEvent() });
-        }
-        points[1].OnEnd.AddListener(() =>
+        CutSceneStep(cutScene, 2f, () =>
         {
             Live<SceneForMission2_5>().HideBlackScreen();
             Live<SceneForMission2_5>().Dialog2();
             Live<SceneForMission2_5>().KillTommy();
         });
-        points[2].OnEnd.AddListener(() =>
+        CutSceneStep(cutScene, 2f, () =>
         {
             Live<SceneForMission2_5>().Dialog3();
             Live<SceneForMission2_5>().GoAway();
