@@ -8,5 +8,4 @@ public enum GetVehicleMode
     Seat,
     SeatProcess,
     StandUpProcess,
-    InVehicle = Seat,
 }

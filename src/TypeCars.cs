@@ -1,8 +1,7 @@
 public enum CategoryVehicle
 {
     CAR,
-    MOTORCYCLE,
-    Groundvehicle = CAR
+    MOTORCYCLE
 }
 
 public enum CategoryCar

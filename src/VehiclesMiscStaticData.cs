@@ -70,7 +70,7 @@ public class VehiclesMiscStaticData
         int cat;
         // The integer Range excludes its maximum, so every category index can be picked, and each
         // must be loaded.
-        cat = UnityEngine.Random.Range(0, vehiclesMisc.Count);
+        cat = UnityEngine.Random.Range(0, CategoryVehicleCount);
         MiscInformationVehicle[] arr = vehiclesMisc[cat];
         MiscInformationVehicle misc = arr[UnityEngine.Random.Range(0, arr.Length)];
 
