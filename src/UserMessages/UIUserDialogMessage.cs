@@ -10,6 +10,13 @@ namespace UserMessages
     /// </summary>
     public class UIUserDialogMessage : UIUserMessageElement
     {
+        /// <summary>
+        /// These ids must match the ids that Buttons reports. iCancel defaults to 0.
+        /// </summary>
+        [SerializeField] int iCancel;
+        [SerializeField] int iAccept = 1;
+        [SerializeField] int iExit = 2;
+        
         [SerializeField] Text MainMessage;
         [SerializeField] Text MainMesageOnly;
         [SerializeField] Image MainImage;
@@ -51,6 +58,32 @@ namespace UserMessages
         void OnSlide()
         {
             Active(false);
+        }
+
+        /// <summary>
+        /// Only a release (state false) counts; a press is ignored. The panel hides before
+        /// listeners run, so a listener may open it again.
+        /// </summary>
+        void OnClickButtonsExtraHelp(int id, bool state)
+        {
+            if (state)
+                return;
+            Active(false);
+            // An id that matches none of the three ids is reported as Error.
+            TypeButton type = TypeButton.Error;
+            if (id == iAccept)
+            {
+                type = TypeButton.Accept;
+            }
+            else if (id == iCancel)
+            {
+                type = TypeButton.Cancel;
+            }
+            else if (id == iExit)
+            {
+                type = TypeButton.Exit;
+            }
+            CallButtonStatus(type);
         }
 
         public override bool SetParameters(DefaultUserMessageUIParams prmts)

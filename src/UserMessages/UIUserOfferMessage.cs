@@ -38,6 +38,10 @@ namespace UserMessages
 
         [SerializeField] OfferContainer[] Offers;
 
+        [SerializeField] int iCancel;
+        [SerializeField] int iAccept = 1;
+        [SerializeField] int iExit = 2;
+
         void Validate()
         {
         }
@@ -55,6 +59,30 @@ namespace UserMessages
             {
                 Offers[i].Init(callback);
             }
+        }
+
+        /// <summary>
+        /// Same mapping as the dialog panel: only releases count, and an unknown id becomes Error.
+        /// </summary>
+        void OnClickButtonsExtraHelp(int id, bool state)
+        {
+            if (state)
+                return;
+            Active(false);
+            TypeButton type = TypeButton.Error;
+            if (id == iAccept)
+            {
+                type = TypeButton.Accept;
+            }
+            else if (id == iCancel)
+            {
+                type = TypeButton.Cancel;
+            }
+            else if (id == iExit)
+            {
+                type = TypeButton.Exit;
+            }
+            CallButtonStatus(type);
         }
 
         public override bool SetParameters(DefaultUserMessageUIParams prmts)
