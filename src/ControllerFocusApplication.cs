@@ -15,7 +15,6 @@ public class ControllerFocusApplication : MonoBehaviour
     {
         public const int NONE = 0;
         public const int MANUAL = 1;
-        public const int BUTTON = 2;
         public const int ADSHOW = 3;
     }
 

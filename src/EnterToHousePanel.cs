@@ -17,9 +17,6 @@ public class EnterToHousePanel : MonoBehaviour
     public event Action ApplyHousePanelEvent;
     public event Action CancelHousePanelEvent;
 
-    public ObjectType Type { get; private set; }
-    public int ID { get; private set; }
-
     void Awake()
     {
         Instance = this;
@@ -39,8 +36,6 @@ public class EnterToHousePanel : MonoBehaviour
 
     public void OpenPanel(ObjectType type, int id)
     {
-        Type = type;
-        ID = id;
         if (Message && ControllerEnterToBuilding.I)
             Message.text = ControllerEnterToBuilding.I.GetWelcomeMessage(type);
         if (Panel)

@@ -7,11 +7,8 @@ public class GarageDoor : MonoBehaviour
 {
     [SerializeField] Animator Anim;
 
-    public bool IsOpen { get; private set; }
-
     public void OpenDoor()
     {
-        IsOpen = true;
         if (Anim)
             Anim.SetBool("Open", true);
     }

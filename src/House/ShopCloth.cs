@@ -43,14 +43,14 @@ namespace House
                 return StatusModelShop.Unavailable;
             if (IsBought())
                 return StatusModelShop.Bought;
-            return ShopPayment.CanPay(Currency, GetPrice(Currency)) ? StatusModelShop.CanBuy : StatusModelShop.NoMoney;
+            return PlayerController.I.ControlCurrency.Money >= GetPrice(Currency) ? StatusModelShop.CanBuy : StatusModelShop.NoMoney;
         }
 
         public bool Buy(CurrencyType Currency)
         {
             if (GetStatus(Currency) != StatusModelShop.CanBuy)
                 return false;
-            ShopPayment.Pay(Currency, GetPrice(Currency));
+            PlayerController.I.ControlCurrency.Money -= GetPrice(Currency);
             PlayerController.I.ControlCloth.AddClothesAndSetInSlot(Kind);
             StaticData.SavePlayerData();
             if (BuyEvent != null)

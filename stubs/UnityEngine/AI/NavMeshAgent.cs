@@ -25,14 +25,6 @@ namespace UnityEngine.AI
 
         public Vector3 velocity { get; private set; }
 
-        public Vector3 destination
-        {
-            get { return hasTarget ? target : transform.position; }
-            set { SetDestination(value); }
-        }
-
-        public float remainingDistance => hasTarget ? Vector3.Distance(transform.position, target) : 0f;
-
         public bool SetDestination(Vector3 target)
         {
             this.target = target;
