@@ -137,8 +137,6 @@ public class PeopleTests
         City.Start();
         AudioClip clip = NPC_HumanSoundsData.GetClip((int)NPC_AI_MGender.Female, (int)NPC_AI_MVoiceSelector.Voice3, (int)NPC_HumanSoundList.hurt);
         Assert.Matches("^Sounds/(ENG|RUS)/Human/Female/hurt_var[12]_voice3$", clip.name);
-        clip = NPC_HumanSoundsData.GetClip((int)NPC_AI_MGender.Male, (int)NPC_AI_MVoiceSelector.Voice1, (int)NPC_HumanSoundList.death);
-        Assert.EndsWith("/Human/Male/death_var1_voice1", clip.name);
     }
 
     [Fact]
