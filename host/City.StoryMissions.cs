@@ -92,8 +92,16 @@ public static partial class Scenes
         bought.m_Condition.Script = typeof(GetRiffleMission).FullName;
         bought.m_Condition.Event = "CheckBuyWeapon";
 
-        Set(spawner, "m_SubMissions", new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), CutSceneBeforeEscape(), Prefab(Escape()), PoliceChaseCutScene(), ZedWalksOffCutScene(), Prefab(BuyRifle()), TommyCutScene(), Prefab(KillCops()), KillTommyCutScene(), Prefab(TommysCar()), Prefab(Storage()), StorageCutScene(), Prefab(GetTruck()), Prefab(DefendZed()), Prefab(Electro()), Prefab(Heist()), Prefab(Crane()), CoolCutScene(), CopsAimCutScene() });
-        chain.SetActive(true);
+        var subs = new List<SubMission> { Prefab(rifle), Prefab(house), Prefab(meet), CutSceneBeforeEscape(), Prefab(Escape()), PoliceChaseCutScene(), ZedWalksOffCutScene(), Prefab(BuyRifle()), TommyCutScene(), Prefab(KillCops()), KillTommyCutScene(), Prefab(TommysCar()), Prefab(Storage()), StorageCutScene(), Prefab(GetTruck()), Prefab(DefendZed()), Prefab(Electro()), Prefab(Heist()), Prefab(Crane()), CoolCutScene(), CopsAimCutScene() };
+        // The story mission of each link, as the COMPLETE_MISSION that ends it names it: Zed's
+        // walk-off ends mission 1, Tommy's car mission 2, the heist and the crane mission 3.
+        int[] ids = { 1, 1, 1, 1, 1, 1, 1, 2, 2, 2, 2, 2, 3, 3, 3, 3, 3, 3, 3, 4, 4 };
+        for (int i = 0; i < ids.Length; i++)
+        {
+            subs[i].MissionID = ids[i];
+        }
+        Set(spawner, "m_SubMissions", subs);
+        chain.SetActive(!StaticData.PD.CompletedMissions.ContainsKey(4));
     }
 
     // Tommy's car to the garage (Mission2_3): get in the car waiting by the respawn point, drive

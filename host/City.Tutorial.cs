@@ -132,8 +132,7 @@ public static partial class Scenes
         layers.AddComponent<ImageViewer>().Places = new[] { Child("ImageLayer0", layers), Child("ImageLayer1", layers) };
         var marker = new GameObject("TargetMarkerNew");
         marker.AddComponent<RectTransform>();
-        marker.AddComponent<Image>();
-        marker.AddComponent<NewTargeter>();
+        Set(marker.AddComponent<NewTargeter>(), "m_Image", marker.AddComponent<Image>());
         Resources.Register("UI/TargetMarkerNew", marker);
         var pool = new GameObject("BulletHitPool").AddComponent<BulletHitPoolController>();
         var blood = new GameObject("HallwayBlood");
@@ -203,10 +202,15 @@ public static partial class Scenes
     static EnemyHallway HallwayEnemy(string name, GameObject hallway, CoverPoint cover, int id)
     {
         GameObject root = Child(name, hallway);
-        root.transform.position = cover.transform.position;
         GameObject model = Child(name + "Model", root);
         Character(model);
-        Child("Hips", model);
+        // His body takes shots, and his mesh keeps him a target; all stand at his cover point.
+        GameObject hips = Child("Hips", model);
+        hips.AddComponent<CapsuleCollider>();
+        hips.AddComponent<CharacterLimb>().Limb = TypeCharacterLimb.Body;
+        Child("Mesh", model).AddComponent<SkinnedMeshRenderer>();
+        model.AddComponent<CharacterEffectReceiver>();
+        root.transform.position = cover.transform.position;
         model.AddComponent<EnemyHallwayAnimator>();
         var enemy = root.AddComponent<EnemyHallway>();
         enemy.ID = id;

@@ -26,7 +26,8 @@ public static class Program
 
     /// <summary>
     /// One line of input: "click NAME" taps the UI object of that name, "wait SECONDS" runs frames,
-    /// "drag NAME DX DY SECONDS" holds a touch on it moved by DX, DY pixels for that long.
+    /// "drag NAME DX DY SECONDS" holds a touch on it moved by DX, DY pixels for that long, "tap X Y"
+    /// touches the screen at that pixel and lets go in the next frame.
     /// </summary>
     public static void Command(string line)
     {
@@ -45,6 +46,11 @@ public static class Program
             Console.WriteLine(line.Trim());
             float[] v = Array.ConvertAll(drag[1..], w => float.Parse(w, CultureInfo.InvariantCulture));
             Drag(drag[0], new Vector2(v[0], v[1]), v[2]);
+        }
+        else if (words.Length == 2 && words[0] == "tap" && words[1].Split(' ') is string[] tap && tap.Length == 2)
+        {
+            Console.WriteLine(line.Trim());
+            Input.Tap(new Vector2(float.Parse(tap[0], CultureInfo.InvariantCulture), float.Parse(tap[1], CultureInfo.InvariantCulture)));
         }
         else if (words.Length > 0)
         {

@@ -2,8 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Keeps track of the story mission being played: StartMission and CompleteMission report its id,
-/// completed missions are saved in PD.CompletedMissions. Automatic ads wait while a mission runs.
+/// Keeps track of the story or side mission being played: StartMission and CompleteMission report
+/// its id, completed missions are saved in PD.CompletedMissions. Automatic ads wait while a mission
+/// runs.
 /// </summary>
 public class MiniKostilMissionController : MonoBehaviour
 {
@@ -46,6 +47,14 @@ public class MiniKostilMissionController : MonoBehaviour
         currentMission = id;
         if (StartMission != null)
             StartMission(id);
+    }
+
+    /// <summary>
+    /// The running mission ended without completing: it failed for good or was given up.
+    /// </summary>
+    public void CLEAR_MISSION()
+    {
+        currentMission = -1;
     }
 
     public void COMPLETE_MISSION(int id)

@@ -60,6 +60,7 @@ public class MissionTutorialMain : MonoBehaviour, ITaskProgress<MissionTutorialM
         // A player respawn during the tutorial is routed to the current part's TaskBreak.
         WalkLifeController.I.SetManualRespawnActions(OnPreRespawnPlayer, null, null);
         info.State = MissionState.Start;
+        MiniKostilMissionController.I.START_MISSION(1);
         NextTask();
     }
 

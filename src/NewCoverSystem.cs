@@ -2,8 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Runs the player between the hallway's cover points. OnRunning is raised with true when a run
-/// starts and with false when the player takes the new cover.
+/// Runs the player between the hallway's cover points, as the player swipes on the screen: right,
+/// left, or down to go back. OnRunning is raised with true when a run starts and with false when the
+/// player takes the new cover.
 /// </summary>
 public class NewCoverSystem : MonoBehaviour
 {
@@ -14,12 +15,41 @@ public class NewCoverSystem : MonoBehaviour
     [SerializeField] private HallwayMission m_Mission;
     [SerializeField] private MainCharacterHallwayController m_Character;
     [SerializeField] private float m_RunSpeed = 5f;
+    [SerializeField] private float m_SwipeLength = 50f;
 
     private CoverPoint m_Target;
 
     private void Awake()
     {
         Instance = this;
+    }
+
+    private void OnEnable()
+    {
+        TouchPad.I.Swipe += OnSwipe;
+    }
+
+    private void OnDisable()
+    {
+        TouchPad.I.Swipe -= OnSwipe;
+    }
+
+    private void OnSwipe(Vector2 move)
+    {
+        if (move.magnitude < m_SwipeLength)
+            return;
+
+        if (Mathf.Abs(move.x) > Mathf.Abs(move.y))
+        {
+            if (move.x > 0f)
+                RunRight();
+            else
+                RunLeft();
+        }
+        else if (move.y < 0f)
+        {
+            RunBack();
+        }
     }
 
     public void RunToStart()

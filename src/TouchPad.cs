@@ -1,8 +1,10 @@
+using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Screen area that turns the camera. PublicMotionPoint is the drag of the last frame in inches.
+/// Screen area that turns the camera. PublicMotionPoint is the drag of the last frame in inches;
+/// Swipe gives a touch's whole move in pixels when it lets go.
 /// </summary>
 public class TouchPad : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
 {
@@ -16,8 +18,11 @@ public class TouchPad : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
 
     [HideInInspector] public Vector2 PublicMotionPoint;
 
+    public event Action<Vector2> Swipe;
+
     private RectTransform rect;
     private Vector2 lastPoint;
+    private Vector2 downPoint;
     private Vector2 dragDelta;
     private bool isActive = true;
 
@@ -43,7 +48,7 @@ public class TouchPad : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
             return;
         }
         Dragging = true;
-        lastPoint = eventData.position;
+        lastPoint = downPoint = eventData.position;
     }
 
     public void OnDrag(PointerEventData eventData)
@@ -58,6 +63,10 @@ public class TouchPad : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
 
     public void OnPointerUp(PointerEventData eventData)
     {
+        if (Dragging && Swipe != null)
+        {
+            Swipe(eventData.position - downPoint);
+        }
         Dragging = false;
     }
 

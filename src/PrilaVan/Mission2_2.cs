@@ -20,6 +20,7 @@ namespace PrilaVan
 			ControllerMiscPolice.I.Stars = 0;
 			ControllerMiscPolice.I.MaxStar = 0;
             BlockBonusTank(true);
+            NewCoverSystem.Instance.RunToStart();
             Tutorial.NewShootoutTutorial.I.StartShootoutTutorial();
 		}
 

@@ -4,8 +4,8 @@ using UnityEngine;
 namespace PrilaVan
 {
     /// <summary>
-    /// The magnet of the player's crane: the first box (tag Box) it touches hangs from it until
-    /// Drop.
+    /// The magnet of the player's crane, in its mission: the first box (tag Box) it touches that
+    /// the mission takes hangs from it until Drop.
     /// </summary>
     public class MyCrane : MonoBehaviour
     {
@@ -24,8 +24,12 @@ namespace PrilaVan
             rb.isKinematic = true;
             m_Cargo.SetParent(transform, true);
 
+            SimpleWaypoint task = GetComponentInParent<IMission>().GetCurrentTarget();
             if (OnPickedUp != null)
                 OnPickedUp(m_Cargo);
+            // A box that the mission does not take (its task stays) is let go again.
+            if (GetComponentInParent<IMission>().GetCurrentTarget() == task)
+                Drop();
         }
 
         public void Drop()

@@ -12,6 +12,10 @@ namespace PrilaVan
         public Transform MissionRespawnPoint;
         public IMission Mission;
         public CameraEffectCutScene After;
+        /// <summary>
+        /// The story mission that this link is a part of, as its COMPLETE_MISSION names it.
+        /// </summary>
+        public int MissionID;
 
         public void SetLog(bool state)
         {

@@ -125,6 +125,7 @@ namespace PrilaVan
                 m_CurrentMission.Mission.OnMissionFaled += FailedSubMission;
                 m_CurrentMission.Mission.SetLog(IsLog);
                 m_CurrentMission.Mission.gameObject.SetActive(true);
+                MiniKostilMissionController.I.START_MISSION(m_CurrentMission.MissionID);
                 // m_FirstMissionBegin limits the teleport offer to the first sub-mission that
                 // reaches gameplay.
                 StartDeferredOfferTeleportToBeginMission();
@@ -249,6 +250,7 @@ namespace PrilaVan
             OnCompleteFullMission += (b) =>
             {
                 MapObjectController .I.IconsLessThanPriority(PriorityMapIcon.Default);
+                MiniKostilMissionController.I.CLEAR_MISSION();
                 MissionChange(b);
                 Destroy(gameObject);
             };

@@ -193,6 +193,11 @@ namespace SOLTAZO{
 		private static void OnChangeMissionState()
 		{
 			SOLTAZOMissionInfo state = mission.Info;
+			// The mission controller knows of the running mission before the change is told.
+			if (state.State == SOLTAZOMissionState.Start)
+				MiniKostilMissionController.I.START_MISSION (state.ID);
+			else
+				MiniKostilMissionController.I.CLEAR_MISSION ();
 
 			// Raised for every state change, before the state-specific events.
 			if (MissionChangeState != null)

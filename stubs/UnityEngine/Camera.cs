@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: cameras, the screen and input. Nothing is drawn; the screen is
-// 1280x720 and no device gives input.
+// 1280x720 and no device gives input: the only touches are the host's taps.
 using System;
 
 namespace UnityEngine
@@ -90,11 +90,24 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static int touchCount => 0;
+        static Touch[] touches = new Touch[0];
+
+        public static int touchCount => touches.Length;
 
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentException("Index out of bounds.");
+            return touches[index];
+        }
+
+        /// <summary>The stand-in's own, for the host: a touch at the screen point that begins in
+        /// one frame and ends in the next.</summary>
+        public static void Tap(Vector2 position)
+        {
+            touches = new[] { new Touch { position = position, phase = TouchPhase.Began } };
+            Engine.Step();
+            touches = new[] { new Touch { position = position, phase = TouchPhase.Ended } };
+            Engine.Step();
+            touches = new Touch[0];
         }
 
         public static bool GetKeyDown(KeyCode key)

@@ -36,4 +36,32 @@ public class HallwayMissionTests
         Assert.Equal("Tommy: Not bad at all.", GameObject.Find("StoryDialogText").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(5, ControllerMiscPolice.I.MaxStar);
     }
+
+    [Fact]
+    public void ATapOnAGunmanLocksHimAndThePistolHurtsHimWhileNoFrameThrows()
+    {
+        var console = System.Console.Out;
+        var output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
+        try
+        {
+            StoryChainTests.StartAt("SubMissionMission2_2");
+            PlayerController.I.ControlWeapon.AddWeaponAmmo(WeaponsKinds.G_17, 34);
+            Program.Command("click ChooseWeaponPISTOL");
+            Engine.Run(3f);
+            EnemyHallway gunman = GameObject.Find("Hallway").GetComponent<HallwayMission>().Lines[0].EnemiesInLine[0];
+            Vector3 body = Camera.main.WorldToScreenPoint(gunman.transform.position);
+            Program.Command("tap " + (int)body.x + " " + (int)body.y);
+            Assert.Equal("HallwayEnemy00Model", PlayerCrosshair.Instance.TARGET.name);
+
+            Program.Command("drag AttackButton 0 0 1");
+            // His armour takes the shots first.
+            Assert.True(gunman.selfHealther.ARMOR < 100);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Exception", output.ToString());
+    }
 }

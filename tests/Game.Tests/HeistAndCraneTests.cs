@@ -99,12 +99,16 @@ public class HeistAndCraneTests
     public void TheCraneCarriesBothContainersIntoTheirZones()
     {
         StoryChainTests.StartAt("SubMissionCraneMission");
+        Assert.True(MiniKostilMissionController.I.HaveMission);
+        // Container 2 first: the mission does not take it, so the magnet lets it go.
+        GameObject.Find("CraneMagnet").SendMessage("OnTriggerEnter", GameObject.Find("Container2").GetComponent<Collider>());
         Carry("Container1", "DeliverContainer1");
         Assert.Equal(GameObject.Find("DeliverContainer1").transform.position, GameObject.Find("Container1").transform.position);
         Carry("Container2", "DeliverContainer2");
 
         Assert.Null(GameObject.Find("CraneMission"));
         Assert.Equal(1, StaticData.PD.CompletedMissions[3]);
+        Assert.False(MiniKostilMissionController.I.HaveMission);
     }
 
     [Fact]

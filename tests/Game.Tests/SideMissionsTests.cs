@@ -157,6 +157,7 @@ public class SideMissionsTests
         int money = PlayerController.I.ControlCurrency.Money;
         Program.Command("click QuestGiverAccept");
         Assert.Null(GameObject.Find("StealDeliveryPoint"));
+        Assert.True(MiniKostilMissionController.I.HaveMission);
 
         VehicleInfo car = VehicleAt(GameObject.Find("StealCarPlace1").transform, GameObject.Find("StealCarPlace2").transform);
         GetIn(car);
@@ -167,6 +168,10 @@ public class SideMissionsTests
         Assert.Equal(money + mission.Reward.Rewards["money"], PlayerController.I.ControlCurrency.Money);
         Assert.True(Shown("MissionCompleted"));
         Assert.Equal(mission.Reward.Rewards["money"].ToString(), TextOf("MissionCompletedCoins"));
+        Assert.False(MiniKostilMissionController.I.HaveMission);
+        // The arrow to a ready giver shows again.
+        Engine.Step();
+        Assert.True(Shown("CheckPointArrow(Clone)"));
     }
 
     [Fact]

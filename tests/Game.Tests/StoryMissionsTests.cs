@@ -37,7 +37,7 @@ public class StoryMissionsTests
     [Fact]
     public void TheFirstStoryMissionAsksForASniperRifleAndEndsWhenOneIsBought()
     {
-        City.Start();
+        City.Start(story: true);
         Engine.Step();
         Assert.Equal("Buy Sniper Riffle!", MissionTooltip.Instance.GetMessage());
         Assert.NotNull(Find("GunShop"));
@@ -51,7 +51,7 @@ public class StoryMissionsTests
     [Fact]
     public void TheRoofStepsAdvanceOnThePlayersMovesThenTheNextMissionOpensWithACutScene()
     {
-        City.Start();
+        City.Start(story: true);
         BuySniperRifle();
         Engine.Step();
         Assert.Equal("Get on the roof", MissionTooltip.Instance.GetMessage());
@@ -96,7 +96,7 @@ public class StoryChainTests
 {
     internal static void StartAt(params string[] subMissions)
     {
-        City.Start();
+        City.Start(story: true);
         Object.Destroy(GameObject.Find("StoryMission"));
         var chain = new GameObject("StoryChainFrom" + subMissions[0]);
         chain.SetActive(false);
@@ -179,7 +179,7 @@ public class StoryMissionFailTests
     [Fact]
     public void AMissionFailedByDeathOffersTheRestartWhichRebuildsItAtItsRespawnPoint()
     {
-        City.Start();
+        City.Start(story: true);
         Engine.Step();
         Player.Info.LifeControl.SetDamage(150, true, null);
         Engine.Run(3f);
@@ -196,5 +196,20 @@ public class StoryMissionFailTests
         Assert.True(Player.Info.LifeControl.isLived);
         Assert.Equal(new Vector3(10f, 0f, 10f), Player.Info.TF.position);
         Assert.Equal("Buy Sniper Riffle!", MissionTooltip.Instance.GetMessage());
+    }
+
+    [Fact]
+    public void ARestartDeclinedEndsTheStoryMission()
+    {
+        City.Start(story: true);
+        Engine.Step();
+        Assert.True(MiniKostilMissionController.I.HaveMission);
+        Player.Info.LifeControl.SetDamage(150, true, null);
+        Engine.Run(3f);
+
+        Program.Command("click DialogCancel");
+        Engine.Step();
+        Assert.Null(GameObject.Find("StoryMission"));
+        Assert.False(MiniKostilMissionController.I.HaveMission);
     }
 }

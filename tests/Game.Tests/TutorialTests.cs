@@ -63,39 +63,6 @@ public class TutorialTests
         Assert.True(GameObject.Find("Canvas").transform.Find("WeaponShopUI/WeaponShopBuy").GetComponent<Button>().enabled);
     }
 
-    [Fact]
-    public void TheHallwayShootOutClearsLineAfterLineToItsEnd()
-    {
-        City.Start();
-        GameObject.Find("HallwayScene").transform.Find("Hallway").gameObject.SetActive(true);
-        var hallway = GameObject.Find("Hallway").GetComponent<HallwayMission>();
-        bool complete = false;
-        hallway.MissionCompleteEvent += () => complete = true;
-        hallway.ActivateMobsAndLines();
-        Engine.Step();
-        Player.Info.TF.position = new Vector3(0f, 0f, -205f);
-        NewCoverSystem.Instance.RunToStart();
-        Engine.Run(6f);
-        Assert.Equal(hallway.Lines[0].LinePoints[0].transform.position, Player.Info.TF.position);
-        NewCoverSystem.Instance.RunRight();
-        Engine.Run(2f);
-        Assert.Equal(hallway.Lines[0].LinePoints[1].transform.position, Player.Info.TF.position);
-
-        foreach (NewCoverLine line in hallway.Lines)
-        {
-            foreach (EnemyHallway enemy in line.EnemiesInLine)
-            {
-                enemy.selfHealther.SetDamage(200, true, null);
-            }
-            Assert.True(line.isFreeLine);
-            Engine.Run(1.5f);
-        }
-        Assert.True(complete);
-        Assert.Equal(HallwayMissionState.COMPLETE, hallway.MissionState);
-        Assert.Null(GameObject.Find("HallwayEnemy00"));
-        Assert.Equal(13, hallway.Lines[1].EnemiesInLine[1].gameObject.layer);
-    }
-
     static string Tooltip()
     {
         return MissionTooltip.Instance.GetComponent<Text>().text;
@@ -143,6 +110,7 @@ public class TutorialTests
         Engine.Run(12f);
         Assert.Null(GameObject.Find("Zed"));
         Assert.Equal("Get in the car", Tooltip());
+        Assert.True(MiniKostilMissionController.I.HaveMission);
         // The intro's second look around turns the camera back.
         Program.Command("drag TouchPad -600 0 1");
 
@@ -161,32 +129,26 @@ public class TutorialTests
         GameObject.Find("Magnet").SendMessage("OnTriggerEnter", GameObject.Find("TutorialContainer").GetComponent<Collider>());
         Engine.Run(35f);
         Assert.True(StaticData.PD.CompletedMissions.ContainsKey(1));
+        Assert.False(MiniKostilMissionController.I.HaveMission);
         Assert.True(Player.Info.GO.activeSelf);
         Assert.Null(GameObject.Find("MissionTutorialMain"));
     }
 
     [Fact]
-    public void TheShootOutTutorialMarksEachGunmanInTurnAndShowsTheSwipeAfterAKill()
+    public void InTheHallwayThePlayerRunsToTheStartCoverAndASwipeRunsToTheNextAsTheShootOutTutorialGoesOn()
     {
-        City.Start();
-        GameObject.Find("HallwayScene").transform.Find("Hallway").gameObject.SetActive(true);
+        StoryChainTests.StartAt("SubMissionMission2_2");
+        Engine.Run(3f);
         var hallway = GameObject.Find("Hallway").GetComponent<HallwayMission>();
-        hallway.ActivateMobsAndLines();
-        Engine.Step();
-        Player.Info.TF.position = new Vector3(0f, 0f, -205f);
-        Tutorial.NewShootoutTutorial.I.StartShootoutTutorial();
-        NewCoverSystem.Instance.RunToStart();
-        Engine.Run(2f);
+        Assert.Same(hallway.StartPoint, hallway.CurrentCoverPoint);
         var targeter = Object.FindObjectOfType<TargeterController>();
-        EnemyHallway[] gunmen = hallway.Lines[0].EnemiesInLine;
-        Assert.Equal("HallwayEnemy00Model", targeter.target.transform.parent.name);
-        Assert.True(targeter.highlighted);
 
-        gunmen[0].selfHealther.SetDamage(200, true, null);
-        Assert.True(GameObject.Find("ShootoutFinger") != null);
-        NewCoverSystem.Instance.RunRight();
+        hallway.Lines[0].EnemiesInLine[0].selfHealther.SetDamage(200, true, null);
+        Assert.NotNull(GameObject.Find("ShootoutFinger"));
+        Program.Command("drag TouchPad 200 0 0.1");
         Assert.Null(GameObject.Find("ShootoutFinger"));
         Engine.Run(2f);
+        Assert.Equal(hallway.Lines[0].LinePoints[1].transform.position, Player.Info.TF.position);
         Assert.Equal("HallwayEnemy01Model", targeter.target.transform.parent.name);
     }
 
