@@ -60,7 +60,9 @@ public static partial class Scenes
         var go = new GameObject(name) { layer = VehicleLayer };
         bool car = category == CategoryVehicle.CAR;
         var size = car ? new Vector3(2f, 1.5f, 4.5f) : new Vector3(0.8f, 1.2f, 2f);
-        go.AddComponent<BoxCollider>().size = size;
+        var box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.center = new Vector3(0f, size.y / 2f, 0f);
         go.AddComponent<Rigidbody>();
         go.AddComponent<NavMeshObstacle>();
         var info = go.AddComponent<TInfo>();

@@ -3,7 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The wanted level. Crimes add rating (EventIncreasePoliceRating) while IsTakeRating is set; the
-/// stars follow the rating thresholds of RatingForStar, always kept between MinStar and MaxStar.
+/// stars follow the rating thresholds of RatingForStar, kept between MinStar and MaxStar. Stars set
+/// directly are kept under MaxStar only, as a caller may set them before it lowers MinStar. The
+/// pursuit bonus lowers them to MinStar.
 /// </summary>
 public class ControllerMiscPolice : MonoBehaviour
 {
@@ -33,6 +35,18 @@ public class ControllerMiscPolice : MonoBehaviour
     void Awake()
     {
         I = this;
+        BonusesController.UseCopBonus += OnUseCopBonus;
+    }
+
+    void OnDestroy()
+    {
+        BonusesController.UseCopBonus -= OnUseCopBonus;
+    }
+
+    private void OnUseCopBonus(object sender, BonusPickup.BonusPickArgs args)
+    {
+        args.Callback = stars > minStar;
+        Stars = minStar;
     }
 
     public int Stars
@@ -40,7 +54,7 @@ public class ControllerMiscPolice : MonoBehaviour
         get { return stars; }
         set
         {
-            int newStars = Mathf.Clamp(value, minStar, maxStar);
+            int newStars = Mathf.Clamp(value, 0, maxStar);
             rating = newStars == 0 ? 0 : thresholds[newStars - 1];
             SetStars(newStars);
         }

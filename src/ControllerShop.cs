@@ -7,7 +7,8 @@ using UnityEngine.UI;
 /// <summary>
 /// A shop: its categories of models, the selected model and the shop screen (ContainerUI).
 /// Categories fill themselves in Awake; Init, run in Start, sets the shop's texts and registers it
-/// with ControllerEnterToBuilding, which opens it through EnterShop.
+/// with ControllerEnterToBuilding, which opens it through EnterShop. The open screen follows the
+/// player's money.
 /// </summary>
 public abstract class ControllerShop<TCategory, TModel> : MonoBehaviour, IStore
     where TCategory : TemplateCategory<TModel>
@@ -40,6 +41,7 @@ public abstract class ControllerShop<TCategory, TModel> : MonoBehaviour, IStore
     void Start()
     {
         Init();
+        PlayerController.I.ControlCurrency.ChangeMoney += money => Refresh();
     }
 
     public List<TCategory> GetCategoriesList()

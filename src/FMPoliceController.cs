@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Cops on foot: while the player is wanted, cops are spawned around the player (copsPerStar for
-/// each star) and hunt the player; when the stars are gone they go back to walking. Cops far
-/// behind or dead are removed.
+/// each star) and hunt the player; when the stars are gone every cop in the fight, these and the
+/// patrols that joined it, goes back to walking. Cops far behind or dead are removed.
 /// </summary>
 public class FMPoliceController : MonoBehaviour
 {
@@ -60,10 +60,11 @@ public class FMPoliceController : MonoBehaviour
         if (!args.ChangeLevel || args.Stars > 0)
             return;
 
-        for (int i = 0; i < cops.Count; i++)
+        foreach (GameObject man in GameObject.FindGameObjectsWithTag("AI"))
         {
-            NPC_HumanAI_Controller cop = cops[i];
-            if (cop == null || !cop.gameObject.activeSelf)
+            NPC_HumanAI_Townspeople townspeople = man.GetComponent<NPC_HumanAI_Townspeople>();
+            NPC_HumanAI_Controller cop = man.GetComponent<NPC_HumanAI_Controller>();
+            if (townspeople == null || !townspeople.IsCop || (cop.currState != AI_NPC_States.FightingState && !cops.Contains(cop)))
                 continue;
 
             cop.relevantState = AI_NPC_States.FreedomState;

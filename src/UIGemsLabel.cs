@@ -14,6 +14,12 @@ public sealed class UIGemsLabel : UILabelWithIncrementEffect
         base.InitAwake();
         GemsButton.Callback += OnClickGemsButton;
     }
+
+    void Start()
+    {
+        PlayerController.I.ControlCurrency.ChangeGems += Set;
+        Set(PlayerController.I.ControlCurrency.Gems);
+    }
     
     #region Events callbacks
 

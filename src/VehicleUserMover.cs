@@ -121,6 +121,7 @@ public class VehicleUserMover
         {
             CarHPBar.Instance.WatchCar(veh.GO);
         }
+        UIGamePanel.I.CarUI(true);
         VehicleIconSetActive(true);
         if (InVeh != null)
         {

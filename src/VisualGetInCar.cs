@@ -449,6 +449,7 @@ public class VisualGetInCar : MonoBehaviour
             characterInfo.CLD.isTrigger = true;
             characterInfo.AI.Agent.enabled = false;
             characterInfo.MoveControl.Input.DisableRotation = true;
+            Kostyl_IconActive(true);
             yield break;
         }
 

@@ -15,10 +15,8 @@ namespace UnityEngine
 
         public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 
-        public static RuntimePlatform platform =>
-            OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
-            : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer
-            : RuntimePlatform.LinuxPlayer;
+        /// <summary>The game is built for Android, whatever the machine.</summary>
+        public static RuntimePlatform platform => RuntimePlatform.Android;
 
         public static SystemLanguage systemLanguage
         {
@@ -47,11 +45,8 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
+        Android = 11
     }
 
     public enum SystemLanguage

@@ -203,6 +203,14 @@ public class CoreTests
     }
 
     [Fact]
+    public void TheRateButtonOpensTheStorePage()
+    {
+        City.Start();
+        string output = Output(() => Program.Command("click RateButton"));
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", output);
+    }
+
+    [Fact]
     public void OfflineThePromoPageIsNotOpenedAndTheGameGoesOn()
     {
         City.Start();

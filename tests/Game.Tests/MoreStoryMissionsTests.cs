@@ -20,7 +20,12 @@ public class MoreStoryMissionsTests
         Walk("ReachZed");
         Assert.Equal("Go to weapon shop", MissionTooltip.Instance.GetMessage());
 
-        StoryMissionsTests.Buy(3);
+        // The first visit tops the money up to buy with.
+        StoryMissionsTests.Buy(3, () =>
+        {
+            Assert.Equal("3000", GameObject.Find("WeaponShopMoney").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.True(GameObject.Find("WeaponShopBuy").GetComponent<UnityEngine.UI.Button>().interactable);
+        });
         Assert.Equal("Go to Tommy", MissionTooltip.Instance.GetMessage());
         Walk("Tommy");
 

@@ -214,18 +214,23 @@ public class PeopleTests
     }
 
     [Fact]
-    public void WhenTheStarsAreGoneThePoliceGoBackToWalking()
+    public void WhenTheBonusTakesTheStarsEveryCopInTheFightGoesBackToWalking()
     {
         City.Start();
         Player.Info.LifeControl.isInvulnerable = true;
         Engine.Run(3f);
+        // A patrol cop that the player hits joins the fight.
+        Hit(People().First(IsCop), 20);
         ControllerMiscPolice.I.Stars = 1;
         Engine.Run(4.1f);
         var cops = People().Where(p => IsCop(p) && p.currState == AI_NPC_States.FightingState).ToArray();
-        Assert.Equal(2, cops.Length);
+        Assert.Equal(3, cops.Length);
 
-        ControllerMiscPolice.I.Stars = 0;
+        // The pursuit bonus's ad takes the stars away; the patrol cop that joined the fight goes too.
+        Program.Command("click BonusPlusButton");
+        Program.Command("click BonusPursuit");
         Engine.Run(0.5f);
+        Assert.Equal(0, ControllerMiscPolice.I.Stars);
         Assert.All(cops, cop => Assert.Equal(AI_NPC_States.FreedomState, cop.currState));
         Assert.All(cops, cop => Assert.True(cop.lines.enabled));
     }

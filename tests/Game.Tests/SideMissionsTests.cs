@@ -191,7 +191,7 @@ public class SideMissionsTests
     }
 
     [Fact]
-    public void ARaceIsWonByDrivingItsLapsFirst()
+    public void ARaceIsWonByDrivingItsLapsFirstThenTheBikeIsLeft()
     {
         City.Start();
         SOLTAZOMissionInfo mission = Meet(5).Info.MissionInfo;
@@ -216,6 +216,12 @@ public class SideMissionsTests
         Assert.Equal(SOLTAZOMissionState.Complete, mission.State);
         Assert.Equal(money + mission.Reward.Rewards["money"], PlayerController.I.ControlCurrency.Money);
         Assert.False(Shown("RaceInfo"));
+
+        // The race was on a motorbike, whose seat the grid forced: the player gets off.
+        Assert.Equal(SOLTAZOTypeMission.MotoRace, mission.TypeMission);
+        Program.Command("click VehicleButton");
+        Engine.Run(2f);
+        Assert.False(Player.Info.GetCarControl.CharInVehicle);
     }
 
     [Fact]

@@ -18,8 +18,9 @@ public class StoryMissionsTests
         Buy(4);
     }
 
-    // The player goes into the gun shop and buys the first weapon of a category.
-    internal static void Buy(int category)
+    // The player goes into the gun shop and buys the first weapon of a category; inShop looks at
+    // the shop as it opens.
+    internal static void Buy(int category, System.Action inShop = null)
     {
         GameObject door = Find("WeaponShopDoor");
         Player.Info.TF.position = door.transform.position;
@@ -28,6 +29,7 @@ public class StoryMissionsTests
         Engine.Step();
         Program.Command("click EnterHouseApply");
         Engine.Step();
+        inShop?.Invoke();
         Program.Command("click WeaponShopCategory" + category);
         Program.Command("click WeaponShopBuy");
         Program.Command("click WeaponShopBack");
@@ -177,10 +179,14 @@ public class StoryChainTests
 public class StoryMissionFailTests
 {
     [Fact]
-    public void AMissionFailedByDeathOffersTheRestartWhichRebuildsItAtItsRespawnPoint()
+    public void AMissionFailedByDeathOffersTheRestartWhichRebuildsItAtItsRespawnPointWithoutStars()
     {
         City.Start();
         Engine.Step();
+        // Pinned as the escape pins them.
+        ControllerMiscPolice.I.MaxStar = 4;
+        ControllerMiscPolice.I.MinStar = 4;
+        ControllerMiscPolice.I.Stars = 4;
         Player.Info.LifeControl.SetDamage(150, true, null);
         Engine.Run(3f);
 
@@ -196,5 +202,6 @@ public class StoryMissionFailTests
         Assert.True(Player.Info.LifeControl.isLived);
         Assert.Equal(new Vector3(10f, 0f, 10f), Player.Info.TF.position);
         Assert.Equal("Buy Sniper Riffle!", MissionTooltip.Instance.GetMessage());
+        Assert.Equal(0, ControllerMiscPolice.I.Stars);
     }
 }

@@ -39,7 +39,7 @@ public class VehiclesTests
     }
 
     [Fact]
-    public void TheEnterButtonSeatsThePlayerAndLetsItOut()
+    public void TheEnterButtonSeatsThePlayerWithTheCarsButtonsAndLetsItOut()
     {
         CarInfo car = GetInParkedCar();
 
@@ -47,11 +47,13 @@ public class VehiclesTests
         Assert.False(Player.Info.GO.activeSelf);
         Assert.Equal(CameraMode.CAR_MODE, CameraSwitcher.Instance.Mode);
         Assert.Same(car.TF, Player.CurrentObjectPlayerControl);
+        Assert.Null(GameObject.Find("AimButton"));
 
         Program.Command("click VehicleButton");
         Engine.Run(1f);
 
         Assert.False(Player.Info.GetCarControl.CharInVehicle);
+        Assert.NotNull(GameObject.Find("AimButton"));
         Assert.True(Player.Info.GO.activeSelf);
         Assert.Equal(CameraMode.THIRD_PERSON, CameraSwitcher.Instance.Mode);
         Assert.Same(car, Player.Info.GetCarControl.GetTargetVehicle());
@@ -121,19 +123,23 @@ public class VehiclesTests
     }
 
     [Fact]
-    public void TheTanksCannonFiresWhileTheAttackButtonIsHeld()
+    public void TheTanksCannonFiresWhileTheAttackButtonIsHeldAndHitsACarAhead()
     {
         City.Start();
         var tank = GameObject.Find("Tank").GetComponent<CarInfo>();
         IAmmo shells = GameObject.Find("TankCannon").GetComponent<PropertiesWeapon>().Ammo;
 
+        CarInfo car = NewCar(0, tank.TF.position + new Vector3(0f, 0f, 20f));
+
         Assert.True(PlayerController.I.VehicleControl.ForceSeatInVehicle(tank));
         Engine.Run(1f);
         Assert.Equal(30, shells.Ammo.CurCountAmmoInCage);
         Program.Command("drag AttackButtonVehicle 0 0 0.1");
+        Engine.Run(1f);
 
         Assert.Same(tank, Player.Info.GetCarControl.GetCurrentVehicle());
         Assert.Equal(29, shells.Ammo.CurCountAmmoInCage);
+        Assert.True(car.LifeControl.Life < car.LifeControl.MaxLifes);
     }
 
     [Fact]

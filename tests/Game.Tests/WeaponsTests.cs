@@ -100,6 +100,21 @@ public class WeaponsTests
     }
 
     [Fact]
+    public void RifleRoundsLowerTheLifeOfAParkedCarInTheirWay()
+    {
+        City.Start();
+        Engine.Step();
+        var car = (CarInfo)VehiclesMiscStaticData.CreateVehicle((int)CategoryVehicle.CAR, 0, new Vector3(0f, 0f, 5f), Quaternion.identity);
+        Weapons.AddWeaponAmmo(WeaponsKinds.M_2004, 60);
+        Program.Command("click ChooseWeaponRIFLE");
+
+        Hold(GameObject.Find("AttackButton"), 0.6f);
+
+        Assert.Equal(54, Weapons.GetAmmoInfo(WeaponsKinds.M_2004).FullAmmo);
+        Assert.True(car.LifeControl.Life < car.LifeControl.MaxLifes);
+    }
+
+    [Fact]
     public void AttackingLocksOnTheNearestLivingTarget()
     {
         StartWithPistol();
