@@ -24,11 +24,12 @@ namespace PrilaVan
             rb.isKinematic = true;
             m_Cargo.SetParent(transform, true);
 
-            SimpleWaypoint task = GetComponentInParent<IMission>().GetCurrentTarget();
+            IMission mission = GetComponentInParent<IMission>();
+            SimpleWaypoint task = mission.GetCurrentTarget();
             if (OnPickedUp != null)
                 OnPickedUp(m_Cargo);
             // A box that the mission does not take (its task stays) is let go again.
-            if (GetComponentInParent<IMission>().GetCurrentTarget() == task)
+            if (mission.GetCurrentTarget() == task)
                 Drop();
         }
 
