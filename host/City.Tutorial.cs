@@ -184,6 +184,7 @@ public static partial class Scenes
         var targeterImage = targeter.AddComponent<Image>();
         var targeterAnimation = targeter.AddComponent<TutorialAnimations>();
         targeterAnimation.Target = targeterImage;
+        targeterAnimation.ListSpriteSwipeImage = new[] { new Sprite(), new Sprite() };
         var targeterController = targeter.AddComponent<TargeterController>();
         Set(targeterController, "m_Image", targeterImage);
         Set(targeterController, "m_Animation", targeterAnimation);
@@ -208,9 +209,12 @@ public static partial class Scenes
         GameObject hips = Child("Hips", model);
         hips.AddComponent<CapsuleCollider>();
         hips.AddComponent<CharacterLimb>().Limb = TypeCharacterLimb.Body;
+        Child("RightHand", hips);
         Child("Mesh", model).AddComponent<SkinnedMeshRenderer>();
         model.AddComponent<CharacterEffectReceiver>();
         root.transform.position = cover.transform.position;
+        // He faces the player's covers.
+        root.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
         model.AddComponent<EnemyHallwayAnimator>();
         var enemy = root.AddComponent<EnemyHallway>();
         enemy.ID = id;

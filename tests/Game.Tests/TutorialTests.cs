@@ -137,19 +137,46 @@ public class TutorialTests
     [Fact]
     public void InTheHallwayThePlayerRunsToTheStartCoverAndASwipeRunsToTheNextAsTheShootOutTutorialGoesOn()
     {
-        StoryChainTests.StartAt("SubMissionMission2_2");
-        Engine.Run(3f);
-        var hallway = GameObject.Find("Hallway").GetComponent<HallwayMission>();
-        Assert.Same(hallway.StartPoint, hallway.CurrentCoverPoint);
-        var targeter = Object.FindObjectOfType<TargeterController>();
+        var console = System.Console.Out;
+        var output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
+        HallwayMission hallway;
+        int armour;
+        try
+        {
+            StoryChainTests.StartAt("SubMissionMission2_2");
+            Engine.Run(3f);
+            hallway = GameObject.Find("Hallway").GetComponent<HallwayMission>();
+            Assert.Same(hallway.StartPoint, hallway.CurrentCoverPoint);
+            var targeter = Object.FindObjectOfType<TargeterController>();
+            armour = hallway.Lines[1].EnemiesInLine[0].selfHealther.ARMOR;
 
-        hallway.Lines[0].EnemiesInLine[0].selfHealther.SetDamage(200, true, null);
-        Assert.NotNull(GameObject.Find("ShootoutFinger"));
-        Program.Command("drag TouchPad 200 0 0.1");
-        Assert.Null(GameObject.Find("ShootoutFinger"));
-        Engine.Run(2f);
-        Assert.Equal(hallway.Lines[0].LinePoints[1].transform.position, Player.Info.TF.position);
-        Assert.Equal("HallwayEnemy01Model", targeter.target.transform.parent.name);
+            // A tap locks the pistol on gunman 00 before he falls.
+            PlayerController.I.ControlWeapon.AddWeaponAmmo(WeaponsKinds.G_17, 34);
+            Program.Command("click ChooseWeaponPISTOL");
+            Vector3 body = Camera.main.WorldToScreenPoint(hallway.Lines[0].EnemiesInLine[0].transform.position);
+            Program.Command("tap " + (int)body.x + " " + (int)body.y);
+            hallway.Lines[0].EnemiesInLine[0].selfHealther.SetDamage(200, true, null);
+            Assert.NotNull(GameObject.Find("ShootoutFinger"));
+            Program.Command("drag TouchPad 200 0 0.1");
+            Assert.Null(GameObject.Find("ShootoutFinger"));
+            Engine.Run(2f);
+            Assert.Equal(hallway.Lines[0].LinePoints[1].transform.position, Player.Info.TF.position);
+            Assert.Equal("HallwayEnemy01Model", targeter.target.transform.parent.name);
+
+            // Gunman 01's bursts go at the player, not at line 1, which comes up unhurt when line
+            // 0 has fallen. No cover walls stand in the host's hallway, so the player is kept alive.
+            Player.Info.LifeControl.isInvulnerable = true;
+            Engine.Run(4f);
+            hallway.Lines[0].EnemiesInLine[1].selfHealther.SetDamage(200, true, null);
+            Engine.Run(1.5f);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Exception", output.ToString());
+        Assert.All(hallway.Lines[1].EnemiesInLine, gunman => Assert.Equal((gunman.selfHealther.Health, armour), (gunman.selfHealther.HP, gunman.selfHealther.ARMOR)));
     }
 
     [Fact]
