@@ -174,13 +174,7 @@ public static partial class Scenes
         step.m_OnDeactivation = new UnityEngine.Events.UnityEvent();
         Set(step, "m_Radius", 2f);
         Condition(step, mission, condition);
-        var tasks = (List<SimpleWaypoint>)typeof(IBotMission).GetField("m_Tasks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(bot);
-        if (tasks == null)
-        {
-            tasks = new List<SimpleWaypoint>();
-            Set(bot, "m_Tasks", tasks);
-        }
-        tasks.Add(step);
+        AddTask(bot, typeof(IBotMission), step);
         return step;
     }
 }

@@ -210,14 +210,20 @@ public static partial class Scenes
     static T Waypoint<T>(IMission mission, string name, Vector3 position) where T : SimpleWaypoint
     {
         var waypoint = NewWaypoint<T>(mission.gameObject, name, position);
-        var tasks = (List<SimpleWaypoint>)typeof(IMission).GetField("m_Tasks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(mission);
+        AddTask(mission, typeof(IMission), waypoint);
+        return waypoint;
+    }
+
+    // The step goes at the end of the owner's m_Tasks list (declared on the given type).
+    static void AddTask(object owner, System.Type declaring, SimpleWaypoint step)
+    {
+        var tasks = (List<SimpleWaypoint>)declaring.GetField("m_Tasks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
         if (tasks == null)
         {
             tasks = new List<SimpleWaypoint>();
-            Set(mission, "m_Tasks", tasks);
+            Set(owner, "m_Tasks", tasks);
         }
-        tasks.Add(waypoint);
-        return waypoint;
+        tasks.Add(step);
     }
 
     // A waypoint with no condition, checked every half second.
