@@ -257,7 +257,7 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 
 		int isExistInput = 0;
 
-		for(int i = 0;i < inputParams.Length;i++)
+		for(int i = 1;i < inputParams.Length;i++)
 		{
 			isExistInput |= inputParams[i];
 		}

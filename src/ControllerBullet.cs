@@ -24,6 +24,7 @@ public class ControllerBullet : MonoBehaviour
         }
         // Запихиваем статик
         I = this;
+        init = true;
     }
 
     /// <summary>

@@ -245,6 +245,9 @@ public class VisualGetInCar : MonoBehaviour
     {
         typePass = _type;
         if (CharInVeh) return false;
+        // A seat process for another vehicle is left first, so its navigation and handlers go.
+        if (mode == GetVehicleMode.SeatProcess && veh != null && veh != targetVeh)
+            Mode = GetVehicleMode.Detect;
         if (veh != null) SetTarget(veh);
 
         if (targetVeh == null) return false;
