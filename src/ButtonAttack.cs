@@ -29,8 +29,10 @@ public class ButtonAttack : MonoBehaviour
         Hands,
         Shoot,
         Melee,
+        // Shown with the sprites it had, as at the start and after Active(true) or ShowButton.
+        Shown,
     }
-    State innerState;
+    State innerState = State.Shown;
 
     public event Action<int, bool> Callback;
 
@@ -135,11 +137,15 @@ public class ButtonAttack : MonoBehaviour
     public void Active(bool state)
     {
         InnerShowVisual(state);
+        if (state && innerState == State.None)
+            innerState = State.Shown;
         Button.SetDefault();
     }
     public void ShowButton(int id, bool state)
     {
         Button.ShowVisual(id, state);
+        if (state && innerState == State.None)
+            innerState = State.Shown;
     }
     public void Clickable(int id, bool state)
     {
@@ -163,8 +169,8 @@ public class ButtonAttack : MonoBehaviour
     }
     public void SetNone()
     {
-        // innerState caches the last parameterless choice. The per-id setters and SetSprites do
-        // not update it, so a later call for the same state returns early.
+        // innerState caches the last parameterless choice, or Shown. The per-id setters and
+        // SetSprites do not update it, so a later call for the same state returns early.
         if (innerState == State.None)
             return;
 

@@ -13,6 +13,7 @@ public class CarPassengers : IPassengersLand
 
     public void PassengersOut(CharacterInfo pass, VehicleInfo veh)
     {
+        pass.TF.SetParent(null, true);
         pass.AI.enabled = true;
         pass.GO.SetActive(true);
     }

@@ -39,8 +39,9 @@ public class CharacterEffectReceiver: EffectReceiver<MyEffect>, IEffectReceiver
 			}
 
 			// A null target, or one without CharacterLimb, keeps factor 1. With the head default
-			// of 2, Damage 20 becomes 40. This writes into the passed effect itself, so that same
-			// instance then carries the scaled value.
+			// of 2, Damage 20 deals 40. The effect gets its own value back afterwards, so the same
+			// instance deals 20 again on its next hit.
+			float damage = damageEffect.Damage;
 			if(target != null)
 			{
 				var limb = target.GetComponent<CharacterLimb>();
@@ -49,6 +50,7 @@ public class CharacterEffectReceiver: EffectReceiver<MyEffect>, IEffectReceiver
 			}
 
 			damageEffect.SetDamage(dmgReceiver);
+			damageEffect.Damage = damage;
 		}
 	}
 

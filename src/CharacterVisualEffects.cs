@@ -81,10 +81,14 @@ public class CharacterVisualEffects : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the blood where it already is. It is not moved here.
+	/// Shows the blood where it already is. It is not moved here. Without a blood prefab nothing is
+	/// shown.
 	/// </summary>
 	void OnTakeDamage(object sender,DamageArgs args)
 	{
-		InnerSetBloodHit(hitBlood.TF.position);
+		if(hitBlood != null)
+		{
+			InnerSetBloodHit(hitBlood.TF.position);
+		}
 	}
 }

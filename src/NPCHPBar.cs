@@ -20,6 +20,8 @@ public class NPCHPBar : MonoBehaviour
             return;
         }
 
+        // SetNPC may have subscribed already.
+        npcHealther.OnChangeHealth -= ChangeHPBar;
         npcHealther.OnChangeHealth += ChangeHPBar;
         // The cast avoids integer division. 30 / 120 would give 0 instead of 0.25.
         Trololo((float) npcHealther.HP / npcHealther.Health);
@@ -77,6 +79,9 @@ public class NPCHPBar : MonoBehaviour
 
     public void SetNPC(GameObject newNpc)
     {
+        // The bar leaves the NPC it tracked before.
+        if (!ReferenceEquals(npcHealther, null))
+            npcHealther.OnChangeHealth -= ChangeHPBar;
         npcHealther = newNpc.GetComponent<Healther>();
         // Subscribes and shows the bar only when the object has a Healther.
         if (npcHealther)

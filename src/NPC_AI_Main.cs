@@ -74,27 +74,11 @@ public class NPC_AI_Main : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only Townspeople sets AI_Created to true; the other occupations destroy AI_Object and leave
-    /// it false, so the button can be pressed again.
+    /// Only Townspeople adds the components and sets AI_Created to true; the other occupations
+    /// add none, destroy AI_Object and leave it false, so the button can be pressed again.
     /// </summary>
     private void NPC_HumanInit()
     {
-        //Добавление в скипт NPC AI
-        gameObject.AddComponent<NPC_HumanAI_Controller>();
-        //Компонент верификации маршрута
-        gameObject.AddComponent<WalkerController>();
-        //Компонент озвучки NPC
-        gameObject.AddComponent<CharacterSoundControl>();
-        //Компонент звука
-        npc_AudioSource = gameObject.AddComponent<AudioSource>();
-        //Компонент дебаг
-        gameObject.AddComponent<AI_Debug>();
-        //Установка конфигурации для воспроизведения в NPC AudioSource
-        npc_AudioSource.playOnAwake = false;
-        // spatialBlend 1 makes the voice fully 3D, so it fades with distance from the listener.
-        npc_AudioSource.volume = 0.7f;
-        npc_AudioSource.spatialBlend = 1.0f;
-
         switch (npc_AI_Occupation)
         {
             case NPC_AI_MOccupation.ItsEmpty:
@@ -114,6 +98,22 @@ public class NPC_AI_Main : MonoBehaviour {
                 AI_Created = false;
                 break;
             case NPC_AI_MOccupation.Townspeople:
+                //Добавление в скипт NPC AI
+                gameObject.AddComponent<NPC_HumanAI_Controller>();
+                //Компонент верификации маршрута
+                gameObject.AddComponent<WalkerController>();
+                //Компонент озвучки NPC
+                gameObject.AddComponent<CharacterSoundControl>();
+                //Компонент звука
+                npc_AudioSource = gameObject.AddComponent<AudioSource>();
+                //Компонент дебаг
+                gameObject.AddComponent<AI_Debug>();
+                //Установка конфигурации для воспроизведения в NPC AudioSource
+                npc_AudioSource.playOnAwake = false;
+                // spatialBlend 1 makes the voice fully 3D, so it fades with distance from the
+                // listener.
+                npc_AudioSource.volume = 0.7f;
+                npc_AudioSource.spatialBlend = 1.0f;
                 gameObject.AddComponent<NPC_HumanAI_Townspeople>();
                 Debug.Log("AI successfully created");
                 AI_Created = true;

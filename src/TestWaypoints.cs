@@ -37,9 +37,9 @@ public class TestWaypoints : MonoBehaviour
     }
     float GetTargetPoint3()
     {
-        var direction = this.transform.position - Prev.position;
+        var direction = Cur.position - this.transform.position;
         float s = direction.magnitude;
-        // A car sitting on Prev has no direction; zero steering avoids dividing by zero.
+        // A car sitting on Cur has no direction; zero steering avoids dividing by zero.
         if (s == 0 || s < 0.001f) return 0;
         s = 1f / s;
         direction = this.transform.InverseTransformDirection(direction);

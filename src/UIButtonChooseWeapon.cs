@@ -26,13 +26,13 @@ public class UIButtonChooseWeapon : MonoBehaviour
     }
 
     /// <summary>
-    /// Setting true activates the object, yet reading returns true when it is inactive.
+    /// True while the object is inactive; setting true deactivates it.
     /// </summary>
     public bool FullDisable
     {
         set
         {
-            this.gameObject.SetActive(value);
+            this.gameObject.SetActive(!value);
         }
         get
         {

@@ -83,10 +83,12 @@ public sealed class VehicleEffectReceiver : EffectReceiver<MyEffect>, IEffectRec
                return;
            }
            
-           // Scales the effect instance itself. At 0.5, damage 40 becomes 20, and passing the same
-           // instance again gives 10.
+           // Scales the damage for this hit only: at 0.5, damage 40 deals 20, and the effect keeps
+           // its 40 for the next receiver.
+           float damage = cast.Damage;
            cast.Damage *= eff.Percent;
            cast.SetDamage(dmgReceiver);
+           cast.Damage = damage;
         }
     }
     

@@ -56,12 +56,13 @@ public class WeaponInventory
             set
             {
                 // Null is ignored. With no current weapon yet, the value becomes both default and
-                // current, and the type check below then returns.
+                // current, with its change handler, and the type check below then returns.
                 if(value == null) {
                     return;
                 }
                 if(currentWeapon == null) {
                     currentWeapon = defaultWeapon = value;
+                    currentWeapon.Change += OnChangeCurrentWeapon;
                 }
                     
                 var newType = value.TYPE;
@@ -209,6 +210,10 @@ public class WeaponInventory
             int intKind = (int)kind;
             if(Weapons.RemoveObjectByType(intKind, out weapon)) {
                 weapon.Change -= OnChangeWeaponData;
+                // A removed current weapon gives way to the default weapon.
+                if(weapon == currentWeapon) {
+                    SetDefaultWeapon();
+                }
                 if(Change != null) {
                     Change(this);
                 }

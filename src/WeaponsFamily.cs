@@ -92,6 +92,10 @@ public sealed class WeaponsFamily : ImprovedObjectsFamily<GlobalWeapon>, IGeneri
             if(curCount + res == count) {
                 break;
             }
+            // Only available weapons are written, as Count counts them.
+            if(Objects[i].Available <= 0) {
+                continue;
+            }
             // Writes start at curCount, so one array can be filled from several families in turn.
             allCurrentChoosedInFamilies[curCount + res] = Objects[i];
             res++;

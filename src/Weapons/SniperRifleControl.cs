@@ -154,6 +154,10 @@ namespace Weapons
 
             State = SniperControlState.Off;
         }
+        void OnDestroy()
+        {
+            UserInterfaceCallback.ClickAim -= OnClickModeButton;
+        }
         float tmp;
 
         /// <summary>

@@ -165,6 +165,60 @@ public class PeopleTests
     }
 
     [Fact]
+    public void TheHPBarMovedToAnotherNPCLeavesTheFirst()
+    {
+        City.Start();
+        Engine.Run(3f);
+        var people = People();
+        var bar = Object.Instantiate(Resources.Load<GameObject>("UI/NPCHPBar")).GetComponent<NPCHPBar>();
+        bar.SetNPC(people[0].gameObject);
+        Engine.Step();
+        Image fill = bar.transform.Find("Bar").GetComponent<Image>();
+
+        bar.SetNPC(people[1].gameObject);
+        Hit(people[1], 60);
+        Hit(people[0], 20);
+
+        Assert.Equal(0.4f, fill.fillAmount, 3);
+    }
+
+    [Fact]
+    public void AHitTownspersonTakesEachHitOfOneEffectAlike()
+    {
+        City.Start();
+        Engine.Run(3f);
+        var npc = People().First(p => !IsCop(p));
+        // A townsperson without a blood prefab.
+        npc.gameObject.AddComponent<CharacterVisualEffects>();
+        int hp = npc.character.LifeControl.HP;
+        var hit = new DamageEffect { Damage = 10f };
+        GameObject head = npc.transform.Find("Hips/Neck/Head").gameObject;
+
+        npc.character.EffectReceiver.SetEffect(hit, head);
+        npc.character.EffectReceiver.SetEffect(hit, head);
+
+        Assert.Equal(hp - 40, npc.character.LifeControl.HP);
+    }
+
+    [Fact]
+    public void TheAIButtonAddsNothingForAnOccupationItCannotMake()
+    {
+        City.Start();
+        var npc = new GameObject("Bandit");
+        var main = npc.AddComponent<NPC_AI_Main>();
+        main.AI_Object = new GameObject("BanditModel");
+        main.npc_AI_LifeForm = NPC_AI_MLifeForm.Human;
+        main.npc_AI_Occupation = NPC_AI_MOccupation.Bandit;
+
+        main.EditorAIInit();
+        main.EditorAIInit();
+
+        Assert.False(main.AI_Created);
+        Assert.Null(npc.GetComponent<NPC_HumanAI_Controller>());
+        Assert.Empty(npc.GetComponents<AudioSource>());
+    }
+
+    [Fact]
     public void KillsRaiseTheStarsAndThePoliceCome()
     {
         City.Start();

@@ -123,6 +123,54 @@ public class VehiclesTests
     }
 
     [Fact]
+    public void OneDamageEffectDealsTheSameHalfOnEachHitOfACar()
+    {
+        City.Start();
+        CarInfo car = NewCar(0, new Vector3(10f, 0f, 10f));
+        Engine.Step();
+        var receiver = car.GetComponent<VehicleEffectReceiver>();
+        var hit = new DamageEffect { Damage = 40f };
+
+        receiver.SetEffect(hit, null);
+        receiver.SetEffect(hit, null);
+
+        Assert.Equal(car.LifeControl.MaxLifes - 40f, car.LifeControl.Life, 3);
+        Assert.Equal(40f, hit.Damage);
+    }
+
+    [Fact]
+    public void APassengerLetOutOfTheCarNoLongerRidesWithIt()
+    {
+        CarInfo car = GetInParkedCar();
+        Assert.Same(car.TF, Player.Info.TF.parent);
+
+        // As the missions let a character out of its seat.
+        car.DetailsVehicle.ExitPass(Player.Info.GO, MotoVisualRemove.Force, false);
+
+        Assert.Null(Player.Info.TF.parent);
+        Assert.True(Player.Info.GO.activeSelf);
+    }
+
+    [Fact]
+    public void TheWaypointsSteerTheCarBackOntoTheirLine()
+    {
+        City.Start();
+        CarInfo car = NewCar(0, new Vector3(3f, 0f, 0f));
+        var path = new Transform[3];
+        for (int i = 0; i < path.Length; i++)
+        {
+            path[i] = new GameObject("Waypoint" + i).transform;
+            path[i].position = new Vector3(0f, 0f, i * 40f);
+        }
+        car.gameObject.AddComponent<TestWaypoints>().Points = path;
+
+        Engine.Run(3f);
+
+        Assert.True(car.TF.position.z > 5f);
+        Assert.True(Mathf.Abs(car.TF.position.x) < 3f);
+    }
+
+    [Fact]
     public void TheTanksCannonFiresWhileTheAttackButtonIsHeldAndHitsACarAhead()
     {
         City.Start();

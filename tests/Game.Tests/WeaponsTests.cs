@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Weapons;
@@ -76,6 +77,81 @@ public class WeaponsTests
         Engine.Step();
         Assert.Equal(WeaponsKinds.Fists, Weapons.CurrentTypeWeapon);
         Assert.False(gun.activeSelf);
+    }
+
+    [Fact]
+    public void TheCurrentWeaponReportsItsChangesUntilItIsTakenAway()
+    {
+        City.Start();
+        Engine.Step();
+        WeaponInventory inventory = Player.Info.Inventory.Weapons;
+        int changes = 0;
+        Weapons.ChangeCurrentWeaponData += () => changes++;
+
+        // The fists that the player starts with.
+        Weapons.CurrentWeapon.SkinID = 0;
+        Assert.Equal(1, changes);
+
+        Weapons.AddWeaponAmmo(WeaponsKinds.G_17, 34);
+        Program.Command("click ChooseWeaponPISTOL");
+        Engine.Step();
+        GlobalWeapon pistol = Weapons.CurrentWeapon;
+        inventory.RemoveWeapon(WeaponsKinds.G_17);
+        Engine.Step();
+
+        Assert.Equal(WeaponsKinds.Fists, Weapons.CurrentTypeWeapon);
+        changes = 0;
+        pistol.AddCountAmmo(1);
+        Assert.Equal(0, changes);
+    }
+
+    [Fact]
+    public void AllWeaponsAreTheAvailableOnes()
+    {
+        City.Start();
+        Engine.Step();
+        WeaponInventory inventory = Player.Info.Inventory.Weapons;
+        Weapons.AddWeaponAmmo(WeaponsKinds.G_17, 34);
+        Weapons.AddWeaponAmmo(WeaponsKinds.G_17_Laser, 34);
+        GlobalWeapon pistol = inventory.GetWeapon(WeaponsKinds.G_17);
+        pistol.Available = 0;
+
+        var all = new GlobalWeapon[WeaponStaticData.CountKinds];
+        var got = all.Take(inventory.GetAll(ref all)).ToArray();
+
+        Assert.DoesNotContain(pistol, got);
+        Assert.Contains(inventory.GetWeapon(WeaponsKinds.G_17_Laser), got);
+        Assert.Contains(inventory.GetWeapon(WeaponsKinds.Fists), got);
+    }
+
+    [Fact]
+    public void AFullyDisabledWeaponButtonIsHidden()
+    {
+        City.Start();
+        Engine.Step();
+        var button = GameObject.Find("ChooseWeaponPISTOL").GetComponent<UIButtonChooseWeapon>();
+
+        button.FullDisable = true;
+        Assert.False(button.gameObject.activeSelf);
+        Assert.True(button.FullDisable);
+        button.FullDisable = false;
+        Assert.True(button.gameObject.activeSelf);
+        Assert.False(button.FullDisable);
+    }
+
+    [Fact]
+    public void TheAttackButtonHidesWithNone()
+    {
+        City.Start();
+        Engine.Step();
+        ButtonAttack attack = UIGamePanel.I.AttackButton;
+
+        attack.SetNone();
+        Assert.Null(GameObject.Find("AttackButton"));
+        attack.Active(true);
+        Assert.NotNull(GameObject.Find("AttackButton"));
+        attack.SetNone();
+        Assert.Null(GameObject.Find("AttackButton"));
     }
 
     [Fact]
@@ -182,5 +258,25 @@ public class WeaponsTests
         // Out of the scope, the rifle shoots from its muzzle again, to the target's head.
         Hold(GameObject.Find("AttackButton"), 0.6f);
         Assert.False(GameObject.Find("ShootingTarget").GetComponent<Healther>().isLived);
+    }
+
+    [Fact]
+    public void TheScopeOfAnEarlierStartLeavesTheAimButton()
+    {
+        City.Start();
+        Engine.Step();
+        var earlier = SniperRifleControl.I;
+        City.Start();
+        Engine.Step();
+        Weapons.AddWeaponAmmo(WeaponsKinds.SV_106, 20);
+        Program.Command("click ChooseWeaponSNIPER");
+        Hold(GameObject.Find("AttackButton"), 0.1f);
+
+        Program.Command("click AimButton");
+        Engine.Step();
+
+        Assert.NotSame(earlier, SniperRifleControl.I);
+        Assert.Equal(SniperControlState.On, SniperRifleControl.I.State);
+        Assert.Equal(SniperControlState.Off, earlier.State);
     }
 }
