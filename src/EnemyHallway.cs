@@ -37,6 +37,7 @@ public class EnemyHallway : MonoBehaviour {
     private YieldInstruction yi = new WaitForSeconds(1f);
 
     private float coverTimer = 0f, reloadTimer = 0f;
+    private Coroutine aimingCrtn;
 
     public static event Action<int> DeathAnalyticEvent;
     public event UnityAction OnDeath;
@@ -89,6 +90,9 @@ public class EnemyHallway : MonoBehaviour {
 
     void OnDisable() {
         if(selfHealther)selfHealther.OnDeath -= Death;
+        // OnEnable starts the cycle again from HIDE, which aims anew.
+        if (aimingCrtn != null) StopCoroutine(aimingCrtn);
+        aimingCrtn = null;
     }
 
     // Update is called once per frame
@@ -131,10 +135,11 @@ public class EnemyHallway : MonoBehaviour {
                     break;
                 case ActionState.STICK_OUT:
                     // Shooting lasts 1.5 to 2.0 seconds once Aiming switches the state to
-                    // SHOOTING.
+                    // SHOOTING. One Aiming runs per stick-out, not one per frame.
+                    if (aimingCrtn != null) break;
                     coverTimer = 1.5f + UnityEngine.Random.Range(0f, 0.5f);
                     outOfCover = anim.PopOut();
-                    StartCoroutine(Aiming((float)(MasterScript.rand.NextDouble() + 1)));
+                    aimingCrtn = StartCoroutine(Aiming((float)(MasterScript.rand.NextDouble() + 1)));
                     break;
             }
         }
@@ -149,6 +154,7 @@ public class EnemyHallway : MonoBehaviour {
 
     IEnumerator Aiming(float delay) {
         yield return new WaitForSeconds(delay);
+        aimingCrtn = null;
         InnerState = ActionState.SHOOTING;
     }
 

@@ -62,7 +62,9 @@ public class EnemyHallwayAnimator : MonoBehaviour {
     public void DeathAnimation() {
         // Skipped until the Animator is initialized. Crouch is cleared so the fall starts from
         // standing.
-        if (anim.isInitialized) {
+        if (!anim)
+            anim = GetComponent<Animator>();
+        if (anim && anim.isInitialized) {
             anim.SetTrigger(AnimHashes.t_FallGround);
             anim.SetBool(AnimHashes.b_Crouch, false);
         }
@@ -77,7 +79,7 @@ public class EnemyHallwayAnimator : MonoBehaviour {
     /// Returns 1 for left cover and 2 for right cover. If both are set, left wins. Otherwise 0.
     /// </summary>
     public int ReturnShootingMode() {
-        return anim && anim.GetBool(AnimHashes.b_CoverL) ? 1 : anim.GetBool(AnimHashes.b_CoverR) ? 2 : 0;
+        return anim && anim.GetBool(AnimHashes.b_CoverL) ? 1 : anim && anim.GetBool(AnimHashes.b_CoverR) ? 2 : 0;
     }
     #endregion
 }

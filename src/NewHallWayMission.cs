@@ -141,7 +141,7 @@ public class HallwayMission : MonoBehaviour {
         Lines[currentLineIndex].LineIsFree -= CheckNextLine;
         do {
             currentLineIndex++;
-        } while (currentLineIndex < (Lines.Length - 1) && Lines[currentLineIndex].isFreeLine);
+        } while (currentLineIndex < Lines.Length && Lines[currentLineIndex].isFreeLine);
         if (currentLineIndex >= Lines.Length) {
             DisableMobs();
             MissionState = HallwayMissionState.COMPLETE;
@@ -211,6 +211,8 @@ public class NewCoverLine {
         if (SetLineAsActive != null) {
             SetLineAsActive();
         }
+        // A line whose enemies all fell before it was activated is free at once.
+        CheckLine(null);
     }
 
     public void RecoverAll() {

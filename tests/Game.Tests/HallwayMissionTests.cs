@@ -1,4 +1,5 @@
 using PrilaVan;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,61 @@ public class HallwayMissionTests
         Engine.Run(2f);
         Assert.Equal("Tommy: Not bad at all.", GameObject.Find("StoryDialogText").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(5, ControllerMiscPolice.I.MaxStar);
+    }
+
+    static HallwayMission StartTheHallway()
+    {
+        StoryChainTests.StartAt("SubMissionMission2_2");
+        Engine.Run(3f);
+        return GameObject.Find("Hallway").GetComponent<HallwayMission>();
+    }
+
+    static void Kill(NewCoverLine line)
+    {
+        foreach (EnemyHallway gunman in line.EnemiesInLine)
+        {
+            gunman.selfHealther.SetDamage(200, true, null);
+        }
+        Engine.Run(1.5f);
+    }
+
+    [Fact]
+    public void TheHallwayIsDoneWhenTheLinesBehindTheFrontOneFellFirstOrAreSetFree()
+    {
+        HallwayMission hallway = StartTheHallway();
+        Kill(hallway.Lines[1]);
+        Assert.Equal(HallwayMissionState.PROCESS, hallway.MissionState);
+        Kill(hallway.Lines[0]);
+        Assert.Equal(HallwayMissionState.COMPLETE, hallway.MissionState);
+
+        // A last line that the scene marks free is passed over like a free line in the middle.
+        hallway = StartTheHallway();
+        hallway.Lines[1].isFreeLine = true;
+        Kill(hallway.Lines[0]);
+        Assert.Equal(HallwayMissionState.COMPLETE, hallway.MissionState);
+    }
+
+    [Fact]
+    public void AGunmanShootsOnlyAfterLeaningOutOfHisCover()
+    {
+        HallwayMission hallway = StartTheHallway();
+        Player.Info.LifeControl.isInvulnerable = true;
+        FieldInfo state = typeof(EnemyHallway).GetField("InnerState", BindingFlags.Instance | BindingFlags.NonPublic);
+        EnemyHallway[] gunmen = hallway.Lines[0].EnemiesInLine;
+        var last = new object[gunmen.Length];
+        for (int frame = 0; frame < 1000; frame++)
+        {
+            Engine.Step();
+            for (int i = 0; i < gunmen.Length; i++)
+            {
+                object now = state.GetValue(gunmen[i]);
+                if ((ActionState)now == ActionState.SHOOTING && last[i] != null)
+                {
+                    Assert.Contains((ActionState)last[i], new[] { ActionState.STICK_OUT, ActionState.SHOOTING });
+                }
+                last[i] = now;
+            }
+        }
     }
 
     [Fact]
