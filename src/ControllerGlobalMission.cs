@@ -30,7 +30,7 @@ public class ControllerGlobalMission : MonoBehaviour
         // Turning on when already active is skipped; turning off always reaches every controller.
         if (activeMission && state)
             return;
-        CloseOpenMissions = closeOpenMissions = state;
+        ActiveMission = activeMission = state;
         for (int i = countControllers - 1; i >= 0; --i)
         {
             // Includes the controller that raised MissionStart, so it also gets Active(false).

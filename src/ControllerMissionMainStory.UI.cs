@@ -74,18 +74,24 @@ public class ControllerMissionMainStory : MonoBehaviour, IControllerMission
         {
             case MissionState.Start:
             {
-                // Only Start is handled. Nothing here returns the state to Ready.
+                // Only Start is handled. Active(true), at the end of the running mission, returns
+                // the state to Ready.
                 innterState = State.Start;
+                if (MissionStart != null)
+                    MissionStart();
                 break;
             }
         }
     }
 
     /// <summary>
-    /// Enabling reopens missions only while Ready. Disabling closes them all whatever the state.
+    /// Enabling comes when the running mission ends, so a started controller is Ready again and
+    /// reopens its missions. Disabling closes them all whatever the state.
     /// </summary>
     public void Active(bool state)
     {
+        if (state && innterState == State.Start)
+            innterState = State.Ready;
         for (int i = countOpenMissions - 1; i >= 0; i--)
         {
             if (state)

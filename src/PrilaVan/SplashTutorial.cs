@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -62,6 +63,7 @@ namespace PrilaVan
         private Coroutine crtnMove2;
         private bool joystickIsBeenActive;
         private Image m_BackgroundImage;
+        private readonly Dictionary<RectTransform, Vector2> m_HandjobBases = new Dictionary<RectTransform, Vector2>();
 
         private void Awake()
         {
@@ -273,14 +275,17 @@ namespace PrilaVan
 
         /// <summary>
         /// Loops the transform between its start position plus _shift and its start position, about
-        /// 1 s each way. A curve, if given, reshapes the timing.
+        /// 1 s each way. A curve, if given, reshapes the timing. The start position is the one of
+        /// the first run, so a hint closed mid-way does not shift the next one.
         /// </summary>
         private IEnumerator Handjob(Vector2 _shift,RectTransform _rtf,AnimationCurve _curve = null) //циклическое движение руки
         {
             float timer = 0f;
             float sign = 1f;
             float speed = 1f;
-            Vector2 pos2 = _rtf.anchoredPosition;
+            Vector2 pos2;
+            if (!m_HandjobBases.TryGetValue(_rtf, out pos2))
+                m_HandjobBases[_rtf] = pos2 = _rtf.anchoredPosition;
             Vector2 pos = pos2 + _shift;
 
             while (true)

@@ -32,7 +32,7 @@ namespace Tutorial
         private Coroutine swipeCrtn;
         private Coroutine flickCrtn;
         private bool haveTarget;
-        private bool dontHaveTarget = false;
+        private bool dontHaveTarget = true;
         private bool firstShelter = true;
 
         private void Awake()
@@ -79,6 +79,8 @@ namespace Tutorial
         /// </summary>
         private bool Init()
         {
+            m_ListSOMI.Clear();
+
             for (int i = 0; i < m_TutorialHallwayMobs.Length; ++i)
             {
                 Animator anim = m_TutorialHallwayMobs[i].GetComponentInChildren<Animator>(true);
@@ -126,7 +128,10 @@ namespace Tutorial
                 PreInit();
 
             if (!Init())
+            {
+                initCrtn = StartCoroutine(TryInit());
                 return;
+            }
 
             ContinueStartTutor();
         }
@@ -188,8 +193,8 @@ namespace Tutorial
             m_TargeterController.target = m_ListSOMI[0].AIMPoints.gameObject;
             m_TargeterController.highlighted = true;
 
-            // Re-enables crosshair tracking in Update, which stays suspended from a kill until the
-            // next target is set.
+            // Re-enables crosshair tracking in Update, which stays suspended until the first target
+            // is set and from a kill until the next one.
             dontHaveTarget = false;
 
             m_ListSOMI[0].Health.OnDeath += TargetIsDead;
@@ -246,15 +251,16 @@ namespace Tutorial
         }
 
         /// <summary>
-        /// The first OnRunning callback is always ignored, whatever its state. running=true drops
-        /// the finished mob, and false (arrived) sets up the next one.
+        /// The first OnRunning callback is ignored when it is the arrival at the start cover; a start
+        /// retried by TryInit may come after that arrival, and then its first callback is a run.
+        /// running=true drops the finished mob, and false (arrived) sets up the next one.
         /// </summary>
         private void IsRunning(bool state)
         {
             if (firstShelter)
             {
                 firstShelter = false;
-                return;
+                if (!state) return;
             }
 
             if (state)
@@ -315,6 +321,9 @@ namespace Tutorial
         private void EndTutorial()
         {
             dontHaveTarget = true;
+
+            if (m_ListSOMI != null && m_ListSOMI.Count > 0)
+                m_ListSOMI[0].Health.OnDeath -= TargetIsDead;
             
             if (NewCoverSystem.Instance != null)
                 NewCoverSystem.Instance.OnRunning -= IsRunning;
@@ -354,7 +363,9 @@ namespace Tutorial
                         m_Text.gameObject.SetActive(false);
             }
 
-            I = null;
+            // A copy that destroys itself in Awake leaves the live instance in I.
+            if (I == this)
+                I = null;
         }
 
         private void Update()

@@ -1,4 +1,6 @@
 using PrilaVan;
+using System.Reflection;
+using Tutorial;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -35,6 +37,25 @@ public class TutorialTests
         Program.Command("click SplashBackground");
         Assert.False(GameController.Paused);
         Assert.Null(GameObject.Find("SplashOverlay"));
+    }
+
+    [Fact]
+    public void ASplashHintClosedMidWayShowsItsFingersFromTheSamePlaceAgain()
+    {
+        City.Start();
+        var finger = (RectTransform)SplashTutorial.I.transform.Find("SplashOverlay/SplashRightFinger");
+        Vector2 start = finger.anchoredPosition;
+        SplashTutorial.I.SetOnTutorial(SplashTutorialType.Moving);
+        Engine.Step();
+        Vector2 first = finger.anchoredPosition;
+        Engine.Run(1.6f);
+        Program.Command("click SplashBackground");
+        Assert.False(GameController.Paused);
+        Assert.NotEqual(start, finger.anchoredPosition);
+
+        SplashTutorial.I.SetOnTutorial(SplashTutorialType.Moving);
+        Engine.Step();
+        Assert.Equal(first, finger.anchoredPosition);
     }
 
     [Fact]
@@ -177,6 +198,132 @@ public class TutorialTests
         }
         Assert.DoesNotContain("Exception", output.ToString());
         Assert.All(hallway.Lines[1].EnemiesInLine, gunman => Assert.Equal((gunman.selfHealther.Health, armour), (gunman.selfHealther.HP, gunman.selfHealther.ARMOR)));
+    }
+
+    static string Output(System.Action run)
+    {
+        var console = System.Console.Out;
+        var output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    static GameObject Hallway()
+    {
+        return GameObject.Find("HallwayScene").transform.Find("Hallway").gameObject;
+    }
+
+    [Fact]
+    public void AimingInAHallwayThatIsOnBeforeItsShootOutTutorialStartsThrowsNothing()
+    {
+        string output = Output(() =>
+        {
+            City.Start();
+            // As a scene that keeps the hallway on would have it.
+            GameObject hallway = Hallway();
+            hallway.SetActive(true);
+            Player.Info.TF.position = hallway.GetComponent<HallwayMission>().StartPoint.transform.position;
+            PlayerController.I.ControlWeapon.AddWeaponAmmo(WeaponsKinds.G_17, 34);
+            Program.Command("click ChooseWeaponPISTOL");
+            Engine.Run(1f);
+            Vector3 body = Camera.main.WorldToScreenPoint(hallway.GetComponent<HallwayMission>().Lines[0].EnemiesInLine[0].transform.position);
+            Program.Command("tap " + (int)body.x + " " + (int)body.y);
+            Assert.True(PlayerCrosshair.Instance.HAS_TARGET);
+            Engine.Run(1f);
+        });
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void TheShootOutTutorialWaitsForAGunmanNotReadyAtItsStartAndMarksEachGunmanOnce()
+    {
+        StoryChainTests.StartAt("SubMissionMission2_2");
+        // Gunman 01's bones are not there yet when the mission starts the tutorial.
+        Transform hips = Hallway().transform.Find("HallwayEnemy01/HallwayEnemy01Model/Hips");
+        hips.name = "Pelvis";
+        Engine.Run(3f);
+        Assert.Null(Object.FindObjectOfType<TargeterController>());
+        hips.name = "Hips";
+        Engine.Step();
+        var targeter = Object.FindObjectOfType<TargeterController>();
+        Assert.Equal("HallwayEnemy00Model", targeter.target.transform.parent.name);
+
+        HallwayMission hallway = Hallway().GetComponent<HallwayMission>();
+        hallway.Lines[0].EnemiesInLine[0].selfHealther.SetDamage(200, true, null);
+        Program.Command("drag TouchPad 200 0 0.1");
+        Engine.Run(2f);
+        Assert.Equal("HallwayEnemy01Model", targeter.target.transform.parent.name);
+    }
+
+    [Fact]
+    public void ACopyOfTheShootOutTutorialOrItsDisablingLeavesTheGunmenAndTheLiveTutorialAlone()
+    {
+        string output = Output(() =>
+        {
+            StoryChainTests.StartAt("SubMissionMission2_2");
+            Engine.Run(3f);
+            NewShootoutTutorial live = NewShootoutTutorial.I;
+            Assert.NotNull(live);
+            // A second one with its targeter destroys itself at once.
+            var holder = new GameObject("ShootoutTutorialCopy");
+            holder.SetActive(false);
+            var copy = holder.AddComponent<NewShootoutTutorial>();
+            typeof(NewShootoutTutorial).GetField("m_TargeterPrefab", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(copy, Resources.Load<GameObject>("UI/ShootoutTargeter"));
+            holder.SetActive(true);
+            Engine.Step();
+            Assert.Same(live, NewShootoutTutorial.I);
+
+            // Switched off while it marks gunman 00, it lets him fall unnoticed.
+            live.enabled = false;
+            Hallway().GetComponent<HallwayMission>().Lines[0].EnemiesInLine[0].selfHealther.SetDamage(200, true, null);
+            Engine.Run(1f);
+        });
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    // A story mission as the story controller makes it; it counts its openings and closings.
+    class CountedMission : MonoBehaviour, IMission<MissionInfo>
+    {
+        public static int Opened, Closed;
+        public void InitMission(MissionInfo info, IControllerMission control) { }
+        public void OpenMission() { Opened++; }
+        public void CloseMission() { Closed++; }
+    }
+
+    [Fact]
+    public void AStoryMissionsStartClosesTheOpenMissionsAndTheirTurningOnAgainReopensThem()
+    {
+        City.Start();
+        var prefab = new GameObject("CountedMission");
+        prefab.AddComponent<CountedMission>();
+        Resources.Register("Missions/MissionPrefabs/CountedMission", prefab);
+        var info = new MissionInfo { Data = new MissionData { InnerPath = "CountedMission" } };
+        MissionInfo[] current = StaticMissionData.CurrentMission;
+        StaticMissionData.CurrentMission = new[] { info };
+        try
+        {
+            CountedMission.Opened = CountedMission.Closed = 0;
+            var story = Object.FindObjectOfType<ControllerMissionMainStory>();
+            story.InitMissions();
+            Assert.Equal(1, CountedMission.Opened);
+            info.State = MissionState.Start;
+            story.OnChangeMission(info);
+            Assert.Equal(1, CountedMission.Closed);
+            ControllerGlobalMission.I.ActiveMissions(true);
+            Assert.Equal(2, CountedMission.Opened);
+        }
+        finally
+        {
+            StaticMissionData.CurrentMission = current;
+        }
     }
 
     [Fact]
