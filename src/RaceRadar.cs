@@ -19,7 +19,7 @@ public class RaceRadar : MonoBehaviour {
     }
 
     /// <summary>
-    /// Hooks are set only once the race starts. OnFinish removes the race-end hooks.
+    /// Hooks are set only once the race starts. OnFinish removes them again.
     /// </summary>
     private void Init() {
         RaceController.I.PlayerVeh.GO.GetComponent<RacePlayerVeh>().Change += OnSetCheckPoint;
@@ -99,6 +99,9 @@ public class RaceRadar : MonoBehaviour {
         }
         RaceController.I.PlayerVeh.GO.GetComponent<RacePlayerVeh>().Change -= OnSetCheckPoint;
         RaceController.I.PlayerVeh.GO.GetComponent<RacePlayerVeh>().End -= OnFinish;
+        PlayerController.I.VehicleControl.OutVeh                           -= OnExitVehicle;
+        PlayerController.I.VehicleControl.InVeh                            -= OnBackToVehicle;
+        RaceController.I.PlayerVeh.GetComponent<CarLife>().OnDeath         -= RemArrow;
 
         RaceController.I.OnInterruptRace -= OnFinish;
         RaceController.I.OnEndRace       -= OnFinish;

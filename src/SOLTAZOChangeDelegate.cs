@@ -20,6 +20,7 @@ public class SOLTAZOChangeDelegate : MonoBehaviour
 
 	void OnDestroy()
 	{
+		Bind (false);
 		ChangeState = delegate(ref TaskParams prms) { };
 	}
 

@@ -195,6 +195,12 @@ public class SideMissionsTests
         Assert.True(Shown("MissionCompleted"));
     }
 
+    static int ActiveArrows()
+    {
+        Transform arrows = GameObject.Find("CheckPointArrows").transform;
+        return Enumerable.Range(0, arrows.childCount).Count(i => arrows.GetChild(i).gameObject.activeSelf);
+    }
+
     [Fact]
     public void ARaceIsWonByDrivingItsLapsFirstThenTheBikeIsLeft()
     {
@@ -227,6 +233,12 @@ public class SideMissionsTests
         Program.Command("click VehicleButton");
         Engine.Run(2f);
         Assert.False(Player.Info.GetCarControl.CharInVehicle);
+        // Back on the bike after the race: no arrow points at the race's checkpoint again.
+        int arrows = ActiveArrows();
+        Program.Command("click VehicleButton");
+        Engine.Run(3f);
+        Assert.True(Player.Info.GetCarControl.CharInVehicle);
+        Assert.Equal(arrows, ActiveArrows());
     }
 
     [Fact]
