@@ -43,6 +43,7 @@ public class CopyMultiPositions : MonoBehaviour
 
 
             var obj = Target.GetChild(i);
+            locPos.Clear();
             // Grandchildren's world positions are recorded before the move and restored after it,
             // so they stay where they were.
             if (SaveLocalPositionsForSecondChilds)

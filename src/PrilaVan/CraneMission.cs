@@ -39,6 +39,13 @@ namespace PrilaVan
             PlayerController.I.VehicleControl.InVeh += OnSeatTarget;
         }
 
+        // The player's vehicle events and the crane outlive the mission, however it ends.
+        void OnDestroy()
+        {
+            PlayerController.I.VehicleControl.InVeh -= OnSeatTarget;
+            m_Crane.OnPickedUp -= PikedUp;
+        }
+
         public void OnSeatTarget(VehicleInfo veh)
         {
             // There may be no current task, so it is checked before use.
@@ -115,8 +122,9 @@ namespace PrilaVan
             }
 
             var SW = GetCurrentTarget();
-            // Every pickup is also reported to the current task.
-            SW.Check(new TakeCargoData(target));
+            // Every pickup is also reported to the current task, if there is one.
+            if (SW != null)
+                SW.Check(new TakeCargoData(target));
         }
         
 

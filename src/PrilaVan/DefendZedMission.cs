@@ -267,6 +267,7 @@ namespace PrilaVan
             originalZed.LifeControl.OnDeath -= ZedDead;
             PlayerController.I.ControlHealth.Healther.OnDeath -= MissionFailed;
             PoliceEnable();
+            ExpandRenderArea(false);
             ClearTarget();
             ShowTooltip(false);
             BlockBonusTank(false);

@@ -666,7 +666,7 @@ namespace PrilaVan
         /// <summary>
         /// State 1 means the player is in a vehicle and Zed is not in any vehicle. Because noZed
         /// starts at -1, the first call always acts. Going to 1 saves the current tooltip and shows
-        /// "pick up Z". Going back restores the saved tooltip.
+        /// "pick up Z". Going back restores the saved tooltip; before any save the tooltip stays.
         /// </summary>
         void CheckZedInVeh()
         {
@@ -684,7 +684,7 @@ namespace PrilaVan
                     GetLastMsg();
                     TellMe_ZedNeedInVeh();
                 }
-                else
+                else if (lastMsg != null)
                     SetLastMsg();
             }
         }

@@ -182,13 +182,13 @@ namespace PrilaVan
 
         /// <summary>
         /// The lookup is done once and cached. m_Zed may have been replaced from m_ZedSpawner in
-        /// StartMission.
+        /// StartMission; with no Zed there is nothing to look up.
         /// </summary>
         private ZedShootCops ZedShootCops
         {
             get
             {
-                if (m_ZedShootCops == null)
+                if (m_ZedShootCops == null && m_Zed != null)
                     m_ZedShootCops = m_Zed.GetComponent<ZedShootCops>();
                 return m_ZedShootCops;
             }

@@ -46,7 +46,10 @@ namespace PrilaVan
                 return;
             
             if(!m_character.LifeControl.isLived)
+            {
                 m_character.AI.Stop();
+                return;
+            }
 	        var inCar = TargetCharacter.GetCarControl.CharInVehicle;
 	        
 	        if (inCar)
@@ -114,7 +117,7 @@ namespace PrilaVan
         }
         
         
-        private void Destroy()
+        private void OnDestroy()
         {
             Unsubscribe();
         }

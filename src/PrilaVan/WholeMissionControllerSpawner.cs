@@ -276,7 +276,9 @@ namespace PrilaVan
             {
                 m_FirstMissionBegin = true;
                 StopDeferredOfferTeleportToBeginMission();
-                m_CoroutineOfferTeleportToBeginMission = StartCoroutine(OfferTeleportToBeginMission());
+                // Without a respawn point the offer would end at once and leave its handle here.
+                if (m_CurrentMission.MissionRespawnPoint != null)
+                    m_CoroutineOfferTeleportToBeginMission = StartCoroutine(OfferTeleportToBeginMission());
             }
         }
 

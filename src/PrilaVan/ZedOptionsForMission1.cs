@@ -70,7 +70,7 @@ namespace PrilaVan
             }
             // worldPositionStays true keeps the current world pose until WaitFrame zeroes the
             // local position.
-            m_Zed.transform.SetParent(m_StormRider.Get().transform, true);
+            Zed.transform.SetParent(m_StormRider.Get().transform, true);
             StartCoroutine(WaitFrame());
         }
     }

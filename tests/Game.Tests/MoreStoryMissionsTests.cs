@@ -81,6 +81,8 @@ public class MoreStoryMissionsTests
         Assert.Null(GameObject.Find("DefendZedMission"));
         Assert.Equal(new Vector3(0f, 0f, -65f), Player.CurrentObjectPlayerControl.position);
         Assert.NotNull(GameObject.Find("DialogPanel"));
+        // The far view that the mission opened for the scope is closed again.
+        Assert.Equal(1, typeof(OptimizeOnDistance.DisableRenderOnDistance).GetField("m_Distance", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(OptimizeOnDistance.DisableRenderOnDistance.I));
     }
 
     // The electronics shop: a shotgun first, then Zed leads the player in to smash the electronics.
