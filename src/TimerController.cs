@@ -16,6 +16,8 @@ public class TimerController : MonoBehaviour {
     int countTimers;
     Node tempNode;
     int maxID = NULL_ID;
+    // The index that Update is at, or below zero outside its walk.
+    int updateIndex = NULL_ID;
     bool deepPaused=false;
     private float deepPauseBeginTime = 0;
     /// <summary>
@@ -92,11 +94,13 @@ public class TimerController : MonoBehaviour {
         for (int i = countTimers - 1; i >= 0; i--) {
             tempNode = ListOfTimers[i];
             if (tempNode.ID == num) {
-                if (tempNode.ID == maxID) {
-                    maxID -= 1;
-                }
                 ListOfTimers.RemoveAt(i);
                 countTimers -= 1;
+                // Stopped by a firing timer's action below Update's index: the timers still to be
+                // walked move down by one.
+                if (i < updateIndex) {
+                    updateIndex -= 1;
+                }
                 break;
             }
         }
@@ -149,18 +153,15 @@ public class TimerController : MonoBehaviour {
         }
         float targetTime = Time.deltaTime;
         float targetUnscaledTime = Time.unscaledDeltaTime;
-        for (int i = countTimers-1; i>=0 ; i--) {
-            tempNode = ListOfTimers[i];
+        for (updateIndex = countTimers-1; updateIndex>=0 ; updateIndex--) {
+            tempNode = ListOfTimers[updateIndex];
             // The check comes before time is added, so a timer fires one frame after it reaches
             // its target. At a steady 0.02 s per frame, a 1 s timer fires on frame 51, and a 0 s
             // timer on the first Update.
             if (tempNode.CounterTimer <= tempNode.Timer) {
-                if (tempNode.ID == maxID) {
-                    maxID -= 1;
-                }
                 // The node is removed before its action runs, so the action can add or update
-                // timers without finding itself.
-                ListOfTimers.RemoveAt(i);
+                // timers without finding itself. Its ID is not given out again.
+                ListOfTimers.RemoveAt(updateIndex);
                 countTimers -= 1;
                 if (tempNode.ActionOn != null) {
                     tempNode.ActionOn();

@@ -73,6 +73,26 @@ public class CoreTests
     }
 
     [Fact]
+    public void ATimerStoppedByAnActionOrByAnOldHandleLeavesTheOthersRunning()
+    {
+        City.Start();
+        int fired = 0;
+        TimerController.StaticAddTimer(0f, () => fired++);
+        int later = TimerController.StaticAddTimer(5f, () => fired += 10);
+        TimerController.StaticAddTimer(0f, () => TimerController.StaticStopTimer(later));
+        Engine.Step();
+        Assert.Equal(1, fired);
+
+        // The handle of a timer that has fired stops no newer timer.
+        int done = TimerController.StaticAddTimer(0f, () => { });
+        Engine.Step();
+        TimerController.StaticAddTimer(0.5f, () => fired++);
+        TimerController.StaticStopTimer(done);
+        Engine.Run(6f);
+        Assert.Equal(2, fired);
+    }
+
+    [Fact]
     public void TheSettingsButtonsTurnSoundAndMusicOffAndOnInThePlayerData()
     {
         City.Start();
