@@ -55,6 +55,8 @@ public class ManagerUserMessages : MonoBehaviour
 
 	void OnDestroy()
 	{
+		// A duplicate removed in Awake leaves the live instance and its subscribers alone.
+		if (I != this) return;
 		InitUICallback(false);
 		// Static events are cleared so handlers from a destroyed scene are not kept.
 		ShowMessage = null;

@@ -36,6 +36,13 @@ public class MessagesTests
 
         Assert.Null(GameObject.Find("DialogPanel"));
         Assert.Equal(new[] { 0, 1, 1, 0 }, new[] { deathAccepted, deathCancelled, failAccepted, failCancelled });
+
+        // A second message manager removes itself and leaves the first one working.
+        new GameObject("UserMessages2").AddComponent<ManagerUserMessages>();
+        Engine.Step();
+        ControllerUserDialogMessage.I.OnDeathPlayer(() => deathAccepted++, () => deathCancelled++);
+        Program.Command("click DialogAccept");
+        Assert.Equal(1, deathAccepted);
     }
 
     [Fact]
