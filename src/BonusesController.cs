@@ -205,11 +205,18 @@ public class BonusesController : MonoBehaviour {
         SetBonuses();
     }
 
+    void OnEnable()
+    {
+        // A cooldown stopped by OnDisable goes on counting.
+        StartTimer();
+    }
+
     void OnDisable()
     {
         if (timeCoroutine != null)
         {
             StopCoroutine(timeCoroutine);
+            timeCoroutine = null;
         }
     }
 

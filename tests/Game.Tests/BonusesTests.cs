@@ -30,6 +30,17 @@ public class BonusesTests
         Program.Command("click BonusMoney");
         Engine.Step();
         Assert.Equal(money + 10000, PlayerController.I.ControlCurrency.Money);
+
+        // A cooldown goes on after the bonuses are disabled and enabled again.
+        Engine.Run(3f);
+        Program.Command("click BonusMoney");
+        Engine.Step();
+        BonusesController.Instance.enabled = false;
+        Engine.Step();
+        Assert.False(Live("BonusMoney"));
+        BonusesController.Instance.enabled = true;
+        Engine.Run(2f);
+        Assert.True(Live("BonusMoney"));
     }
 
     [Fact]
