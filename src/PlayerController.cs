@@ -227,8 +227,9 @@ public class PlayerController : MonoBehaviour {
         public void SetPlayerHealth(Healther healther) {
             // A null component is ignored and the previous Healther is kept.
             if (healther == null) { return; }
-            // The handlers are taken off the old Healther before the reference is replaced.
-            if (Healther != null) { SetEvents(false); }
+            // The handlers are taken off the old Healther before the reference is replaced, and
+            // Active(true) below puts them on the new one.
+            if (Healther != null) { SetEvents(false); isActive = false; }
             Healther = healther;
             Active(true);
             Set();

@@ -56,6 +56,12 @@ public class PlayerLifeTests
         Assert.True(GameObject.Find("DamagePanel") != null);
         Engine.Run(0.3f);
         Assert.Null(GameObject.Find("DamagePanel"));
+
+        // A health component set in place of the first is followed as the first was.
+        var other = new GameObject("OtherHealth").AddComponent<Healther>();
+        PlayerController.I.ControlHealth.SetPlayerHealth(other);
+        other.SetDamage(40, false, null);
+        Assert.Equal(60, StaticData.PD.CurrentHealth);
     }
 
     [Fact]
