@@ -62,7 +62,13 @@ public class PlayerController : MonoBehaviour {
         }
     }
     void OnDestroy() {
+        // A duplicate removed in Awake leaves the live controller's events alone.
+        if (I != this) { return; }
         GlobalEventInGame.SetDefault();
+        // The static events outlive the scene, so this controller's handlers are taken off them.
+        MoveControl.Release();
+        Player.Active -= OnPlayerActive;
+        UserInterfaceCallback.ClickButtonVeh -= OnClickSeatVehicle;
     }
     /// <summary>
     /// Start runs after every Awake in the scene, so singletons such as FreeLookCam.I are expected

@@ -9,10 +9,18 @@ public class ThirdPersonUserControl {
 
     public void Init(CharacterInfo _char)
     {
-        // These are static events, and each Init call subscribes the handlers again.
+        // These are static events: the handlers are taken off first, so a repeated Init subscribes
+        // them once. Release takes them off when the owner is destroyed.
+        Release();
         UserInterfaceCallback.ClickJump += OnClickJump;
         UserInterfaceCallback.ClickCrouch += OnClickCrouch;
         SetTarget(_char);
+    }
+
+    public void Release()
+    {
+        UserInterfaceCallback.ClickJump -= OnClickJump;
+        UserInterfaceCallback.ClickCrouch -= OnClickCrouch;
     }
     /// <summary>
     /// Установить цель

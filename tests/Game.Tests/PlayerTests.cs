@@ -29,6 +29,20 @@ public class PlayerTests
         Program.Command("click CrouchButton");
         Assert.Equal(0.9f, Player.Info.CLD.height);
     }
+
+    [Fact]
+    public void AfterAReloadOrASecondInitTheCrouchButtonCrouchesTheNewPlayerOnce()
+    {
+        City.Start();
+        int handlers = UserInterfaceCallback.ClickCrouch.GetInvocationList().Length;
+        Program.Command("click ReloadButton");
+        Engine.Run(1.2f);
+        Assert.Equal(handlers, UserInterfaceCallback.ClickCrouch.GetInvocationList().Length);
+
+        PlayerController.I.MoveControl.Init(Player.Info);
+        Program.Command("click CrouchButton");
+        Assert.Equal(0.9f, Player.Info.CLD.height);
+    }
 }
 
 public class PlayerLifeTests
