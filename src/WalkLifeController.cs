@@ -173,6 +173,10 @@ public class WalkLifeController : MonoBehaviour {
         // The static event outlives the scene, so it is reset to an empty handler to drop every
         // subscriber.
         PlayerRespawn = (a, b) => { };
+        // The handlers set in Start are taken off the events that outlive this controller.
+        GlobalEventInGame.PlayerIsDeath -= OnDeathPlayer;
+        GlobalEventInGame.PlayerRespawn -= OnRespawnPlayer;
+        if (PlayerController.I != null) { PlayerController.I.ControlHealth.OnTakeDamage -= OnTakeDamage; }
         }
     private void Awake() {
         I = this;

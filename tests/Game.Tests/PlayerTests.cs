@@ -92,6 +92,12 @@ public class PlayerLifeTests
         Assert.Equal(new Vector3(10f, 0f, 10f), Player.Info.TF.position);
         Assert.Equal(300, StaticData.PD.Money);
         Assert.False(WalkLifeController.I.IClickedRestart);
+
+        // A destroyed life controller no longer answers hits and deaths.
+        Object.Destroy(WalkLifeController.I.gameObject);
+        Engine.Step();
+        Player.Info.LifeControl.SetDamage(10, true, null);
+        Assert.Null(GameObject.Find("DamagePanel"));
     }
 
     [Fact]
