@@ -146,7 +146,10 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 					
 					character.CombatControl.ChangeCombat(null);
 
-					character.IK.AimIK.AimTransform = null;
+					if(character.IK != null)
+					{
+						character.IK.AimIK.AimTransform = null;
+					}
 				}
 				else
 				{
