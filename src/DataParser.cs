@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 public class DataParser
@@ -10,7 +12,8 @@ public class DataParser
     /// <summary>
     /// Parses text such as "1=2,3|4=5" into {1:[2,3], 4:[5]}. A record with no '=' or more than one
     /// '=' is logged and skipped. A record with an empty value is skipped silently, and so is a key
-    /// that fails to parse. For a repeated key, the first occurrence wins.
+    /// that fails to parse. For a repeated key, the first occurrence wins. List values are read in
+    /// the invariant culture, as they are written.
     /// </summary>
     public static Dictionary<T1, List<T2>> ConvertStringTo_T_TList_Dictionary<T1, T2>(
       ref string inputString,
@@ -56,7 +59,7 @@ public class DataParser
                   for (int index = 0; index < length; ++index)
                   {
                     T2 arg2 = default (T2);
-                    if (DataParser.StrToTemplate<T2>(strArray3[index], ref arg2))
+                    if (DataParser.StrToTemplate<T2>(strArray3[index], ref arg2, CultureInfo.InvariantCulture))
                       objList.Add(arg2);
                   }
                 }
@@ -72,7 +75,8 @@ public class DataParser
 
     /// <summary>
     /// Inverse of the parser: {1:[2,3], 4:[5]} becomes "1=2,3|4=5". Values are written through
-    /// ToString in dictionary enumeration order. A null or empty dictionary gives "".
+    /// ToString, the list values in the invariant culture, in dictionary enumeration order. A null
+    /// or empty dictionary gives "".
     /// </summary>
     public static string Convert_T_TList_DictionaryToString<T1, T2>(
       Dictionary<T1, List<T2>> innerDict,
@@ -90,7 +94,8 @@ public class DataParser
           List<T2> objList = innerDict[key];
           foreach (T2 obj in objList)
           {
-            sb.Append((object) obj);
+            // Written without the device's culture, so a decimal comma never meets the list separator.
+            sb.Append(Convert.ToString((object) obj, CultureInfo.InvariantCulture));
             sb.Append(separateBetweenListValues);
           }
           // An empty list appended no separator, so only trim when something was written. Such a
@@ -163,16 +168,17 @@ public class DataParser
 
     /// <summary>
     /// Handles only int, float, long, string, double and byte; any other T returns false. On false,
-    /// arg1 is left unchanged. Numbers are parsed with the current culture.
+    /// arg1 is left unchanged. Numbers are parsed with the provider's culture, the current one when
+    /// it is null.
     /// </summary>
-    public static bool StrToTemplate<T>(string arg0, ref T arg1)
+    public static bool StrToTemplate<T>(string arg0, ref T arg1, IFormatProvider provider = null)
     {
       if (string.IsNullOrEmpty(arg0))
         return false;
       if (typeof (T) == typeof (int))
       {
         int result;
-        if (int.TryParse(arg0, out result))
+        if (int.TryParse(arg0, NumberStyles.Integer, provider, out result))
         {
           arg1 = (T) (object) result;
           return true;
@@ -181,7 +187,7 @@ public class DataParser
       else if (typeof (T) == typeof (float))
       {
         float result;
-        if (float.TryParse(arg0, out result))
+        if (float.TryParse(arg0, NumberStyles.Float | NumberStyles.AllowThousands, provider, out result))
         {
           arg1 = (T) (object) result;
           return true;
@@ -190,7 +196,7 @@ public class DataParser
       else if (typeof (T) == typeof (long))
       {
         long result;
-        if (long.TryParse(arg0, out result))
+        if (long.TryParse(arg0, NumberStyles.Integer, provider, out result))
         {
           arg1 = (T) (object) result;
           return true;
@@ -207,7 +213,7 @@ public class DataParser
       else if (typeof (T) == typeof (double))
       {
         double result;
-        if (double.TryParse(arg0, out result))
+        if (double.TryParse(arg0, NumberStyles.Float | NumberStyles.AllowThousands, provider, out result))
         {
           arg1 = (T) (object) result;
           return true;
@@ -216,7 +222,7 @@ public class DataParser
       else if (typeof (T) == typeof (byte))
       {
         byte result;
-        if (byte.TryParse(arg0, out result))
+        if (byte.TryParse(arg0, NumberStyles.Integer, provider, out result))
         {
           arg1 = (T) (object) result;
           return true;

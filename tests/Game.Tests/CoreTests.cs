@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -51,6 +53,23 @@ public class CoreTests
         Assert.Equal(700, StaticData.PD.Money);
         Assert.Equal(1, StaticData.PD.CarTypes[3]);
         Assert.Equal(new[] { 4 }, StaticData.PD.OpenedSkinWeapons[2]);
+    }
+
+    [Fact]
+    public void ListsOfDecimalsAreWrittenAndReadBackUnderADecimalComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
+        try
+        {
+            var lists = new Dictionary<int, List<float>> { { 1, new List<float> { 1.5f, 2.25f } } };
+            string text = DataParser.Convert_T_TList_DictionaryToString(lists);
+            Assert.Equal(new[] { 1.5f, 2.25f }, DataParser.ConvertStringTo_T_TList_Dictionary<int, float>(ref text)[1]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
