@@ -770,7 +770,8 @@ public class ThirdPersonCharacter : MonoBehaviour
                     continue;
                 }
 
-                if (cur != AnimHashes.FallStates[i] || (next != 0 && next != AnimHashes.FallStates[i]))
+                // A fall clip playing or being faded to: the fall animation is on.
+                if (cur == AnimHashes.FallStates[i] || next == AnimHashes.FallStates[i])
                 {
                     isOK = true;
                     break;

@@ -31,6 +31,20 @@ public class PlayerTests
     }
 
     [Fact]
+    public void AFallenPlayerIsBroughtBackToTheFallAnimation()
+    {
+        City.Start();
+        int fallBack = Animator.StringToHash("FallBack");
+        Player.Info.MoveControl.SetFallState(CharacterFallState.FallBack);
+        Engine.Run(0.1f);
+        Assert.Equal(fallBack, Player.Info.Anim.GetCurrentAnimatorStateInfo(0).shortNameHash);
+
+        Player.Info.Anim.CrossFadeInFixedTime(Animator.StringToHash("Idle"), 0.1f, 0);
+        Engine.Step();
+        Assert.Equal(fallBack, Player.Info.Anim.GetCurrentAnimatorStateInfo(0).shortNameHash);
+    }
+
+    [Fact]
     public void AfterAReloadOrASecondInitTheCrouchButtonCrouchesTheNewPlayerOnce()
     {
         City.Start();
