@@ -176,9 +176,9 @@ public class FreeLookCam : MonoBehaviour, ICameraManageable
                 
         currentCamPos = new Vector3(0f, 0f, -56f);
         camTrans.localPosition = currentCamPos;
-        camTrans.LookAt(target);
-
+        // The pivot is reset before the camera is aimed, so the aim is not turned away after.
         pivotTrans.localRotation = pivotQua;
+        camTrans.LookAt(target);
 
         OnChangeForProtect(0f, false);
     }

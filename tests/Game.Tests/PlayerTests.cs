@@ -71,6 +71,16 @@ public class PlayerLifeTests
         Engine.Step();
         Transform miniMap = GameObject.Find("MiniMapCamera").transform;
         Assert.Equal(new Vector3(5f, 50f, -3f), miniMap.position);
+
+        // Over a crane the camera looks at the target, however the pivot was tilted before.
+        FreeLookCam.I.transform.GetChild(0).localRotation = Quaternion.Euler(40f, 0f, 0f);
+        var crane = new GameObject("Crane").transform;
+        crane.position = new Vector3(0f, 12f, 0f);
+        var box = new GameObject("Box").transform;
+        box.position = new Vector3(3f, 0f, 4f);
+        FreeLookCam.I.PositionCameraToCrane(crane, box);
+        Transform cam = FreeLookCam.I.camTrans;
+        Assert.True(Vector3.Dot(cam.forward, (box.position - cam.position).normalized) > 0.999f);
     }
 
     [Fact]
