@@ -15,6 +15,9 @@ public class PlayerTests
         Assert.NotNull(info.Inventory.Weapons);
         Assert.Equal(0.6f, GameObject.Find("Head").GetComponent<CharacterLimb>().PercentDamage, 3);
         Assert.Equal(StaticData.PD.Money, PlayerController.I.ControlCurrency.Money);
+
+        info.Anim.SetObjectOnBone("HeadMarker", HumanBodyBones.Head, new Vector3(0f, 0.2f, 0f));
+        Assert.Equal(new Vector3(0f, 0.2f, 0f), GameObject.Find("HeadMarker").transform.localPosition);
     }
 
     [Fact]
