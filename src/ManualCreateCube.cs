@@ -44,8 +44,8 @@ public class ManualCreateCube : MonoBehaviour
 
         for (int i = 0; i < facs.Length; i++)
         {
-            // Each index fills the vertex, texture and normal slots, e.g. "1/1/1".
-            path += string.Format("f {0}/{0}/{0} {1}/{1}/{1} {2}/{2}/{2}\n", facs[i].x, facs[i].y, facs[i].z);
+            // Vertex indices alone, e.g. "f 1 2 3": the file has no texture or normal lines.
+            path += string.Format("f {0} {1} {2}\n", facs[i].x, facs[i].y, facs[i].z);
         }
 
         using (StreamWriter outputFile = new StreamWriter("AAA_MYBOX.obj"))

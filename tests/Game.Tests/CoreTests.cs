@@ -73,6 +73,27 @@ public class CoreTests
     }
 
     [Fact]
+    public void TheCubeFileNamesOnlyTheVerticesItHas()
+    {
+        City.Start();
+        new GameObject("Cube").AddComponent<ManualCreateCube>();
+        Engine.Step();
+        string[] lines = File.ReadAllLines("AAA_MYBOX.obj");
+        File.Delete("AAA_MYBOX.obj");
+
+        int vertices = Array.FindAll(lines, l => l.StartsWith("v ")).Length;
+        string[] faces = Array.FindAll(lines, l => l.StartsWith("f "));
+        Assert.Equal((8, 12), (vertices, faces.Length));
+        foreach (string face in faces)
+        {
+            foreach (string index in face.Substring(2).Split(' '))
+            {
+                Assert.True(int.TryParse(index, out int n) && n >= 1 && n <= vertices, face);
+            }
+        }
+    }
+
+    [Fact]
     public void TimersFireOnScaledOrUnscaledTime()
     {
         City.Start();
