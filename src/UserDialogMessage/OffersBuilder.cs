@@ -84,7 +84,7 @@ namespace UserDialogMessage
         {
             if (isBuild)
                 return MessageConsole();
-            period = new Period(30f);
+            period = new Period(periodTime);
             return this;
         }
 

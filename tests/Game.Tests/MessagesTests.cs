@@ -87,4 +87,17 @@ public class MessagesTests
         Assert.Equal(0, ControllerMiscPolice.I.Stars);
         Assert.Null(GameObject.Find("OfferPanel"));
     }
+
+    [Fact]
+    public void AnOfferOfTheOlderBuilderComesBackAfterItsOwnPeriod()
+    {
+        City.Start();
+        var module = new UserDialogMessage.OfferShowModule { ShowHintMessage = p => { } };
+        UserDialogMessage.OfferControl offer = new UserDialogMessage.OffersBuilder(TypeOffer.RepairCar, ShowTypeOffer.Ad, UserDialogMessage.TypeUserMessage.Hint)
+            .AddInfo(module).AddPeriod(5f).Build();
+        Assert.True(offer.Show());
+        Assert.False(offer.CanShow);
+        Engine.Run(6f);
+        Assert.True(offer.CanShow);
+    }
 }
