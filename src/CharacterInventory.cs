@@ -31,7 +31,7 @@ public sealed class CharacterAnchors
 
 	private Transform GetAnchorInBone(Animator animator,HumanBodyBones bone,string anchorName = "")
 	{
-		Transform bodyBoneTF = animator.GetBoneTransform(HumanBodyBones.LeftHand);
+		Transform bodyBoneTF = animator.GetBoneTransform(bone);
 
 		if(bodyBoneTF != null && !string.IsNullOrEmpty(anchorName))
 		{
