@@ -62,7 +62,13 @@ public class PlayerController : MonoBehaviour {
         }
     }
     void OnDestroy() {
+        // A duplicate removed in Awake leaves the live controller's events alone.
+        if (I != this) { return; }
         GlobalEventInGame.SetDefault();
+        // The static events outlive the scene, so this controller's handlers are taken off them.
+        MoveControl.Release();
+        Player.Active -= OnPlayerActive;
+        UserInterfaceCallback.ClickButtonVeh -= OnClickSeatVehicle;
     }
     /// <summary>
     /// Start runs after every Awake in the scene, so singletons such as FreeLookCam.I are expected
@@ -227,8 +233,9 @@ public class PlayerController : MonoBehaviour {
         public void SetPlayerHealth(Healther healther) {
             // A null component is ignored and the previous Healther is kept.
             if (healther == null) { return; }
-            // The handlers are taken off the old Healther before the reference is replaced.
-            if (Healther != null) { SetEvents(false); }
+            // The handlers are taken off the old Healther before the reference is replaced, and
+            // Active(true) below puts them on the new one.
+            if (Healther != null) { SetEvents(false); isActive = false; }
             Healther = healther;
             Active(true);
             Set();

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -54,6 +56,44 @@ public class CoreTests
     }
 
     [Fact]
+    public void ListsOfDecimalsAreWrittenAndReadBackUnderADecimalComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
+        try
+        {
+            var lists = new Dictionary<int, List<float>> { { 1, new List<float> { 1.5f, 2.25f } } };
+            string text = DataParser.Convert_T_TList_DictionaryToString(lists);
+            Assert.Equal(new[] { 1.5f, 2.25f }, DataParser.ConvertStringTo_T_TList_Dictionary<int, float>(ref text)[1]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
+    public void TheCubeFileNamesOnlyTheVerticesItHas()
+    {
+        City.Start();
+        new GameObject("Cube").AddComponent<ManualCreateCube>();
+        Engine.Step();
+        string[] lines = File.ReadAllLines("AAA_MYBOX.obj");
+        File.Delete("AAA_MYBOX.obj");
+
+        int vertices = Array.FindAll(lines, l => l.StartsWith("v ")).Length;
+        string[] faces = Array.FindAll(lines, l => l.StartsWith("f "));
+        Assert.Equal((8, 12), (vertices, faces.Length));
+        foreach (string face in faces)
+        {
+            foreach (string index in face.Substring(2).Split(' '))
+            {
+                Assert.True(int.TryParse(index, out int n) && n >= 1 && n <= vertices, face);
+            }
+        }
+    }
+
+    [Fact]
     public void TimersFireOnScaledOrUnscaledTime()
     {
         City.Start();
@@ -70,6 +110,26 @@ public class CoreTests
         GameController.Pause(false);
         Engine.Run(1.5f);
         Assert.Equal((1, 1), (scaled, unscaled));
+    }
+
+    [Fact]
+    public void ATimerStoppedByAnActionOrByAnOldHandleLeavesTheOthersRunning()
+    {
+        City.Start();
+        int fired = 0;
+        TimerController.StaticAddTimer(0f, () => fired++);
+        int later = TimerController.StaticAddTimer(5f, () => fired += 10);
+        TimerController.StaticAddTimer(0f, () => TimerController.StaticStopTimer(later));
+        Engine.Step();
+        Assert.Equal(1, fired);
+
+        // The handle of a timer that has fired stops no newer timer.
+        int done = TimerController.StaticAddTimer(0f, () => { });
+        Engine.Step();
+        TimerController.StaticAddTimer(0.5f, () => fired++);
+        TimerController.StaticStopTimer(done);
+        Engine.Run(6f);
+        Assert.Equal(2, fired);
     }
 
     [Fact]

@@ -36,6 +36,13 @@ public class MessagesTests
 
         Assert.Null(GameObject.Find("DialogPanel"));
         Assert.Equal(new[] { 0, 1, 1, 0 }, new[] { deathAccepted, deathCancelled, failAccepted, failCancelled });
+
+        // A second message manager removes itself and leaves the first one working.
+        new GameObject("UserMessages2").AddComponent<ManagerUserMessages>();
+        Engine.Step();
+        ControllerUserDialogMessage.I.OnDeathPlayer(() => deathAccepted++, () => deathCancelled++);
+        Program.Command("click DialogAccept");
+        Assert.Equal(1, deathAccepted);
     }
 
     [Fact]
@@ -79,5 +86,18 @@ public class MessagesTests
         Engine.Step();
         Assert.Equal(0, ControllerMiscPolice.I.Stars);
         Assert.Null(GameObject.Find("OfferPanel"));
+    }
+
+    [Fact]
+    public void AnOfferOfTheOlderBuilderComesBackAfterItsOwnPeriod()
+    {
+        City.Start();
+        var module = new UserDialogMessage.OfferShowModule { ShowHintMessage = p => { } };
+        UserDialogMessage.OfferControl offer = new UserDialogMessage.OffersBuilder(TypeOffer.RepairCar, ShowTypeOffer.Ad, UserDialogMessage.TypeUserMessage.Hint)
+            .AddInfo(module).AddPeriod(5f).Build();
+        Assert.True(offer.Show());
+        Assert.False(offer.CanShow);
+        Engine.Run(6f);
+        Assert.True(offer.CanShow);
     }
 }
