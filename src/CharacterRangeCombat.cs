@@ -1,6 +1,7 @@
 /// <summary>
-/// Combat with a fire arm: each frame a reload asked for starts one, and while attack is held the
-/// weapon fires, turned to the combat target unless the character aims through a scope.
+/// Combat with a fire arm: each frame a reload asked for starts one, and an attack asked for fires
+/// the weapon, turned to the combat target unless the character aims through a scope. Both are
+/// taken once read: whoever attacks asks again each frame that it goes on attacking.
 /// </summary>
 public class CharacterRangeCombat : IState
 {
@@ -32,6 +33,7 @@ public class CharacterRangeCombat : IState
         }
         if(input.Attack == 1)
         {
+            input.Attack = 0;
             var aim = weapon.GetView.TargetAim;
             if(input.Aim == 0 && combat.Target != null && aim != null)
             {

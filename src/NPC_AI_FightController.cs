@@ -38,12 +38,19 @@ public class NPC_AI_FightController
     }
 
     /// <summary>
-    /// Called while the fight goes on: an unarmed NPC next to its target hits it with its fists.
+    /// Called while the fight goes on: an armed NPC fires again, an unarmed one next to its target
+    /// hits it with its fists.
     /// </summary>
     public void Attack()
     {
-        if (Target == null || ctrl.haveWeapon)
+        if (Target == null)
             return;
+
+        if (ctrl.haveWeapon)
+        {
+            ctrl.character.CombatControl.InputData.Attack = 1;
+            return;
+        }
 
         if (Vector3.Distance(Target.position, ctrl.CharTF.position) > PunchReach)
             return;

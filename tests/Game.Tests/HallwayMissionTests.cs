@@ -78,6 +78,9 @@ public class HallwayMissionTests
         FieldInfo state = typeof(EnemyHallway).GetField("InnerState", BindingFlags.Instance | BindingFlags.NonPublic);
         EnemyHallway[] gunmen = hallway.Lines[0].EnemiesInLine;
         var last = new object[gunmen.Length];
+        // Shots fired while back in cover, waiting to lean out again.
+        int hiddenShots = 0;
+        var cage = new int[gunmen.Length];
         for (int frame = 0; frame < 1000; frame++)
         {
             Engine.Step();
@@ -88,9 +91,17 @@ public class HallwayMissionTests
                 {
                     Assert.Contains((ActionState)last[i], new[] { ActionState.STICK_OUT, ActionState.SHOOTING });
                 }
+                var character = (CharacterInfo)typeof(EnemyHallway).GetField("m_Character", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gunmen[i]);
+                int inCage = character.Inventory.Weapons.CurrentWeapon.Ammo.CurCountAmmoInCage;
+                if ((ActionState)now == ActionState.RELOAD_GUN && ActionState.RELOAD_GUN.Equals(last[i]) && inCage < cage[i])
+                {
+                    hiddenShots++;
+                }
+                cage[i] = inCage;
                 last[i] = now;
             }
         }
+        Assert.Equal(0, hiddenShots);
     }
 
     [Fact]

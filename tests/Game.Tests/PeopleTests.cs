@@ -236,6 +236,8 @@ public class PeopleTests
         Engine.Run(12f);
         Assert.True(People().Count(p => IsCop(p) && p.currState == AI_NPC_States.FightingState) >= 4);
         Assert.True(Player.Info.LifeControl.HP < 100);
+        // The armed cops go on firing while the fight lasts, down to the immortal player's last point.
+        Assert.Equal(1, Player.Info.LifeControl.HP);
         var car = GameObject.Find("PoliceCar(Clone)");
         Assert.True(car.GetComponent<CarDetails>().Police);
     }
