@@ -280,7 +280,7 @@ public class CoreTests
         Assert.False(GameController.Paused);
     }
 
-    static string Output(Action action)
+    internal static string Output(Action action)
     {
         TextWriter console = Console.Out;
         var writer = new StringWriter();

@@ -76,6 +76,7 @@ public class HallwayMissionTests
         HallwayMission hallway = StartTheHallway();
         Player.Info.LifeControl.isInvulnerable = true;
         FieldInfo state = typeof(EnemyHallway).GetField("InnerState", BindingFlags.Instance | BindingFlags.NonPublic);
+        FieldInfo character = typeof(EnemyHallway).GetField("m_Character", BindingFlags.Instance | BindingFlags.NonPublic);
         EnemyHallway[] gunmen = hallway.Lines[0].EnemiesInLine;
         var last = new object[gunmen.Length];
         // Shots fired while back in cover, waiting to lean out again.
@@ -91,8 +92,7 @@ public class HallwayMissionTests
                 {
                     Assert.Contains((ActionState)last[i], new[] { ActionState.STICK_OUT, ActionState.SHOOTING });
                 }
-                var character = (CharacterInfo)typeof(EnemyHallway).GetField("m_Character", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gunmen[i]);
-                int inCage = character.Inventory.Weapons.CurrentWeapon.Ammo.CurCountAmmoInCage;
+                int inCage = ((CharacterInfo)character.GetValue(gunmen[i])).Inventory.Weapons.CurrentWeapon.Ammo.CurCountAmmoInCage;
                 if ((ActionState)now == ActionState.RELOAD_GUN && ActionState.RELOAD_GUN.Equals(last[i]) && inCage < cage[i])
                 {
                     hiddenShots++;

@@ -200,22 +200,6 @@ public class TutorialTests
         Assert.All(hallway.Lines[1].EnemiesInLine, gunman => Assert.Equal((gunman.selfHealther.Health, armour), (gunman.selfHealther.HP, gunman.selfHealther.ARMOR)));
     }
 
-    static string Output(System.Action run)
-    {
-        var console = System.Console.Out;
-        var output = new System.IO.StringWriter();
-        System.Console.SetOut(output);
-        try
-        {
-            run();
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        return output.ToString();
-    }
-
     static GameObject Hallway()
     {
         return GameObject.Find("HallwayScene").transform.Find("Hallway").gameObject;
@@ -224,7 +208,7 @@ public class TutorialTests
     [Fact]
     public void AimingInAHallwayThatIsOnBeforeItsShootOutTutorialStartsThrowsNothing()
     {
-        string output = Output(() =>
+        string output = CoreTests.Output(() =>
         {
             City.Start();
             // As a scene that keeps the hallway on would have it.
@@ -266,7 +250,7 @@ public class TutorialTests
     [Fact]
     public void ACopyOfTheShootOutTutorialOrItsDisablingLeavesTheGunmenAndTheLiveTutorialAlone()
     {
-        string output = Output(() =>
+        string output = CoreTests.Output(() =>
         {
             StoryChainTests.StartAt("SubMissionMission2_2");
             Engine.Run(3f);
