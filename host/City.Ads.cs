@@ -1,4 +1,4 @@
-// Part G in the city: the ad scheduler, the ad on side-mission events, the message panels, the
+// The city's ads: the ad scheduler, the ad on side-mission events, the message panels, the
 // offers, the ad bonuses, the health and armour kits, the gems and Pay and Spray.
 using System;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Part I: the big map on the pause menu's map tab, the corner map, the icons on them and the districts.
+// The big map on the pause menu's map tab, the corner map, the icons on them and the districts.
 using GameMaps;
 using UnityEngine;
 using UnityEngine.UI;

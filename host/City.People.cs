@@ -1,4 +1,4 @@
-// Part F: the townspeople on their lanes, their voices, the police and the wanted level.
+// The city's people: the townspeople on their lanes, their voices, the police and the wanted level.
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// Part C of the city: the player's character with its controls, the cameras, the on-foot
+// The player's character with its controls, the cameras, the on-foot
 // controls on screen, the fade screen and the death and respawn controller.
 using UnityEngine;
 using UnityEngine.AI;

@@ -1,4 +1,4 @@
-// Part H: the buildings. The building controller with the weapon and clothes shops and their
+// The city's buildings. The building controller with the weapon and clothes shops and their
 // screens, the door zones, the panel that asks at a door, the garage, and the clothes' prefabs.
 using System.Collections.Generic;
 using House;

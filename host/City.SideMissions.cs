@@ -1,4 +1,4 @@
-// Part J: the side missions. The mission hub with its countdown and the fan-out of its states, the
+// The side missions. The mission hub with its countdown and the fan-out of its states, the
 // quest givers with their offer panel and the arrow to a ready one, the task panel, the result
 // pop-ups, the checkpoint arrows, the car-steal delivery point, the courier courses and the race
 // with its start grids and tracks.

@@ -1,4 +1,4 @@
-// Part K of the city, the story mission in the hallway (Mission2_2): a look down the hallway
+// The story mission in the hallway (Mission2_2): a look down the hallway
 // takes the player to its start and switches it on with its gunmen, then each gunman must fall;
 // the shoot-out tutorial marks them. A last look takes the player back to the street.
 using PrilaVan;

@@ -1,4 +1,4 @@
-// Part K of the city: the van heist (HiJackMissionPrototype) with its cut-scene at the port, the
+// The story missions: the van heist (HiJackMissionPrototype) with its cut-scene at the port, the
 // crane at the port (CraneMission), and the scene hooks of the story's cut-scenes.
 using System.Collections.Generic;
 using PrilaVan;

@@ -1,4 +1,4 @@
-// Part K of the city, the story missions after the storage: the rifle bought on the way to Tommy
+// The story missions after the storage: the rifle bought on the way to Tommy
 // (Mission2_1), the truck fetched with Zed (GetTruckMission), the sniper cover of Zed
 // (DefendZedMission) and the electronics shop (ElectroMission).
 using System.Collections.Generic;

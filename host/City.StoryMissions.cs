@@ -1,4 +1,4 @@
-// Part K of the city: the story missions. The mission controller, the dialog panel, the tooltip,
+// The story missions. The mission controller, the dialog panel, the tooltip,
 // the checkpoint arrows, the cut-scene camera, the analytics of the story, and the story chain
 // with its sub-missions (prefabs under Missions/Story/) and their waypoint steps.
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ public static partial class Scenes
         GameObject canvas = GameObject.Find("Canvas");
 
         // The mission controller and the checkpoint arrows are shared with the side missions,
-        // whichever part builds them first.
+        // whichever builds them first.
         var keeper = GameObject.Find("MiniKostilMissionController") ?? new GameObject("MiniKostilMissionController");
         if (keeper.GetComponent<MiniKostilMissionController>() == null)
         {

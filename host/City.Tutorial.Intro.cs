@@ -1,4 +1,4 @@
-// Part L: the tutorial scene's intro, played before the tutorial mission of a new player. A chain
+// The tutorial scene's intro, played before the tutorial mission of a new player. A chain
 // of one link (WholeMissionController): the robbery cut-scene (TutCutscene1, its steps called at
 // the ends of the cut-scene's points, as its animation events called them), the look around
 // (TutGameScene1: the player turns the camera on the touch pad), then the cut-scene's part 2,

@@ -1,4 +1,4 @@
-// Part L: the tutorials. The story-mission arbitration, the splash hints over the game, and the
+// The tutorials. The story-mission arbitration, the splash hints over the game, and the
 // shop tutorials that the story missions switch on.
 using PrilaVan;
 using UnityEngine;

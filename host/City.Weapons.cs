@@ -1,4 +1,4 @@
-// Part D of the city: the combat managers, the weapon and projectile prefabs, the weapons'
+// The city's weapons: the combat managers, the weapon and projectile prefabs, the weapons'
 // animations, the choose-weapon buttons, the sniper scope and a target to
 // shoot at.
 using UnityEngine;
