@@ -6,14 +6,14 @@ public class SceneLoadAnalytics : MonoBehaviour
     [SerializeField] HandlerGDPR gdpr;
     bool isLoad = false;
 
-    public static AsyncOperation SceneLoadAsync(int num)
+    public static AsyncOperation SceneLoadAsync(int sceneBuildIndex)
     {
-        return SceneManager.LoadSceneAsync(num);
+        return SceneManager.LoadSceneAsync(sceneBuildIndex);
     }
 
-    public static void SceneLoad(int num)
+    public static void SceneLoad(int sceneBuildIndex)
     {
-        SceneManager.LoadScene(num);
+        SceneManager.LoadScene(sceneBuildIndex);
     }
 
     private void Awake()
