@@ -29,7 +29,7 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 		// Rows are indexed by target state. A priorityTrans of 0 can never be chosen, since the
 		// comparison is strict and the current priority is at least 0. A negative speedAnimTrans
 		// skips the crossfade.
-		statesInfo[0] = new StateInfo(1)
+		statesInfo[(int)CharacterWeaponCombat.Relax] = new StateInfo(1)
 		{
 			priorityTrans = new []{0,3,2,0,4,0,5,6},
 			speedTrans = new float[] {0,0.25f,0.25f,0,0,0,0,0},
@@ -38,7 +38,7 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 			ActionStart = empty
 	    };
 
-		statesInfo[1] = new StateInfo(2)
+		statesInfo[(int)CharacterWeaponCombat.Combat] = new StateInfo(2)
 		{
 			priorityTrans = new []{1,0,3,0,4,0,0,0},
 			speedTrans = new float[] {0,0,0.15f,0,0,0,0,0},
@@ -47,7 +47,7 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 			ActionStart = empty
 		};
 
-		statesInfo[2] = new StateInfo(2)
+		statesInfo[(int)CharacterWeaponCombat.Aim] = new StateInfo(2)
 		{
 			priorityTrans = new []{1,3,0,4,5,0,0,0},
 			speedTrans = new float[8],
@@ -56,7 +56,7 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 			ActionStart = empty
 		};
 
-		statesInfo[3] = new StateInfo(3)
+		statesInfo[(int)CharacterWeaponCombat.Attack] = new StateInfo(3)
 		{
 			priorityTrans = new []{0,0,1,2,0,4,0,0},
 			speedTrans = new float[8],
@@ -65,7 +65,7 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 			ActionStart = empty
 		};
 
-		statesInfo[4] = new StateInfo(4)
+		statesInfo[(int)CharacterWeaponCombat.Reload] = new StateInfo(4)
 		{
 			priorityTrans = new []{1,3,2,0,0,0,0,5},
 			speedTrans = new float[] {0.25f,0.25f,0.25f,0,0,0,0,0},
@@ -74,7 +74,7 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 			ActionStart = empty
 		};
 
-		statesInfo[5] = new StateInfo(3)
+		statesInfo[(int)CharacterWeaponCombat.BetweenAttacks] = new StateInfo(3)
 		{
 			priorityTrans = new []{0,0,1,2,0,0,0,0},
 			speedTrans = new float[8],
@@ -83,9 +83,9 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 			ActionStart = empty
 		};
 
-		// States 6 and 7 hold their priority until the 0.1 s timer ends. States 0 to 5 always
-		// count as ended, so any allowed input leaves them at once.
-		statesInfo[6] = new StateInfo(2)
+		// PickUpWeapon and ReturnBackWeapon hold their priority until the 0.1 s timer ends. The other
+		// states always count as ended, so any allowed input leaves them at once.
+		statesInfo[(int)CharacterWeaponCombat.PickUpWeapon] = new StateInfo(2)
 		{
 			priorityTrans = new []{1,0,0,0,0,0,0,3},
 			speedTrans = new float[8] {0,0,0,0,0,0,0,0.1f},
@@ -94,7 +94,7 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 			ActionStart = ChangeActionModule
 		};
 
-		statesInfo[7] = new StateInfo(3)
+		statesInfo[(int)CharacterWeaponCombat.ReturnBackWeapon] = new StateInfo(3)
 		{
 			priorityTrans = new []{1,0,0,0,0,0,2,0},
 			speedTrans = new float[8],
@@ -116,18 +116,18 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 	}
 
 	/// <summary>
-	/// Layer 1 is muted while fighting and restored in Exit.
+	/// The upper layer is muted while fighting and restored in Exit.
 	/// </summary>
 	public void Start()
 	{
-		CombatControl.Anim.SetLayerWeight(1,0f);
+		CombatControl.Anim.SetLayerWeight(CommonCharacterInfo.UpLayer,0f);
 		isActive = true;
 	}
 
 	public void Exit()
 	{
 		// Восстанавливаем анимации для верхней части тела.
-		CombatControl.Anim.SetLayerWeight(1,1f);
+		CombatControl.Anim.SetLayerWeight(CommonCharacterInfo.UpLayer,1f);
 		isActive = false;
 	}
 
@@ -166,13 +166,13 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 				
 				if(curInfo.speedAnimTrans[iCheckNextState] >= 0f)
 				{
-					CombatControl.Anim.CrossFadeInFixedTime(AnimHashes.CombatStates[iCheckNextState],curInfo.speedAnimTrans[iCheckNextState],1);
+					CombatControl.Anim.CrossFadeInFixedTime(AnimHashes.CombatStates[iCheckNextState],curInfo.speedAnimTrans[iCheckNextState],CommonCharacterInfo.UpLayer);
 				}
 			}
 		}
 
 		// If CurrentState changed during this update, the new state's ActionStart runs once, which
-		// resets the timer for states 6 and 7.
+		// resets the timer for PickUpWeapon and ReturnBackWeapon.
 		if(inCurState != CombatControl.CurrentState)
 		{
 			statesInfo[(int)CombatControl.CurrentState].ActionStart();
@@ -252,8 +252,8 @@ public class CharacterFightCombat : AbstractFightCombat,IState
 	private void CheckInput(InputCharacterCombat input)
 	{
 		// Обновление вручную - некоторые блокируются.
-		inputParams[7] = input.ReturnInBackWeapon;
-		inputParams[6] = input.PickUpWeapon;
+		inputParams[(int)CharacterWeaponCombat.ReturnBackWeapon] = input.ReturnInBackWeapon;
+		inputParams[(int)CharacterWeaponCombat.PickUpWeapon] = input.PickUpWeapon;
 
 		int isExistInput = 0;
 
