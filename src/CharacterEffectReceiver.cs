@@ -98,7 +98,7 @@ public class CharacterEffectReceiver: EffectReceiver<MyEffect>, IEffectReceiver
 
 		effectReceivers[0] = new CharacterDamageReceiver(character,character.LifeControl);
 
-		uniqueEffectReceivers = new Dictionary<int,IEffectTest<MyEffect> >(1);
+		uniqueEffectReceivers = new Dictionary<int,IEffectTest<MyEffect> >(defUniqueEffects);
 	}
 
 	IOwner IEffectReceiver.Owner
