@@ -26,8 +26,8 @@ public class WeaponInventory
         /// <summary>
         /// Slot indices cleared by UnequipAll and RemoveSlots.
         /// </summary>
-        int defSlot1 = 5;
-        int defSlot2 = 4;
+        int defSlot1 = (int)ClothesSlotType.RIGHTHAND;
+        int defSlot2 = (int)ClothesSlotType.LEFTHAND;
 
         public int CurrentTypeWeapon {
             get {

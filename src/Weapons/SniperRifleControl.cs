@@ -35,7 +35,7 @@ namespace Weapons
                         enabled = false;
                         OffViewAim(true);
                         GameObject zeroObject;
-                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot(5, out zeroObject))
+                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot((int)ClothesSlotType.RIGHTHAND, out zeroObject))
                         {
                             PropertiesWeapon w = zeroObject.GetComponent<PropertiesWeapon>();
                             if (w != null) w.ViewControl.TargetAim = null;
@@ -62,7 +62,7 @@ namespace Weapons
                         OffViewAim(false);
                         PlayerController.I.PlayerTarget.CombatControl.Target = PlayerCrosshair.Instance.AIMPOINT;
                         GameObject zeroObjectTwo;
-                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot(5, out zeroObjectTwo))
+                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot((int)ClothesSlotType.RIGHTHAND, out zeroObjectTwo))
                         {
                             PropertiesWeapon w = zeroObjectTwo.GetComponent<PropertiesWeapon>();
                             if (w != null) w.ViewControl.TargetAim = FirstCameraTransform;
