@@ -179,11 +179,12 @@ public class PlayerWeaponControl : IChooseWeapon
     private bool clickAttack = false;
 
     /// <summary>
-    /// Only attack ids 0 and 1 drive the attack input. Other ids are ignored.
+    /// Only the character's and the sniper's attack buttons drive the attack input. Other ids are
+    /// ignored.
     /// </summary>
     private void OnClickAttack(int id, bool state)
     {
-        if (id == 0 || id == 1)
+        if (id == ButtonAttack.Char || id == ButtonAttack.Sniper)
         {
             clickAttack = state;
             character.CombatControl.InputData.Attack = (state ? 1 : 0);

@@ -48,13 +48,13 @@ namespace Weapons
 
                         var p1 = UIGamePanel.I;
 
-                        p1.AttackButton.ShowButton(1, false);
+                        p1.AttackButton.ShowButton(ButtonAttack.Sniper, false);
                         p1.MoveJoystick.Show();
 
-                        p1.AttackButton.SetSprites(0, p1.AttackButton.ShootOff, p1.AttackButton.ShootOn);
-                        p1.AttackButton.SetSprites(1, p1.AttackButton.ShootOff, p1.AttackButton.ShootOn);
+                        p1.AttackButton.SetSprites(ButtonAttack.Char, p1.AttackButton.ShootOff, p1.AttackButton.ShootOn);
+                        p1.AttackButton.SetSprites(ButtonAttack.Sniper, p1.AttackButton.ShootOff, p1.AttackButton.ShootOn);
 
-                        p1.ButtonsCharControl.SetSprites(0, AimOff, AimOn);
+                        p1.ButtonsCharControl.SetSprites(UIGamePanel.ButtonAim, AimOff, AimOn);
 
                         break;
                     case SniperControlState.On:
@@ -78,13 +78,13 @@ namespace Weapons
 
                         var p2 = UIGamePanel.I;
 
-                        p2.AttackButton.ShowButton(1, true);
+                        p2.AttackButton.ShowButton(ButtonAttack.Sniper, true);
                         p2.MoveJoystick.Hide();
 
-                        p2.AttackButton.SetSprites(0, p2.AttackButton.ShootOn, p2.AttackButton.ShootOn);
-                        p2.AttackButton.SetSprites(1, p2.AttackButton.ShootOn, p2.AttackButton.ShootOn);
+                        p2.AttackButton.SetSprites(ButtonAttack.Char, p2.AttackButton.ShootOn, p2.AttackButton.ShootOn);
+                        p2.AttackButton.SetSprites(ButtonAttack.Sniper, p2.AttackButton.ShootOn, p2.AttackButton.ShootOn);
 
-                        p2.ButtonsCharControl.SetSprites(0, AimOn, AimOn);
+                        p2.ButtonsCharControl.SetSprites(UIGamePanel.ButtonAim, AimOn, AimOn);
 
                         break;
                     // Aim only swaps cameras and leaves buttons and turn speed as they were.
