@@ -15,7 +15,7 @@ public class CharacterVisualEffects : MonoBehaviour
 		/// </summary>
 		public Effect(GameObject prefab,Transform parent,Vector3 defLocalPos = default(Vector3),Quaternion detLocalRot = default(Quaternion))
 		{
-			GO = (GameObject)Instantiate(prefab);
+			GO = Instantiate(prefab);
 			TF = GO.transform;
 			TF.SetParent(parent,true);
 			TF.localPosition = defLocalPos;

@@ -226,7 +226,7 @@ public class PlayerWeaponControl : IChooseWeapon
             }
             else
             {
-                character.CombatControl.Target = (null);
+                character.CombatControl.Target = null;
             }
         }
     }

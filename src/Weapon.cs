@@ -124,7 +124,7 @@ public class Weapon : MonoBehaviour {
 			// Steps forward and wraps with modulo, so with CountSubtypes of 5 the subtype after 4
 			// is 0. The loop ends when ChooseWeapon accepts a subtype or it reaches MELEE_FIST, so
 			// it cannot spin forever.
-			subType = (WeaponsSubTypes) (((int)subType + 1) % (int)WeaponStaticData.CountSubtypes);
+			subType = (WeaponsSubTypes) (((int)subType + 1) % WeaponStaticData.CountSubtypes);
 		} while (!ChooseWeapon (subType) && subType != WeaponsSubTypes.MELEE_FIST);
 	}
 
