@@ -6,8 +6,7 @@ public class ParticleSystemMultiplier : MonoBehaviour
 
 	private void Start()
 	{
-		ParticleSystem[] componentsInChildren = GetComponentsInChildren<ParticleSystem>();
-		foreach (ParticleSystem particleSystem in componentsInChildren)
+		foreach (ParticleSystem particleSystem in GetComponentsInChildren<ParticleSystem>())
 		{
 			particleSystem.startSize *= multiplier;
 			particleSystem.startSpeed *= multiplier;

@@ -21,7 +21,7 @@ public class WeaponDataInit
       // order. Item IDs follow the category's position: pistols 10–13, submachine guns 20–21,
       // shotgun 30, rifles 40–43, sniper 50. PlayerData's migration writes ammo under keys 10 and
       // 40, so those IDs must stay stable.
-      WeaponData[] weaponDataArray = new WeaponData[6]
+      return new WeaponData[6]
       {
         new WeaponData((int)WeaponsSubTypes.FISTS, weaponInfo1, new WeaponInfo[1]
         {
@@ -70,6 +70,5 @@ public class WeaponDataInit
           Name = StaticData.RUL ? "Винтовки" : "Sniper Rifles"
         }
       };
-      return weaponDataArray;
     }
 }
