@@ -44,7 +44,7 @@ namespace Weapons
                         // Restores the turn speed saved on entering On. ManualUpdate overwrites it
                         // every frame while scoped.
                         FreeLookCam.I.Smoothly = true;
-                        FreeLookCam.I.TurnSpeed = tmp;
+                        FreeLookCam.I.TurnSpeed = savedTurnSpeed;
 
                         var p1 = UIGamePanel.I;
 
@@ -74,7 +74,7 @@ namespace Weapons
                         FreeLookCam.I.Smoothly = false;
                         // This must be saved before ManualUpdate scales TurnSpeed, or the scaled
                         // value would be restored on exit.
-                        tmp = FreeLookCam.I.TurnSpeed;
+                        savedTurnSpeed = FreeLookCam.I.TurnSpeed;
 
                         var p2 = UIGamePanel.I;
 
@@ -158,7 +158,7 @@ namespace Weapons
         {
             UserInterfaceCallback.ClickAim -= OnClickModeButton;
         }
-        float tmp;
+        float savedTurnSpeed;
 
         /// <summary>
         /// Called by the owner each frame and works only in On. The pitch change is divided by the
@@ -172,7 +172,7 @@ namespace Weapons
             PlayerController.I.PlayerTarget.CombatControl.InputData.Aim = 1;
             // Horizontal speed also shrinks with zoom: a saved speed of 5 at 2x gives 0.8 * 5 / 2
             // = 2.
-            FreeLookCam.I.TurnSpeed = 0.8f * tmp / multiplierZoom;
+            FreeLookCam.I.TurnSpeed = 0.8f * savedTurnSpeed / multiplierZoom;
 
             float gy = TurnSpeedX * moveDeltaForAngleX / multiplierZoom;
 
