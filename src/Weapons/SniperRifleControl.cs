@@ -34,10 +34,10 @@ namespace Weapons
                     case SniperControlState.Off:
                         enabled = false;
                         OffViewAim(true);
-                        GameObject zeroObject;
-                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot((int)ClothesSlotType.RIGHTHAND, out zeroObject))
+                        GameObject offWeaponObject;
+                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot((int)ClothesSlotType.RIGHTHAND, out offWeaponObject))
                         {
-                            PropertiesWeapon w = zeroObject.GetComponent<PropertiesWeapon>();
+                            PropertiesWeapon w = offWeaponObject.GetComponent<PropertiesWeapon>();
                             if (w != null) w.ViewControl.TargetAim = null;
                         }
 
@@ -46,25 +46,25 @@ namespace Weapons
                         FreeLookCam.I.Smoothly = true;
                         FreeLookCam.I.TurnSpeed = savedTurnSpeed;
 
-                        var p1 = UIGamePanel.I;
+                        var offPanel = UIGamePanel.I;
 
-                        p1.AttackButton.ShowButton(ButtonAttack.Sniper, false);
-                        p1.MoveJoystick.Show();
+                        offPanel.AttackButton.ShowButton(ButtonAttack.Sniper, false);
+                        offPanel.MoveJoystick.Show();
 
-                        p1.AttackButton.SetSprites(ButtonAttack.Char, p1.AttackButton.ShootOff, p1.AttackButton.ShootOn);
-                        p1.AttackButton.SetSprites(ButtonAttack.Sniper, p1.AttackButton.ShootOff, p1.AttackButton.ShootOn);
+                        offPanel.AttackButton.SetSprites(ButtonAttack.Char, offPanel.AttackButton.ShootOff, offPanel.AttackButton.ShootOn);
+                        offPanel.AttackButton.SetSprites(ButtonAttack.Sniper, offPanel.AttackButton.ShootOff, offPanel.AttackButton.ShootOn);
 
-                        p1.ButtonsCharControl.SetSprites(UIGamePanel.ButtonAim, AimOff, AimOn);
+                        offPanel.ButtonsCharControl.SetSprites(UIGamePanel.ButtonAim, AimOff, AimOn);
 
                         break;
                     case SniperControlState.On:
                         enabled = true;
                         OffViewAim(false);
                         PlayerController.I.PlayerTarget.CombatControl.Target = PlayerCrosshair.Instance.AIMPOINT;
-                        GameObject zeroObjectTwo;
-                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot((int)ClothesSlotType.RIGHTHAND, out zeroObjectTwo))
+                        GameObject onWeaponObject;
+                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot((int)ClothesSlotType.RIGHTHAND, out onWeaponObject))
                         {
-                            PropertiesWeapon w = zeroObjectTwo.GetComponent<PropertiesWeapon>();
+                            PropertiesWeapon w = onWeaponObject.GetComponent<PropertiesWeapon>();
                             if (w != null) w.ViewControl.TargetAim = FirstCameraTransform;
                         }
 
@@ -76,15 +76,15 @@ namespace Weapons
                         // value would be restored on exit.
                         savedTurnSpeed = FreeLookCam.I.TurnSpeed;
 
-                        var p2 = UIGamePanel.I;
+                        var onPanel = UIGamePanel.I;
 
-                        p2.AttackButton.ShowButton(ButtonAttack.Sniper, true);
-                        p2.MoveJoystick.Hide();
+                        onPanel.AttackButton.ShowButton(ButtonAttack.Sniper, true);
+                        onPanel.MoveJoystick.Hide();
 
-                        p2.AttackButton.SetSprites(ButtonAttack.Char, p2.AttackButton.ShootOn, p2.AttackButton.ShootOn);
-                        p2.AttackButton.SetSprites(ButtonAttack.Sniper, p2.AttackButton.ShootOn, p2.AttackButton.ShootOn);
+                        onPanel.AttackButton.SetSprites(ButtonAttack.Char, onPanel.AttackButton.ShootOn, onPanel.AttackButton.ShootOn);
+                        onPanel.AttackButton.SetSprites(ButtonAttack.Sniper, onPanel.AttackButton.ShootOn, onPanel.AttackButton.ShootOn);
 
-                        p2.ButtonsCharControl.SetSprites(UIGamePanel.ButtonAim, AimOn, AimOn);
+                        onPanel.ButtonsCharControl.SetSprites(UIGamePanel.ButtonAim, AimOn, AimOn);
 
                         break;
                     // Aim only swaps cameras and leaves buttons and turn speed as they were.
@@ -174,10 +174,10 @@ namespace Weapons
             // = 2.
             FreeLookCam.I.TurnSpeed = 0.8f * savedTurnSpeed / multiplierZoom;
 
-            float gy = TurnSpeedX * moveDeltaForAngleX / multiplierZoom;
+            float deltaAngleX = TurnSpeedX * moveDeltaForAngleX / multiplierZoom;
 
             oldEulersCamera = FirstCameraTransform.localEulerAngles;
-            float tmpEuler = oldEulersCamera.x + gy;
+            float tmpEuler = oldEulersCamera.x + deltaAngleX;
             // Wraps the angle into [0, 360): -10 becomes 350 and 370 becomes 10.
             tmpEuler -= (float)Math.Floor(tmpEuler / 360f) * 360f;
 
@@ -198,13 +198,13 @@ namespace Weapons
             oldEulersCamera.x = tmpEuler;
             FirstCameraTransform.localEulerAngles = oldEulersCamera;
 
-            RaycastHit[] sds = null;
+            RaycastHit[] hits = null;
             Debug.DrawRay(FirstCameraTransform.position, FirstCameraTransform.forward, Color.blue, 5000f);
             // Collects hits along 1000 units of the scope's forward. OnTarget runs only when there
             // is at least one hit.
-            sds = Physics.RaycastAll(FirstCameraTransform.position, FirstCameraTransform.forward, 1000f);
-            if (sds.Length > 0)
-                OnTarget(sds);
+            hits = Physics.RaycastAll(FirstCameraTransform.position, FirstCameraTransform.forward, 1000f);
+            if (hits.Length > 0)
+                OnTarget(hits);
         }
         /// <summary>
         /// Ползунок Update
