@@ -55,7 +55,7 @@ public class PlayerCrosshair : MonoBehaviour
     public Transform AIMPOINT { get { FakeAimPoint.position = this.transform.position + Vector3.up * 1.6f + this.transform.forward * 10.0f; return targetTransform == null ? FakeAimPoint : targetTransform.FindAimTF("AimPoint"); } }
 
     Vector2 startPos;
-    float DPI = 96;
+    float inverseDpi = 96;
 
     Healther targetHealther;
     Healther playerHealther;
@@ -78,8 +78,7 @@ public class PlayerCrosshair : MonoBehaviour
         Instance = this;
         playerHealther = Player.Info.LifeControl;
         inv = Player.Info.Inventory;
-        // Despite the name, this holds the reciprocal of the screen dpi.
-        DPI = 1.0f / Screen.dpi;
+        inverseDpi = 1.0f / Screen.dpi;
         this.Crosshair = GetComponent<TargetCrosshair>();
         playerTrans = transform;
         playerAnimator = GetComponent<Animator>();
@@ -160,7 +159,7 @@ public class PlayerCrosshair : MonoBehaviour
 							// The squared pixel distance times 1/dpi must stay under 25. At 400
 							// dpi, the finger must move less than 100 pixels for the release to
 							// count as a tap.
-							if ((((pos.x - startPos.x) * (pos.x - startPos.x) + (pos.y - startPos.y) * (pos.y - startPos.y))) * DPI < 25)
+							if ((((pos.x - startPos.x) * (pos.x - startPos.x) + (pos.y - startPos.y) * (pos.y - startPos.y))) * inverseDpi < 25)
 							{
 								startPos = TransEx.V2Zero;
 								CheckTargets(pos);
