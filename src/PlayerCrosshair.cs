@@ -266,25 +266,25 @@ public class PlayerCrosshair : MonoBehaviour
             float dist = 3600;
             meshChanged = null;
             float disttemp;
-            Renderer _mesh = null;
+            Renderer mesh = null;
             // Walks backwards so destroyed renderers can be removed without skipping entries.
             for (int i = meshList.Count - 1; i >= 0; i--)
             {
-                _mesh = meshList[i];
-                if (_mesh == null)
+                mesh = meshList[i];
+                if (mesh == null)
                 {
                     meshList.RemoveAt(i);
                 }
                 else
                 {
-                    if (_mesh.isVisible)
+                    if (mesh.isVisible)
                     {
-                        var heat = _mesh.GetComponentInParent<Healther>();
-                        if (heat != null && heat.HP > 0)
+                        var health = mesh.GetComponentInParent<Healther>();
+                        if (health != null && health.HP > 0)
                         {
                             // Distance and aim use the renderer's parent, and that parent becomes
                             // the target.
-                            var tr = _mesh.transform.parent;
+                            var tr = mesh.transform.parent;
                             var dir = tr.position - playerTrans.position;
                             disttemp = dir.x * dir.x + dir.y * dir.y + dir.z * dir.z;
                             var camFrw = Cam.thisTrans.forward;
@@ -299,7 +299,7 @@ public class PlayerCrosshair : MonoBehaviour
                                     if (hit.collider.CompareTag("AI"))
                                     {
                                         dist = disttemp;
-                                        meshChanged = _mesh;
+                                        meshChanged = mesh;
                                         targ = tr;
                                     }
                                 }
