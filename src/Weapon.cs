@@ -216,7 +216,7 @@ public class Weapon : MonoBehaviour {
 	/// The delay before the first hallway shot. It is kept in a field so the same WaitForSeconds is
 	/// reused.
 	/// </summary>
-	private YieldInstruction yi = new WaitForSeconds(0.5f);
+	private YieldInstruction hallwayShotDelay = new WaitForSeconds(0.5f);
 	private void OnShootHallWay(bool _state)
 	{
 		if (_state)
@@ -251,7 +251,7 @@ public class Weapon : MonoBehaviour {
 
 	private IEnumerator ShootInHallwayMode()
 	{
-		yield return yi;
+		yield return hallwayShotDelay;
 		IsShoot = true;
 		StartShooting();
 	}
