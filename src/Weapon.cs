@@ -97,10 +97,10 @@ public class Weapon : MonoBehaviour {
 	/// <summary>
 	/// Broadcasts the change PW gun.
 	/// </summary>
-	/// <param name="__pw">Pw.</param>
-	private void OnChangePWGun(PropertiesWeapon __pw)
+	/// <param name="pw">Pw.</param>
+	private void OnChangePWGun(PropertiesWeapon pw)
 	{
-		if (ChangePWGun != null) ChangePWGun(__pw);
+		if (ChangePWGun != null) ChangePWGun(pw);
 	}
 
 	private void OnReload()
