@@ -23,9 +23,9 @@ public sealed class WeaponsFamily : ImprovedObjectsFamily<GlobalWeapon>, IGeneri
     {
         // Count is read before adding, so the first available weapon in the family becomes the
         // chosen type.
-        int Count = this.Count;
+        int countBefore = Count;
         if ( base.AddObject(id) ) {
-            if(Count == 0) {
+            if(countBefore == 0) {
                 curChosenType = id;
             }
             return true;
@@ -74,11 +74,11 @@ public sealed class WeaponsFamily : ImprovedObjectsFamily<GlobalWeapon>, IGeneri
     public bool SetCurrentChosenType(int id)
     {
         int idx;
-        var reses = GetIndexByID(id, out idx);
-        if(reses) {
+        var found = GetIndexByID(id, out idx);
+        if(found) {
             curChosenType = id;
         }
-        return reses;
+        return found;
     }
 
     public int GetAll(ref GlobalWeapon[] allCurrentChoosedInFamilies, int curCount)
