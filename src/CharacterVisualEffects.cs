@@ -13,13 +13,13 @@ public class CharacterVisualEffects : MonoBehaviour
 		/// Local position and rotation are overwritten after parenting, so the instance sits at the
 		/// given local offset, zero by default.
 		/// </summary>
-		public Effect(GameObject prefab,Transform parent,Vector3 defLocalPos = default(Vector3),Quaternion detLocalRot = default(Quaternion))
+		public Effect(GameObject prefab,Transform parent,Vector3 defLocalPos = default(Vector3),Quaternion defLocalRot = default(Quaternion))
 		{
 			GO = Instantiate(prefab);
 			TF = GO.transform;
 			TF.SetParent(parent,true);
 			TF.localPosition = defLocalPos;
-			TF.localRotation = detLocalRot;
+			TF.localRotation = defLocalRot;
 		}
 	}
 	
