@@ -79,14 +79,14 @@ public class ButtonAttack : MonoBehaviour
         }
 
         // Releasing one element while another is held still reports true.
-        bool innerState = false;
+        bool anyHeld = false;
         for (int i = 0; i < clicksButtonAttack.Length; i++)
         {
-            innerState = innerState || clicksButtonAttack[i];
+            anyHeld = anyHeld || clicksButtonAttack[i];
         }
 
         if (Callback != null)
-            Callback(id, innerState);
+            Callback(id, anyHeld);
     }
 
     private void InnerShowVisual(bool state)
