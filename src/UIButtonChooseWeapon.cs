@@ -77,12 +77,12 @@ public class UIButtonChooseWeapon : MonoBehaviour
     {
         Color color;
         // Dims Images to half alpha when false and keeps their colour channels.
-        float f = status ? 1f : 0.5f;
+        float alpha = status ? 1f : 0.5f;
 
         for (int i = 0; i < Images.Length; i++)
         {
             color = Images[i].color;
-            color.a = f;
+            color.a = alpha;
             Images[i].color = color;
         }
     }
