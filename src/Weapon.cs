@@ -97,10 +97,10 @@ public class Weapon : MonoBehaviour {
 	/// <summary>
 	/// Broadcasts the change PW gun.
 	/// </summary>
-	/// <param name="__pw">Pw.</param>
-	private void OnChangePWGun(PropertiesWeapon __pw)
+	/// <param name="pw">Pw.</param>
+	private void OnChangePWGun(PropertiesWeapon pw)
 	{
-		if (ChangePWGun != null) ChangePWGun(__pw);
+		if (ChangePWGun != null) ChangePWGun(pw);
 	}
 
 	private void OnReload()
@@ -124,7 +124,7 @@ public class Weapon : MonoBehaviour {
 			// Steps forward and wraps with modulo, so with CountSubtypes of 5 the subtype after 4
 			// is 0. The loop ends when ChooseWeapon accepts a subtype or it reaches MELEE_FIST, so
 			// it cannot spin forever.
-			subType = (WeaponsSubTypes) (((int)subType + 1) % (int)WeaponStaticData.CountSubtypes);
+			subType = (WeaponsSubTypes) (((int)subType + 1) % WeaponStaticData.CountSubtypes);
 		} while (!ChooseWeapon (subType) && subType != WeaponsSubTypes.MELEE_FIST);
 	}
 
@@ -216,7 +216,7 @@ public class Weapon : MonoBehaviour {
 	/// The delay before the first hallway shot. It is kept in a field so the same WaitForSeconds is
 	/// reused.
 	/// </summary>
-	private YieldInstruction yi = new WaitForSeconds(0.5f);
+	private YieldInstruction hallwayShotDelay = new WaitForSeconds(0.5f);
 	private void OnShootHallWay(bool _state)
 	{
 		if (_state)
@@ -251,7 +251,7 @@ public class Weapon : MonoBehaviour {
 
 	private IEnumerator ShootInHallwayMode()
 	{
-		yield return yi;
+		yield return hallwayShotDelay;
 		IsShoot = true;
 		StartShooting();
 	}

@@ -34,37 +34,37 @@ namespace Weapons
                     case SniperControlState.Off:
                         enabled = false;
                         OffViewAim(true);
-                        GameObject zeroObject;
-                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot(5, out zeroObject))
+                        GameObject offWeaponObject;
+                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot((int)ClothesSlotType.RIGHTHAND, out offWeaponObject))
                         {
-                            PropertiesWeapon w = zeroObject.GetComponent<PropertiesWeapon>();
+                            PropertiesWeapon w = offWeaponObject.GetComponent<PropertiesWeapon>();
                             if (w != null) w.ViewControl.TargetAim = null;
                         }
 
                         // Restores the turn speed saved on entering On. ManualUpdate overwrites it
                         // every frame while scoped.
                         FreeLookCam.I.Smoothly = true;
-                        FreeLookCam.I.TurnSpeed = tmp;
+                        FreeLookCam.I.TurnSpeed = savedTurnSpeed;
 
-                        var p1 = UIGamePanel.I;
+                        var offPanel = UIGamePanel.I;
 
-                        p1.AttackButton.ShowButton(1, false);
-                        p1.MoveJoystick.Show();
+                        offPanel.AttackButton.ShowButton(ButtonAttack.Sniper, false);
+                        offPanel.MoveJoystick.Show();
 
-                        p1.AttackButton.SetSprites(0, p1.AttackButton.ShootOff, p1.AttackButton.ShootOn);
-                        p1.AttackButton.SetSprites(1, p1.AttackButton.ShootOff, p1.AttackButton.ShootOn);
+                        offPanel.AttackButton.SetSprites(ButtonAttack.Char, offPanel.AttackButton.ShootOff, offPanel.AttackButton.ShootOn);
+                        offPanel.AttackButton.SetSprites(ButtonAttack.Sniper, offPanel.AttackButton.ShootOff, offPanel.AttackButton.ShootOn);
 
-                        p1.ButtonsCharControl.SetSprites(0, AimOff, AimOn);
+                        offPanel.ButtonsCharControl.SetSprites(UIGamePanel.ButtonAim, AimOff, AimOn);
 
                         break;
                     case SniperControlState.On:
                         enabled = true;
                         OffViewAim(false);
                         PlayerController.I.PlayerTarget.CombatControl.Target = PlayerCrosshair.Instance.AIMPOINT;
-                        GameObject zeroObjectTwo;
-                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot(5, out zeroObjectTwo))
+                        GameObject onWeaponObject;
+                        if (PlayerController.I.PlayerTarget.Inventory.Slots.GetSlot((int)ClothesSlotType.RIGHTHAND, out onWeaponObject))
                         {
-                            PropertiesWeapon w = zeroObjectTwo.GetComponent<PropertiesWeapon>();
+                            PropertiesWeapon w = onWeaponObject.GetComponent<PropertiesWeapon>();
                             if (w != null) w.ViewControl.TargetAim = FirstCameraTransform;
                         }
 
@@ -74,17 +74,17 @@ namespace Weapons
                         FreeLookCam.I.Smoothly = false;
                         // This must be saved before ManualUpdate scales TurnSpeed, or the scaled
                         // value would be restored on exit.
-                        tmp = FreeLookCam.I.TurnSpeed;
+                        savedTurnSpeed = FreeLookCam.I.TurnSpeed;
 
-                        var p2 = UIGamePanel.I;
+                        var onPanel = UIGamePanel.I;
 
-                        p2.AttackButton.ShowButton(1, true);
-                        p2.MoveJoystick.Hide();
+                        onPanel.AttackButton.ShowButton(ButtonAttack.Sniper, true);
+                        onPanel.MoveJoystick.Hide();
 
-                        p2.AttackButton.SetSprites(0, p2.AttackButton.ShootOn, p2.AttackButton.ShootOn);
-                        p2.AttackButton.SetSprites(1, p2.AttackButton.ShootOn, p2.AttackButton.ShootOn);
+                        onPanel.AttackButton.SetSprites(ButtonAttack.Char, onPanel.AttackButton.ShootOn, onPanel.AttackButton.ShootOn);
+                        onPanel.AttackButton.SetSprites(ButtonAttack.Sniper, onPanel.AttackButton.ShootOn, onPanel.AttackButton.ShootOn);
 
-                        p2.ButtonsCharControl.SetSprites(0, AimOn, AimOn);
+                        onPanel.ButtonsCharControl.SetSprites(UIGamePanel.ButtonAim, AimOn, AimOn);
 
                         break;
                     // Aim only swaps cameras and leaves buttons and turn speed as they were.
@@ -158,7 +158,7 @@ namespace Weapons
         {
             UserInterfaceCallback.ClickAim -= OnClickModeButton;
         }
-        float tmp;
+        float savedTurnSpeed;
 
         /// <summary>
         /// Called by the owner each frame and works only in On. The pitch change is divided by the
@@ -172,12 +172,12 @@ namespace Weapons
             PlayerController.I.PlayerTarget.CombatControl.InputData.Aim = 1;
             // Horizontal speed also shrinks with zoom: a saved speed of 5 at 2x gives 0.8 * 5 / 2
             // = 2.
-            FreeLookCam.I.TurnSpeed = 0.8f * tmp / multiplierZoom;
+            FreeLookCam.I.TurnSpeed = 0.8f * savedTurnSpeed / multiplierZoom;
 
-            float gy = TurnSpeedX * moveDeltaForAngleX / multiplierZoom;
+            float deltaAngleX = TurnSpeedX * moveDeltaForAngleX / multiplierZoom;
 
             oldEulersCamera = FirstCameraTransform.localEulerAngles;
-            float tmpEuler = oldEulersCamera.x + gy;
+            float tmpEuler = oldEulersCamera.x + deltaAngleX;
             // Wraps the angle into [0, 360): -10 becomes 350 and 370 becomes 10.
             tmpEuler -= (float)Math.Floor(tmpEuler / 360f) * 360f;
 
@@ -198,13 +198,13 @@ namespace Weapons
             oldEulersCamera.x = tmpEuler;
             FirstCameraTransform.localEulerAngles = oldEulersCamera;
 
-            RaycastHit[] sds = null;
+            RaycastHit[] hits = null;
             Debug.DrawRay(FirstCameraTransform.position, FirstCameraTransform.forward, Color.blue, 5000f);
             // Collects hits along 1000 units of the scope's forward. OnTarget runs only when there
             // is at least one hit.
-            sds = Physics.RaycastAll(FirstCameraTransform.position, FirstCameraTransform.forward, 1000f);
-            if (sds.Length > 0)
-                OnTarget(sds);
+            hits = Physics.RaycastAll(FirstCameraTransform.position, FirstCameraTransform.forward, 1000f);
+            if (hits.Length > 0)
+                OnTarget(hits);
         }
         /// <summary>
         /// Ползунок Update
