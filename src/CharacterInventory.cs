@@ -20,13 +20,13 @@ public sealed class CharacterAnchors
 	{
 		anchors = new Dictionary<int,Transform>(ClothStaticData.CountSlotType);
 
-		// Keys are slot ids. GetBoneTransform returns null for a bone a non-humanoid rig lacks,
-		// and that null is stored.
-		anchors.Add(4,anim.GetBoneTransform(HumanBodyBones.LeftHand));
-		anchors.Add(5,anim.GetBoneTransform(HumanBodyBones.RightHand));
+		// GetBoneTransform returns null for a bone a non-humanoid rig lacks, and that null is
+		// stored.
+		anchors.Add((int)ClothesSlotType.LEFTHAND,anim.GetBoneTransform(HumanBodyBones.LeftHand));
+		anchors.Add((int)ClothesSlotType.RIGHTHAND,anim.GetBoneTransform(HumanBodyBones.RightHand));
 
-		anchors.Add(0,anim.GetBoneTransform(HumanBodyBones.Head));
-		anchors.Add(6,anim.GetBoneTransform(HumanBodyBones.Neck));
+		anchors.Add((int)ClothesSlotType.HEAD,anim.GetBoneTransform(HumanBodyBones.Head));
+		anchors.Add((int)ClothesSlotType.BACK,anim.GetBoneTransform(HumanBodyBones.Neck));
 	}
 
 	private Transform GetAnchorInBone(Animator animator,HumanBodyBones bone,string anchorName = "")
