@@ -553,8 +553,8 @@ public class ThirdPersonCharacter : MonoBehaviour
 
         private void ChangeState()
         {
-            // Cross-fades over 0.25 s to the state named StateMove + TypeMove, on layer 0.
-            Anim.CrossFadeInFixedTime(AnimHashes.MoveStates[(int)Info.StateMove, (int)Info.TypeMove], 0.25f, 0);
+            // Cross-fades over 0.25 s to the state named StateMove + TypeMove.
+            Anim.CrossFadeInFixedTime(AnimHashes.MoveStates[(int)Info.StateMove, (int)Info.TypeMove], 0.25f, CommonCharacterInfo.DownLayer);
         }
 
         public void Exit()
@@ -628,7 +628,7 @@ public class ThirdPersonCharacter : MonoBehaviour
             subStates[(int)CharacterGroundState.PrepareFight] = new TempState(() =>
             {
                 // set shot stance
-                Anim.CrossFadeInFixedTime(AnimHashes.FightStates[(int)CharacterFightState.None], 0.25f, 0);
+                Anim.CrossFadeInFixedTime(AnimHashes.FightStates[(int)CharacterFightState.None], 0.25f, CommonCharacterInfo.DownLayer);
             });
         }
 
@@ -711,7 +711,7 @@ public class ThirdPersonCharacter : MonoBehaviour
         {
             if (Info.FallState != CharacterFallState.None)
             {
-                Anim.CrossFadeInFixedTime(AnimHashes.FallStates[(int)Info.FallState], 0.25f, 0);
+                Anim.CrossFadeInFixedTime(AnimHashes.FallStates[(int)Info.FallState], 0.25f, CommonCharacterInfo.DownLayer);
             }
         }
 
@@ -719,7 +719,7 @@ public class ThirdPersonCharacter : MonoBehaviour
         {
             // Leaving the sub-state always clears the fall, whichever state was active.
             Info.FallState = CharacterFallState.None;
-            Anim.SetLayerWeight(1, prevWeight);
+            Anim.SetLayerWeight(CommonCharacterInfo.UpLayer, prevWeight);
 			var characterCombat = Anim.GetComponent<CharacterCombat>();
 			if (characterCombat != null)
 			{
@@ -729,10 +729,10 @@ public class ThirdPersonCharacter : MonoBehaviour
 
         public void Start()
         {
-            // Layer 1 is muted during the fall so the upper body does not play over it. Exit
-            // restores the saved weight.
-            prevWeight = Anim.GetLayerWeight(1);
-            Anim.SetLayerWeight(1, 0);
+            // The upper layer is muted during the fall so the upper body does not play over it.
+            // Exit restores the saved weight.
+            prevWeight = Anim.GetLayerWeight(CommonCharacterInfo.UpLayer);
+            Anim.SetLayerWeight(CommonCharacterInfo.UpLayer, 0);
             ChangeState();
         }
 
@@ -758,8 +758,8 @@ public class ThirdPersonCharacter : MonoBehaviour
         public void Update()
         {
             CheckInput();
-            AnimatorStateInfo state = Anim.GetCurrentAnimatorStateInfo(0);
-            AnimatorStateInfo nextState = Anim.GetNextAnimatorStateInfo(0);
+            AnimatorStateInfo state = Anim.GetCurrentAnimatorStateInfo(CommonCharacterInfo.DownLayer);
+            AnimatorStateInfo nextState = Anim.GetNextAnimatorStateInfo(CommonCharacterInfo.DownLayer);
             int cur = state.shortNameHash;
             int next = nextState.shortNameHash;
             bool isOK = false;
