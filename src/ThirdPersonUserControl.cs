@@ -139,9 +139,9 @@ public class ThirdPersonUserControl {
             // exact 0.25 falls through to Idle.
             if (__Magnitude > 0.01f)
             {
-                if (__Magnitude > 0 && __Magnitude < 0.25f)
+                if (__Magnitude > 0 && __Magnitude < CommonCharacterInfo.WalkSqr)
                     _type = TypeLinearMove.Walk;
-                else if (__Magnitude > 0.25f)
+                else if (__Magnitude > CommonCharacterInfo.WalkSqr)
                     _type = TypeLinearMove.Run;
                 else
                     _type = TypeLinearMove.Idle;
@@ -169,7 +169,7 @@ public class ThirdPersonUserControl {
             // если не считаем rot
             moveControl.Input.SmoothRot = false;
             // если ходим в линейной атаке
-            moveControl.Input.LinearMove = 1;
+            moveControl.Input.LinearMove = (int)TypeLinearMove.Walk;
         }
     }
 
