@@ -136,9 +136,9 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 			// instance.
 			if(character.CombatControl.CurrentTypeWeapon != idWeapon)
 			{
-				// Type 0 means no weapon: the slot is unequipped, combat control is cleared and
+				// The fists are no weapon: the slot is unequipped, combat control is cleared and
 				// the aim target is removed.
-				if(idWeapon == 0)
+				if(idWeapon == (int)WeaponsKinds.Fists)
 				{
 					character.Inventory.Slots.UnequipSlot(globalWeapon.Info.SlotType);
 
