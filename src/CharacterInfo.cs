@@ -154,12 +154,11 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 				else
 				{
 					GameObject gunObj = StaticDataObjects.Weapons.GetPrefab(idWeapon);
-					int slotType = globalWeapon.Info.SlotType;
 
 					// With no prefab for the type nothing changes, CurrentTypeWeapon included.
 					if(gunObj != null)
 					{
-						gunObj = (GameObject)GameObject.Instantiate(gunObj);
+						gunObj = GameObject.Instantiate(gunObj);
 						character.Inventory.Weapons.Equip(globalWeapon.Info.SlotType,gunObj);
 
 						// The prefab must carry an IRangeWeapon component, because the result is
