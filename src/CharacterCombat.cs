@@ -167,7 +167,7 @@ public class CharacterCombat : MonoBehaviour
     /// <summary>
     /// Puts the upper body back into the current action, after a fall has played over it.
     /// </summary>
-    public void OLOLO()
+    public void ResumeCombatAnimation()
     {
         Anim.CrossFadeInFixedTime(AnimHashes.CombatStates[(int)CurrentState], 0.25f, CommonCharacterInfo.UpLayer);
     }

@@ -723,7 +723,7 @@ public class ThirdPersonCharacter : MonoBehaviour
 			var characterCombat = Anim.GetComponent<CharacterCombat>();
 			if (characterCombat != null)
 			{
-				characterCombat.OLOLO();
+				characterCombat.ResumeCombatAnimation();
 			}
         }
 
