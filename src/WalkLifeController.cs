@@ -153,8 +153,8 @@ public class WalkLifeController : MonoBehaviour {
     /// <summary>
     /// Event при поучении урона
     /// </summary>
-    /// <param name="k"></param>
-    public void OnTakeDamage(int k) {
+    /// <param name="damage"></param>
+    public void OnTakeDamage(int damage) {
         // Only one flash runs at a time. Hits during the 0.2 s flash neither restart nor extend
         // it.
         if (damageTake == null) {
