@@ -8,11 +8,11 @@ public class AnimatorLoopBegin : StateMachineBehaviour
 {
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        var lg = animator.GetComponent<CheatKostilForAnimatorLoop>();
+        var loop = animator.GetComponent<CheatKostilForAnimatorLoop>();
 
-        if (lg != null)
+        if (loop != null)
         {
-            lg.Begin();
+            loop.Begin();
         }
     }
 }
@@ -24,11 +24,11 @@ public class AnimatorLoopEnd : StateMachineBehaviour
     /// </summary>
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        var lg = animator.GetComponent<CheatKostilForAnimatorLoop>();
+        var loop = animator.GetComponent<CheatKostilForAnimatorLoop>();
 
-        if (lg != null)
+        if (loop != null)
         {
-            lg.End();
+            loop.End();
         }
     }
 }
