@@ -435,13 +435,13 @@ public class PlayerController : MonoBehaviour {
         }
 
         private void OnAddCloth(ClothKinds kind, bool state) {
-            int num = (int)kind;
-            if (StaticData.PD.Clothes.ContainsKey(num)) {
+            int key = (int)kind;
+            if (StaticData.PD.Clothes.ContainsKey(key)) {
                 // Stores 1 for owned and 0 for removed, and adds the key the first time a kind
                 // appears.
-                StaticData.PD.Clothes[num] = state ? 1 : 0;
+                StaticData.PD.Clothes[key] = state ? 1 : 0;
             }else {
-                StaticData.PD.Clothes.Add(num, state ? 1 : 0);
+                StaticData.PD.Clothes.Add(key, state ? 1 : 0);
             }
         }
 
