@@ -191,7 +191,7 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 		/// </summary>
 		private IState GetCombatRangeControl(IRangeWeapon weapon,WeaponsKinds kind)
 		{
-			var info = new CharacterRangeCombat(character.CombatControl,weapon);
+			var rangeCombat = new CharacterRangeCombat(character.CombatControl,weapon);
 			
 			switch(kind)
 			{
@@ -208,7 +208,7 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 					break;
 			}
 
-			return info;
+			return rangeCombat;
 		}
 	}
 	
