@@ -526,11 +526,11 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 		NPC_AI = GO.GetComponentInChildren<NPC_HumanAI_Controller>(true);
 		WeaponControl = GO.GetComponentInChildren<Weapon>(true);
 
-		var io = GO.GetComponentsInChildren<IContainerInit<CharacterInfo> >(true);
+		var containers = GO.GetComponentsInChildren<IContainerInit<CharacterInfo> >(true);
 
-		for(int i = 0; i < io.Length; i++)
+		for(int i = 0; i < containers.Length; i++)
 		{
-			io[i].InitContainer(this);
+			containers[i].InitContainer(this);
 		}
 	}
 
