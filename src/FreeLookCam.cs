@@ -153,8 +153,8 @@ public class FreeLookCam : MonoBehaviour, ICameraManageable
     [ContextMenu("LookAtForwardTarget")]
     public void LookAtForwardTarget()
     {
-        Quaternion a = Quaternion.LookRotation(GetTarget().forward);
-        new_ThisEulers = a.eulerAngles;
+        Quaternion look = Quaternion.LookRotation(GetTarget().forward);
+        new_ThisEulers = look.eulerAngles;
         new_ThisEulers.x = 0f;
         new_ThisEulers.z = 0f;
         m_TargetRot = Quaternion.Euler(new_ThisEulers);
@@ -245,11 +245,11 @@ public class FreeLookCam : MonoBehaviour, ICameraManageable
         if (tt == null)
             return;
 
-        Quaternion a = Quaternion.LookRotation(tt.position - camTrans.transform.position);
-        new_ThisEulers = a.eulerAngles;
+        Quaternion look = Quaternion.LookRotation(tt.position - camTrans.transform.position);
+        new_ThisEulers = look.eulerAngles;
         new_ThisEulers.x = 0f;
         new_ThisEulers.z = 0f;
-        m_TargetRot = a;
+        m_TargetRot = look;
     }
 
     Quaternion m_TargetRot, m_PivotTargetRot;
@@ -278,9 +278,9 @@ public class FreeLookCam : MonoBehaviour, ICameraManageable
         {
             case CameraState.AUTO:
                 // AUTO copies the target's full rotation, including pitch and roll.
-                Quaternion a = targ.rotation;
-                thisTrans.rotation = Smooth ? (speedLerp > 1f ? a : Quaternion.Lerp(old_qua, a, speedLerp)) : a;
-                new_ThisEulers = a.eulerAngles;
+                Quaternion targetRotation = targ.rotation;
+                thisTrans.rotation = Smooth ? (speedLerp > 1f ? targetRotation : Quaternion.Lerp(old_qua, targetRotation, speedLerp)) : targetRotation;
+                new_ThisEulers = targetRotation.eulerAngles;
                 break;
 
             case CameraState.HANDLE:
