@@ -113,8 +113,8 @@ public class ThirdPersonUserControl {
         {
             // Squared horizontal length: 0.01 means a length of 0.1. This reads MoveDir left by
             // the previous call, because the new direction is written only after Move().
-            float _magnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
-            if (_magnitude < 0.01f) input.DeltaMove = TransEx.V3Zero;
+            float sqrMagnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
+            if (sqrMagnitude < 0.01f) input.DeltaMove = TransEx.V3Zero;
         }
         moveControl.Move();
 
@@ -132,16 +132,16 @@ public class ThirdPersonUserControl {
             input.RotDir.x = input.MoveDir.x;
             input.RotDir.z = input.MoveDir.z;
 
-            var __Magnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
+            var sqrMagnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
 
             TypeLinearMove _type;
             // Thresholds are squared lengths. Input length 0.1–0.5 walks and above 0.5 runs. An
             // exact 0.25 falls through to Idle.
-            if (__Magnitude > 0.01f)
+            if (sqrMagnitude > 0.01f)
             {
-                if (__Magnitude > 0 && __Magnitude < CommonCharacterInfo.WalkSqr)
+                if (sqrMagnitude > 0 && sqrMagnitude < CommonCharacterInfo.WalkSqr)
                     _type = TypeLinearMove.Walk;
-                else if (__Magnitude > CommonCharacterInfo.WalkSqr)
+                else if (sqrMagnitude > CommonCharacterInfo.WalkSqr)
                     _type = TypeLinearMove.Run;
                 else
                     _type = TypeLinearMove.Idle;
