@@ -134,22 +134,22 @@ public class ThirdPersonUserControl {
 
             var sqrMagnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
 
-            TypeLinearMove _type;
+            TypeLinearMove linearMove;
             // Thresholds are squared lengths. Input length 0.1–0.5 walks and above 0.5 runs. An
             // exact 0.25 falls through to Idle.
             if (sqrMagnitude > 0.01f)
             {
                 if (sqrMagnitude > 0 && sqrMagnitude < CommonCharacterInfo.WalkSqr)
-                    _type = TypeLinearMove.Walk;
+                    linearMove = TypeLinearMove.Walk;
                 else if (sqrMagnitude > CommonCharacterInfo.WalkSqr)
-                    _type = TypeLinearMove.Run;
+                    linearMove = TypeLinearMove.Run;
                 else
-                    _type = TypeLinearMove.Idle;
+                    linearMove = TypeLinearMove.Idle;
             }
             else
-                _type = TypeLinearMove.Idle;
+                linearMove = TypeLinearMove.Idle;
 
-            moveControl.Input.LinearMove = (int)_type;
+            moveControl.Input.LinearMove = (int)linearMove;
         }
         else
         {
