@@ -158,11 +158,11 @@ public class ThirdPersonUserControl {
             input.RotDir.z = forwardRotation.z;
             if (!moveControl.Input.UseRotDir)
             {
-                Vector3 __euler = rot.eulerAngles;
+                Vector3 euler = rot.eulerAngles;
                 // Only the yaw is kept, so the character never pitches or rolls with the camera.
-                __euler.x = __euler.z = 0;
+                euler.x = euler.z = 0;
 
-                input.TargetRotate = Quaternion.Euler(__euler);
+                input.TargetRotate = Quaternion.Euler(euler);
             }
             input.MoveDir.x = forwardRotation.x * inputAxis.y + rightRotation.x * inputAxis.x;
             input.MoveDir.z = forwardRotation.z * inputAxis.y + rightRotation.z * inputAxis.x;
