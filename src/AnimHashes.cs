@@ -127,8 +127,8 @@ public class AnimHashes
         }
 
         // hash for combat animator parametes (all weapons)
-        int _count = StaticDataCharacterCombat.CountCharacterWeaponActions;
-        CombatStates = new int[_count];
+        int countActions = StaticDataCharacterCombat.CountCharacterWeaponActions;
+        CombatStates = new int[countActions];
         for(int i = 0; i < CombatStates.Length; i ++)
         {
             // new hash of animator parameteres for combat
@@ -142,7 +142,7 @@ public class AnimHashes
         Z = Animator.StringToHash("Z");
 
         // hash for animator multipliers
-        Multipliers = new int[_count];
+        Multipliers = new int[countActions];
         for(int i = 0; i < Multipliers.Length; i ++)
         {
             // Example: weapon action index i gives the parameter "Multi" plus that action's name.
