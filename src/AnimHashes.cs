@@ -150,23 +150,23 @@ public class AnimHashes
         }
 
         // hash for moto animations
-        string strR = "Down.Vehicle.Moto.";
+        string motoPath = "Down.Vehicle.Moto.";
         // Indices are [side 0=L/1=R, seat 0=Driver/1=Pass, phase 0=SitDown/1=StandUp]. These are
         // full-path hashes, so they will not match short-name hashes.
         Moto_Sitting = new int[2, 2, 2];
-        Moto_Sitting[0, 0, 0] = Animator.StringToHash(strR + "SitDown_Driver_L");
-        Moto_Sitting[1, 0, 0] = Animator.StringToHash(strR + "SitDown_Driver_R");
-        Moto_Sitting[0, 1, 0] = Animator.StringToHash(strR + "SitDown_Pass_L");
-        Moto_Sitting[1, 1, 0] = Animator.StringToHash(strR + "SitDown_Pass_R");
-        Moto_Sitting[0, 0, 1] = Animator.StringToHash(strR + "StandUp_Driver_L");
-        Moto_Sitting[1, 0, 1] = Animator.StringToHash(strR + "StandUp_Driver_R");
-        Moto_Sitting[0, 1, 1] = Animator.StringToHash(strR + "StandUp_Pass_L");
-        Moto_Sitting[1, 1, 1] = Animator.StringToHash(strR + "StandUp_Pass_R");
+        Moto_Sitting[0, 0, 0] = Animator.StringToHash(motoPath + "SitDown_Driver_L");
+        Moto_Sitting[1, 0, 0] = Animator.StringToHash(motoPath + "SitDown_Driver_R");
+        Moto_Sitting[0, 1, 0] = Animator.StringToHash(motoPath + "SitDown_Pass_L");
+        Moto_Sitting[1, 1, 0] = Animator.StringToHash(motoPath + "SitDown_Pass_R");
+        Moto_Sitting[0, 0, 1] = Animator.StringToHash(motoPath + "StandUp_Driver_L");
+        Moto_Sitting[1, 0, 1] = Animator.StringToHash(motoPath + "StandUp_Driver_R");
+        Moto_Sitting[0, 1, 1] = Animator.StringToHash(motoPath + "StandUp_Pass_L");
+        Moto_Sitting[1, 1, 1] = Animator.StringToHash(motoPath + "StandUp_Pass_R");
         Moto_Sit = new int[2];
-        Moto_Sit[0] = Animator.StringToHash(strR + "Sit_Driver");
-        Moto_Sit[1] = Animator.StringToHash(strR + "Sit_Pass");
-        Moto_Drop = Animator.StringToHash(strR + "Drop");
-        Moto_Fall = Animator.StringToHash(strR + "Fall");
+        Moto_Sit[0] = Animator.StringToHash(motoPath + "Sit_Driver");
+        Moto_Sit[1] = Animator.StringToHash(motoPath + "Sit_Pass");
+        Moto_Drop = Animator.StringToHash(motoPath + "Drop");
+        Moto_Fall = Animator.StringToHash(motoPath + "Fall");
 
         // ALL OLD HASHES
         // move
