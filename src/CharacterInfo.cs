@@ -136,9 +136,9 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 			// instance.
 			if(character.CombatControl.CurrentTypeWeapon != idWeapon)
 			{
-				// Type 0 means no weapon: the slot is unequipped, combat control is cleared and
+				// The fists are no weapon: the slot is unequipped, combat control is cleared and
 				// the aim target is removed.
-				if(idWeapon == 0)
+				if(idWeapon == (int)WeaponsKinds.Fists)
 				{
 					character.Inventory.Slots.UnequipSlot(globalWeapon.Info.SlotType);
 
@@ -154,12 +154,11 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 				else
 				{
 					GameObject gunObj = StaticDataObjects.Weapons.GetPrefab(idWeapon);
-					int slotType = globalWeapon.Info.SlotType;
 
 					// With no prefab for the type nothing changes, CurrentTypeWeapon included.
 					if(gunObj != null)
 					{
-						gunObj = (GameObject)GameObject.Instantiate(gunObj);
+						gunObj = GameObject.Instantiate(gunObj);
 						character.Inventory.Weapons.Equip(globalWeapon.Info.SlotType,gunObj);
 
 						// The prefab must carry an IRangeWeapon component, because the result is
@@ -192,7 +191,7 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 		/// </summary>
 		private IState GetCombatRangeControl(IRangeWeapon weapon,WeaponsKinds kind)
 		{
-			var info = new CharacterRangeCombat(character.CombatControl,weapon);
+			var rangeCombat = new CharacterRangeCombat(character.CombatControl,weapon);
 			
 			switch(kind)
 			{
@@ -209,7 +208,7 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 					break;
 			}
 
-			return info;
+			return rangeCombat;
 		}
 	}
 	
@@ -527,11 +526,11 @@ public class CharacterInfo : MonoBehaviour,IOwner,IReceiver,IRangeHitReceiver
 		NPC_AI = GO.GetComponentInChildren<NPC_HumanAI_Controller>(true);
 		WeaponControl = GO.GetComponentInChildren<Weapon>(true);
 
-		var io = GO.GetComponentsInChildren<IContainerInit<CharacterInfo> >(true);
+		var containers = GO.GetComponentsInChildren<IContainerInit<CharacterInfo> >(true);
 
-		for(int i = 0; i < io.Length; i++)
+		for(int i = 0; i < containers.Length; i++)
 		{
-			io[i].InitContainer(this);
+			containers[i].InitContainer(this);
 		}
 	}
 

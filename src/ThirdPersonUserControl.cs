@@ -113,8 +113,8 @@ public class ThirdPersonUserControl {
         {
             // Squared horizontal length: 0.01 means a length of 0.1. This reads MoveDir left by
             // the previous call, because the new direction is written only after Move().
-            float _magnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
-            if (_magnitude < 0.01f) input.DeltaMove = TransEx.V3Zero;
+            float sqrMagnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
+            if (sqrMagnitude < 0.01f) input.DeltaMove = TransEx.V3Zero;
         }
         moveControl.Move();
 
@@ -132,24 +132,24 @@ public class ThirdPersonUserControl {
             input.RotDir.x = input.MoveDir.x;
             input.RotDir.z = input.MoveDir.z;
 
-            var __Magnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
+            var sqrMagnitude = input.MoveDir.x * input.MoveDir.x + input.MoveDir.z * input.MoveDir.z;
 
-            TypeLinearMove _type;
+            TypeLinearMove linearMove;
             // Thresholds are squared lengths. Input length 0.1–0.5 walks and above 0.5 runs. An
             // exact 0.25 falls through to Idle.
-            if (__Magnitude > 0.01f)
+            if (sqrMagnitude > 0.01f)
             {
-                if (__Magnitude > 0 && __Magnitude < 0.25f)
-                    _type = TypeLinearMove.Walk;
-                else if (__Magnitude > 0.25f)
-                    _type = TypeLinearMove.Run;
+                if (sqrMagnitude > 0 && sqrMagnitude < CommonCharacterInfo.WalkSqr)
+                    linearMove = TypeLinearMove.Walk;
+                else if (sqrMagnitude > CommonCharacterInfo.WalkSqr)
+                    linearMove = TypeLinearMove.Run;
                 else
-                    _type = TypeLinearMove.Idle;
+                    linearMove = TypeLinearMove.Idle;
             }
             else
-                _type = TypeLinearMove.Idle;
+                linearMove = TypeLinearMove.Idle;
 
-            moveControl.Input.LinearMove = (int)_type;
+            moveControl.Input.LinearMove = (int)linearMove;
         }
         else
         {
@@ -158,18 +158,18 @@ public class ThirdPersonUserControl {
             input.RotDir.z = forwardRotation.z;
             if (!moveControl.Input.UseRotDir)
             {
-                Vector3 __euler = rot.eulerAngles;
+                Vector3 euler = rot.eulerAngles;
                 // Only the yaw is kept, so the character never pitches or rolls with the camera.
-                __euler.x = __euler.z = 0;
+                euler.x = euler.z = 0;
 
-                input.TargetRotate = Quaternion.Euler(__euler);
+                input.TargetRotate = Quaternion.Euler(euler);
             }
             input.MoveDir.x = forwardRotation.x * inputAxis.y + rightRotation.x * inputAxis.x;
             input.MoveDir.z = forwardRotation.z * inputAxis.y + rightRotation.z * inputAxis.x;
             // если не считаем rot
             moveControl.Input.SmoothRot = false;
             // если ходим в линейной атаке
-            moveControl.Input.LinearMove = 1;
+            moveControl.Input.LinearMove = (int)TypeLinearMove.Walk;
         }
     }
 
