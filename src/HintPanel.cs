@@ -1,21 +1,48 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Serializable so Unity shows and saves it as a nested field in the Inspector.
-/// </summary>
-[System.Serializable]
-public class BonusInfo
-{    
-    public GiftType TypeGift;
-    public BonusType TypeBonus;
-    public int Available;
-    public BonusPanel Panel;
-}
+public class HintPanel : MonoBehaviour {
+    public event System.Action<bool> Activity;
 
-public class BonusModule
-{
-    public BonusInfo Info;
-    public BonusPanel Panel;
+    [SerializeField]
+    private Text HintText;
 
+    [SerializeField]
+    private Sprite acceptSprite;
+
+    [SerializeField]
+    private Sprite cancelSprite;
+
+    /// <summary>
+    /// Activity fires from OnEnable/OnDisable, so it also reports visibility changes caused by
+    /// parent objects, not only calls to Active.
+    /// </summary>
+    public void Active(bool status)
+    {
+        gameObject.SetActive(status);
+    }
+
+    public void SetText(string text)
+    {
+        if (HintText != null)
+        {
+            HintText.text = text;
+        }
+    }
+
+    private void OnEnable()
+    {
+        if (Activity != null)
+        {
+            Activity(true);
+        }
+    }
+
+    private void OnDisable()
+    {
+        if (Activity != null)
+        {
+            Activity(false);
+        }
+    }
 }
