@@ -1,11 +1,11 @@
 public sealed class ClothFamilies : Families<ClothFamily, ClothInfo>, IGenericPoolByIntID<ClothFamily>, ISwitcherIDs, IGetElementByID<int, ClothFamily>, IReturnElementByID<int, ClothFamily>
 {
     public ClothFamilies(int capacity = 5)
-      : base(2, (DefferedTableObject<ClothFamily>) null, (IIDTranslation) null, capacity)
+      : base(2, null, null, capacity)
     {
       // This instance serves as both the pool module and the ID switcher for the base class.
-      this.ObjectModule = (IGenericPoolByIntID<ClothFamily>) this;
-      this.switcher = (ISwitcherIDs) this;
+      this.ObjectModule = this;
+      this.switcher = this;
     }
 
     protected override bool CheckID(int id, ClothFamily obj) => obj.ID == id;

@@ -2,11 +2,11 @@ public sealed class ClothFamily : ImprovedObjectsFamily<ClothInfo>, IGenericPool
 {
     private int curChooseType;
     public ClothFamily(int type, int defCurrent = -1, int capacity = 5)
-      : base(type, (IGenericPoolByIntID<ClothInfo>) null, capacity)
+      : base(type, null, capacity)
     {
       // The base constructor cannot take `this`, so it gets null and this instance is then set as
       // its own pool module.
-      this.ObjectModule = (IGenericPoolByIntID<ClothInfo>) this;
+      this.ObjectModule = this;
       this.curChooseType = defCurrent;
     }
 

@@ -50,7 +50,7 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
         Name = StaticData.RUL ? "Маски" : "Masks"
       };
       categoryList.Add(clothData1);
-      itemsList.AddRange((IEnumerable<ClothInfo>) clothData1.Items);
+      itemsList.AddRange(clothData1.Items);
       // At this point itemsList holds only masks, so only head prefabs are looked up.
       this.InitPrefabs(0, itemsList, "Clothes/Game/Head/");
       this.InitPrefabs(1, itemsList, "Clothes/Models/Head/");
@@ -103,10 +103,10 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
         Name = StaticData.RUL ? "Костюмы" : "Costumes"
       };
       categoryList.Add(clothData2);
-      itemsList.AddRange((IEnumerable<ClothInfo>) clothData2.Items);
+      itemsList.AddRange(clothData2.Items);
       // itemsList now also holds the masks. A separate list of costumes only keeps mask prefabs
       // from being looked up under the Body folders.
-      List<ClothInfo> initObjects = new List<ClothInfo>((IEnumerable<ClothInfo>) clothData2.Items);
+      List<ClothInfo> initObjects = new List<ClothInfo>(clothData2.Items);
       this.InitPrefabs(1, initObjects, "Clothes/Models/Body/");
       this.InitPrefabs(0, initObjects, "Clothes/Game/Body/");
     }

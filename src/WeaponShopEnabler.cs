@@ -39,7 +39,7 @@ public class WeaponShopEnabler : MonoBehaviour
     {
         // ControllerEnterToBuilding.I must exist by Start. The shop controller is found among its
         // active children.
-        csw = ((Component)ControllerEnterToBuilding.I).GetComponentInChildren<ControllerShopWeapons>();
+        csw = ControllerEnterToBuilding.I.GetComponentInChildren<ControllerShopWeapons>();
 
         for (int i = 0; i < records.Length; i++)
         {
