@@ -10,7 +10,7 @@ public class ClothInfo : IdentifierClass
     /// </summary>
     public ClothInfo(
       ClothesSlotType slotType,
-      int id = -2147483648,
+      int id = int.MinValue,
       ClothesSlotType[] additionalSlots = null,
       bool isCap = false)
     {

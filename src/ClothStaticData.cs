@@ -27,21 +27,21 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       categoryList = new List<ClothData>(ClothStaticData.CountSubtypes);
       ClothesSlotType slot1 = ClothesSlotType.HEAD;
       ClothInfo cloth1 = new ClothInfo(slot1);
-      ClothData clothData1 = new ClothData(1, cloth1, new ClothInfo[4]
+      ClothData clothData1 = new ClothData((int)ClothesSubTypes.MASKS, cloth1, new ClothInfo[4]
       {
-        new ClothInfo(slot1, 0)
+        new ClothInfo(slot1, (int)ClothKinds.JasonD)
         {
           Name = "Jason D"
         },
-        new ClothInfo(slot1, 1)
+        new ClothInfo(slot1, (int)ClothKinds.WildTiger)
         {
           Name = "Wild Tiger"
         },
-        new ClothInfo(slot1, 3)
+        new ClothInfo(slot1, (int)ClothKinds.Panda)
         {
           Name = "Panda"
         },
-        new ClothInfo(slot1, 2)
+        new ClothInfo(slot1, (int)ClothKinds.Grin)
         {
           Name = "Grin"
         }
@@ -52,49 +52,49 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       categoryList.Add(clothData1);
       itemsList.AddRange(clothData1.Items);
       // At this point itemsList holds only masks, so only head prefabs are looked up.
-      this.InitPrefabs(0, itemsList, "Clothes/Game/Head/");
-      this.InitPrefabs(1, itemsList, "Clothes/Models/Head/");
+      this.InitPrefabs((int)TypePrefab.Game, itemsList, "Clothes/Game/Head/");
+      this.InitPrefabs((int)TypePrefab.Model, itemsList, "Clothes/Models/Head/");
       ClothesSlotType slot2 = ClothesSlotType.BODY;
       ClothInfo cloth2 = new ClothInfo(slot2);
-      ClothData clothData2 = new ClothData(0, cloth2, new ClothInfo[10]
+      ClothData clothData2 = new ClothData((int)ClothesSubTypes.COSTUME, cloth2, new ClothInfo[10]
       {
-        new ClothInfo(slot2, 4)
+        new ClothInfo(slot2, (int)ClothKinds.CountryBoy)
         {
           Name = "Country Boy"
         },
-        new ClothInfo(slot2, 5)
+        new ClothInfo(slot2, (int)ClothKinds.DangerBoy)
         {
           Name = "Danger Boy"
         },
-        new ClothInfo(slot2, 9, isCap: true)
+        new ClothInfo(slot2, (int)ClothKinds.GloomyKnight, isCap: true)
         {
           Name = "Gloomy Knight"
         },
-        new ClothInfo(slot2, 10)
+        new ClothInfo(slot2, (int)ClothKinds.LivingPool)
         {
           Name = "Living Pool"
         },
-        new ClothInfo(slot2, 11)
+        new ClothInfo(slot2, (int)ClothKinds.MisterBadShot)
         {
           Name = "Mister BadShot"
         },
-        new ClothInfo(slot2, 12)
+        new ClothInfo(slot2, (int)ClothKinds.StickyMan)
         {
           Name = "Sticky Man"
         },
-        new ClothInfo(slot2, 7)
+        new ClothInfo(slot2, (int)ClothKinds.SportIsMyLife)
         {
           Name = "Sport Is My Life"
         },
-        new ClothInfo(slot2, 8)
+        new ClothInfo(slot2, (int)ClothKinds.BikerStyle)
         {
           Name = "Biker Style"
         },
-        new ClothInfo(slot2, 6)
+        new ClothInfo(slot2, (int)ClothKinds.MisterClassic)
         {
           Name = "Mister Classic"
         },
-        new ClothInfo(slot2, 13)
+        new ClothInfo(slot2, (int)ClothKinds.Worker)
         {
           Name = "Worker"
         }
@@ -107,8 +107,8 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       // itemsList now also holds the masks. A separate list of costumes only keeps mask prefabs
       // from being looked up under the Body folders.
       List<ClothInfo> initObjects = new List<ClothInfo>(clothData2.Items);
-      this.InitPrefabs(1, initObjects, "Clothes/Models/Body/");
-      this.InitPrefabs(0, initObjects, "Clothes/Game/Body/");
+      this.InitPrefabs((int)TypePrefab.Model, initObjects, "Clothes/Models/Body/");
+      this.InitPrefabs((int)TypePrefab.Game, initObjects, "Clothes/Game/Body/");
     }
 
     /// <summary>
