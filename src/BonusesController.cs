@@ -287,7 +287,7 @@ public class BonusesController : MonoBehaviour {
                 SendEvent();
             },
             0);
-        bonusesList.Add(0, bon);
+        bonusesList.Add((int)GiftType.HEALTH, bon);
 
         bon = new BonusContainer(
             StaticData.RUL ? "БРОНЯ" : "ARMOR",
@@ -298,7 +298,7 @@ public class BonusesController : MonoBehaviour {
                 InnerAddArmor();
                 SendEvent();
             }, 0);
-        bonusesList.Add(1, bon);
+        bonusesList.Add((int)GiftType.ARMOR, bon);
 
         bon = new BonusContainer(
             StaticData.RUL ? "РОЗЫСК" : "PURSUIT",
@@ -309,7 +309,7 @@ public class BonusesController : MonoBehaviour {
                 DecreaseCopStars();
                 SendEvent();
             }, 0);
-        bonusesList.Add(3, bon);
+        bonusesList.Add((int)GiftType.COP_STARS, bon);
 
         bon = new BonusContainer(
             StaticData.RUL ? "ПАТРОНЫ" : "AMMO",
@@ -320,7 +320,7 @@ public class BonusesController : MonoBehaviour {
                 AddAmmo();
                 SendEvent();
             }, 0);
-        bonusesList.Add(2, bon);
+        bonusesList.Add((int)GiftType.AMMO, bon);
 
         bon = new BonusContainer(
             StaticData.RUL ? "ДЕНЬГИ" : "MONEY",
@@ -331,7 +331,7 @@ public class BonusesController : MonoBehaviour {
                 AddMoney();
                 SendEvent();
             }, 0);
-        bonusesList.Add(7, bon);
+        bonusesList.Add((int)GiftType.MONEY, bon);
         
         bon = new BonusContainer(
             StaticData.RUL ? "<size=20>ВЫЗВАТЬ</size>\nТАНК" : "<size=20>SUMMON</size>\nTANK",
@@ -345,7 +345,7 @@ public class BonusesController : MonoBehaviour {
         // 15 ticks of about one real second each. The others keep mainTime 0 and unlock on the
         // first tick.
         bon.SetTime(15);
-        bonusesList.Add(8, bon);
+        bonusesList.Add((int)GiftType.TANK, bon);
     }
     
     void OnClickPlusButton(int id, bool status)
@@ -431,7 +431,7 @@ public class BonusesController : MonoBehaviour {
     {
         MiniKostilMissionController.SetIsTank();
         // Spawns 10 units in front of the player and 2 units up.
-        VehiclesMiscStaticData.CreateVehicle(0, 19, Player.Info.TF.position + Player.Info.TF.forward * 10 + Vector3.up * 2, Player.Info.TF.rotation);
+        VehiclesMiscStaticData.CreateVehicle((int)CategoryVehicle.CAR, (int)CarsKinds.Tank, Player.Info.TF.position + Player.Info.TF.forward * 10 + Vector3.up * 2, Player.Info.TF.rotation);
         StartTimer();
         UserAnalytics.PushMessageSent("BONUS_EVENTS:{ Получен танк }");
     }
