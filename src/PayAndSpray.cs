@@ -86,9 +86,9 @@ public class PayAndSpray : MonoBehaviour
     {
         vehicle = sender.GetComponent<GroundVehicle>();
 
-        // Police vehicles and ID 19 are skipped. Clearing vehicle also ends any running check
+        // Police vehicles and the tank are skipped. Clearing vehicle also ends any running check
         // loop.
-        if (vehicle == null || vehicle.Details.Police || vehicle.ID.ID == 19)
+        if (vehicle == null || vehicle.Details.Police || vehicle.ID.ID == (int)CarsKinds.Tank)
         {
             vehicle = null;
             return;
