@@ -301,9 +301,9 @@ public class ControllerOfferEvents : MonoBehaviour
     [ContextMenu("TestStars")]
     void TestStars()
     {
-        // Sets the wanted level to 5, the value PoliceStarsIsMax treats as the maximum, to reach
-        // the crime offer path from the context menu.
-        ControllerMiscPolice.I.Stars = 5;
+        // Sets the wanted level to the maximum, to reach the crime offer path from the context
+        // menu.
+        ControllerMiscPolice.I.Stars = ControllerMiscPolice.StarsCount;
     }
     private void OnDeath(GameObject obj)
     {
@@ -406,7 +406,7 @@ public class ControllerOfferEvents : MonoBehaviour
                 countShowOffers.Add(i, 0);
         }
         // InitHints must run before InitParams, which builds hint params using m_TimeViewHint;
-        // InitHints also sets id_ActionHint to -1.
+        // InitHints also sets id_ActionHint to NULL_ID.
         InitShowMessage();
         InitEvents();
 
@@ -433,8 +433,7 @@ public class ControllerOfferEvents : MonoBehaviour
 
     void InitHints()
     {
-        // -1 means no hint timer is running; isHint depends on this value.
-        id_ActionHint = -1;
+        id_ActionHint = TimerController.NULL_ID;
         // When the hint panel closes by other means, its auto-hide timer is stopped.
         if (UIUserHintMessagePanel)
             UIUserHintMessagePanel.OnActive += (id, arg) =>
@@ -447,7 +446,7 @@ public class ControllerOfferEvents : MonoBehaviour
         {
             ManagerUserMessages.Hide(TypeUserMessage.Hint);
             DeactiveLastOffers(TypeUserMessage.Hint);
-            id_ActionHint = -1;
+            id_ActionHint = TimerController.NULL_ID;
         };
     }
 
@@ -502,19 +501,16 @@ public class ControllerOfferEvents : MonoBehaviour
     {
         return PoliceStarsIsMax(ControllerMiscPolice.I.Stars);
     }
-    /// <summary>
-    /// 5 is treated as the maximum wanted level.
-    /// </summary>
     bool PoliceStarsIsMax(int stars)
     {
-        return stars == 5;
+        return stars == ControllerMiscPolice.StarsCount;
     }
 
     bool isHint
     {
         get
         {
-            return id_ActionHint != -1;
+            return id_ActionHint != TimerController.NULL_ID;
         }
     }
     #endregion
