@@ -25,10 +25,10 @@ namespace Advertising
             AdCernel.AdStateResult result = AdCernel.AdStateResult.Finish;
             if (!finished)
             {
-                // An unfinished video closed 15 or more seconds after AdCernel.m_DateTime still
-                // counts as Finish, and only earlier closes count as Skip. DateTime.Now is local
-                // time, so a clock change can shift the elapsed seconds.
-                if ((DateTime.Now - AdCernel.m_DateTime).TotalSeconds < 15)
+                // An unfinished video closed MinRewardSeconds or more after AdCernel.m_DateTime
+                // still counts as Finish, and only earlier closes count as Skip. DateTime.Now is
+                // local time, so a clock change can shift the elapsed seconds.
+                if ((DateTime.Now - AdCernel.m_DateTime).TotalSeconds < AdCernel.MinRewardSeconds)
                 {
                     result = AdCernel.AdStateResult.Skip;
                 }

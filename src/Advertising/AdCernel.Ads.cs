@@ -52,7 +52,7 @@ namespace Advertising
         /// An unfinished rewarded video closed this many seconds after its start still counts as
         /// watched.
         /// </summary>
-        const double MinRewardSeconds = 15;
+        public const double MinRewardSeconds = 15;
 
         public static event Action<StateInfo> ChangeState;
 
