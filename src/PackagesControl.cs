@@ -37,8 +37,7 @@ public class PackagesControl : MonoBehaviour {
 		get{ return StaticData.PD.CountHealthPackage; }
 		set{ 
 			StaticData.PD.CountHealthPackage = value;
-			// Index 0 is health and 1 is armour, the same ids GetData accepts.
-			if (Change != null) Change(0, StaticData.PD.CountHealthPackage);
+			if (Change != null) Change((int)TypePackage.FirstAid, StaticData.PD.CountHealthPackage);
 		}
 	}
 	/// <summary>
@@ -48,7 +47,7 @@ public class PackagesControl : MonoBehaviour {
 		get{ return StaticData.PD.CountArmorPackage; }
 		set{ 
 			StaticData.PD.CountArmorPackage = value;
-			if (Change != null) Change(1, StaticData.PD.CountArmorPackage);
+			if (Change != null) Change((int)TypePackage.Armor, StaticData.PD.CountArmorPackage);
 		}
 	}
 		
@@ -125,10 +124,10 @@ public class PackagesControl : MonoBehaviour {
 			return false;
 		switch (id)
 		{
-			case 0:
+			case (int)TypePackage.FirstAid:
 				count = PackageHealth;
 				break;
-			case 1:
+			case (int)TypePackage.Armor:
 				count = PackageArmor;
 				break;
 		}

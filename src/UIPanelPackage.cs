@@ -35,10 +35,10 @@ public class UIPanelPackage : FreeMonoBehaviourTemplate
         // Pushes the current counts once after subscribing, so the labels are right without
         // waiting for Change.
         int tmp = 0;
-        pc.GetData(0, ref tmp);
-        OnChange(0, tmp);
-        pc.GetData(1, ref tmp);
-        OnChange(1, tmp);
+        pc.GetData((int)TypePackage.FirstAid, ref tmp);
+        OnChange((int)TypePackage.FirstAid, tmp);
+        pc.GetData((int)TypePackage.Armor, ref tmp);
+        OnChange((int)TypePackage.Armor, tmp);
     }
 
     public void Active(bool state)
