@@ -26,8 +26,7 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       itemsList = new List<ClothInfo>(ClothStaticData.CountKinds);
       categoryList = new List<ClothData>(ClothStaticData.CountSubtypes);
       ClothesSlotType slot1 = ClothesSlotType.HEAD;
-      ClothInfo cloth1 = new ClothInfo(slot1);
-      ClothData clothData1 = new ClothData((int)ClothesSubTypes.MASKS, cloth1, new ClothInfo[4]
+      ClothData clothData1 = new ClothData((int)ClothesSubTypes.MASKS, new ClothInfo(slot1), new ClothInfo[4]
       {
         new ClothInfo(slot1, (int)ClothKinds.JasonD)
         {
@@ -55,8 +54,7 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       this.InitPrefabs((int)TypePrefab.Game, itemsList, "Clothes/Game/Head/");
       this.InitPrefabs((int)TypePrefab.Model, itemsList, "Clothes/Models/Head/");
       ClothesSlotType slot2 = ClothesSlotType.BODY;
-      ClothInfo cloth2 = new ClothInfo(slot2);
-      ClothData clothData2 = new ClothData((int)ClothesSubTypes.COSTUME, cloth2, new ClothInfo[10]
+      ClothData clothData2 = new ClothData((int)ClothesSubTypes.COSTUME, new ClothInfo(slot2), new ClothInfo[10]
       {
         new ClothInfo(slot2, (int)ClothKinds.CountryBoy)
         {

@@ -69,10 +69,9 @@ public class ControllerOfferEvents : MonoBehaviour
                     // Previous offers are hidden only when this one passes its limits or is
                     // forced. offer.Show is still called either way, and its result decides
                     // success.
-                    var state = force || offer.CanShow;
                     //если запрос предложения по лимитам можно показать
                     //или это принудительный вызов с игнорированием лимита
-                    if (state)
+                    if (force || offer.CanShow)
                         AllDeactiveLastOffers();
                     var res = offer.Show(force);
                     // показать это предложение
@@ -122,9 +121,7 @@ public class ControllerOfferEvents : MonoBehaviour
         {
             // This counter is per session; the used flag checked by the rules is persisted in
             // PlayerPrefs.
-            int n = GetCountShowOfferByReview(type);
-
-            if (CheckRulesForReview(type, n))
+            if (CheckRulesForReview(type, GetCountShowOfferByReview(type)))
                 showType = ShowTypeOffer.Review;
         }
 
