@@ -25,22 +25,22 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
     {
       itemsList = new List<ClothInfo>(ClothStaticData.CountKinds);
       categoryList = new List<ClothData>(ClothStaticData.CountSubtypes);
-      ClothesSlotType slot1 = ClothesSlotType.HEAD;
-      ClothData clothData1 = new ClothData((int)ClothesSubTypes.MASKS, new ClothInfo(slot1), new ClothInfo[4]
+      ClothesSlotType maskSlot = ClothesSlotType.HEAD;
+      ClothData masks = new ClothData((int)ClothesSubTypes.MASKS, new ClothInfo(maskSlot), new ClothInfo[4]
       {
-        new ClothInfo(slot1, (int)ClothKinds.JasonD)
+        new ClothInfo(maskSlot, (int)ClothKinds.JasonD)
         {
           Name = "Jason D"
         },
-        new ClothInfo(slot1, (int)ClothKinds.WildTiger)
+        new ClothInfo(maskSlot, (int)ClothKinds.WildTiger)
         {
           Name = "Wild Tiger"
         },
-        new ClothInfo(slot1, (int)ClothKinds.Panda)
+        new ClothInfo(maskSlot, (int)ClothKinds.Panda)
         {
           Name = "Panda"
         },
-        new ClothInfo(slot1, (int)ClothKinds.Grin)
+        new ClothInfo(maskSlot, (int)ClothKinds.Grin)
         {
           Name = "Grin"
         }
@@ -48,51 +48,51 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       {
         Name = StaticData.RUL ? "Маски" : "Masks"
       };
-      categoryList.Add(clothData1);
-      itemsList.AddRange(clothData1.Items);
+      categoryList.Add(masks);
+      itemsList.AddRange(masks.Items);
       // At this point itemsList holds only masks, so only head prefabs are looked up.
       this.InitPrefabs((int)TypePrefab.Game, itemsList, "Clothes/Game/Head/");
       this.InitPrefabs((int)TypePrefab.Model, itemsList, "Clothes/Models/Head/");
-      ClothesSlotType slot2 = ClothesSlotType.BODY;
-      ClothData clothData2 = new ClothData((int)ClothesSubTypes.COSTUME, new ClothInfo(slot2), new ClothInfo[10]
+      ClothesSlotType costumeSlot = ClothesSlotType.BODY;
+      ClothData costumes = new ClothData((int)ClothesSubTypes.COSTUME, new ClothInfo(costumeSlot), new ClothInfo[10]
       {
-        new ClothInfo(slot2, (int)ClothKinds.CountryBoy)
+        new ClothInfo(costumeSlot, (int)ClothKinds.CountryBoy)
         {
           Name = "Country Boy"
         },
-        new ClothInfo(slot2, (int)ClothKinds.DangerBoy)
+        new ClothInfo(costumeSlot, (int)ClothKinds.DangerBoy)
         {
           Name = "Danger Boy"
         },
-        new ClothInfo(slot2, (int)ClothKinds.GloomyKnight, isCap: true)
+        new ClothInfo(costumeSlot, (int)ClothKinds.GloomyKnight, isCap: true)
         {
           Name = "Gloomy Knight"
         },
-        new ClothInfo(slot2, (int)ClothKinds.LivingPool)
+        new ClothInfo(costumeSlot, (int)ClothKinds.LivingPool)
         {
           Name = "Living Pool"
         },
-        new ClothInfo(slot2, (int)ClothKinds.MisterBadShot)
+        new ClothInfo(costumeSlot, (int)ClothKinds.MisterBadShot)
         {
           Name = "Mister BadShot"
         },
-        new ClothInfo(slot2, (int)ClothKinds.StickyMan)
+        new ClothInfo(costumeSlot, (int)ClothKinds.StickyMan)
         {
           Name = "Sticky Man"
         },
-        new ClothInfo(slot2, (int)ClothKinds.SportIsMyLife)
+        new ClothInfo(costumeSlot, (int)ClothKinds.SportIsMyLife)
         {
           Name = "Sport Is My Life"
         },
-        new ClothInfo(slot2, (int)ClothKinds.BikerStyle)
+        new ClothInfo(costumeSlot, (int)ClothKinds.BikerStyle)
         {
           Name = "Biker Style"
         },
-        new ClothInfo(slot2, (int)ClothKinds.MisterClassic)
+        new ClothInfo(costumeSlot, (int)ClothKinds.MisterClassic)
         {
           Name = "Mister Classic"
         },
-        new ClothInfo(slot2, (int)ClothKinds.Worker)
+        new ClothInfo(costumeSlot, (int)ClothKinds.Worker)
         {
           Name = "Worker"
         }
@@ -100,11 +100,11 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       {
         Name = StaticData.RUL ? "Костюмы" : "Costumes"
       };
-      categoryList.Add(clothData2);
-      itemsList.AddRange(clothData2.Items);
+      categoryList.Add(costumes);
+      itemsList.AddRange(costumes.Items);
       // itemsList now also holds the masks. A separate list of costumes only keeps mask prefabs
       // from being looked up under the Body folders.
-      List<ClothInfo> initObjects = new List<ClothInfo>(clothData2.Items);
+      List<ClothInfo> initObjects = new List<ClothInfo>(costumes.Items);
       this.InitPrefabs((int)TypePrefab.Model, initObjects, "Clothes/Models/Body/");
       this.InitPrefabs((int)TypePrefab.Game, initObjects, "Clothes/Game/Body/");
     }
@@ -120,10 +120,10 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
 
     public bool SubtypeByType(ClothKinds kind, out ClothesSubTypes subType)
     {
-      int subType1;
+      int subTypeID;
       // subType receives the cast value even when the lookup fails; check the returned flag first.
-      bool flag = base.SubtypeByType((int) kind, out subType1);
-      subType = (ClothesSubTypes) subType1;
-      return flag;
+      bool found = base.SubtypeByType((int) kind, out subTypeID);
+      subType = (ClothesSubTypes) subTypeID;
+      return found;
     }
 }
