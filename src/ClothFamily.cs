@@ -24,10 +24,10 @@ public sealed class ClothFamily : ImprovedObjectsFamily<ClothInfo>, IGenericPool
         this.curChooseType = id;
         return false;
       }
-      bool indexById = this.GetIndexByID(id, out index);
-      if (indexById)
+      bool found = this.GetIndexByID(id, out index);
+      if (found)
         this.curChooseType = id;
-      return indexById;
+      return found;
     }
 
     protected override bool CheckID(int id, ClothInfo obj) => obj.ID == id;
