@@ -140,12 +140,12 @@ public class AdGenerator : MonoBehaviour
     bool IsCanShow { 
         get
 		{
-            var mk_demo = MiniKostilMissionController.I;
-            bool is_Free_demo = mk_demo == null;
+            var missionController = MiniKostilMissionController.I;
+            bool noMissionController = missionController == null;
 
             // Without a MiniKostilMissionController instance only the cooldown matters. With one,
             // its CanAd must also allow the ad.
-            return isCanShow && is_Free_demo || isCanShow && !is_Free_demo && mk_demo.CanAd;
+            return isCanShow && noMissionController || isCanShow && !noMissionController && missionController.CanAd;
         }
 	}
 
