@@ -961,17 +961,17 @@ public class ControllerOfferEvents : MonoBehaviour
 
         // Only GroundVehicle is tracked; any other vehicle leaves curVeh null, and no repair offer
         // follows.
-        GroundVehicle gvar = veh as GroundVehicle;
-        if (gvar != null)
+        GroundVehicle groundVehicle = veh as GroundVehicle;
+        if (groundVehicle != null)
         {
-            curVeh = gvar;
+            curVeh = groundVehicle;
             // отлов события изменения жизни
-            gvar.LifeControl.NewChange -= OnChangeHealthVehicle;
+            groundVehicle.LifeControl.NewChange -= OnChangeHealthVehicle;
             // Unsubscribing before subscribing keeps the handler from being attached twice to the
             // same vehicle.
-            gvar.LifeControl.NewChange += OnChangeHealthVehicle;
+            groundVehicle.LifeControl.NewChange += OnChangeHealthVehicle;
             // если это танк
-            if (VehicleIsTank(gvar))
+            if (VehicleIsTank(groundVehicle))
             {
                 //остнановка корутины если находимся в танке
                 WaitForPoliceStars(false);
