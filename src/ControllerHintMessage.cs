@@ -69,8 +69,8 @@ public class ControllerHintMessage : MonoBehaviour
 	{
 		// Real time is used so the hint still expires while the game is paused with a zero time
 		// scale.
-		float pauseEndTime = Time.realtimeSinceStartup + timer;
-		while (Time.realtimeSinceStartup < pauseEndTime)
+		float hideTime = Time.realtimeSinceStartup + timer;
+		while (Time.realtimeSinceStartup < hideTime)
 		{
 			yield return null;
 		}
