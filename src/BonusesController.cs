@@ -509,14 +509,14 @@ public class BonusesController : MonoBehaviour {
     IEnumerator TimeCount()
     {
         // Real time is used, so the cooldown keeps counting while Time.timeScale is 0.
-        float pauseEndTime = Time.realtimeSinceStartup + 1f;
+        float nextTick = Time.realtimeSinceStartup + 1f;
         int activeBonuses = 0;
 
         while (true)
         {
             yield return yi;
             // Checked every end of frame, so ticks land about one second apart but never early.
-            if (pauseEndTime <= Time.realtimeSinceStartup)
+            if (nextTick <= Time.realtimeSinceStartup)
             {
                 activeBonuses = 0;
                 foreach (BonusContainer bon in bonusesList.Values)
@@ -524,7 +524,7 @@ public class BonusesController : MonoBehaviour {
                     if (bon.CheckState())
                         activeBonuses++;
                 }
-                pauseEndTime = Time.realtimeSinceStartup + 1f;
+                nextTick = Time.realtimeSinceStartup + 1f;
                 if (activeBonuses == 0)
                     break;
             }
