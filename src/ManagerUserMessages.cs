@@ -153,8 +153,8 @@ public class ManagerUserMessages : MonoBehaviour
 	
 	void AllDeactiveUI()
 	{
-		foreach (var id in m_UIMessageElems.Values)
-			DeactiveGoUI(id.UI.TypeMessage, id.UI.gameObject);
+		foreach (var node in m_UIMessageElems.Values)
+			DeactiveGoUI(node.UI.TypeMessage, node.UI.gameObject);
 	}
 	
 	void DeactiveGoUI(TypeUserMessage type, GameObject go)
@@ -194,14 +194,14 @@ public class ManagerUserMessages : MonoBehaviour
 	
 	void OnButtonsStatus(TypeUserMessage typeMessage, TypeButton status)
 	{
-		DefaultUserMessageParams mp = GetLastMessage(typeMessage);
-		if (mp == null) return;
+		DefaultUserMessageParams message = GetLastMessage(typeMessage);
+		if (message == null) return;
 		// Cleared before the callbacks run, so each message's callbacks fire at most once and a
 		// callback may show a new message of the same type.
-		AddRemoveLastMessage(mp, false);
+		AddRemoveLastMessage(message, false);
 		
-		Action OnAccept = mp.OnAccept;
-		Action OnCancel = mp.OnCancel;
+		Action OnAccept = message.OnAccept;
+		Action OnCancel = message.OnCancel;
 		switch(status)
 		{
 		case TypeButton.Accept: 
