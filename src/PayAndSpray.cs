@@ -16,9 +16,9 @@ public class PayAndSpray : MonoBehaviour
     private UserMessages.UserDialogMessageParams messageInfo;
 
     private Vector3 pos;
-    private Quaternion qua;
+    private Quaternion rotation;
 
-    private static AudioClip source;
+    private static AudioClip repaintClip;
 
     private YieldInstruction yi = new WaitForSeconds(1);
     private YieldInstruction yiActive = new WaitForSeconds(2);
@@ -38,11 +38,11 @@ public class PayAndSpray : MonoBehaviour
 
         Transform t = transform;
         pos = t.position;
-        qua = t.rotation;
+        rotation = t.rotation;
 
         // The clip is static, so it is loaded once and shared by all zones.
-        if (source == null)
-            source = Resources.Load("Audio/Repaint") as AudioClip;
+        if (repaintClip == null)
+            repaintClip = Resources.Load("Audio/Repaint") as AudioClip;
     }
 
     private void Start()
@@ -172,11 +172,11 @@ public class PayAndSpray : MonoBehaviour
         vehicle.LifeControl.SetDefault();
         // The sound plays at the zone's stored position, raised to the vehicle's height.
         pos.y = vehicle.TF.position.y;
-        vehicle.TF.rotation = qua;
+        vehicle.TF.rotation = rotation;
         vehicle.Details.ChangeRandomColor();
 
-        if (source != null)
-            AudioController.PlaySoundAtPosition(source, pos, 1, 1f, -1f);
+        if (repaintClip != null)
+            AudioController.PlaySoundAtPosition(repaintClip, pos, 1, 1f, -1f);
 
         BlackScreen.Instance.Hide(3, null, false);
 
