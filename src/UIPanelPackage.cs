@@ -34,11 +34,11 @@ public class UIPanelPackage : FreeMonoBehaviourTemplate
 
         // Pushes the current counts once after subscribing, so the labels are right without
         // waiting for Change.
-        int tmp = 0;
-        pc.GetData((int)TypePackage.FirstAid, ref tmp);
-        OnChange((int)TypePackage.FirstAid, tmp);
-        pc.GetData((int)TypePackage.Armor, ref tmp);
-        OnChange((int)TypePackage.Armor, tmp);
+        int count = 0;
+        pc.GetData((int)TypePackage.FirstAid, ref count);
+        OnChange((int)TypePackage.FirstAid, count);
+        pc.GetData((int)TypePackage.Armor, ref count);
+        OnChange((int)TypePackage.Armor, count);
     }
 
     public void Active(bool state)
