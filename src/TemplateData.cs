@@ -49,5 +49,5 @@ public abstract class TemplateData<T> : IdentifierClass where T : IdentifierClas
 		return ViewStats(Get(id));
 	}
 
-	public abstract Stats[] ViewStats(T typeWI);
+	public abstract Stats[] ViewStats(T info);
 }
