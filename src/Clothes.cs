@@ -28,7 +28,7 @@ public sealed class ControllerShopClothes : ControllerShop<ShopClothCategory, Sh
         ControllerEnterToBuilding.I.RegistryController(ObjectType.CLOTHES_SHOP, this);
     }
 
-    public ShopCloth SelectModelWeaponByType(ClothesSubTypes subType, ClothKinds type)
+    public ShopCloth SelectModelClothByType(ClothesSubTypes subType, ClothKinds type)
     {
         // SelectItem receives only the enums' numeric values, so renumbering those enums changes
         // the arguments.
