@@ -25,23 +25,22 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
     {
       itemsList = new List<ClothInfo>(ClothStaticData.CountKinds);
       categoryList = new List<ClothData>(ClothStaticData.CountSubtypes);
-      ClothesSlotType slot1 = ClothesSlotType.HEAD;
-      ClothInfo cloth1 = new ClothInfo(slot1);
-      ClothData clothData1 = new ClothData(1, cloth1, new ClothInfo[4]
+      ClothesSlotType maskSlot = ClothesSlotType.HEAD;
+      ClothData masks = new ClothData((int)ClothesSubTypes.MASKS, new ClothInfo(maskSlot), new ClothInfo[4]
       {
-        new ClothInfo(slot1, 0)
+        new ClothInfo(maskSlot, (int)ClothKinds.JasonD)
         {
           Name = "Jason D"
         },
-        new ClothInfo(slot1, 1)
+        new ClothInfo(maskSlot, (int)ClothKinds.WildTiger)
         {
           Name = "Wild Tiger"
         },
-        new ClothInfo(slot1, 3)
+        new ClothInfo(maskSlot, (int)ClothKinds.Panda)
         {
           Name = "Panda"
         },
-        new ClothInfo(slot1, 2)
+        new ClothInfo(maskSlot, (int)ClothKinds.Grin)
         {
           Name = "Grin"
         }
@@ -49,52 +48,51 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       {
         Name = StaticData.RUL ? "Маски" : "Masks"
       };
-      categoryList.Add(clothData1);
-      itemsList.AddRange((IEnumerable<ClothInfo>) clothData1.Items);
+      categoryList.Add(masks);
+      itemsList.AddRange(masks.Items);
       // At this point itemsList holds only masks, so only head prefabs are looked up.
-      this.InitPrefabs(0, itemsList, "Clothes/Game/Head/");
-      this.InitPrefabs(1, itemsList, "Clothes/Models/Head/");
-      ClothesSlotType slot2 = ClothesSlotType.BODY;
-      ClothInfo cloth2 = new ClothInfo(slot2);
-      ClothData clothData2 = new ClothData(0, cloth2, new ClothInfo[10]
+      this.InitPrefabs((int)TypePrefab.Game, itemsList, "Clothes/Game/Head/");
+      this.InitPrefabs((int)TypePrefab.Model, itemsList, "Clothes/Models/Head/");
+      ClothesSlotType costumeSlot = ClothesSlotType.BODY;
+      ClothData costumes = new ClothData((int)ClothesSubTypes.COSTUME, new ClothInfo(costumeSlot), new ClothInfo[10]
       {
-        new ClothInfo(slot2, 4)
+        new ClothInfo(costumeSlot, (int)ClothKinds.CountryBoy)
         {
           Name = "Country Boy"
         },
-        new ClothInfo(slot2, 5)
+        new ClothInfo(costumeSlot, (int)ClothKinds.DangerBoy)
         {
           Name = "Danger Boy"
         },
-        new ClothInfo(slot2, 9, isCap: true)
+        new ClothInfo(costumeSlot, (int)ClothKinds.GloomyKnight, isCap: true)
         {
           Name = "Gloomy Knight"
         },
-        new ClothInfo(slot2, 10)
+        new ClothInfo(costumeSlot, (int)ClothKinds.LivingPool)
         {
           Name = "Living Pool"
         },
-        new ClothInfo(slot2, 11)
+        new ClothInfo(costumeSlot, (int)ClothKinds.MisterBadShot)
         {
           Name = "Mister BadShot"
         },
-        new ClothInfo(slot2, 12)
+        new ClothInfo(costumeSlot, (int)ClothKinds.StickyMan)
         {
           Name = "Sticky Man"
         },
-        new ClothInfo(slot2, 7)
+        new ClothInfo(costumeSlot, (int)ClothKinds.SportIsMyLife)
         {
           Name = "Sport Is My Life"
         },
-        new ClothInfo(slot2, 8)
+        new ClothInfo(costumeSlot, (int)ClothKinds.BikerStyle)
         {
           Name = "Biker Style"
         },
-        new ClothInfo(slot2, 6)
+        new ClothInfo(costumeSlot, (int)ClothKinds.MisterClassic)
         {
           Name = "Mister Classic"
         },
-        new ClothInfo(slot2, 13)
+        new ClothInfo(costumeSlot, (int)ClothKinds.Worker)
         {
           Name = "Worker"
         }
@@ -102,13 +100,13 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
       {
         Name = StaticData.RUL ? "Костюмы" : "Costumes"
       };
-      categoryList.Add(clothData2);
-      itemsList.AddRange((IEnumerable<ClothInfo>) clothData2.Items);
+      categoryList.Add(costumes);
+      itemsList.AddRange(costumes.Items);
       // itemsList now also holds the masks. A separate list of costumes only keeps mask prefabs
       // from being looked up under the Body folders.
-      List<ClothInfo> initObjects = new List<ClothInfo>((IEnumerable<ClothInfo>) clothData2.Items);
-      this.InitPrefabs(1, initObjects, "Clothes/Models/Body/");
-      this.InitPrefabs(0, initObjects, "Clothes/Game/Body/");
+      List<ClothInfo> initObjects = new List<ClothInfo>(costumes.Items);
+      this.InitPrefabs((int)TypePrefab.Model, initObjects, "Clothes/Models/Body/");
+      this.InitPrefabs((int)TypePrefab.Game, initObjects, "Clothes/Game/Body/");
     }
 
     /// <summary>
@@ -122,10 +120,10 @@ public class ClothStaticData : TemplateStaticData<ClothInfo, ClothData>
 
     public bool SubtypeByType(ClothKinds kind, out ClothesSubTypes subType)
     {
-      int subType1;
+      int subTypeID;
       // subType receives the cast value even when the lookup fails; check the returned flag first.
-      bool flag = base.SubtypeByType((int) kind, out subType1);
-      subType = (ClothesSubTypes) subType1;
-      return flag;
+      bool found = base.SubtypeByType((int) kind, out subTypeID);
+      subType = (ClothesSubTypes) subTypeID;
+      return found;
     }
 }

@@ -69,10 +69,9 @@ public class ControllerOfferEvents : MonoBehaviour
                     // Previous offers are hidden only when this one passes its limits or is
                     // forced. offer.Show is still called either way, and its result decides
                     // success.
-                    var state = force || offer.CanShow;
                     //если запрос предложения по лимитам можно показать
                     //или это принудительный вызов с игнорированием лимита
-                    if (state)
+                    if (force || offer.CanShow)
                         AllDeactiveLastOffers();
                     var res = offer.Show(force);
                     // показать это предложение
@@ -122,9 +121,7 @@ public class ControllerOfferEvents : MonoBehaviour
         {
             // This counter is per session; the used flag checked by the rules is persisted in
             // PlayerPrefs.
-            int n = GetCountShowOfferByReview(type);
-
-            if (CheckRulesForReview(type, n))
+            if (CheckRulesForReview(type, GetCountShowOfferByReview(type)))
                 showType = ShowTypeOffer.Review;
         }
 
@@ -301,9 +298,9 @@ public class ControllerOfferEvents : MonoBehaviour
     [ContextMenu("TestStars")]
     void TestStars()
     {
-        // Sets the wanted level to 5, the value PoliceStarsIsMax treats as the maximum, to reach
-        // the crime offer path from the context menu.
-        ControllerMiscPolice.I.Stars = 5;
+        // Sets the wanted level to the maximum, to reach the crime offer path from the context
+        // menu.
+        ControllerMiscPolice.I.Stars = ControllerMiscPolice.StarsCount;
     }
     private void OnDeath(GameObject obj)
     {
@@ -406,7 +403,7 @@ public class ControllerOfferEvents : MonoBehaviour
                 countShowOffers.Add(i, 0);
         }
         // InitHints must run before InitParams, which builds hint params using m_TimeViewHint;
-        // InitHints also sets id_ActionHint to -1.
+        // InitHints also sets id_ActionHint to NULL_ID.
         InitShowMessage();
         InitEvents();
 
@@ -433,8 +430,7 @@ public class ControllerOfferEvents : MonoBehaviour
 
     void InitHints()
     {
-        // -1 means no hint timer is running; isHint depends on this value.
-        id_ActionHint = -1;
+        id_ActionHint = TimerController.NULL_ID;
         // When the hint panel closes by other means, its auto-hide timer is stopped.
         if (UIUserHintMessagePanel)
             UIUserHintMessagePanel.OnActive += (id, arg) =>
@@ -447,7 +443,7 @@ public class ControllerOfferEvents : MonoBehaviour
         {
             ManagerUserMessages.Hide(TypeUserMessage.Hint);
             DeactiveLastOffers(TypeUserMessage.Hint);
-            id_ActionHint = -1;
+            id_ActionHint = TimerController.NULL_ID;
         };
     }
 
@@ -502,19 +498,16 @@ public class ControllerOfferEvents : MonoBehaviour
     {
         return PoliceStarsIsMax(ControllerMiscPolice.I.Stars);
     }
-    /// <summary>
-    /// 5 is treated as the maximum wanted level.
-    /// </summary>
     bool PoliceStarsIsMax(int stars)
     {
-        return stars == 5;
+        return stars == ControllerMiscPolice.StarsCount;
     }
 
     bool isHint
     {
         get
         {
-            return id_ActionHint != -1;
+            return id_ActionHint != TimerController.NULL_ID;
         }
     }
     #endregion
@@ -968,17 +961,17 @@ public class ControllerOfferEvents : MonoBehaviour
 
         // Only GroundVehicle is tracked; any other vehicle leaves curVeh null, and no repair offer
         // follows.
-        GroundVehicle gvar = veh as GroundVehicle;
-        if (gvar != null)
+        GroundVehicle groundVehicle = veh as GroundVehicle;
+        if (groundVehicle != null)
         {
-            curVeh = gvar;
+            curVeh = groundVehicle;
             // отлов события изменения жизни
-            gvar.LifeControl.NewChange -= OnChangeHealthVehicle;
+            groundVehicle.LifeControl.NewChange -= OnChangeHealthVehicle;
             // Unsubscribing before subscribing keeps the handler from being attached twice to the
             // same vehicle.
-            gvar.LifeControl.NewChange += OnChangeHealthVehicle;
+            groundVehicle.LifeControl.NewChange += OnChangeHealthVehicle;
             // если это танк
-            if (VehicleIsTank(gvar))
+            if (VehicleIsTank(groundVehicle))
             {
                 //остнановка корутины если находимся в танке
                 WaitForPoliceStars(false);
