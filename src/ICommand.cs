@@ -1,18 +1,9 @@
-public interface ICommandConditional {
-
-    bool Can();
-    void Execute();
-
-    bool ImprovedExecute();
-}
+using UnityEngine;
 
 /// <summary>
-/// Constrained to ICommand, the empty marker interface, so any marked type qualifies.
+/// This is an empty marker that tags types for ICommandExecutor's constraint.
 /// </summary>
-public interface ICommandExecutor<TCommand> where TCommand : ICommand {
-    void Execute(TCommand command);
-}
+public interface ICommand
+{
 
-public interface ICommandImproved<T> {
-    T Execute();
 }
