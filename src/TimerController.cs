@@ -45,8 +45,7 @@ public class TimerController : MonoBehaviour {
         if (Can) {
             return Instance.AddTimer(timer, act, unscale);
         }
-        // -1 equals NULL_ID.
-        return -1;
+        return NULL_ID;
     }
     /// <summary>
     /// Добавить новый таймер
@@ -80,7 +79,7 @@ public class TimerController : MonoBehaviour {
         if (Can) {
             return Instance.StopTimer(num);
         }
-        return -1;
+        return NULL_ID;
     }
     /// <summary>
     /// Остановить таймер
