@@ -74,25 +74,25 @@ public class TimerController : MonoBehaviour {
     /// <summary>
     /// Остановить таймер
     /// </summary>
-    /// <param name="num"></param>
-    public static int StaticStopTimer(int num) {
+    /// <param name="id"></param>
+    public static int StaticStopTimer(int id) {
         if (Can) {
-            return Instance.StopTimer(num);
+            return Instance.StopTimer(id);
         }
         return NULL_ID;
     }
     /// <summary>
     /// Остановить таймер
     /// </summary>
-    /// <param name="num"></param>
-    public int StopTimer(int num) {
-        if (num == NULL_ID) {
+    /// <param name="id"></param>
+    public int StopTimer(int id) {
+        if (id == NULL_ID) {
             return NULL_ID;
         }
         // Walking backwards keeps RemoveAt from shifting entries that are still to be checked.
         for (int i = countTimers - 1; i >= 0; i--) {
             tempNode = ListOfTimers[i];
-            if (tempNode.ID == num) {
+            if (tempNode.ID == id) {
                 ListOfTimers.RemoveAt(i);
                 countTimers -= 1;
                 // Stopped by a firing timer's action below Update's index: the timers still to be
@@ -109,23 +109,23 @@ public class TimerController : MonoBehaviour {
     /// <summary>
     /// Обновление времени и события
     /// </summary>
-    /// <param name="num">Номер таймера</param>
+    /// <param name="id">Номер таймера</param>
     /// <param name="newTime">Новое время</param>
     /// <param name="act">Для обновления события</param>
     /// <param name="resetCurTime">Сбросить текущее время</param>
     /// <param name="createIfNone">Создать, если не найден и есть событие</param>
-    public int UpdateTimer(int num, float newTime, Action act, bool resetCurTime = true, bool createIfNone = false, bool unscale = false) {
-        if(num == NULL_ID&&!createIfNone) {
+    public int UpdateTimer(int id, float newTime, Action act, bool resetCurTime = true, bool createIfNone = false, bool unscale = false) {
+        if(id == NULL_ID&&!createIfNone) {
             return NULL_ID;
         }
         bool is_null = act == null;
         // A null action stops the timer and returns NULL_ID, even with createIfNone.
         if (is_null) {
-            StopTimer(num);
+            StopTimer(id);
         }else {
             for (int i = countTimers - 1; i >= 0; i--) {
                 tempNode = ListOfTimers[i];
-                if (tempNode.ID == num) {
+                if (tempNode.ID == id) {
                     tempNode.ActionOn = act;
                     // The scaling mode is overwritten on every update, not kept from the original
                     // timer.
@@ -134,7 +134,7 @@ public class TimerController : MonoBehaviour {
                     if (resetCurTime) {
                         tempNode.Timer = 0;
                     }
-                    return num;
+                    return id;
                 }
             }
         }
