@@ -65,8 +65,8 @@ public class ControllerMessageForUser : MonoBehaviour
 		}
 		else if (state == ControllerFocusApplication.FocusState.Focus)
 		{
-			// Only options 1 and 2 close the panel; OnClickButton sends 2.
-			if (options == 2 || options == 1)
+			// Only option 2 and a manual focus close the panel; OnClickButton sends 2.
+			if (options == 2 || options == ControllerFocusApplication.Options.MANUAL)
 			{
 				UIMessagePanel.Active(false);
 				if(MobileJoystick.I != null && m_JoystickState != -1)
