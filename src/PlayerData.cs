@@ -50,13 +50,13 @@ public class PlayerData
       get => this.sound;
       // Clamps to [0,1]: 1.3 stores 1 and -0.2 stores 0. NaN fails both comparisons and is stored
       // as is.
-      set => this.sound = (double) value > 1.0 ? 1f : ((double) value < 0.0 ? 0.0f : value);
+      set => this.sound = value > 1.0 ? 1f : (value < 0.0 ? 0.0f : value);
     }
 
     public float Music
     {
       get => this.music;
-      set => this.music = (double) value > 1.0 ? 1f : ((double) value < 0.0 ? 0.0f : value);
+      set => this.music = value > 1.0 ? 1f : (value < 0.0 ? 0.0f : value);
     }
 
     public int ShareCount
