@@ -89,13 +89,13 @@ public class DataParser
         StringBuilder sb = new StringBuilder();
         foreach (T1 key in innerDict.Keys)
         {
-          sb.Append((object) key);
+          sb.Append(key);
           sb.Append(separateBetweenKey_Value);
           List<T2> objList = innerDict[key];
           foreach (T2 obj in objList)
           {
             // Written without the device's culture, so a decimal comma never meets the list separator.
-            sb.Append(Convert.ToString((object) obj, CultureInfo.InvariantCulture));
+            sb.Append(Convert.ToString(obj, CultureInfo.InvariantCulture));
             sb.Append(separateBetweenListValues);
           }
           // An empty list appended no separator, so only trim when something was written. Such a
@@ -123,7 +123,7 @@ public class DataParser
         StringBuilder stringBuilder = new StringBuilder();
         for (int index = 0; index < incomeMass.Length; ++index)
         {
-          stringBuilder.Append((object) incomeMass[index]);
+          stringBuilder.Append(incomeMass[index]);
           stringBuilder.Append(separateBetweenValues);
         }
         stringBuilder.Remove(stringBuilder.Length - 1, 1);
@@ -298,9 +298,9 @@ public class DataParser
         StringBuilder sb = new StringBuilder(100);
         foreach (T1 key in innerDict.Keys)
         {
-          sb.Append((object) key);
+          sb.Append(key);
           sb.Append(separateBetweenKey_Value);
-          sb.Append((object) innerDict[key]);
+          sb.Append(innerDict[key]);
           sb.Append(separateBetweenValues);
         }
         sb.Remove(sb.Length - 1, 1);
