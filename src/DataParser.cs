@@ -157,74 +157,74 @@ public class DataParser
     }
 
     /// <summary>
-    /// Returns the fallback arg1 when parsing fails. The same rule holds for the float and long
+    /// Returns defaultValue when parsing fails. The same rule holds for the float and long
     /// versions below.
     /// </summary>
-    public static int StrToInt(string arg0, int arg1) => int.TryParse(arg0, out int result) ? result : arg1;
+    public static int StrToInt(string str, int defaultValue) => int.TryParse(str, out int result) ? result : defaultValue;
 
-    public static float StrToFloat(string arg0, float arg1) => float.TryParse(arg0, out float result) ? result : arg1;
+    public static float StrToFloat(string str, float defaultValue) => float.TryParse(str, out float result) ? result : defaultValue;
 
-    public static long StrToLong(string arg0, long arg1) => long.TryParse(arg0, out long result) ? result : arg1;
+    public static long StrToLong(string str, long defaultValue) => long.TryParse(str, out long result) ? result : defaultValue;
 
     /// <summary>
     /// Handles only int, float, long, string, double and byte; any other T returns false. On false,
-    /// arg1 is left unchanged. Numbers are parsed with the provider's culture, the current one when
+    /// value is left unchanged. Numbers are parsed with the provider's culture, the current one when
     /// it is null.
     /// </summary>
-    public static bool StrToTemplate<T>(string arg0, ref T arg1, IFormatProvider provider = null)
+    public static bool StrToTemplate<T>(string str, ref T value, IFormatProvider provider = null)
     {
-      if (string.IsNullOrEmpty(arg0))
+      if (string.IsNullOrEmpty(str))
         return false;
       if (typeof (T) == typeof (int))
       {
         int result;
-        if (int.TryParse(arg0, NumberStyles.Integer, provider, out result))
+        if (int.TryParse(str, NumberStyles.Integer, provider, out result))
         {
-          arg1 = (T) (object) result;
+          value = (T) (object) result;
           return true;
         }
       }
       else if (typeof (T) == typeof (float))
       {
         float result;
-        if (float.TryParse(arg0, NumberStyles.Float | NumberStyles.AllowThousands, provider, out result))
+        if (float.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, provider, out result))
         {
-          arg1 = (T) (object) result;
+          value = (T) (object) result;
           return true;
         }
       }
       else if (typeof (T) == typeof (long))
       {
         long result;
-        if (long.TryParse(arg0, NumberStyles.Integer, provider, out result))
+        if (long.TryParse(str, NumberStyles.Integer, provider, out result))
         {
-          arg1 = (T) (object) result;
+          value = (T) (object) result;
           return true;
         }
       }
       else if (typeof (T) == typeof (string))
       {
-        if (!string.IsNullOrEmpty(arg0))
+        if (!string.IsNullOrEmpty(str))
         {
-          arg1 = (T) (object) arg0;
+          value = (T) (object) str;
           return true;
         }
       }
       else if (typeof (T) == typeof (double))
       {
         double result;
-        if (double.TryParse(arg0, NumberStyles.Float | NumberStyles.AllowThousands, provider, out result))
+        if (double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, provider, out result))
         {
-          arg1 = (T) (object) result;
+          value = (T) (object) result;
           return true;
         }
       }
       else if (typeof (T) == typeof (byte))
       {
         byte result;
-        if (byte.TryParse(arg0, NumberStyles.Integer, provider, out result))
+        if (byte.TryParse(str, NumberStyles.Integer, provider, out result))
         {
-          arg1 = (T) (object) result;
+          value = (T) (object) result;
           return true;
         }
       }
