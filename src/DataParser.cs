@@ -24,43 +24,43 @@ public class DataParser
       Dictionary<T1, List<T2>> dictionary = new Dictionary<T1, List<T2>>();
       if (!string.IsNullOrEmpty(inputString))
       {
-        string[] strArray = inputString.Split(new char[1]
+        string[] records = inputString.Split(new char[1]
         {
           separateBetweenValues
         });
-        foreach (string str in strArray)
+        foreach (string record in records)
         {
-          string[] strArray2 = str.Split(new char[1]
+          string[] keyValue = record.Split(new char[1]
           {
             separateBetweenKey_Value
           });
-          if (strArray2.Length != 2)
+          if (keyValue.Length != 2)
           {
             EditorDebugError.AnyError(typeof (DataParser), "record(key=value) is null");
           }
           else
           {
-            if (!string.IsNullOrEmpty(strArray2[1]))
+            if (!string.IsNullOrEmpty(keyValue[1]))
             {
-              T1 arg1 = default (T1);
-              if (DataParser.StrToTemplate<T1>(strArray2[0], ref arg1) && !dictionary.ContainsKey(arg1))
+              T1 key = default (T1);
+              if (DataParser.StrToTemplate<T1>(keyValue[0], ref key) && !dictionary.ContainsKey(key))
               {
-                string[] strArray3 = strArray2[1].Split(new char[1]
+                string[] listValues = keyValue[1].Split(new char[1]
                 {
                   separateBetweenListValues
                 });
-                int length = strArray3.Length;
+                int length = listValues.Length;
                 // Split always returns at least one element, so this branch always runs. Elements
                 // that fail to parse are dropped, so "k=,," still yields key k with an empty list.
                 if (length != 0)
                 {
-                  List<T2> objList = new List<T2>(length);
-                  dictionary.Add(arg1, objList);
+                  List<T2> list = new List<T2>(length);
+                  dictionary.Add(key, list);
                   for (int index = 0; index < length; ++index)
                   {
-                    T2 arg2 = default (T2);
-                    if (DataParser.StrToTemplate<T2>(strArray3[index], ref arg2, CultureInfo.InvariantCulture))
-                      objList.Add(arg2);
+                    T2 value = default (T2);
+                    if (DataParser.StrToTemplate<T2>(listValues[index], ref value, CultureInfo.InvariantCulture))
+                      list.Add(value);
                   }
                 }
               }
@@ -91,16 +91,16 @@ public class DataParser
         {
           sb.Append(key);
           sb.Append(separateBetweenKey_Value);
-          List<T2> objList = innerDict[key];
-          foreach (T2 obj in objList)
+          List<T2> list = innerDict[key];
+          foreach (T2 value in list)
           {
             // Written without the device's culture, so a decimal comma never meets the list separator.
-            sb.Append(Convert.ToString(obj, CultureInfo.InvariantCulture));
+            sb.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
             sb.Append(separateBetweenListValues);
           }
           // An empty list appended no separator, so only trim when something was written. Such a
           // key is written as "k=", and the parser skips it on reading.
-          if (objList.Count > 0)
+          if (list.Count > 0)
             sb.Remove(sb.Length - 1, 1);
           sb.Append(separateBetweenValues);
         }
@@ -140,18 +140,18 @@ public class DataParser
     {
       if (!string.IsNullOrEmpty(inputString))
       {
-        string[] strArray = inputString.Split(new char[1]
+        string[] values = inputString.Split(new char[1]
         {
           separateBetweenValues
         });
-        T[] objArray = new T[strArray.Length];
-        for (int index = 0; index < strArray.Length; ++index)
+        T[] result = new T[values.Length];
+        for (int index = 0; index < values.Length; ++index)
         {
-          T arg1 = default (T);
-          DataParser.StrToTemplate<T>(strArray[index], ref arg1);
-          objArray[index] = arg1;
+          T value = default (T);
+          DataParser.StrToTemplate<T>(values[index], ref value);
+          result[index] = value;
         }
-        return objArray;
+        return result;
       }
       return new T[0];
     }
@@ -239,13 +239,13 @@ public class DataParser
     /// </summary>
     private static bool AddToDict<T1, T2>(Dictionary<T1, T2> dict, string key, string value)
     {
-      T1 result1 = default (T1);
-      if (!DataParser.StrToTemplate<T1>(key, ref result1) || dict.ContainsKey(result1))
+      T1 parsedKey = default (T1);
+      if (!DataParser.StrToTemplate<T1>(key, ref parsedKey) || dict.ContainsKey(parsedKey))
         return false;
-      T2 result2 = default (T2);
-      if (!DataParser.StrToTemplate<T2>(value, ref result2))
+      T2 parsedValue = default (T2);
+      if (!DataParser.StrToTemplate<T2>(value, ref parsedValue))
         return false;
-      dict.Add(result1, result2);
+      dict.Add(parsedKey, parsedValue);
       return true;
     }
 
@@ -262,21 +262,21 @@ public class DataParser
       Dictionary<T1, T2> dictionary = new Dictionary<T1, T2>();
       if (!string.IsNullOrEmpty(inputString))
       {
-        string[] strArray = inputString.Split(new char[1]
+        string[] records = inputString.Split(new char[1]
         {
           separateBetweenValues
         });
-        foreach (string str in strArray)
+        foreach (string record in records)
         {
-          string[] strArray2 = str.Split(new char[1]
+          string[] keyValue = record.Split(new char[1]
           {
             separateBetweenKey_Value
           });
-          if (strArray2.Length != 2)
+          if (keyValue.Length != 2)
           {
             EditorDebugError.AnyError(typeof (DataParser), "record(key=value) is null");
           }
-          else if (!DataParser.AddToDict<T1, T2>(dictionary, strArray2[0], strArray2[1]))
+          else if (!DataParser.AddToDict<T1, T2>(dictionary, keyValue[0], keyValue[1]))
           {
             EditorDebugError.AnyError(typeof (DataParser), "record(key=value) is BAD");
           }
