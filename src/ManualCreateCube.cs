@@ -11,7 +11,7 @@ public class ManualCreateCube : MonoBehaviour
     /// </summary>
     void Start()
     {
-        string path = "g MyBox \n";
+        string objText = "g MyBox \n";
         var codea = new Vector3(1.000000f, -1.000000f, -1.000000f);
         var codeb = new Vector3(1.000000f, -1.000000f, 1.000000f);
         var codec = new Vector3(-1.000000f, -1.000000f, 1.000000f);
@@ -22,15 +22,15 @@ public class ManualCreateCube : MonoBehaviour
         var codeh = new Vector3(-1.000000f, 1.000000f, -1.000000f);
 
 
-        var s = new Vector3[]
+        var vertices = new Vector3[]
         {
             codea, codeb, codec, coded, codee, codef, codeg,
             codeh
         };
 
-        // OBJ indices are 1-based and follow the order of s. For example, 1 is codea and 8 is
+        // OBJ indices are 1-based and follow the order of vertices. For example, 1 is codea and 8 is
         // codeh. Two triangles make each cube side.
-        var facs = new Vector3[]
+        var faces = new Vector3[]
         {
             new Vector3(1, 2, 3), new Vector3(1, 4, 3), new Vector3(2, 6, 7), new Vector3(2, 3, 7),
             new Vector3(1, 5, 8), new Vector3(1, 4, 8), new Vector3(5, 6, 7), new Vector3(5, 8, 7),
@@ -39,19 +39,19 @@ public class ManualCreateCube : MonoBehaviour
 
         for (int i = 0; i < 8; i++)
         {
-            path += string.Format("v {0} {1} {2}\n", s[i].x, s[i].y, s[i].z);
+            objText += string.Format("v {0} {1} {2}\n", vertices[i].x, vertices[i].y, vertices[i].z);
         }
 
-        for (int i = 0; i < facs.Length; i++)
+        for (int i = 0; i < faces.Length; i++)
         {
             // Vertex indices alone, e.g. "f 1 2 3": the file has no texture or normal lines.
-            path += string.Format("f {0} {1} {2}\n", facs[i].x, facs[i].y, facs[i].z);
+            objText += string.Format("f {0} {1} {2}\n", faces[i].x, faces[i].y, faces[i].z);
         }
 
         using (StreamWriter outputFile = new StreamWriter("AAA_MYBOX.obj"))
         {
             // WriteLine adds one more newline after the last face line.
-            outputFile.WriteLine(path);
+            outputFile.WriteLine(objText);
         }
     }
 
