@@ -26,13 +26,13 @@ public class Lags : MonoBehaviour
     /// Turns off casting and receiving shadows on every MeshRenderer below, inactive ones included.
     /// </summary>
     [ContextMenu("FF")]
-    void DD()
+    void DisableShadows()
     {
-        var a  = GetComponentsInChildren<MeshRenderer>(true);
-        foreach (var VARIABLE in a)
+        var renderers  = GetComponentsInChildren<MeshRenderer>(true);
+        foreach (var meshRenderer in renderers)
         {
-            VARIABLE.receiveShadows = false;
-                VARIABLE.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+            meshRenderer.receiveShadows = false;
+                meshRenderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         }
     }
 }
