@@ -25,26 +25,26 @@ public class EditorFuncTest : MonoBehaviour
     [ContextMenu("Kill")]
     public void KillPlayer()
     {
-        var temp = Player.CurrentObjectPlayerControl.GetComponent<IReceiver>();
-        if (temp != null && temp.EffectReceiver != null)
+        var receiver = Player.CurrentObjectPlayerControl.GetComponent<IReceiver>();
+        if (receiver != null && receiver.EffectReceiver != null)
         {
             // Both test effects go to the player's receiver with no source. Their amounts are
             // fixed at 1000 and 7.
             var dmg = new DamageEffect();
             dmg.Damage = 1000;
-            temp.EffectReceiver.SetEffect(dmg, null);
+            receiver.EffectReceiver.SetEffect(dmg, null);
         }
     }
 
     [ContextMenu("Damage")]
     public void Takedamage()
     {
-        var temp = Player.CurrentObjectPlayerControl.GetComponent<IReceiver>();
-        if (temp != null && temp.EffectReceiver != null)
+        var receiver = Player.CurrentObjectPlayerControl.GetComponent<IReceiver>();
+        if (receiver != null && receiver.EffectReceiver != null)
         {
             var dmg = new DamageEffect();
             dmg.Damage = 7;
-            temp.EffectReceiver.SetEffect(dmg, null);
+            receiver.EffectReceiver.SetEffect(dmg, null);
         }
     }
 
