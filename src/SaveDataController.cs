@@ -4,7 +4,7 @@ public class SaveDataController : MonoBehaviour
     
     public static SaveDataController I;
     private bool isChange;
-    private float tempTime;
+    private float nextSaveTime;
     [SerializeField]
     private float timeChangeData =10;
     private bool stop;
@@ -33,7 +33,7 @@ public class SaveDataController : MonoBehaviour
         if (I != null) {
             // Unscaled time keeps slowed or paused gameplay from delaying saves. The deadline
             // moves only here, and this runs on Start and on StaticData.EndSavePD.
-            I.tempTime = Time.unscaledTime + I.timeChangeData;
+            I.nextSaveTime = Time.unscaledTime + I.timeChangeData;
         }
     }
     private void OnEnable() {
@@ -47,7 +47,7 @@ public class SaveDataController : MonoBehaviour
         // Stop skips saving without moving the deadline, so a save due during the stop happens on
         // the first frame after it ends.
         if (stop) { return; }
-        if (tempTime <= Time.unscaledTime) {
+        if (nextSaveTime <= Time.unscaledTime) {
             StaticData.SavePlayerData();
         }
 	}
