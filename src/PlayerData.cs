@@ -144,18 +144,18 @@ public class PlayerData
       int result = -2;
       if (countSeparate < 0 || string.IsNullOrEmpty(str1) || string.IsNullOrEmpty(str2))
         return result;
-      string[] strArray1 = str1.Split('.');
-      if (strArray1.Length < countSeparate)
+      string[] parts1 = str1.Split('.');
+      if (parts1.Length < countSeparate)
         return result;
-      string[] strArray2 = str2.Split('.');
-      if (strArray2.Length < countSeparate || strArray1.Length != strArray2.Length)
+      string[] parts2 = str2.Split('.');
+      if (parts2.Length < countSeparate || parts1.Length != parts2.Length)
         return result;
       result = 0;
-      for (int index = 0; index < strArray1.Length; ++index)
+      for (int index = 0; index < parts1.Length; ++index)
       {
         int part1;
         int part2;
-        if (!int.TryParse(strArray1[index], out part1) || !int.TryParse(strArray2[index], out part2))
+        if (!int.TryParse(parts1[index], out part1) || !int.TryParse(parts2[index], out part2))
           return -2;
         if (part1 > part2)
           result = 1;
