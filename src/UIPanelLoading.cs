@@ -14,7 +14,7 @@ public class UIPanelLoading : MonoBehaviour
         public string name;
         public Sprite[] BackImage;
     }
-    private StringBuilder str = new StringBuilder(Capacity);
+    private StringBuilder percentText = new StringBuilder(Capacity);
     /// <summary>
     /// The longest text, "99%...", is six characters, within this capacity. The builder grows if
     /// needed.
@@ -93,7 +93,7 @@ public class UIPanelLoading : MonoBehaviour
     private void ResetData()
     {
         Async = null;
-        str.Remove(0, str.Length);
+        percentText.Remove(0, percentText.Length);
         // Timers restart at full length, so the first dot appears after DotsTimer seconds.
         percentTimer = DotsTimer;
         textsTimer = TextsTimer;
@@ -159,7 +159,7 @@ public class UIPanelLoading : MonoBehaviour
         }
 
         LoadSlider.value = prevProgress;
-        str.Remove(0, str.Length).Append((int)(prevProgress * 100)).Append('%');
+        percentText.Remove(0, percentText.Length).Append((int)(prevProgress * 100)).Append('%');
 
         if (percentTimer <= 0)
         {
@@ -173,9 +173,9 @@ public class UIPanelLoading : MonoBehaviour
         }
         for (int numDots = 0; IsDots && numDots < dotsCounter; numDots++)
         {
-            str.Append(".");
+            percentText.Append(".");
         }
-        LoadPercent.text = str.ToString(0, str.Length);
+        LoadPercent.text = percentText.ToString(0, percentText.Length);
 
         if (IsTexts)
         {
@@ -196,11 +196,11 @@ public class UIPanelLoading : MonoBehaviour
     /// Returns the tip for each promo index in the language picked by StaticData.RUL. Indices 2 and
     /// 3 share a tip, and other indices give an empty string.
     /// </summary>
-    private string GetNewTextForLoadBar(int num)
+    private string GetNewTextForLoadBar(int index)
     {
         if (StaticData.RUL)
         {
-            switch (num)
+            switch (index)
             {
                 case 1:
                     return "В магазине оружия теперь доступны уникальные модификации!";
@@ -224,7 +224,7 @@ public class UIPanelLoading : MonoBehaviour
         }
         else
         {
-            switch (num)
+            switch (index)
             {
                 case 1:
                     return "In the weapons store, now unique modifications are available!";
