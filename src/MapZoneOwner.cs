@@ -58,9 +58,9 @@ public class MapZoneOwner : MonoBehaviour
     }
 
     
-    IEnumerator ChangeOwner(Owner nO)
+    IEnumerator ChangeOwner(Owner newOwner)
     {
-        if (nO==_owner)
+        if (newOwner==_owner)
         {
             yield break;
         }
@@ -68,30 +68,30 @@ public class MapZoneOwner : MonoBehaviour
         if (_owner!=Owner.None)
         {
             //Прячем предыдущего хозяина
-            float c = Time.realtimeSinceStartup;
-            float n = c + fadeTime;
+            float now = Time.realtimeSinceStartup;
+            float end = now + fadeTime;
             // Uses real time, so the fade runs even when Time.timeScale is zero; with fadeTime 1,
             // halfway through alpha is about 0.5.
-            while (c<n)
+            while (now<end)
             {
-                c = Time.realtimeSinceStartup;
-                zoneRenderer.color = Color.Lerp(cHidden, Color.white, (n - c) / fadeTime);
+                now = Time.realtimeSinceStartup;
+                zoneRenderer.color = Color.Lerp(cHidden, Color.white, (end - now) / fadeTime);
                 yield return null;
             }
         }
 
-        _owner = nO;
+        _owner = newOwner;
 
         if (_owner!=Owner.None)
         {
             //Проявляем нового
             zoneRenderer.sprite = zoneSprites[((int)_owner)-1];
-            float c = Time.realtimeSinceStartup;
-            float n = c + fadeTime;
-            while (c < n)
+            float now = Time.realtimeSinceStartup;
+            float end = now + fadeTime;
+            while (now < end)
             {
-                c = Time.realtimeSinceStartup;
-                zoneRenderer.color = Color.Lerp(Color.white, cHidden, (n - c) / fadeTime);
+                now = Time.realtimeSinceStartup;
+                zoneRenderer.color = Color.Lerp(Color.white, cHidden, (end - now) / fadeTime);
                 yield return null;
             }
         }
