@@ -24,7 +24,7 @@ public class NPCHPBar : MonoBehaviour
         npcHealther.OnChangeHealth -= ChangeHPBar;
         npcHealther.OnChangeHealth += ChangeHPBar;
         // The cast avoids integer division. 30 / 120 would give 0 instead of 0.25.
-        Trololo((float) npcHealther.HP / npcHealther.Health);
+        SetBar((float) npcHealther.HP / npcHealther.Health);
     }
 
     private void Update()
@@ -43,12 +43,12 @@ public class NPCHPBar : MonoBehaviour
     private void ChangeHPBar(int hp, int max)
     {
         // The clamp keeps hp below 0 or above max inside 0..1.
-        Trololo(Mathf.Clamp(hp / (float) max, 0, 1));
+        SetBar(Mathf.Clamp(hp / (float) max, 0, 1));
     }
 
-    private void Trololo(float atata)
+    private void SetBar(float fill)
     {
-        barIMG.fillAmount = atata;
+        barIMG.fillAmount = fill;
         // Below a quarter the bar and background switch to red, and at exactly 0.25 they stay
         // green. An unset sprite leaves the current one in place.
         if (barIMG.fillAmount < 0.25f)
