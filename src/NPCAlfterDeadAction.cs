@@ -14,10 +14,10 @@ public class NPCAlfterDeadAction : MonoBehaviour
 
 	    // Without a Healther on the same object, OnDeath never fires.
 	    if (curHealth != null)
-	        curHealth.OnDeath += DeathYay;
+	        curHealth.OnDeath += OnHealtherDeath;
 	}
 
-    void DeathYay(GameObject obj)
+    void OnHealtherDeath(GameObject obj)
     {
         if (OnDeath != null) OnDeath.Invoke();
     }
