@@ -81,7 +81,7 @@ public class CarHPBar : MonoBehaviour
             carLife = GetCarLife();
             carInfo = GetCarInfo();
             carLife.Change += SetHPBar;
-            carLife.OnDeath += UnwatchCarMahjong;
+            carLife.OnDeath += UnwatchCarOnDeath;
             if (carHPSlider)
             {
                 carHPSlider.value = (carLife.HealthPoints / carLife.MaxLifes);
@@ -115,7 +115,7 @@ public class CarHPBar : MonoBehaviour
         }
     }
 
-    private void UnwatchCarMahjong(GameObject obj)
+    private void UnwatchCarOnDeath(GameObject obj)
     {
         UnwatchCar();
     }
@@ -127,7 +127,7 @@ public class CarHPBar : MonoBehaviour
         if (carLife)
         {
             carLife.Change -= SetHPBar;
-            carLife.OnDeath -= UnwatchCarMahjong;
+            carLife.OnDeath -= UnwatchCarOnDeath;
             carLife = null;
             carInfo = null;
         }
