@@ -10,13 +10,13 @@ public class VehicleStatsData<T> : TemplateData<T> where T : VehicleStatsInfo
     /// Each value is the item's stat divided by the category maximum; a maximum of zero or below
     /// yields 0 rather than dividing. StatsName must hold at least three names.
     /// </summary>
-    public override Stats[] ViewStats(T typeWI)
+    public override Stats[] ViewStats(T info)
     {
         string[] _names = StatsName;
         return new Stats[]{
-            new Stats            { Name = _names[0], Value = MaxStats.MaxHealth  > 0 ? typeWI.MaxHealth  / MaxStats.MaxHealth  : 0 },
-            new Stats            { Name = _names[1], Value = MaxStats.MaxSpeed   > 0 ? typeWI.MaxSpeed   / MaxStats.MaxSpeed   : 0 },
-            new Stats            { Name = _names[2], Value = MaxStats.MaxControl > 0 ? typeWI.MaxControl / MaxStats.MaxControl : 0 }
+            new Stats            { Name = _names[0], Value = MaxStats.MaxHealth  > 0 ? info.MaxHealth  / MaxStats.MaxHealth  : 0 },
+            new Stats            { Name = _names[1], Value = MaxStats.MaxSpeed   > 0 ? info.MaxSpeed   / MaxStats.MaxSpeed   : 0 },
+            new Stats            { Name = _names[2], Value = MaxStats.MaxControl > 0 ? info.MaxControl / MaxStats.MaxControl : 0 }
         };
     }
     public VehicleStatsData(int id, T maxStats, T[] items) : base(id, maxStats, items) { }
