@@ -20,14 +20,14 @@ public class CarStaticData : TemplateStaticData<CarStatsInfo, CarStatsData>
         itemsList = new List<CarStatsInfo>(CountKinds);
         categoryList = new List<CarStatsData>(CountCategory);
 
-        CarStatsInfo def = new CarStatsInfo(100f, 160f, 100f, int.MinValue);
-        CarStatsData tmp;
+        CarStatsInfo maxStatsCars = new CarStatsInfo(100f, 160f, 100f, int.MinValue);
+        CarStatsData catCars;
 
         // The labels follow StaticData.RUL at the time Init runs, one per stat column.
-        string[] nn = new string[] { StaticData.RUL ? "Прочность" : "Durability", StaticData.RUL ? "Скорость" : "Speed", StaticData.RUL ? "Управляемость" : "Control" };
+        string[] statsNames = new string[] { StaticData.RUL ? "Прочность" : "Durability", StaticData.RUL ? "Скорость" : "Speed", StaticData.RUL ? "Управляемость" : "Control" };
 
         // A single category 0 holds every car, so ViewStats always resolves through it.
-        tmp = new CarStatsData(0, def,
+        catCars = new CarStatsData(0, maxStatsCars,
             new CarStatsInfo[]
             {
                 new CarStatsInfo(70f, 80f, 80f, 0) { Name = "Alfa Town" },
@@ -52,10 +52,10 @@ public class CarStaticData : TemplateStaticData<CarStatsInfo, CarStatsData>
                 new CarStatsInfo(90f, 60f, 80f, 15) { Name = "Little Cargo" },
                 new CarStatsInfo(1000f, 50f, 50f, 19) { Name = "Tank" }
             })
-        { Name = StaticData.RUL ? "Тачки" : "Cars", StatsName = nn };
+        { Name = StaticData.RUL ? "Тачки" : "Cars", StatsName = statsNames };
 
-        categoryList.Add(tmp);
-        itemsList.AddRange(tmp.Items);
+        categoryList.Add(catCars);
+        itemsList.AddRange(catCars.Items);
 
         // Must run after itemsList is filled. Prefabs are loaded from paths with the prefixes M_,
         // none and W_.
