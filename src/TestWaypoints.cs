@@ -18,20 +18,20 @@ public class TestWaypoints : MonoBehaviour
     void Start()
     {
         car = GetComponent<GtaStyleCarController>();
-        float len = float.MaxValue;
-        int i1 = 0;
+        float nearestDistance = float.MaxValue;
+        int nearest = 0;
         for (int i = 0; i < Points.Length; i++)
         {
-            if ((Points[i].position - this.transform.position).sqrMagnitude < len)
+            if ((Points[i].position - this.transform.position).sqrMagnitude < nearestDistance)
             {
-                len = (Points[i].position - this.transform.position).sqrMagnitude;
-                i1 = i;
+                nearestDistance = (Points[i].position - this.transform.position).sqrMagnitude;
+                nearest = i;
             }
         }
-        // If the nearest point is the last one, step back so Cur (i1 + 1) stays in range.
-        if (i1 + 1 == Points.Length) i1--;
-        prevP = i1;
-        curP = i1 + 1;
+        // If the nearest point is the last one, step back so Cur (nearest + 1) stays in range.
+        if (nearest + 1 == Points.Length) nearest--;
+        prevP = nearest;
+        curP = nearest + 1;
         Cur = Points[curP];
         Prev = Points[prevP];
     }
