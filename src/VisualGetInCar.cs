@@ -427,12 +427,12 @@ public class VisualGetInCar : MonoBehaviour
         characterInfo.AW.OverrideAnim();
         characterInfo.RB.isKinematic = true;
         // Seat 0 uses animation index 0. Every other seat uses index 1.
-        int typePass = seatN == 0 ? 0 : 1;
+        int seatType = seatN == 0 ? 0 : 1;
         int command = 0;
         if (force)
         {
             // Anim
-            characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sit[typePass], 0, 0);
+            characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sit[seatType], 0, 0);
             var cull = characterInfo.Anim.cullingMode;
             // AlwaysAnimate lets Update(0) pose the bones even when culled, so the hips offset can
             // be read in this same frame. The old mode is restored after.
@@ -539,7 +539,7 @@ public class VisualGetInCar : MonoBehaviour
 
         bool loop = true;
         // Indexed as [side, seat type, command]. Command 0 mounts, and the exit uses 1.
-        characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, typePass, command], 0, 0);
+        characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, seatType, command], 0, 0);
 
         yield return null;
         // Get clip duration
@@ -691,13 +691,13 @@ public class VisualGetInCar : MonoBehaviour
 
         Quaternion rot = TransEx.RotZero;
 
-        int typePass = 0;
+        int seatType = 0;
         int command = 1;
         int side = veh.TF.InverseTransformPoint(pos).x <= 0 ? 0 : 1;
         switch (mvr)
         {
             case MotoVisualRemove.Standart:
-                characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, typePass, command], 0, 0);
+                characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, seatType, command], 0, 0);
                 // Yaw only, facing from pos toward the vehicle.
                 rot = Quaternion.Euler(0, Quaternion.LookRotation(vehPos - pos).eulerAngles.y, 0);
                 break;
