@@ -186,13 +186,13 @@ public class VehiclesMiscStaticData
             // Slot i is the category key: 0 for cars, 1 for bikes. A category with no TrafficInfo
             // asset is left out of the dictionary.
             string path = "Vehicles/" + MiscVehiclePath[i] + "/";
-            TextAsset tmp = Resources.Load<TextAsset>(path + TrafficInfo);
-            if (tmp == null)
+            TextAsset trafficAsset = Resources.Load<TextAsset>(path + TrafficInfo);
+            if (trafficAsset == null)
             {
                 continue;
             }
 
-            string data = tmp.text;
+            string data = trafficAsset.text;
             // Entries are ';'-separated as "id,flag", where flag 1 marks default traffic. An entry
             // with fewer than two fields, such as one after a trailing ';', throws.
             string[] split = data.Split(new char[] { ';' });
@@ -342,17 +342,17 @@ public class VehiclesMiscStaticData
         {
             case CategoryVehicle.CAR:
                 
-                GameObject pr = StaticDataObjects.Cars.GetPrefab(id, (int)prefab);
-                if (pr != null)
+                GameObject carPrefab = StaticDataObjects.Cars.GetPrefab(id, (int)prefab);
+                if (carPrefab != null)
                 {
-                    go = Object.Instantiate(pr);
+                    go = Object.Instantiate(carPrefab);
                 }
                 break;
             case CategoryVehicle.MOTORCYCLE:
-                GameObject tmp = StaticDataObjects.Moto.GetPrefab(id, (int)prefab);
-                if (tmp != null)
+                GameObject motoPrefab = StaticDataObjects.Moto.GetPrefab(id, (int)prefab);
+                if (motoPrefab != null)
                 {
-                    go = Object.Instantiate(tmp);
+                    go = Object.Instantiate(motoPrefab);
                 }
                 break;
         }
