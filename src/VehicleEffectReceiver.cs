@@ -77,18 +77,18 @@ public sealed class VehicleEffectReceiver : EffectReceiver<MyEffect>, IEffectRec
 
         public void Set(MyEffect effect, GameObject target)
         {
-           var cast = effect as DamageEffect;
-           if(cast == null)
+           var damageEffect = effect as DamageEffect;
+           if(damageEffect == null)
            {
                return;
            }
            
            // Scales the damage for this hit only: at 0.5, damage 40 deals 20, and the effect keeps
            // its 40 for the next receiver.
-           float damage = cast.Damage;
-           cast.Damage *= eff.Percent;
-           cast.SetDamage(dmgReceiver);
-           cast.Damage = damage;
+           float damage = damageEffect.Damage;
+           damageEffect.Damage *= eff.Percent;
+           damageEffect.SetDamage(dmgReceiver);
+           damageEffect.Damage = damage;
         }
     }
     
