@@ -63,7 +63,7 @@ public class MotoStaticData : TemplateStaticData<MotoStatsInfo, MotoStatsData>
     {
         // Returns null if the prefab could not be instantiated, and the color variant below does
         // not check for that.
-        GameObject vehicleGO = GameObject.Instantiate(GetPrefab(ID, (int)PrefabTypeVehicle.Game), pos, qua) as GameObject;
+        GameObject vehicleGO = GameObject.Instantiate(GetPrefab(ID, (int)PrefabTypeVehicle.Game), pos, qua);
         if (vehicleGO == null) return null;
         MotoInfo vehicle = vehicleGO.GetComponent<MotoInfo>();
         // The spawned bike starts with AI and navigation switched off; the caller enables them if

@@ -25,7 +25,7 @@ public class VehiclesMiscStaticData
     /// <summary>
     /// Random category picks range over 0..CategoryVehicleCount-1.
     /// </summary>
-    public static readonly int CategoryVehicleCount = (int)System.Enum.GetValues(typeof(CategoryVehicle)).Length;
+    public static readonly int CategoryVehicleCount = System.Enum.GetValues(typeof(CategoryVehicle)).Length;
 
     private static readonly Dictionary<int, MiscInformationVehicle[]> vehiclesMisc;
 
@@ -44,7 +44,7 @@ public class VehiclesMiscStaticData
     {
         MiscVehiclePath = new string[2] { PrefabCarRoot, PrefabMotoRoot};
 
-        CountCategoryVehicle = (int)System.Enum.GetValues(typeof(CategoryVehicle)).Length;
+        CountCategoryVehicle = System.Enum.GetValues(typeof(CategoryVehicle)).Length;
         // One slot per category. Init writes slots 0 and 1, so CategoryVehicle must have at least
         // two values.
         MiscVehiclePath = new string[CountCategoryVehicle];
@@ -213,7 +213,7 @@ public class VehiclesMiscStaticData
 
                 MiscInformationVehicle mvi = new MiscInformationVehicle();
                 mvi.ID = System.Convert.ToInt32(splitMiscInformation[0]);
-                mvi.UsedInDefaultTraffic = System.Convert.ToInt32(splitMiscInformation[1]) == 1 ? true : false;
+                mvi.UsedInDefaultTraffic = System.Convert.ToInt32(splitMiscInformation[1]) == 1;
                 mviList.Add(mvi);
             }
 

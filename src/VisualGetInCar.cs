@@ -423,7 +423,7 @@ public class VisualGetInCar : MonoBehaviour
         MotoDetails det = gVeh.Details as MotoDetails;
 
         // Play anim
-        characterInfo.AW.AddOverrideAnim(MotoAnimationClips.I.AnimationArrays[(int)det.MotoSubType - 1].AnimationClips);
+        characterInfo.AW.AddOverrideAnim(MotoAnimationClips.I.AnimationArrays[det.MotoSubType - 1].AnimationClips);
         characterInfo.AW.OverrideAnim();
         characterInfo.RB.isKinematic = true;
         // Seat 0 uses animation index 0. Every other seat uses index 1.

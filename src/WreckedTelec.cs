@@ -13,7 +13,7 @@ public class WreckedTelec : MonoBehaviour
     {
         Vector3 pos = transform.position;
         pos.y += 0.94F;
-        var temp = (GameObject)Instantiate(Crushed, pos, transform.rotation);
+        var temp = Instantiate(Crushed, pos, transform.rotation);
         temp.transform.SetParent(transform.parent);
     }
 }
