@@ -630,11 +630,8 @@ public class VisualGetInCar : MonoBehaviour
     /// </summary>
     bool CheckNull(CharacterInfo charInfo, VehicleInfo veh)
     {
-        bool _tmp
-            = charInfo == null || charInfo.gameObject == null
+        return charInfo == null || charInfo.gameObject == null
             || veh == null || veh.gameObject == null;
-
-        return _tmp;
     }
 
     /// <summary>

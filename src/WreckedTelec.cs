@@ -13,7 +13,6 @@ public class WreckedTelec : MonoBehaviour
     {
         Vector3 pos = transform.position;
         pos.y += 0.94F;
-        var temp = Instantiate(Crushed, pos, transform.rotation);
-        temp.transform.SetParent(transform.parent);
+        Instantiate(Crushed, pos, transform.rotation).transform.SetParent(transform.parent);
     }
 }

@@ -23,9 +23,7 @@ namespace CARS.VisualEffects
         {
             // Any prefab name the caller set is replaced.
             dp.namePrefab = fire;
-            GameObject ps = AddGO(dp);
-
-            return ps;
+            return AddGO(dp);
         }
 
         public static GameObject AddSmoke(DefaultParameters dp)
