@@ -16,7 +16,7 @@ public class VehiclesMiscStaticData
 
         public GameObject GetPrefabCar()
         {
-            return StaticDataObjects.Cars.GetPrefab(ID - 1, 2);
+            return StaticDataObjects.Cars.GetPrefab(ID - 1, (int)PrefabTypeVehicle.Game);
         }
     }
 
@@ -366,10 +366,10 @@ public class VehiclesMiscStaticData
         switch ((CategoryVehicle)category)
         {
             case CategoryVehicle.CAR:
-                go = StaticDataObjects.Cars.GetPrefab(id , 2);
+                go = StaticDataObjects.Cars.GetPrefab(id , (int)PrefabTypeVehicle.Game);
                 break;
             case CategoryVehicle.MOTORCYCLE:
-                go = StaticDataObjects.Moto.GetPrefab(id, 2);
+                go = StaticDataObjects.Moto.GetPrefab(id, (int)PrefabTypeVehicle.Game);
                 break;
         }
         return go;
