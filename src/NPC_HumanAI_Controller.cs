@@ -257,10 +257,10 @@ public class NPC_HumanAI_Controller : NPC_HumanAI_Base
                     return;
                 }
 
-                // The target is set before the task so freedom task 4 starts with it.
+                // The target is set before the task so the push task starts with it.
                 freedomHandler.freedomTargetTF = Player.CurrentObjectPlayerControl;
                 fightHandler.points.PlusAgroPoint(AI_NPC_AgroPoints.Agro_PushHim);
-                taskManager.TM_TaskSet(AI_NPC_States.FreedomState, 4, false);
+                taskManager.TM_TaskSet(AI_NPC_States.FreedomState, (int)AI_NPC_FreedomScenario.ScenarioPushWithTarget, false);
             }
         }
     }

@@ -51,7 +51,7 @@ public class ShootsController : MonoBehaviour
         if (!state || Player.Info == null || Player.Info.CombatControl == null)
             return;
 
-        if (Player.Info.CombatControl.CurrentTypeWeapon != 0 && Shoots != null)
+        if (Player.Info.CombatControl.CurrentTypeWeapon != (int)WeaponsKinds.Fists && Shoots != null)
             Shoots(Player.Info.GO);
     }
 }
