@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using AnimationHuman = UnityEngine.HumanBodyBones;
 
 /// <summary>
 /// Moves a character through the GetVehicleMode states. Detect polls for the nearest free vehicle,
@@ -443,7 +442,7 @@ public class VisualGetInCar : MonoBehaviour
             // Transition
             characterInfo.TF.localRotation = TransEx.RotZero;
             // A negative hips offset puts the hips at the parent's origin.
-            characterInfo.TF.localPosition = characterInfo.Anim.GetBoneTransform(AnimationHuman.Hips).localPosition * -1;
+            characterInfo.TF.localPosition = characterInfo.Anim.GetBoneTransform(HumanBodyBones.Hips).localPosition * -1;
 
             characterInfo.Anim.cullingMode = cull;
 
@@ -459,7 +458,7 @@ public class VisualGetInCar : MonoBehaviour
         Vector3 pos = seatN == 0 ? det.SeatF.position : det.SeatR.position;
         Vector3 tmp = TransEx.V3Zero;
         tmp.x += veh.TF.InverseTransformPoint(pos).x;
-        pos = pos - characterInfo.Anim.GetBoneTransform(AnimationHuman.Hips).localPosition + veh.TF.position - veh.TF.TransformPoint(tmp);
+        pos = pos - characterInfo.Anim.GetBoneTransform(HumanBodyBones.Hips).localPosition + veh.TF.position - veh.TF.TransformPoint(tmp);
 
         float timer = 0;
         Vector3 oldPos = characterInfo.TF.position;
@@ -559,7 +558,7 @@ public class VisualGetInCar : MonoBehaviour
         float timerMT2 = 0;
         float remainTime = 0;
         bool manualMatching = false;
-        Transform boneHipsTF = characterInfo.Anim.GetBoneTransform(AnimationHuman.Hips);
+        Transform boneHipsTF = characterInfo.Anim.GetBoneTransform(HumanBodyBones.Hips);
         do
         {
             // Move backwards and place a bot onto bike model
@@ -615,7 +614,7 @@ public class VisualGetInCar : MonoBehaviour
 
         // Transition
         characterInfo.Anim.Update(0);
-        characterInfo.TF.localPosition = characterInfo.Anim.GetBoneTransform(AnimationHuman.Hips).localPosition * -1;
+        characterInfo.TF.localPosition = characterInfo.Anim.GetBoneTransform(HumanBodyBones.Hips).localPosition * -1;
         characterInfo.MoveControl.Input.DisableRotation = false;
 
         // Must run after the hips snap, once the character sits in its final pose.
