@@ -16,7 +16,7 @@ public class VehiclesMiscStaticData
 
         public GameObject GetPrefabCar()
         {
-            return StaticDataObjects.Cars.GetPrefab(ID - 1, 2);
+            return StaticDataObjects.Cars.GetPrefab(ID - 1, (int)PrefabTypeVehicle.Game);
         }
     }
 
@@ -25,7 +25,7 @@ public class VehiclesMiscStaticData
     /// <summary>
     /// Random category picks range over 0..CategoryVehicleCount-1.
     /// </summary>
-    public static readonly int CategoryVehicleCount = (int)System.Enum.GetValues(typeof(CategoryVehicle)).Length;
+    public static readonly int CategoryVehicleCount = System.Enum.GetValues(typeof(CategoryVehicle)).Length;
 
     private static readonly Dictionary<int, MiscInformationVehicle[]> vehiclesMisc;
 
@@ -44,7 +44,7 @@ public class VehiclesMiscStaticData
     {
         MiscVehiclePath = new string[2] { PrefabCarRoot, PrefabMotoRoot};
 
-        CountCategoryVehicle = (int)System.Enum.GetValues(typeof(CategoryVehicle)).Length;
+        CountCategoryVehicle = System.Enum.GetValues(typeof(CategoryVehicle)).Length;
         // One slot per category. Init writes slots 0 and 1, so CategoryVehicle must have at least
         // two values.
         MiscVehiclePath = new string[CountCategoryVehicle];
@@ -186,13 +186,13 @@ public class VehiclesMiscStaticData
             // Slot i is the category key: 0 for cars, 1 for bikes. A category with no TrafficInfo
             // asset is left out of the dictionary.
             string path = "Vehicles/" + MiscVehiclePath[i] + "/";
-            TextAsset tmp = Resources.Load<TextAsset>(path + TrafficInfo);
-            if (tmp == null)
+            TextAsset trafficAsset = Resources.Load<TextAsset>(path + TrafficInfo);
+            if (trafficAsset == null)
             {
                 continue;
             }
 
-            string data = tmp.text;
+            string data = trafficAsset.text;
             // Entries are ';'-separated as "id,flag", where flag 1 marks default traffic. An entry
             // with fewer than two fields, such as one after a trailing ';', throws.
             string[] split = data.Split(new char[] { ';' });
@@ -213,7 +213,7 @@ public class VehiclesMiscStaticData
 
                 MiscInformationVehicle mvi = new MiscInformationVehicle();
                 mvi.ID = System.Convert.ToInt32(splitMiscInformation[0]);
-                mvi.UsedInDefaultTraffic = System.Convert.ToInt32(splitMiscInformation[1]) == 1 ? true : false;
+                mvi.UsedInDefaultTraffic = System.Convert.ToInt32(splitMiscInformation[1]) == 1;
                 mviList.Add(mvi);
             }
 
@@ -342,17 +342,17 @@ public class VehiclesMiscStaticData
         {
             case CategoryVehicle.CAR:
                 
-                GameObject pr = StaticDataObjects.Cars.GetPrefab(id, (int)prefab);
-                if (pr != null)
+                GameObject carPrefab = StaticDataObjects.Cars.GetPrefab(id, (int)prefab);
+                if (carPrefab != null)
                 {
-                    go = Object.Instantiate(pr);
+                    go = Object.Instantiate(carPrefab);
                 }
                 break;
             case CategoryVehicle.MOTORCYCLE:
-                GameObject tmp = StaticDataObjects.Moto.GetPrefab(id, (int)prefab);
-                if (tmp != null)
+                GameObject motoPrefab = StaticDataObjects.Moto.GetPrefab(id, (int)prefab);
+                if (motoPrefab != null)
                 {
-                    go = Object.Instantiate(tmp);
+                    go = Object.Instantiate(motoPrefab);
                 }
                 break;
         }
@@ -366,10 +366,10 @@ public class VehiclesMiscStaticData
         switch ((CategoryVehicle)category)
         {
             case CategoryVehicle.CAR:
-                go = StaticDataObjects.Cars.GetPrefab(id , 2);
+                go = StaticDataObjects.Cars.GetPrefab(id , (int)PrefabTypeVehicle.Game);
                 break;
             case CategoryVehicle.MOTORCYCLE:
-                go = StaticDataObjects.Moto.GetPrefab(id, 2);
+                go = StaticDataObjects.Moto.GetPrefab(id, (int)PrefabTypeVehicle.Game);
                 break;
         }
         return go;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using AnimationHuman = UnityEngine.HumanBodyBones;
 
 /// <summary>
 /// Moves a character through the GetVehicleMode states. Detect polls for the nearest free vehicle,
@@ -423,16 +422,16 @@ public class VisualGetInCar : MonoBehaviour
         MotoDetails det = gVeh.Details as MotoDetails;
 
         // Play anim
-        characterInfo.AW.AddOverrideAnim(MotoAnimationClips.I.AnimationArrays[(int)det.MotoSubType - 1].AnimationClips);
+        characterInfo.AW.AddOverrideAnim(MotoAnimationClips.I.AnimationArrays[det.MotoSubType - 1].AnimationClips);
         characterInfo.AW.OverrideAnim();
         characterInfo.RB.isKinematic = true;
         // Seat 0 uses animation index 0. Every other seat uses index 1.
-        int typePass = seatN == 0 ? 0 : 1;
+        int seatType = seatN == 0 ? 0 : 1;
         int command = 0;
         if (force)
         {
             // Anim
-            characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sit[typePass], 0, 0);
+            characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sit[seatType], 0, 0);
             var cull = characterInfo.Anim.cullingMode;
             // AlwaysAnimate lets Update(0) pose the bones even when culled, so the hips offset can
             // be read in this same frame. The old mode is restored after.
@@ -443,7 +442,7 @@ public class VisualGetInCar : MonoBehaviour
             // Transition
             characterInfo.TF.localRotation = TransEx.RotZero;
             // A negative hips offset puts the hips at the parent's origin.
-            characterInfo.TF.localPosition = characterInfo.Anim.GetBoneTransform(AnimationHuman.Hips).localPosition * -1;
+            characterInfo.TF.localPosition = characterInfo.Anim.GetBoneTransform(HumanBodyBones.Hips).localPosition * -1;
 
             characterInfo.Anim.cullingMode = cull;
 
@@ -459,7 +458,7 @@ public class VisualGetInCar : MonoBehaviour
         Vector3 pos = seatN == 0 ? det.SeatF.position : det.SeatR.position;
         Vector3 tmp = TransEx.V3Zero;
         tmp.x += veh.TF.InverseTransformPoint(pos).x;
-        pos = pos - characterInfo.Anim.GetBoneTransform(AnimationHuman.Hips).localPosition + veh.TF.position - veh.TF.TransformPoint(tmp);
+        pos = pos - characterInfo.Anim.GetBoneTransform(HumanBodyBones.Hips).localPosition + veh.TF.position - veh.TF.TransformPoint(tmp);
 
         float timer = 0;
         Vector3 oldPos = characterInfo.TF.position;
@@ -539,7 +538,7 @@ public class VisualGetInCar : MonoBehaviour
 
         bool loop = true;
         // Indexed as [side, seat type, command]. Command 0 mounts, and the exit uses 1.
-        characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, typePass, command], 0, 0);
+        characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, seatType, command], 0, 0);
 
         yield return null;
         // Get clip duration
@@ -559,7 +558,7 @@ public class VisualGetInCar : MonoBehaviour
         float timerMT2 = 0;
         float remainTime = 0;
         bool manualMatching = false;
-        Transform boneHipsTF = characterInfo.Anim.GetBoneTransform(AnimationHuman.Hips);
+        Transform boneHipsTF = characterInfo.Anim.GetBoneTransform(HumanBodyBones.Hips);
         do
         {
             // Move backwards and place a bot onto bike model
@@ -615,7 +614,7 @@ public class VisualGetInCar : MonoBehaviour
 
         // Transition
         characterInfo.Anim.Update(0);
-        characterInfo.TF.localPosition = characterInfo.Anim.GetBoneTransform(AnimationHuman.Hips).localPosition * -1;
+        characterInfo.TF.localPosition = characterInfo.Anim.GetBoneTransform(HumanBodyBones.Hips).localPosition * -1;
         characterInfo.MoveControl.Input.DisableRotation = false;
 
         // Must run after the hips snap, once the character sits in its final pose.
@@ -630,11 +629,8 @@ public class VisualGetInCar : MonoBehaviour
     /// </summary>
     bool CheckNull(CharacterInfo charInfo, VehicleInfo veh)
     {
-        bool _tmp
-            = charInfo == null || charInfo.gameObject == null
+        return charInfo == null || charInfo.gameObject == null
             || veh == null || veh.gameObject == null;
-
-        return _tmp;
     }
 
     /// <summary>
@@ -691,13 +687,13 @@ public class VisualGetInCar : MonoBehaviour
 
         Quaternion rot = TransEx.RotZero;
 
-        int typePass = 0;
+        int seatType = 0;
         int command = 1;
         int side = veh.TF.InverseTransformPoint(pos).x <= 0 ? 0 : 1;
         switch (mvr)
         {
             case MotoVisualRemove.Standart:
-                characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, typePass, command], 0, 0);
+                characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, seatType, command], 0, 0);
                 // Yaw only, facing from pos toward the vehicle.
                 rot = Quaternion.Euler(0, Quaternion.LookRotation(vehPos - pos).eulerAngles.y, 0);
                 break;
