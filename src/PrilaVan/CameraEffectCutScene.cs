@@ -35,7 +35,7 @@ namespace PrilaVan
 
         [SerializeField] float shakeRadius = 1f;
 
-        private void Vinesti_Naxer_Otsuda()//Activate some 
+        private void HideGameForCutscene()//Activate some 
         {
             PlayerController.I.PlayerTarget.AI.Active(true);
             
@@ -59,7 +59,7 @@ namespace PrilaVan
             ControllerOfferEvents.Static_SetBlock(true, true);
         }
         
-        private void Vinesti_Naxer_Otsuda2()//Deactivate some
+        private void RestoreGameAfterCutscene()//Deactivate some
         {
             PlayerController.I.PlayerTarget.AI.Active(false);
             
@@ -82,8 +82,8 @@ namespace PrilaVan
         {
             // Called only from Start when m_IsStart is true. ForceStart reaches Start only while
             // the flag is false, so the handlers are added once.
-            StartCutscene += Vinesti_Naxer_Otsuda;
-            EndCutscene += Vinesti_Naxer_Otsuda2;
+            StartCutscene += HideGameForCutscene;
+            EndCutscene += RestoreGameAfterCutscene;
         }
 
         void OnSetNextPoint()
