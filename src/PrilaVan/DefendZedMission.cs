@@ -278,7 +278,7 @@ namespace PrilaVan
         /// </summary>
         void ZedDead(GameObject obj)
         {
-            BlackScreen.Instance.Show(2f, Arrrrrr);
+            BlackScreen.Instance.Show(2f, ZedDeadOnBlackScreen);
             originalZed.LifeControl.OnDeath -= ZedDead;
         }
 
@@ -287,7 +287,7 @@ namespace PrilaVan
         /// 2 s fade-in. OnMissionFaled also reaches Missioncomplete(false) through the subscription
         /// in StartMission.
         /// </summary>
-        void Arrrrrr()
+        void ZedDeadOnBlackScreen()
         {
             SetLastCloth();
             RemoveWorkerCloth();
