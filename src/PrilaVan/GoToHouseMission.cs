@@ -93,19 +93,19 @@ public class GoToHouseMission : IMission
     {
         // Unsubscribes first so a second entry into the zone cannot start another fade.
         gotoInTrigger.Enter -= TriggerOn;
-        // Fades to black, then TriggerAtata21 teleports the player behind the black screen and
+        // Fades to black, then TriggerBlackScreenShown teleports the player behind the black screen and
         // starts the fade back in.
-        BlackScreen.Instance.Show(2, TriggerAtata21, false);
+        BlackScreen.Instance.Show(2, TriggerBlackScreenShown, false);
     }
 
-    private void TriggerAtata21()
+    private void TriggerBlackScreenShown()
     {
-        BlackScreen.Instance.Hide(2, TriggerAtata32, false);
+        BlackScreen.Instance.Hide(2, TriggerBlackScreenHidden, false);
         ShowTooltip();
         TeleportPlayer();
     }
 
-    private void TriggerAtata32()
+    private void TriggerBlackScreenHidden()
     {
         // CheckGotoInTrigger reports true only after the screen has faded back in.
         gotoInPlayerTriggerBool = true;
