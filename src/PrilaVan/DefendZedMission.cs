@@ -463,9 +463,9 @@ namespace PrilaVan
         /// <summary>
         /// true gives ChangeDistance(2, 400); false gives ChangeDistance(0, 1).
         /// </summary>
-        public void ExpandRenderArea(bool cho)
+        public void ExpandRenderArea(bool expand)
         {            
-            OptimizeOnDistance.DisableRenderOnDistance.I.ChangeDistance(cho ? 2 : 0, cho ? 400 : 1);
+            OptimizeOnDistance.DisableRenderOnDistance.I.ChangeDistance(expand ? 2 : 0, expand ? 400 : 1);
         }
 
         public void PlayerSeeZedAnalytics()
