@@ -5,12 +5,12 @@ namespace PrilaVan
     /// </summary>
     public class ChaseTargetBehaviour : IWaypointBehaviour
     {
-        public void DoAction(CharacterInfo m_Character, SimpleWaypoint task)
+        public void DoAction(CharacterInfo character, SimpleWaypoint task)
         {
-            if (m_Character.AI.GetTarget != task.Target())
+            if (character.AI.GetTarget != task.Target())
             {
-                m_Character.AI.HuntTarget = true;
-                m_Character.AI.SetTarget(task.Target());
+                character.AI.HuntTarget = true;
+                character.AI.SetTarget(task.Target());
             }
 
             task.Check(new ChaseTargetData(task.Target()));

@@ -7,15 +7,15 @@ namespace PrilaVan
     {
         private readonly DestinationData m_Data = new DestinationData();
 
-        public void DoAction(CharacterInfo m_Character, SimpleWaypoint task)
+        public void DoAction(CharacterInfo character, SimpleWaypoint task)
         {
-            if (m_Character.AI.GetTarget != task.Target())
+            if (character.AI.GetTarget != task.Target())
             {
-                m_Character.AI.HuntTarget = true;
-                m_Character.AI.SetTarget(task.Target());
+                character.AI.HuntTarget = true;
+                character.AI.SetTarget(task.Target());
             }
 
-            task.Check(m_Data.Set(m_Character.TF.position));
+            task.Check(m_Data.Set(character.TF.position));
         }
     }
 }

@@ -8,26 +8,26 @@ namespace PrilaVan
     /// </summary>
     public class GetInBehaviour : IWaypointBehaviour
     {
-        public void DoAction(CharacterInfo m_Character, SimpleWaypoint task)
+        public void DoAction(CharacterInfo character, SimpleWaypoint task)
         {
-            if (m_Character.GetCarControl.CharInVehicle &&
-                m_Character.GetCarControl.GetCurrentVehicle() != task.Target())
+            if (character.GetCarControl.CharInVehicle &&
+                character.GetCarControl.GetCurrentVehicle() != task.Target())
             {
-                m_Character.GetCarControl.GetCurrentVehicle()
-                    .DetailsVehicle.ExitPass(m_Character.gameObject, MotoVisualRemove.Force, false);
+                character.GetCarControl.GetCurrentVehicle()
+                    .DetailsVehicle.ExitPass(character.gameObject, MotoVisualRemove.Force, false);
             }
 
-            m_Character.GetCarControl.SeatInVehicle(task.Target().GetComponent<VehicleInfo>(), TypeOfPassengers.NoMatter);
+            character.GetCarControl.SeatInVehicle(task.Target().GetComponent<VehicleInfo>(), TypeOfPassengers.NoMatter);
         }
     }
 
     public class GetOutBehaviour : IWaypointBehaviour
     {
-        public void DoAction(CharacterInfo m_Character, SimpleWaypoint task)
+        public void DoAction(CharacterInfo character, SimpleWaypoint task)
         {
-            if (m_Character.GetCarControl.CharInVehicle)
+            if (character.GetCarControl.CharInVehicle)
             {
-                VehicleInfo vech = m_Character.GetCarControl.GetCurrentVehicle();
+                VehicleInfo vech = character.GetCarControl.GetCurrentVehicle();
 
                 ILinkToController<CarInputOutputData> controller = vech.GetComponent<ILinkToController<CarInputOutputData>>();
 
@@ -37,7 +37,7 @@ namespace PrilaVan
                     // speed, or without a controller, the call does nothing.
                     if (controller.GetOutput().speed < 10)
                     {
-                        m_Character.GetCarControl.GetOutOfVehicle(MotoVisualRemove.Standart, false);
+                        character.GetCarControl.GetOutOfVehicle(MotoVisualRemove.Standart, false);
                     }
                 }
             }
@@ -46,7 +46,7 @@ namespace PrilaVan
 
     public class KillBehaviour : IWaypointBehaviour
     {
-        public void DoAction(CharacterInfo m_Character, SimpleWaypoint task)
+        public void DoAction(CharacterInfo character, SimpleWaypoint task)
         {
             // The task is checked first. While it is not activated, a character on foot shoots the
             // target; once it is activated, shooting stops.
@@ -54,21 +54,21 @@ namespace PrilaVan
 
             if (!task.IsActivated())
             {
-                if (!m_Character.GetCarControl.CharInVehicle)
+                if (!character.GetCarControl.CharInVehicle)
                 {
-                    m_Character.GetComponent<MissionAI>().Shoot(task.Target());
+                    character.GetComponent<MissionAI>().Shoot(task.Target());
                 }
             }
             else
             {
-                m_Character.GetComponent<MissionAI>().StopShhot();
+                character.GetComponent<MissionAI>().StopShhot();
             }
         }
     }
 
     public class TriggerBehaviour : IWaypointBehaviour
     {
-        public void DoAction(CharacterInfo m_Character, SimpleWaypoint task)
+        public void DoAction(CharacterInfo character, SimpleWaypoint task)
         {
             task.Check(null);
         }
@@ -99,14 +99,14 @@ namespace PrilaVan
             };
         }
 
-        public static void DoAction(CharacterInfo m_Character, SimpleWaypoint task)
+        public static void DoAction(CharacterInfo character, SimpleWaypoint task)
         {
             IWaypointBehaviour waypoint;
             
             // The lookup uses the exact runtime type, so subclasses that are not listed, and
             // unknown types, get no action.
             if (m_Table.TryGetValue(task.GetType(), out waypoint))
-                waypoint.DoAction(m_Character, task);
+                waypoint.DoAction(character, task);
         }
     }
 }
