@@ -69,7 +69,7 @@ namespace PrilaVan
                 CutsceneCops();
         }
 
-        private void Healther1_OnDeath(GameObject obj)
+        private void Police2_OnDeath(GameObject obj)
         {
             StartShakeFire(15);
             Explosion.spatialBlend = 0f;
@@ -77,7 +77,7 @@ namespace PrilaVan
             Alarm.Stop();
         }
 
-        private void Healther_OnDeath(GameObject obj)
+        private void Police1_OnDeath(GameObject obj)
         {
             StartShakeFire(15);
             Explosion.spatialBlend = 0f;
@@ -117,11 +117,11 @@ namespace PrilaVan
             // Clearing the target makes ZedShootCops search again. Update also shakes the camera
             // only while a target is set.
             m_ZedShootCops.FightTarget = null;
-            CarLife healther = m_Police1.Get().GetComponent<CarLife>();
+            CarLife police1Life = m_Police1.Get().GetComponent<CarLife>();
             // Police1's death stops Alarm2, and Police2's death (the next handler) stops Alarm.
-            healther.OnDeath += Healther_OnDeath;
-            CarLife healther1 = m_Police2.Get().GetComponent<CarLife>();
-            healther1.OnDeath += Healther1_OnDeath;
+            police1Life.OnDeath += Police1_OnDeath;
+            CarLife police2Life = m_Police2.Get().GetComponent<CarLife>();
+            police2Life.OnDeath += Police2_OnDeath;
 
             Alarm.Play();
             // The two sirens start 0.2 s apart.
