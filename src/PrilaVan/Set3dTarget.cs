@@ -7,8 +7,8 @@ namespace PrilaVan
     /// </summary>
     public class Set3dTarget : MonoBehaviour
     {
-        private GameObject go;
-        private Healther papa;
+        private GameObject arrow;
+        private Healther healther;
 
         [SerializeField]
         private bool ActiveTarget = true;
@@ -21,35 +21,35 @@ namespace PrilaVan
 
         private void Awake()
         {
-            papa = GetComponent<Healther>();
+            healther = GetComponent<Healther>();
 
-            if (papa)
+            if (healther)
             {
                 // Subscribed here and removed in OnDestroy, so the handler never outlives this
                 // component.
-                papa.OnDeath += OnDeath;
+                healther.OnDeath += OnDeath;
             }
         }
 
         private void OnEnable()
         {
-            // The roll only happens while no arrow exists. A failed roll leaves go null, so the
+            // The roll only happens while no arrow exists. A failed roll leaves arrow null, so the
             // next enable rolls again. Once an arrow exists it is only reshown.
-            if (!go)
+            if (!arrow)
             {
                 // Both flags must be true. Random.Range with ints excludes 101, so the roll is
                 // 0..100. With procentRandom 50 the chance is 51 in 101, about 50.5%.
                 if (ActiveTarget && RandomActive && Random.Range(0, 101) <= procentRandom)
                 {
-                    go = (GameObject)Instantiate(Resources.Load("3DArrowTarget"));
-                    go.transform.SetParent(transform);
+                    arrow = (GameObject)Instantiate(Resources.Load("3DArrowTarget"));
+                    arrow.transform.SetParent(transform);
                 }
             }
             else
             {
-                if (go)
+                if (arrow)
                 {
-                    go.SetActive(true);
+                    arrow.SetActive(true);
                 }
             }
           
@@ -57,25 +57,25 @@ namespace PrilaVan
 
         private void OnDeath(GameObject obj)
         {
-            if (go)
+            if (arrow)
             {
-                go.SetActive(false);               
+                arrow.SetActive(false);               
             }
         }
 
         public void SetActiveArrow(bool value)
         {
-            if (go)
+            if (arrow)
             {
-                go.SetActive(value);
+                arrow.SetActive(value);
             }
         }
 
         private void OnDestroy()
         {
-            if (papa)
+            if (healther)
             {
-                papa.OnDeath -= OnDeath;
+                healther.OnDeath -= OnDeath;
             }
         }
     }
