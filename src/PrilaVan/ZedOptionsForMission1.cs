@@ -49,19 +49,19 @@ namespace PrilaVan
             {
 
             }
-            Healther hel = Zed.GetComponent<Healther>();
-            if (hel != null)
+            Healther healther = Zed.GetComponent<Healther>();
+            if (healther != null)
             {
-                hel.Immortal = true;
+                healther.Immortal = true;
             }
             else
             {
 
             }
-            UnityEngine.AI.NavMeshAgent cc = Zed.GetComponent<UnityEngine.AI.NavMeshAgent>();
-            if (cc != null)
+            UnityEngine.AI.NavMeshAgent agent = Zed.GetComponent<UnityEngine.AI.NavMeshAgent>();
+            if (agent != null)
             {
-                cc.enabled = false;
+                agent.enabled = false;
             }
             ImprovedAICharacterControl charcon = Zed.GetComponent<ImprovedAICharacterControl>();
             if (charcon != null)
