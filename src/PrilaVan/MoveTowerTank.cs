@@ -191,14 +191,14 @@ namespace PrilaVan {
 
 		// MARK: Rotation TANK
 		void RotationTower() {
-			Vector3 euler = m_Tower.rotation.eulerAngles;
-			Vector3 euler2 = m_Camera.rotation.eulerAngles;
-			Vector3 euler3 = m_TowerPivot.rotation.eulerAngles;
+			Vector3 towerEuler = m_Tower.rotation.eulerAngles;
+			Vector3 cameraEuler = m_Camera.rotation.eulerAngles;
+			Vector3 pivotEuler = m_TowerPivot.rotation.eulerAngles;
 
-			if(euler2.y < 180f) {
-				m_Tower.rotation = Quaternion.Euler(new Vector3(-euler3.x, 0f, -euler3.z)) * Quaternion.Euler(Vector3.Lerp(new Vector3(0f, euler2.y+180, 0f), new Vector3(0f, euler.y, 0f), Time.deltaTime));
+			if(cameraEuler.y < 180f) {
+				m_Tower.rotation = Quaternion.Euler(new Vector3(-pivotEuler.x, 0f, -pivotEuler.z)) * Quaternion.Euler(Vector3.Lerp(new Vector3(0f, cameraEuler.y+180, 0f), new Vector3(0f, towerEuler.y, 0f), Time.deltaTime));
 			} else {
-				m_Tower.rotation = Quaternion.Euler(new Vector3(-euler3.x, 0f, -euler3.z)) * Quaternion.Euler(Vector3.Lerp(new Vector3(0f, euler2.y-180, 0f), new Vector3(0f, euler.y, 0f), Time.deltaTime));
+				m_Tower.rotation = Quaternion.Euler(new Vector3(-pivotEuler.x, 0f, -pivotEuler.z)) * Quaternion.Euler(Vector3.Lerp(new Vector3(0f, cameraEuler.y-180, 0f), new Vector3(0f, towerEuler.y, 0f), Time.deltaTime));
 			}
 		}
 
