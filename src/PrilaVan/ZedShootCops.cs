@@ -51,11 +51,11 @@ namespace PrilaVan
                     return;
                 }
                 // Only a transform with an ILife is handed to CombatControl as the target.
-                var l = value.GetComponent<ILife>();
-                if (l != null)
+                var life = value.GetComponent<ILife>();
+                if (life != null)
                 {
                     m_Character.CombatControl.Target = value;
-                    m_LifeTransform = l;
+                    m_LifeTransform = life;
                 }
                 else
                 {
@@ -93,8 +93,8 @@ namespace PrilaVan
             }
             for (int i = 0; i < size; i++)
             {
-                var lifeCols = hitColliders[i].GetComponent<ILife>();
-                if (lifeCols != null && lifeCols.Lived && IsEnemy(hitColliders[i]))
+                var life = hitColliders[i].GetComponent<ILife>();
+                if (life != null && life.Lived && IsEnemy(hitColliders[i]))
                 {
                     FightTarget = hitColliders[i].transform;
                     m_Collider = hitColliders[i];
