@@ -670,14 +670,14 @@ namespace PrilaVan
         /// </summary>
         void CheckZedInVeh()
         {
-            int i;
+            int state;
             if (Player.Info.GetCarControl.CharInVehicle && !m_Zed.GetCarControl.CharInVehicle)
-                i = 1;
+                state = 1;
             else
-                i = 0;
-            if (i != noZed)
+                state = 0;
+            if (state != noZed)
             {
-                noZed = i;
+                noZed = state;
                 if (noZed == 1)
                 {
                     ReturnImportantTarget();
