@@ -23,7 +23,6 @@ namespace PrilaVan
 			{
 				if(components[i] is INonCopybleScript) continue;
 
-				var type = components[i].GetType();
 				var newObject = obj.Get().GetComponent(components[i].GetType());
 				if(newObject == null)
 				{

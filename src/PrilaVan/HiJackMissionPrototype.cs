@@ -301,7 +301,6 @@ namespace PrilaVan
         
         void DeleteMask()
         {
-            ClothInfo[] items = StaticDataObjects.Clothes.GetData(1).Items;
             if (NeedDeleteMask())
                 Player.Info.Inventory.Clothes.RemoveClothes(ClothKinds.JasonD);
         }

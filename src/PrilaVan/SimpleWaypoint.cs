@@ -21,11 +21,10 @@ namespace PrilaVan
         {
             if (Target != null)
             {
-                var Go = Target;
                 // Type.GetType needs a name it can resolve, assembly-qualified unless the type is
                 // in the calling assembly or mscorlib.
                 var type = Type.GetType(Script);
-                var cpm = Go.GetComponent(type);
+                var cpm = Target.GetComponent(type);
                 // Only public instance methods declared on that type; inherited ones are not
                 // searched.
                 var methods = type.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Public | BindingFlags.Instance);
@@ -37,8 +36,7 @@ namespace PrilaVan
                         // The first method with a matching name is used. It must take no
                         // parameters and return bool, or CreateDelegate throws. With no match,
                         // Delegate stays null.
-                        var func = (Func<bool>)System.Delegate.CreateDelegate(typeof(Func<bool>), cpm, methods[i]);
-                        Delegate = func;
+                        Delegate = (Func<bool>)System.Delegate.CreateDelegate(typeof(Func<bool>), cpm, methods[i]);
                         break;
                     }
                 }

@@ -14,8 +14,7 @@ namespace prilaVan {
 				Get();
 			}
 			
-			// ResultFire
-			GameObject FinalFire = CarVisualEffectController.AddFire(new DefaultParameters(m_Fire == null ? transform : m_Fire), false);
+			CarVisualEffectController.AddFire(new DefaultParameters(m_Fire == null ? transform : m_Fire), false);
 		}
 
 		[ContextMenu("Get")]
