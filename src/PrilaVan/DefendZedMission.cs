@@ -54,9 +54,9 @@ namespace PrilaVan
             // now.
             StartCoroutine(SitKostyl());
             Player.Info.Inventory.Weapons.ChangeCurrentWeapon += ChangeWeapon;
-            // If SUBTYPE 5 is already equipped, no change event will fire, so the check runs once
-            // by hand.
-            if (Player.Info.Inventory.Weapons.CurrentWeapon.SUBTYPE == 5)
+            // If a sniper rifle is already equipped, no change event will fire, so the check runs
+            // once by hand.
+            if (Player.Info.Inventory.Weapons.CurrentWeapon.SUBTYPE == (int)WeaponsSubTypes.SNIPER)
             {
                 ChangeWeapon();
             }
@@ -97,12 +97,12 @@ namespace PrilaVan
         }
 
         /// <summary>
-        /// One-shot: the handler unsubscribes itself on the first switch to SUBTYPE 5, so
+        /// One-shot: the handler unsubscribes itself on the first switch to a sniper rifle, so
         /// PlayerChooseWeapon is raised at most once.
         /// </summary>
         private void ChangeWeapon()
         {
-            if (Player.Info.Inventory.Weapons.CurrentWeapon.SUBTYPE == 5)
+            if (Player.Info.Inventory.Weapons.CurrentWeapon.SUBTYPE == (int)WeaponsSubTypes.SNIPER)
             {
                 Player.Info.Inventory.Weapons.ChangeCurrentWeapon -= ChangeWeapon;
                 if (PlayerChooseWeapon != null)
