@@ -26,7 +26,7 @@ namespace PrilaVan
 
         public void End()
         {
-            ControllerMiscPolice.I.MaxStar = 5;
+            ControllerMiscPolice.I.MaxStar = ControllerMiscPolice.StarsCount;
             ControllerMiscPolice.I.MinStar = 0;
             ControllerMiscPolice.I.Stars = 0;
         }

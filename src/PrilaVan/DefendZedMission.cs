@@ -178,7 +178,7 @@ namespace PrilaVan
             FMPoliceController.SpawnStopAll(false);
             FMPoliceTraffic.StopSpawn(false);
             EventsHandlerPolice.I.Active(true);
-            ControllerMiscPolice.I.MaxStar = 5;
+            ControllerMiscPolice.I.MaxStar = ControllerMiscPolice.StarsCount;
             ControllerMiscPolice.I.MinStar = 0;
             ControllerMiscPolice.I.Stars = 0;
         }

@@ -61,7 +61,7 @@ namespace PrilaVan
 			ClearTarget();
 
 			ControllerMiscPolice.I.Stars = 0;
-			ControllerMiscPolice.I.MaxStar = 5;
+			ControllerMiscPolice.I.MaxStar = ControllerMiscPolice.StarsCount;
 
 			PlayerController.I.ControlHealth.Healther.OnDeath -= MissionFailed;
 			BlockBonusTank(false);

@@ -135,7 +135,7 @@ namespace PrilaVan {
 					AdGenerator.Static_ShowAnyAD(true, 1, OnRewardVideo);
 				} else {
 					ControllerMiscPolice.I.IsTakeRating = false;         // Кончили ругать
-					ControllerMiscPolice.I.Stars = 5;
+					ControllerMiscPolice.I.Stars = ControllerMiscPolice.StarsCount;
 				}
 
 				// Активируем тревожность.
@@ -151,7 +151,7 @@ namespace PrilaVan {
 				Kostil_FindPlayerTank = false;
 
 				ControllerMiscPolice.I.IsTakeRating = false;         // Кончили ругать
-				ControllerMiscPolice.I.Stars = 5;
+				ControllerMiscPolice.I.Stars = ControllerMiscPolice.StarsCount;
 
 				UserAnalytics.PushMessageSent("USER_ACTION_EVENTS:{ Игрок нашел танк, досмотрел рекламу }");
 

@@ -51,7 +51,7 @@ namespace PrilaVan
             EventsHandlerPolice.I.Active(true);
             ControllerMiscPolice.I.Stars = 0;
             
-            ControllerMiscPolice.I.MaxStar = 5;
+            ControllerMiscPolice.I.MaxStar = ControllerMiscPolice.StarsCount;
             ControllerMiscPolice.I.MinStar = 0;
         }
 
