@@ -54,9 +54,9 @@ namespace PrilaVan
             // now.
             StartCoroutine(SitKostyl());
             Player.Info.Inventory.Weapons.ChangeCurrentWeapon += ChangeWeapon;
-            // If SUBTYPE 5 is already equipped, no change event will fire, so the check runs once
-            // by hand.
-            if (Player.Info.Inventory.Weapons.CurrentWeapon.SUBTYPE == 5)
+            // If a sniper rifle is already equipped, no change event will fire, so the check runs
+            // once by hand.
+            if (Player.Info.Inventory.Weapons.CurrentWeapon.SUBTYPE == (int)WeaponsSubTypes.SNIPER)
             {
                 ChangeWeapon();
             }
@@ -97,12 +97,12 @@ namespace PrilaVan
         }
 
         /// <summary>
-        /// One-shot: the handler unsubscribes itself on the first switch to SUBTYPE 5, so
+        /// One-shot: the handler unsubscribes itself on the first switch to a sniper rifle, so
         /// PlayerChooseWeapon is raised at most once.
         /// </summary>
         private void ChangeWeapon()
         {
-            if (Player.Info.Inventory.Weapons.CurrentWeapon.SUBTYPE == 5)
+            if (Player.Info.Inventory.Weapons.CurrentWeapon.SUBTYPE == (int)WeaponsSubTypes.SNIPER)
             {
                 Player.Info.Inventory.Weapons.ChangeCurrentWeapon -= ChangeWeapon;
                 if (PlayerChooseWeapon != null)
@@ -178,7 +178,7 @@ namespace PrilaVan
             FMPoliceController.SpawnStopAll(false);
             FMPoliceTraffic.StopSpawn(false);
             EventsHandlerPolice.I.Active(true);
-            ControllerMiscPolice.I.MaxStar = 5;
+            ControllerMiscPolice.I.MaxStar = ControllerMiscPolice.StarsCount;
             ControllerMiscPolice.I.MinStar = 0;
             ControllerMiscPolice.I.Stars = 0;
         }
@@ -278,7 +278,7 @@ namespace PrilaVan
         /// </summary>
         void ZedDead(GameObject obj)
         {
-            BlackScreen.Instance.Show(2f, Arrrrrr);
+            BlackScreen.Instance.Show(2f, ZedDeadOnBlackScreen);
             originalZed.LifeControl.OnDeath -= ZedDead;
         }
 
@@ -287,7 +287,7 @@ namespace PrilaVan
         /// 2 s fade-in. OnMissionFaled also reaches Missioncomplete(false) through the subscription
         /// in StartMission.
         /// </summary>
-        void Arrrrrr()
+        void ZedDeadOnBlackScreen()
         {
             SetLastCloth();
             RemoveWorkerCloth();
@@ -463,9 +463,9 @@ namespace PrilaVan
         /// <summary>
         /// true gives ChangeDistance(2, 400); false gives ChangeDistance(0, 1).
         /// </summary>
-        public void ExpandRenderArea(bool cho)
+        public void ExpandRenderArea(bool expand)
         {            
-            OptimizeOnDistance.DisableRenderOnDistance.I.ChangeDistance(cho ? 2 : 0, cho ? 400 : 1);
+            OptimizeOnDistance.DisableRenderOnDistance.I.ChangeDistance(expand ? 2 : 0, expand ? 400 : 1);
         }
 
         public void PlayerSeeZedAnalytics()
