@@ -11,7 +11,7 @@ public class ControllerMissionUI : MonoBehaviour
 
     public void Deactive()
     {
-        if (num != -1)
+        if (num != TimerController.NULL_ID)
         {
             // StopTimer's return value replaces the stored timer id.
             num = TimerController.Instance.StopTimer(num);

@@ -281,7 +281,7 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
             StopCoroutine(crtn);
             crtn = null;
             // Stopping resets the image to opaque white, not to its colour from before flicking.
-            flickImage.color = new Color(1, 1, 1, 1);
+            flickImage.color = Color.white;
         }
 
     }
