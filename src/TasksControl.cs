@@ -157,7 +157,7 @@ public class TasksControl : MonoBehaviour {
         foreach (TasksView view in taskViews) {
             if (view.gameObject.activeSelf) {
                 // x = (counter + 0.5) * 320 + 10, giving 170, 490, 810 and so on.
-                view.SetPosition((float)(counter + 0.5f) * step + 10f);
+                view.SetPosition((counter + 0.5f) * step + 10f);
                 counter++;
             }
         }
@@ -209,7 +209,7 @@ public class TasksControl : MonoBehaviour {
             }
             view.transform.SetParent(ContentTransform);
             // Vertically centred in the content, plus 10.
-            view.SetPosition(new Vector2((float)(i + 0.5f) * step + 10f, ( ContentTransform.sizeDelta.y) * 0.5f + 10f));
+            view.SetPosition(new Vector2((i + 0.5f) * step + 10f, ( ContentTransform.sizeDelta.y) * 0.5f + 10f));
             // Resets the scale because SetParent keeps world scale by default.
             view.transform.localScale = Vector3.one;
             view.gameObject.SetActive(true);

@@ -78,8 +78,8 @@ namespace SOLTAZO{
 
 				if (CurInfo.State==SOLTAZOMissionState.Start)
 				{
-					Info.ID = (int)CurInfo.ID;
-					Info.icon = (int)CurInfo.icon;
+					Info.ID = CurInfo.ID;
+					Info.icon = CurInfo.icon;
 					Info.Name = CurInfo.Name;
 					Info.Giver = CurInfo.Giver;
 					giverID = CurInfo.GiverID;
@@ -132,10 +132,10 @@ namespace SOLTAZO{
 			{
 			case SOLTAZOTypeMission.KillingPeople:
 				// KillingPeople and CrushTruck both build a people-killing mission.
-				mission = new SOLTAZOMissionKillingPeople(info, SOLTAZOMissionGeneration.GetConditionsPeopleKilling((int)info.ID));
+				mission = new SOLTAZOMissionKillingPeople(info, SOLTAZOMissionGeneration.GetConditionsPeopleKilling(info.ID));
 				break;
 			case SOLTAZOTypeMission.CrushTruck:
-				mission = new SOLTAZOMissionKillingPeople(info, SOLTAZOMissionGeneration.GetConditionsPeopleKilling((int)info.ID));
+				mission = new SOLTAZOMissionKillingPeople(info, SOLTAZOMissionGeneration.GetConditionsPeopleKilling(info.ID));
 				break;
 			case SOLTAZOTypeMission.StealingCars:
 				mission = new SOLTAZOMissionCarSteal(info);
