@@ -77,8 +77,7 @@ public class BuildingTutorial : MonoBehaviour, ITutorialScheme
                     // With unlockAll every button is enabled; otherwise only the one equal to
                     // unlockedButton stays enabled, and a null unlockedButton disables all of
                     // them.
-                    bool flag = unlockAll ? true : unlockedButton ? item.Equals(unlockedButton) : false;
-                    item.enabled = flag;
+                    item.enabled = unlockAll ? true : unlockedButton ? item.Equals(unlockedButton) : false;
                 }
             }
         }
@@ -118,8 +117,7 @@ public class BuildingTutorial : MonoBehaviour, ITutorialScheme
                 // Rebuilt on every start, so buttons added to the panel after the previous run are
                 // also locked.
                 LockedObjects = new List<Button>();
-                var buttons = BuildingPanelUI.GetComponentsInChildren<Button>();
-                foreach (var item in buttons)
+                foreach (var item in BuildingPanelUI.GetComponentsInChildren<Button>())
                 {
                     LockedObjects.Add(item);
                 }

@@ -58,8 +58,7 @@ public class RaceRadar : MonoBehaviour {
     /// Getting back into the race car hides the warning and returns the arrow to the checkpoint.
     /// </summary>
     private void OnBackToVehicle(VehicleInfo car) {
-        GroundVehicle PlayerVeh = RaceController.I.PlayerVeh;
-        if (car == PlayerVeh) {
+        if (car == RaceController.I.PlayerVeh) {
             DialogViewer.I.Hide();
             CheckPointArrow.Instance.Remove(RaceController.I.PlayerVeh.TF);
             CheckPointArrow.Instance.AddTarget(transformCheckPoint, new Vector3());

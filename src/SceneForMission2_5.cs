@@ -26,7 +26,6 @@ public class SceneForMission2_5 : MonoBehaviour
         // The Animator is off while its controller is swapped to csAnim and on again before Scared
         // is set, so the flag goes to the new controller.
         Tommy.Anim.enabled = false;
-        var tempCSAnim = Tommy.Anim.runtimeAnimatorController;
         Tommy.Anim.runtimeAnimatorController = this.csAnim;
         Tommy.Anim.enabled = true;
         Tommy.Anim.SetBool("Scared", true);

@@ -264,8 +264,7 @@ namespace SOLTAZO{
 		{
 			// Integer Range excludes the upper bound, so every index from 0 to Length-1 can be
 			// picked. An empty array makes the indexing throw.
-			int step = UnityEngine.Random.Range(0,type.Length);
-			numMission = type[step];
+			numMission = type[UnityEngine.Random.Range(0,type.Length)];
 			return SOLTAZOMissionGeneration.GetInfo(numMission, IDgiver);
 		}
 

@@ -68,8 +68,7 @@ namespace SOLTAZO {
 				// Race missions show Difficulty/2+1 instead of TargetCount. For example,
 				// difficulty 5 shows 3.
 				if (mission.TypeMission == SOLTAZOTypeMission.AutoRace  || mission.TypeMission == SOLTAZOTypeMission.MotoRace) {
-					int diff = mission.Difficulty/2+1;
-					Count.text = diff.ToString ();
+					Count.text = (mission.Difficulty/2+1).ToString ();
 				}
 				int cur = 0;
 				// Rewards fill RewardText slots in dictionary order, so RewardText needs at least
@@ -83,7 +82,6 @@ namespace SOLTAZO {
 				}
 				// Hides unused slots so rewards from an earlier mission do not stay visible.
 				for (; cur < RewardText.Length; cur++) {
-					Text curText = RewardText [cur];
 					if (RewardText [cur].gameObject.activeSelf) {
 						RewardText [cur].gameObject.SetActive (false);
 					}
@@ -105,8 +103,7 @@ namespace SOLTAZO {
 					SOLTAZOTimeController.I.TimedEvent += OnChangeTime;
 					SOLTAZOTimeController.I.TimerEnd += OnTimerEnd;
 				}
-				SOLTAZOMissionInfo missionN = info.MissionInfo;
-				MissionIcon2.sprite = IconsData.GetSpriteIconFormID (missionN.icon);
+				MissionIcon2.sprite = IconsData.GetSpriteIconFormID (info.MissionInfo.icon);
 				if (!PanelNotAvailable.activeSelf) {
 					PanelNotAvailable.SetActive (true);
 				}
