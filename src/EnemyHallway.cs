@@ -23,7 +23,7 @@ public class EnemyHallway : MonoBehaviour {
     private EnemyHallwayState State;
 
     public GameObject hitPrefab;
-    private new Transform tform;
+    private Transform tform;
     private Transform playerTransform;
     [HideInInspector]
     public Healther selfHealther;

@@ -149,7 +149,7 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
         ShowTooltip(true, ConstStrings.GetInCar);
         PlayerController.I.VehicleControl.InVeh += ChangeArrowTargetCP;
         PlayerController.I.VehicleControl.OutVeh += ChangeArrowTargetCar;
-        Checkpoint.Enter += EndPart; ;
+        Checkpoint.Enter += EndPart;
     }
 
     void ShowTooltip(bool state = false, string str = null)

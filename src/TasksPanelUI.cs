@@ -16,8 +16,7 @@ public class TasksPanelUI : MonoBehaviour
 	}
 
     private void OnEnable() {
-        MissionTaskInfo taskInfo;
-        taskInfo = new MissionTaskInfo();
+        MissionTaskInfo taskInfo = new MissionTaskInfo();
 
         // Fills taskInfo and returns false when no mission is available. In that case the notice
         // is shown and the panel hidden.

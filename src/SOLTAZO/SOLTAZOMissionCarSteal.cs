@@ -24,8 +24,7 @@ namespace SOLTAZO {
 		private void CreateAuto()
 		{
 			var pos = WaypointsCars.I.GetWaypoint ().position;
-			Quaternion q;
-			q = new Quaternion();
+			Quaternion q = new Quaternion();
 			// The car spawns at a waypoint with a fixed yaw of 270 degrees.
 			q.eulerAngles = new Vector3(0, 270, 0);
 

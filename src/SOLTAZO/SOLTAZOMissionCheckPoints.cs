@@ -25,8 +25,7 @@ namespace SOLTAZO {
 		{			
 			// The car spawns at the current main checkpoint position.
 			var pos = CheckpointsCars.I.MainCheckPoint.transform.position;
-			Quaternion q;
-			q = new Quaternion();
+			Quaternion q = new Quaternion();
 			q.eulerAngles = new Vector3(0, 270, 0);
 			
 			curVeh = VehiclesMiscStaticData.CreateRandomVehicle (0, pos, q);
