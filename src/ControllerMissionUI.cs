@@ -7,14 +7,14 @@ public class ControllerMissionUI : MonoBehaviour
     public UIMissionCanceledInfo Canceled;
 
     private IPanelElementUI[] elements;
-    private int num = TimerController.NULL_ID;
+    private int timerId = TimerController.NULL_ID;
 
     public void Deactive()
     {
-        if (num != TimerController.NULL_ID)
+        if (timerId != TimerController.NULL_ID)
         {
             // StopTimer's return value replaces the stored timer id.
-            num = TimerController.Instance.StopTimer(num);
+            timerId = TimerController.Instance.StopTimer(timerId);
         }
 
         for (int i = 0; i < elements.Length; i++)
@@ -66,6 +66,6 @@ public class ControllerMissionUI : MonoBehaviour
 
         // Each showing updates the same timer. After the 5 units it hides every panel via
         // Deactive.
-        num = TimerController.Instance.UpdateTimer(num, 5, Deactive, true, true);
+        timerId = TimerController.Instance.UpdateTimer(timerId, 5, Deactive, true, true);
     }
 }
