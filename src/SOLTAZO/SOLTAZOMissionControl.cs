@@ -192,39 +192,39 @@ namespace SOLTAZO{
 
 		private static void OnChangeMissionState()
 		{
-			SOLTAZOMissionInfo state = mission.Info;
+			SOLTAZOMissionInfo info = mission.Info;
 			// The mission controller knows of the running mission before the change is told.
-			if (state.State == SOLTAZOMissionState.Start)
-				MiniKostilMissionController.I.START_MISSION (state.ID);
+			if (info.State == SOLTAZOMissionState.Start)
+				MiniKostilMissionController.I.START_MISSION (info.ID);
 			else
 				MiniKostilMissionController.I.CLEAR_MISSION ();
 
 			// Raised for every state change, before the state-specific events.
 			if (MissionChangeState != null)
-				MissionChangeState(state);
+				MissionChangeState(info);
 
-			if (state.State == SOLTAZOMissionState.Complete)
+			if (info.State == SOLTAZOMissionState.Complete)
 			{
 				// The mission is removed before the events fire, so handlers see no current
 				// mission and GetTaskInfo returns false.
 				RemoveMission ();
 				// Requires a "money" key; the indexer throws KeyNotFoundException otherwise.
-				int moneyReward = state.Reward.Rewards ["money"];
-				if (state.Reward.Rewards.ContainsKey ("ammo_m16")) {
-					int ammoReward = state.Reward.Rewards ["ammo_m16"];
+				int moneyReward = info.Reward.Rewards ["money"];
+				if (info.Reward.Rewards.ContainsKey ("ammo_m16")) {
+					int ammoReward = info.Reward.Rewards ["ammo_m16"];
 				}
 				MiniKostilMissionController.I.MissionUI.Completed.Set (moneyReward, 0);
 				// Paid after the completion panel is filled and before MissionComplete handlers
 				// run.
-				state.Reward.Get ();
+				info.Reward.Get ();
 				if (MissionComplete != null)
-					MissionComplete (state);
+					MissionComplete (info);
 				if (MissionEnd != null)
 					MissionEnd ();
 				// The ad is shown after every end event has fired.
 				AdGenerator.I.ShowAnyAD ();
 			}
-			else if (state.State == SOLTAZOMissionState.Fail)
+			else if (info.State == SOLTAZOMissionState.Fail)
 			{
 				RemoveMission ();
 				MiniKostilMissionController.I.MissionUI.Failed.Set (String.Empty);
@@ -233,7 +233,7 @@ namespace SOLTAZO{
 				if (MissionEnd != null)
 					MissionEnd ();
 			}
-			else if (state.State == SOLTAZOMissionState.Cancel)
+			else if (info.State == SOLTAZOMissionState.Cancel)
 			{
 				RemoveMission ();
 				if (MissionCancel != null)
@@ -241,7 +241,7 @@ namespace SOLTAZO{
 				if (MissionEnd != null)
 					MissionEnd ();
 			}
-			else if (state.State == SOLTAZOMissionState.Start)
+			else if (info.State == SOLTAZOMissionState.Start)
 			{
 				if (MissionStart != null)
 					MissionStart (mission.Info);
