@@ -45,7 +45,7 @@ namespace SOLTAZO{
 		public static event System.Action<SOLTAZOMissionInfo> MissionChangeState;
 		private static int giverID;
 
-		private static SOLTAZOTypeMission numMission;
+		private static SOLTAZOTypeMission missionType;
 
 		public static event System.Action<int> MissionRestart;
 		public static event System.Action MissionPreStart;
@@ -264,8 +264,8 @@ namespace SOLTAZO{
 		{
 			// Integer Range excludes the upper bound, so every index from 0 to Length-1 can be
 			// picked. An empty array makes the indexing throw.
-			numMission = type[UnityEngine.Random.Range(0,type.Length)];
-			return SOLTAZOMissionGeneration.GetInfo(numMission, IDgiver);
+			missionType = type[UnityEngine.Random.Range(0,type.Length)];
+			return SOLTAZOMissionGeneration.GetInfo(missionType, IDgiver);
 		}
 
 	}
