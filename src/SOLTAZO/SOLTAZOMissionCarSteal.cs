@@ -13,7 +13,7 @@ namespace SOLTAZO {
 	public class SOLTAZOMissionCarSteal : SOLTAZOMissionTemplate
 	{
 		private VehicleInfo curVeh = null;
-		private IconFollower iconTF;
+		private IconFollower iconFollower;
 
 		public SOLTAZOMissionCarSteal(SOLTAZOMissionInfo _info)
 		{
@@ -33,8 +33,8 @@ namespace SOLTAZO {
 			var icon = GameObject.Instantiate(PrefabsData.Get("Icon")).transform;
 			// The marker is scaled 30x and follows the car until the player gets in.
 			icon.localScale = Vector3.one * 30;
-			iconTF = icon.gameObject.GetComponent<IconFollower>();
-			iconTF.InitScr(curVeh.transform);
+			iconFollower = icon.gameObject.GetComponent<IconFollower>();
+			iconFollower.InitScr(curVeh.transform);
 
 			// The created vehicle may come back inactive, so it is switched on here.
 			if (curVeh.GO.activeSelf == false) curVeh.GO.SetActive (true);
@@ -76,7 +76,7 @@ namespace SOLTAZO {
 				CheckPointArrow.Instance.AddTarget(curVeh.TF);
 
 				WaypointsCars.I.InActiveMainCheckPoint ();
-				iconTF.gameObject.SetActive(true);
+				iconFollower.gameObject.SetActive(true);
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace SOLTAZO {
 			if (sender == curVeh) {
 				CheckPointArrow.Instance.Remove(sender.transform);
 				WaypointsCars.I.ActiveMainCheckPoint ();
-				iconTF.gameObject.SetActive(false);
+				iconFollower.gameObject.SetActive(false);
 			}
 		}
 

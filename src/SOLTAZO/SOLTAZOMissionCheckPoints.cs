@@ -13,7 +13,7 @@ namespace SOLTAZO {
 	public class SOLTAZOMissionCheckPoints : SOLTAZOMissionTemplate
 	{
 		private VehicleInfo curVeh = null;
-		private IconFollower iconTF;
+		private IconFollower iconFollower;
 
 		public SOLTAZOMissionCheckPoints(SOLTAZOMissionInfo _info)
 		{
@@ -32,8 +32,8 @@ namespace SOLTAZO {
 
 			var icon = GameObject.Instantiate(PrefabsData.Get("Icon")).transform;
 			icon.localScale = Vector3.one * 30;
-			iconTF = icon.gameObject.GetComponent<IconFollower>();
-			iconTF.InitScr(curVeh.transform);
+			iconFollower = icon.gameObject.GetComponent<IconFollower>();
+			iconFollower.InitScr(curVeh.transform);
 
 			if (curVeh.GO.activeSelf == false) curVeh.GO.SetActive (true);
 		}
