@@ -10,8 +10,7 @@ public class SOLTAZOChangeDelegate : MonoBehaviour
 	/// to the same empty handler.
 	/// </summary>
 	public static event SOLTAZOWrapper ChangeState = delegate(ref TaskParams prms) { };
-	// for help
-	private TaskParams helper;
+	private TaskParams taskParams;
 
 	void Start()
 	{
@@ -39,16 +38,16 @@ public class SOLTAZOChangeDelegate : MonoBehaviour
 		switch (info.State)
 		{
 			case SOLTAZOMissionState.Start:
-				helper.Set(info.TypeMission.ToString(), TaskDefStates.START);
+				taskParams.Set(info.TypeMission.ToString(), TaskDefStates.START);
 				break;
 			case SOLTAZOMissionState.Cancel:
-				helper.Set(info.TypeMission.ToString(), TaskDefStates.CANCEL);
+				taskParams.Set(info.TypeMission.ToString(), TaskDefStates.CANCEL);
 				break;
 			case SOLTAZOMissionState.Complete:
-				helper.Set(info.TypeMission.ToString(), TaskDefStates.COMPLETE);
+				taskParams.Set(info.TypeMission.ToString(), TaskDefStates.COMPLETE);
 				break;
 			case SOLTAZOMissionState.Fail:
-				helper.Set(info.TypeMission.ToString(), TaskDefStates.FAIL);
+				taskParams.Set(info.TypeMission.ToString(), TaskDefStates.FAIL);
 				break;
 			// Only the Start, Cancel, Complete and Fail states are forwarded. Any other state
 			// returns without raising ChangeState.
@@ -56,8 +55,8 @@ public class SOLTAZOChangeDelegate : MonoBehaviour
 				return;
 		}
 
-		// Passed by ref, so a handler can change the reused helper field itself.
-		ChangeState (ref helper);
+		// Passed by ref, so a handler can change the reused taskParams field itself.
+		ChangeState (ref taskParams);
 	}
 
 	public delegate void SOLTAZOWrapper(ref TaskParams prms);
