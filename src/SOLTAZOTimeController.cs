@@ -89,7 +89,7 @@ public class SOLTAZOTimeController : MonoBehaviour {
 	/// </summary>
 	IEnumerator TimePaceRealTime(){
 		while(ts.TotalSeconds>0){
-			float mTimeDelta = Time.realtimeSinceStartup;
+			float startTime = Time.realtimeSinceStartup;
 			YieldInstruction yi = new WaitForEndOfFrame();
 
 			float timerS = 1;
@@ -98,7 +98,7 @@ public class SOLTAZOTimeController : MonoBehaviour {
 				timerS -= Time.unscaledDeltaTime;
 			}
 			if (!Stop) {
-				ts -= TimeSpan.FromSeconds(Time.realtimeSinceStartup-mTimeDelta);
+				ts -= TimeSpan.FromSeconds(Time.realtimeSinceStartup-startTime);
 				if (TimedEvent != null)
 					TimedEvent (ts);
 			}
