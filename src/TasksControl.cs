@@ -97,11 +97,11 @@ public class TasksControl : MonoBehaviour {
     }
 
     private void CheckNextMode() {
-        int tempInt = currentMode + 1;
-        if(tempInt >= modeLength) {
-            tempInt = 0;
+        int nextMode = currentMode + 1;
+        if(nextMode >= modeLength) {
+            nextMode = 0;
         }
-        ChangeModeButtonText.text = StaticData.RUL ? ruModes[tempInt] : enModes[tempInt];
+        ChangeModeButtonText.text = StaticData.RUL ? ruModes[nextMode] : enModes[nextMode];
     }
 
     private void ViewActiveQuests() {
