@@ -110,7 +110,7 @@ public class TasksControl : MonoBehaviour {
             if (!view.model.isComplete) number++;
             view.SetActive(!view.model.isComplete);
         }
-        SetContentHeight(number);
+        SetContentWidth(number);
         TasksNumberText.text = number.ToString();
     }
 
@@ -121,7 +121,7 @@ public class TasksControl : MonoBehaviour {
             view.SetActive(view.model.isComplete);
         }
 
-        SetContentHeight(number);
+        SetContentWidth(number);
         TasksNumberText.text = number.ToString();
     }
 
@@ -131,7 +131,7 @@ public class TasksControl : MonoBehaviour {
         }
 
         int count = taskViews.Count;
-        SetContentHeight(count);
+        SetContentWidth(count);
         TasksNumberText.text = count.ToString();
     }
 
@@ -167,8 +167,8 @@ public class TasksControl : MonoBehaviour {
         ButtonOrderText.text = StaticData.RUL ? ruOrder[(int)Order] : enOrder[(int)Order];
     }
 
-    private void SetContentHeight(int nums) {
-        // Sets the content width (x), not its height: 320 per task. Five tasks give 1600.
+    private void SetContentWidth(int nums) {
+        // 320 per task, so five tasks give a width of 1600.
         ContentTransform.sizeDelta = new Vector2(step * nums, ContentTransform.sizeDelta.y);
     }
 
@@ -179,7 +179,7 @@ public class TasksControl : MonoBehaviour {
         // The integer Range excludes its max, so this makes 5 to 9 tasks.
         int nums = Random.Range(5, 10);
         int completeNums = 0;
-        SetContentHeight(nums);
+        SetContentWidth(nums);
 
         for (int i = 0; i < nums; i++) {
             GameObject go = Instantiate(ViewPrefab);
