@@ -41,13 +41,13 @@ public class ControllerMissionMainStory : MonoBehaviour, IControllerMission
     public void InitMissions()
     {
         innterState = State.Ready;
-        // One mission object is created per entry. openMissions[i] matches temp[i].
-        var temp = StaticMissionData.CurrentMission;
-        countOpenMissions = temp.Length;
+        // One mission object is created per entry. openMissions[i] matches currentMissions[i].
+        var currentMissions = StaticMissionData.CurrentMission;
+        countOpenMissions = currentMissions.Length;
         openMissions = new IMission<MissionInfo>[countOpenMissions];
         for (int i = countOpenMissions - 1; i >= 0; i--)
         {
-            var zz = temp[i];
+            var zz = currentMissions[i];
             var obj = zz.Create().GetComponent<IMission<MissionInfo>>();
             openMissions[i] = obj;
             // Every mission is created and initialised before any is opened.
