@@ -47,11 +47,11 @@ public class ControllerMissionMainStory : MonoBehaviour, IControllerMission
         openMissions = new IMission<MissionInfo>[countOpenMissions];
         for (int i = countOpenMissions - 1; i >= 0; i--)
         {
-            var zz = currentMissions[i];
-            var obj = zz.Create().GetComponent<IMission<MissionInfo>>();
+            var missionInfo = currentMissions[i];
+            var obj = missionInfo.Create().GetComponent<IMission<MissionInfo>>();
             openMissions[i] = obj;
             // Every mission is created and initialised before any is opened.
-            obj.InitMission(zz, this);
+            obj.InitMission(missionInfo, this);
         }
 
         for (int i = countOpenMissions - 1; i >= 0; i--)
