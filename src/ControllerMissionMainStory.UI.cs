@@ -48,10 +48,10 @@ public class ControllerMissionMainStory : MonoBehaviour, IControllerMission
         for (int i = countOpenMissions - 1; i >= 0; i--)
         {
             var missionInfo = currentMissions[i];
-            var obj = missionInfo.Create().GetComponent<IMission<MissionInfo>>();
-            openMissions[i] = obj;
+            var mission = missionInfo.Create().GetComponent<IMission<MissionInfo>>();
+            openMissions[i] = mission;
             // Every mission is created and initialised before any is opened.
-            obj.InitMission(missionInfo, this);
+            mission.InitMission(missionInfo, this);
         }
 
         for (int i = countOpenMissions - 1; i >= 0; i--)
