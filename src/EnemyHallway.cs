@@ -162,7 +162,7 @@ public class EnemyHallway : MonoBehaviour {
         return (State == EnemyHallwayState.DEAD);
     }
 
-    void Death(GameObject whatever) {
+    void Death(GameObject sender) {
         // Unsubscribed first so a second death event does not run this handler again.
         selfHealther.OnDeath -= Death;
 
