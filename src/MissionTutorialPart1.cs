@@ -200,10 +200,10 @@ public class MissionTutorialPart1 : MonoBehaviour, ITask<MissionTutorialMain>
 
         // KeepUp gets the player car and a cutoff distance: 15 or 25 for the first cops, 15 or 30
         // for respawns.
-        var FU = newCop.GO.AddComponent<KeepUp>();
-        FU.Wait = wait;
-        FU.CarPlayer = PlayerCar;
-        FU.distanceCutoff = dist;
+        var keepUp = newCop.GO.AddComponent<KeepUp>();
+        keepUp.Wait = wait;
+        keepUp.CarPlayer = PlayerCar;
+        keepUp.distanceCutoff = dist;
 
 
     }
