@@ -137,7 +137,7 @@ public class MissionTutorialPart1 : MonoBehaviour, ITask<MissionTutorialMain>
     {
         // Stops any earlier stall watcher so only one instance runs.
         if (cor != null) StopCoroutine(cor);
-        cor = StartCoroutine(FIXBUG());
+        cor = StartCoroutine(EndChaseWhenStalled());
         PlayerCar.AI.SetPath(Path_Player.DataPath);
         PlayerCar.AI.isNextPointFinal = false;
         Player.Info.GetCarControl.DisableDetect();
@@ -161,7 +161,7 @@ public class MissionTutorialPart1 : MonoBehaviour, ITask<MissionTutorialMain>
     /// 1 or more restarts the count. Example: stalled from t = 100, EndChase fires once Time.time
     /// passes 120.
     /// </summary>
-    IEnumerator FIXBUG()
+    IEnumerator EndChaseWhenStalled()
     {
         bool freezeTime = false;
         float time = 0;
