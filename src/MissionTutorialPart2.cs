@@ -211,8 +211,8 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
         manager.Global.Crane = Crane;
         manager.Global.Container = Container;
         manager.Global.ContainerDoors = ContainerDoors;
-        foreach (var q in ContainerDoors)
-            q.SetParent(Container.transform, true);
+        foreach (var door in ContainerDoors)
+            door.SetParent(Container.transform, true);
         // No car exists when part 1 was skipped, so one is spawned here in special colour 1.
         if (manager.Global.PlayerCar == null)
         {

@@ -85,9 +85,9 @@ public class MissionTutorialPart3 : MonoBehaviour, ITask<MissionTutorialMain>
         CraneCam.gameObject.SetActive(true);
         
         // Every container door is set back to zero local rotation before the shot.
-        foreach(Transform T in ContainerDoors)
+        foreach(Transform door in ContainerDoors)
         {
-            T.localRotation = TransEx.RotZero;
+            door.localRotation = TransEx.RotZero;
         }
     }
 
