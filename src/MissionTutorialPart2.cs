@@ -163,16 +163,16 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
     /// <summary>
     /// Static, so PlaySeatInVehicle fires only on the first entry into the mission car per run.
     /// </summary>
-    static bool eventFlag;
+    static bool seatEventRaised;
     void ChangeArrowTargetCP(VehicleInfo sender)
     {
         // Only the mission car advances the arrow to the checkpoint. Leaving any vehicle points it
         // back at the car.
         if (sender.TF == target)
         {
-            if (!eventFlag)
+            if (!seatEventRaised)
             {
-                eventFlag = true;
+                seatEventRaised = true;
                 if (PlaySeatInVehicle != null)
                     PlaySeatInVehicle();
             }
