@@ -231,11 +231,11 @@ public class NewCoverLine {
     /// on the first call.
     /// </summary>
     public void CheckLine(GameObject sender) {
-        bool isFreePoint = true;
+        bool isFree = true;
         for (int i = 0; i < EnemiesInLine.Length; i++) {
             if (EnemiesInLine[i]) {
                 if (EnemiesInLine[i].selfHealther.isLived) {
-                    isFreePoint = false;
+                    isFree = false;
                 }
                 else {
                     // Dead enemies are detached so their later events no longer recheck this line.
@@ -243,7 +243,7 @@ public class NewCoverLine {
                 }
             }
         }
-        if (isFreePoint) {
+        if (isFree) {
             isFreeLine = true;
             if (LineIsFree != null) {
                 LineIsFree();
