@@ -146,7 +146,7 @@ namespace PrilaVan
             if(textElem[typeTutor].HandPosition != null) // Если у нас на сцене есть анимация руки вывести или требуеться
             {
                 hand.gameObject.SetActive(true);
-                crtn = StartCoroutine(Handjob(textElem[typeTutor].HandShifting, hand, handCurve));
+                crtn = StartCoroutine(MoveHand(textElem[typeTutor].HandShifting, hand, handCurve));
             }
 
             if (type == SplashTutorialType.Moving)
@@ -154,17 +154,17 @@ namespace PrilaVan
                 MissionTooltip.Instance.HideTooltip();
                 // Moving shifts the left finger 40 up and the right finger 100 right, in addition
                 // to the generic hand.
-                crtnMove1 = StartCoroutine(Handjob(new Vector2(0f, 40f), m_leftFinger));
-                crtnMove2 = StartCoroutine(Handjob(new Vector2(100f, 0f), m_rightFinger));
+                crtnMove1 = StartCoroutine(MoveHand(new Vector2(0f, 40f), m_leftFinger));
+                crtnMove2 = StartCoroutine(MoveHand(new Vector2(100f, 0f), m_rightFinger));
             }
 
             if(type == SplashTutorialType.PlusButton)
             {
                 BonusesController.Instance.PlusButton.gameObject.SetActive(false);
-                crtn = StartCoroutine(Handjob(textElem[typeTutor].HandShifting, m_TriangleForPlus, handCurve));
+                crtn = StartCoroutine(MoveHand(textElem[typeTutor].HandShifting, m_TriangleForPlus, handCurve));
             }
 
-            // The game is paused here, so Handjob and DelaySubscribe count UnscaledDeltaTime to
+            // The game is paused here, so MoveHand and DelaySubscribe count UnscaledDeltaTime to
             // keep running.
             GameController.Pause(true);
 
@@ -278,7 +278,7 @@ namespace PrilaVan
         /// 1 s each way. A curve, if given, reshapes the timing. The start position is the one of
         /// the first run, so a hint closed mid-way does not shift the next one.
         /// </summary>
-        private IEnumerator Handjob(Vector2 _shift,RectTransform _rtf,AnimationCurve _curve = null) //циклическое движение руки
+        private IEnumerator MoveHand(Vector2 _shift,RectTransform _rtf,AnimationCurve _curve = null) //циклическое движение руки
         {
             float timer = 0f;
             float sign = 1f;
