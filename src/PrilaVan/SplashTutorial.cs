@@ -63,7 +63,7 @@ namespace PrilaVan
         private Coroutine crtnMove2;
         private bool joystickIsBeenActive;
         private Image m_BackgroundImage;
-        private readonly Dictionary<RectTransform, Vector2> m_HandjobBases = new Dictionary<RectTransform, Vector2>();
+        private readonly Dictionary<RectTransform, Vector2> m_HandBases = new Dictionary<RectTransform, Vector2>();
 
         private void Awake()
         {
@@ -284,8 +284,8 @@ namespace PrilaVan
             float sign = 1f;
             float speed = 1f;
             Vector2 pos2;
-            if (!m_HandjobBases.TryGetValue(_rtf, out pos2))
-                m_HandjobBases[_rtf] = pos2 = _rtf.anchoredPosition;
+            if (!m_HandBases.TryGetValue(_rtf, out pos2))
+                m_HandBases[_rtf] = pos2 = _rtf.anchoredPosition;
             Vector2 pos = pos2 + _shift;
 
             while (true)
