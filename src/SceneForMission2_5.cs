@@ -40,8 +40,8 @@ public class SceneForMission2_5 : MonoBehaviour
         Z.CombatControl.Target = Tommy.TF;
         Z.IK.enabled = true;
 
-        // Holds Tommy's head bone, which the player's right-hand IK aims at.
-        Transform tommyHand = Tommy.Anim.GetBoneTransform(HumanBodyBones.Head);
+        // The player's right-hand IK aims at Tommy's head bone.
+        Transform tommyHead = Tommy.Anim.GetBoneTransform(HumanBodyBones.Head);
 
         PlayerController.I.ControlWeapon.AddWeapon(WeaponsKinds.G_17);
         // Unlimited ammo only lasts for this scene; KillTommy switches it off again.
@@ -49,7 +49,7 @@ public class SceneForMission2_5 : MonoBehaviour
         PlayerController.I.ControlWeapon.AddWeaponAmmo(WeaponsKinds.G_17, 0);
         PlayerController.I.ControlWeapon.SetCurrentWeapon(WeaponsSubTypes.PISTOL);
 
-        PlayerController.I.PlayerTarget.IK.Local.rightHand.SetPosition(tommyHand, -1f, 1f);
+        PlayerController.I.PlayerTarget.IK.Local.rightHand.SetPosition(tommyHead, -1f, 1f);
         PlayerController.I.PlayerTarget.IK.Local.rightHand.Active = true;
 
         Dialog1();
