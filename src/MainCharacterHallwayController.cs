@@ -22,11 +22,11 @@ public class MainCharacterHallwayController : CheatKostilForAnimatorLoop {
         playerTPCharControl = Player.Info.MoveControl;
     }
 
-    void I_ClickButtonAttack(int id, bool obj) {
+    void I_ClickButtonAttack(int id, bool state) {
         // For attack buttons 0 and 1, pressing stands the player up and releasing crouches,
         // whatever the cover type.
         if (id == 0 || id == 1) {
-            if (obj) {
+            if (state) {
                 playerTPCharControl.IsCrouch = false;
             }
             else {
