@@ -57,10 +57,10 @@ public class ControllerMissionUI : MonoBehaviour
         if (!status) return;
         for (int i = 0; i < elements.Length; i++)
         {
-            var temp = elements[i];
-            if (temp.ID != id)
+            var element = elements[i];
+            if (element.ID != id)
             {
-                temp.Active(false);
+                element.Active(false);
             }
         }
 
