@@ -283,10 +283,10 @@ namespace PrilaVan
             float timer = 0f;
             float sign = 1f;
             float speed = 1f;
-            Vector2 pos2;
-            if (!m_HandBases.TryGetValue(_rtf, out pos2))
-                m_HandBases[_rtf] = pos2 = _rtf.anchoredPosition;
-            Vector2 pos = pos2 + _shift;
+            Vector2 startPos;
+            if (!m_HandBases.TryGetValue(_rtf, out startPos))
+                m_HandBases[_rtf] = startPos = _rtf.anchoredPosition;
+            Vector2 pos = startPos + _shift;
 
             while (true)
             {
@@ -303,7 +303,7 @@ namespace PrilaVan
                     timer = 0f;
                     sign = 1f;
                 }
-                _rtf.anchoredPosition = Vector2.Lerp(pos, pos2, _curve != null ? _curve.Evaluate(timer) : timer);
+                _rtf.anchoredPosition = Vector2.Lerp(pos, startPos, _curve != null ? _curve.Evaluate(timer) : timer);
 
                 yield return null;
             }
