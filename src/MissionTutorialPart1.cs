@@ -259,11 +259,11 @@ public class MissionTutorialPart1 : MonoBehaviour, ITask<MissionTutorialMain>
         if (hitPoints.Length == 0)
             return;
 
-        float distance = (position - PlayerCar.TF.position).sqrMagnitude;
+        float sqrDistance = (position - PlayerCar.TF.position).sqrMagnitude;
 
         // Squared distance avoids a square root, so 60 m becomes 3600. Random.Range(0, 256) gives
         // 155..255 in 101 of 256 cases, about a 39% chance of a visual hit.
-        if (distance < 60f * 60f && Random.Range(0, 256) >= 155)
+        if (sqrDistance < 60f * 60f && Random.Range(0, 256) >= 155)
             BulletHitPoolController.I.Hit(hitPoints[Random.Range(0, hitPoints.Length)], PlayerCar.GO);
     }
 
