@@ -51,12 +51,12 @@ public class MissionTaskPanel : MonoBehaviour
         // toggled.
         for (int i = 0; i < RewardText.Length; i++)
         {
-            Text te = RewardText[i];
+            Text slotText = RewardText[i];
             bool act = false;
             if (i < Info.Reward.Length)
             {
                 act = true;
-                if (te != null) te.text = "+" + Info.Reward[i];
+                if (slotText != null) slotText.text = "+" + Info.Reward[i];
             }
             if (i < RewardElements.Length && RewardElements[i] != null) RewardElements[i].SetActive(act);
         }
