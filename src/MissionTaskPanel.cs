@@ -52,13 +52,13 @@ public class MissionTaskPanel : MonoBehaviour
         for (int i = 0; i < RewardText.Length; i++)
         {
             Text slotText = RewardText[i];
-            bool act = false;
+            bool shown = false;
             if (i < Info.Reward.Length)
             {
-                act = true;
+                shown = true;
                 if (slotText != null) slotText.text = "+" + Info.Reward[i];
             }
-            if (i < RewardElements.Length && RewardElements[i] != null) RewardElements[i].SetActive(act);
+            if (i < RewardElements.Length && RewardElements[i] != null) RewardElements[i].SetActive(shown);
         }
 
         ProgressCount.value = Info.Progress;
