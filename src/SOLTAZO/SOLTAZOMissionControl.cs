@@ -84,10 +84,10 @@ namespace SOLTAZO{
 					Info.Giver = CurInfo.Giver;
 					giverID = CurInfo.GiverID;
 					Info.Description = CurInfo.Description;
-					int amm = CurInfo.Reward.Rewards.Count;
-					Info.Reward = new string[amm];
+					int rewardCount = CurInfo.Reward.Rewards.Count;
+					Info.Reward = new string[rewardCount];
 
-					if (amm>0)
+					if (rewardCount>0)
 					{
 						int i=0;
 						// Reward strings follow dictionary enumeration order and carry no key
