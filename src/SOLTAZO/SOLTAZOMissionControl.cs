@@ -260,11 +260,11 @@ namespace SOLTAZO{
 		/*
 		 * Получить случайное задание
 		 */
-		public static SOLTAZOMissionInfo GetNewMission(int IDgiver, SOLTAZOTypeMission[] type)
+		public static SOLTAZOMissionInfo GetNewMission(int IDgiver, SOLTAZOTypeMission[] types)
 		{
 			// Integer Range excludes the upper bound, so every index from 0 to Length-1 can be
 			// picked. An empty array makes the indexing throw.
-			missionType = type[UnityEngine.Random.Range(0,type.Length)];
+			missionType = types[UnityEngine.Random.Range(0,types.Length)];
 			return SOLTAZOMissionGeneration.GetInfo(missionType, IDgiver);
 		}
 
