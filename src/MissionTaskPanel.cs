@@ -51,14 +51,14 @@ public class MissionTaskPanel : MonoBehaviour
         // toggled.
         for (int i = 0; i < RewardText.Length; i++)
         {
-            Text te = RewardText[i];
-            bool act = false;
+            Text slotText = RewardText[i];
+            bool shown = false;
             if (i < Info.Reward.Length)
             {
-                act = true;
-                if (te != null) te.text = "+" + Info.Reward[i];
+                shown = true;
+                if (slotText != null) slotText.text = "+" + Info.Reward[i];
             }
-            if (i < RewardElements.Length && RewardElements[i] != null) RewardElements[i].SetActive(act);
+            if (i < RewardElements.Length && RewardElements[i] != null) RewardElements[i].SetActive(shown);
         }
 
         ProgressCount.value = Info.Progress;

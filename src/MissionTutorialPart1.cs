@@ -137,7 +137,7 @@ public class MissionTutorialPart1 : MonoBehaviour, ITask<MissionTutorialMain>
     {
         // Stops any earlier stall watcher so only one instance runs.
         if (cor != null) StopCoroutine(cor);
-        cor = StartCoroutine(FIXBUG());
+        cor = StartCoroutine(EndChaseWhenStalled());
         PlayerCar.AI.SetPath(Path_Player.DataPath);
         PlayerCar.AI.isNextPointFinal = false;
         Player.Info.GetCarControl.DisableDetect();
@@ -161,7 +161,7 @@ public class MissionTutorialPart1 : MonoBehaviour, ITask<MissionTutorialMain>
     /// 1 or more restarts the count. Example: stalled from t = 100, EndChase fires once Time.time
     /// passes 120.
     /// </summary>
-    IEnumerator FIXBUG()
+    IEnumerator EndChaseWhenStalled()
     {
         bool freezeTime = false;
         float time = 0;
@@ -200,10 +200,10 @@ public class MissionTutorialPart1 : MonoBehaviour, ITask<MissionTutorialMain>
 
         // KeepUp gets the player car and a cutoff distance: 15 or 25 for the first cops, 15 or 30
         // for respawns.
-        var FU = newCop.GO.AddComponent<KeepUp>();
-        FU.Wait = wait;
-        FU.CarPlayer = PlayerCar;
-        FU.distanceCutoff = dist;
+        var keepUp = newCop.GO.AddComponent<KeepUp>();
+        keepUp.Wait = wait;
+        keepUp.CarPlayer = PlayerCar;
+        keepUp.distanceCutoff = dist;
 
 
     }
@@ -259,11 +259,11 @@ public class MissionTutorialPart1 : MonoBehaviour, ITask<MissionTutorialMain>
         if (hitPoints.Length == 0)
             return;
 
-        float distance = (position - PlayerCar.TF.position).sqrMagnitude;
+        float sqrDistance = (position - PlayerCar.TF.position).sqrMagnitude;
 
         // Squared distance avoids a square root, so 60 m becomes 3600. Random.Range(0, 256) gives
         // 155..255 in 101 of 256 cases, about a 39% chance of a visual hit.
-        if (distance < 60f * 60f && Random.Range(0, 256) >= 155)
+        if (sqrDistance < 60f * 60f && Random.Range(0, 256) >= 155)
             BulletHitPoolController.I.Hit(hitPoints[Random.Range(0, hitPoints.Length)], PlayerCar.GO);
     }
 

@@ -149,7 +149,7 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
         ShowTooltip(true, ConstStrings.GetInCar);
         PlayerController.I.VehicleControl.InVeh += ChangeArrowTargetCP;
         PlayerController.I.VehicleControl.OutVeh += ChangeArrowTargetCar;
-        Checkpoint.Enter += EndPart; ;
+        Checkpoint.Enter += EndPart;
     }
 
     void ShowTooltip(bool state = false, string str = null)
@@ -163,16 +163,16 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
     /// <summary>
     /// Static, so PlaySeatInVehicle fires only on the first entry into the mission car per run.
     /// </summary>
-    static bool eventFlag;
+    static bool seatEventRaised;
     void ChangeArrowTargetCP(VehicleInfo sender)
     {
         // Only the mission car advances the arrow to the checkpoint. Leaving any vehicle points it
         // back at the car.
         if (sender.TF == target)
         {
-            if (!eventFlag)
+            if (!seatEventRaised)
             {
-                eventFlag = true;
+                seatEventRaised = true;
                 if (PlaySeatInVehicle != null)
                     PlaySeatInVehicle();
             }
@@ -211,8 +211,8 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
         manager.Global.Crane = Crane;
         manager.Global.Container = Container;
         manager.Global.ContainerDoors = ContainerDoors;
-        foreach (var q in ContainerDoors)
-            q.SetParent(Container.transform, true);
+        foreach (var door in ContainerDoors)
+            door.SetParent(Container.transform, true);
         // No car exists when part 1 was skipped, so one is spawned here in special colour 1.
         if (manager.Global.PlayerCar == null)
         {
@@ -281,7 +281,7 @@ public class MissionTutorialPart2 : MonoBehaviour, ITask<MissionTutorialMain>
             StopCoroutine(crtn);
             crtn = null;
             // Stopping resets the image to opaque white, not to its colour from before flicking.
-            flickImage.color = new Color(1, 1, 1, 1);
+            flickImage.color = Color.white;
         }
 
     }

@@ -97,11 +97,11 @@ public class TasksControl : MonoBehaviour {
     }
 
     private void CheckNextMode() {
-        int tempInt = currentMode + 1;
-        if(tempInt >= modeLength) {
-            tempInt = 0;
+        int nextMode = currentMode + 1;
+        if(nextMode >= modeLength) {
+            nextMode = 0;
         }
-        ChangeModeButtonText.text = StaticData.RUL ? ruModes[tempInt] : enModes[tempInt];
+        ChangeModeButtonText.text = StaticData.RUL ? ruModes[nextMode] : enModes[nextMode];
     }
 
     private void ViewActiveQuests() {
@@ -110,7 +110,7 @@ public class TasksControl : MonoBehaviour {
             if (!view.model.isComplete) number++;
             view.SetActive(!view.model.isComplete);
         }
-        SetContentHeight(number);
+        SetContentWidth(number);
         TasksNumberText.text = number.ToString();
     }
 
@@ -121,7 +121,7 @@ public class TasksControl : MonoBehaviour {
             view.SetActive(view.model.isComplete);
         }
 
-        SetContentHeight(number);
+        SetContentWidth(number);
         TasksNumberText.text = number.ToString();
     }
 
@@ -131,7 +131,7 @@ public class TasksControl : MonoBehaviour {
         }
 
         int count = taskViews.Count;
-        SetContentHeight(count);
+        SetContentWidth(count);
         TasksNumberText.text = count.ToString();
     }
 
@@ -157,7 +157,7 @@ public class TasksControl : MonoBehaviour {
         foreach (TasksView view in taskViews) {
             if (view.gameObject.activeSelf) {
                 // x = (counter + 0.5) * 320 + 10, giving 170, 490, 810 and so on.
-                view.SetPosition((float)(counter + 0.5f) * step + 10f);
+                view.SetPosition((counter + 0.5f) * step + 10f);
                 counter++;
             }
         }
@@ -167,8 +167,8 @@ public class TasksControl : MonoBehaviour {
         ButtonOrderText.text = StaticData.RUL ? ruOrder[(int)Order] : enOrder[(int)Order];
     }
 
-    private void SetContentHeight(int nums) {
-        // Sets the content width (x), not its height: 320 per task. Five tasks give 1600.
+    private void SetContentWidth(int nums) {
+        // 320 per task, so five tasks give a width of 1600.
         ContentTransform.sizeDelta = new Vector2(step * nums, ContentTransform.sizeDelta.y);
     }
 
@@ -179,7 +179,7 @@ public class TasksControl : MonoBehaviour {
         // The integer Range excludes its max, so this makes 5 to 9 tasks.
         int nums = Random.Range(5, 10);
         int completeNums = 0;
-        SetContentHeight(nums);
+        SetContentWidth(nums);
 
         for (int i = 0; i < nums; i++) {
             GameObject go = Instantiate(ViewPrefab);
@@ -209,7 +209,7 @@ public class TasksControl : MonoBehaviour {
             }
             view.transform.SetParent(ContentTransform);
             // Vertically centred in the content, plus 10.
-            view.SetPosition(new Vector2((float)(i + 0.5f) * step + 10f, ( ContentTransform.sizeDelta.y) * 0.5f + 10f));
+            view.SetPosition(new Vector2((i + 0.5f) * step + 10f, ( ContentTransform.sizeDelta.y) * 0.5f + 10f));
             // Resets the scale because SetParent keeps world scale by default.
             view.transform.localScale = Vector3.one;
             view.gameObject.SetActive(true);

@@ -13,7 +13,7 @@ namespace SOLTAZO {
 	public class SOLTAZOMissionCheckPoints : SOLTAZOMissionTemplate
 	{
 		private VehicleInfo curVeh = null;
-		private IconFollower iconTF;
+		private IconFollower iconFollower;
 
 		public SOLTAZOMissionCheckPoints(SOLTAZOMissionInfo _info)
 		{
@@ -25,16 +25,15 @@ namespace SOLTAZO {
 		{			
 			// The car spawns at the current main checkpoint position.
 			var pos = CheckpointsCars.I.MainCheckPoint.transform.position;
-			Quaternion q;
-			q = new Quaternion();
+			Quaternion q = new Quaternion();
 			q.eulerAngles = new Vector3(0, 270, 0);
 			
 			curVeh = VehiclesMiscStaticData.CreateRandomVehicle (0, pos, q);
 
 			var icon = GameObject.Instantiate(PrefabsData.Get("Icon")).transform;
 			icon.localScale = Vector3.one * 30;
-			iconTF = icon.gameObject.GetComponent<IconFollower>();
-			iconTF.InitScr(curVeh.transform);
+			iconFollower = icon.gameObject.GetComponent<IconFollower>();
+			iconFollower.InitScr(curVeh.transform);
 
 			if (curVeh.GO.activeSelf == false) curVeh.GO.SetActive (true);
 		}

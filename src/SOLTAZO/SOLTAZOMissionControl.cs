@@ -45,7 +45,7 @@ namespace SOLTAZO{
 		public static event System.Action<SOLTAZOMissionInfo> MissionChangeState;
 		private static int giverID;
 
-		private static SOLTAZOTypeMission numMission;
+		private static SOLTAZOTypeMission missionType;
 
 		public static event System.Action<int> MissionRestart;
 		public static event System.Action MissionPreStart;
@@ -78,16 +78,16 @@ namespace SOLTAZO{
 
 				if (CurInfo.State==SOLTAZOMissionState.Start)
 				{
-					Info.ID = (int)CurInfo.ID;
-					Info.icon = (int)CurInfo.icon;
+					Info.ID = CurInfo.ID;
+					Info.icon = CurInfo.icon;
 					Info.Name = CurInfo.Name;
 					Info.Giver = CurInfo.Giver;
 					giverID = CurInfo.GiverID;
 					Info.Description = CurInfo.Description;
-					int amm = CurInfo.Reward.Rewards.Count;
-					Info.Reward = new string[amm];
+					int rewardCount = CurInfo.Reward.Rewards.Count;
+					Info.Reward = new string[rewardCount];
 
-					if (amm>0)
+					if (rewardCount>0)
 					{
 						int i=0;
 						// Reward strings follow dictionary enumeration order and carry no key
@@ -132,10 +132,10 @@ namespace SOLTAZO{
 			{
 			case SOLTAZOTypeMission.KillingPeople:
 				// KillingPeople and CrushTruck both build a people-killing mission.
-				mission = new SOLTAZOMissionKillingPeople(info, SOLTAZOMissionGeneration.GetConditionsPeopleKilling((int)info.ID));
+				mission = new SOLTAZOMissionKillingPeople(info, SOLTAZOMissionGeneration.GetConditionsPeopleKilling(info.ID));
 				break;
 			case SOLTAZOTypeMission.CrushTruck:
-				mission = new SOLTAZOMissionKillingPeople(info, SOLTAZOMissionGeneration.GetConditionsPeopleKilling((int)info.ID));
+				mission = new SOLTAZOMissionKillingPeople(info, SOLTAZOMissionGeneration.GetConditionsPeopleKilling(info.ID));
 				break;
 			case SOLTAZOTypeMission.StealingCars:
 				mission = new SOLTAZOMissionCarSteal(info);
@@ -192,39 +192,39 @@ namespace SOLTAZO{
 
 		private static void OnChangeMissionState()
 		{
-			SOLTAZOMissionInfo state = mission.Info;
+			SOLTAZOMissionInfo info = mission.Info;
 			// The mission controller knows of the running mission before the change is told.
-			if (state.State == SOLTAZOMissionState.Start)
-				MiniKostilMissionController.I.START_MISSION (state.ID);
+			if (info.State == SOLTAZOMissionState.Start)
+				MiniKostilMissionController.I.START_MISSION (info.ID);
 			else
 				MiniKostilMissionController.I.CLEAR_MISSION ();
 
 			// Raised for every state change, before the state-specific events.
 			if (MissionChangeState != null)
-				MissionChangeState(state);
+				MissionChangeState(info);
 
-			if (state.State == SOLTAZOMissionState.Complete)
+			if (info.State == SOLTAZOMissionState.Complete)
 			{
 				// The mission is removed before the events fire, so handlers see no current
 				// mission and GetTaskInfo returns false.
 				RemoveMission ();
 				// Requires a "money" key; the indexer throws KeyNotFoundException otherwise.
-				int moneyReward = state.Reward.Rewards ["money"];
-				if (state.Reward.Rewards.ContainsKey ("ammo_m16")) {
-					int ammoReward = state.Reward.Rewards ["ammo_m16"];
+				int moneyReward = info.Reward.Rewards ["money"];
+				if (info.Reward.Rewards.ContainsKey ("ammo_m16")) {
+					int ammoReward = info.Reward.Rewards ["ammo_m16"];
 				}
 				MiniKostilMissionController.I.MissionUI.Completed.Set (moneyReward, 0);
 				// Paid after the completion panel is filled and before MissionComplete handlers
 				// run.
-				state.Reward.Get ();
+				info.Reward.Get ();
 				if (MissionComplete != null)
-					MissionComplete (state);
+					MissionComplete (info);
 				if (MissionEnd != null)
 					MissionEnd ();
 				// The ad is shown after every end event has fired.
 				AdGenerator.I.ShowAnyAD ();
 			}
-			else if (state.State == SOLTAZOMissionState.Fail)
+			else if (info.State == SOLTAZOMissionState.Fail)
 			{
 				RemoveMission ();
 				MiniKostilMissionController.I.MissionUI.Failed.Set (String.Empty);
@@ -233,7 +233,7 @@ namespace SOLTAZO{
 				if (MissionEnd != null)
 					MissionEnd ();
 			}
-			else if (state.State == SOLTAZOMissionState.Cancel)
+			else if (info.State == SOLTAZOMissionState.Cancel)
 			{
 				RemoveMission ();
 				if (MissionCancel != null)
@@ -241,7 +241,7 @@ namespace SOLTAZO{
 				if (MissionEnd != null)
 					MissionEnd ();
 			}
-			else if (state.State == SOLTAZOMissionState.Start)
+			else if (info.State == SOLTAZOMissionState.Start)
 			{
 				if (MissionStart != null)
 					MissionStart (mission.Info);
@@ -260,13 +260,12 @@ namespace SOLTAZO{
 		/*
 		 * Получить случайное задание
 		 */
-		public static SOLTAZOMissionInfo GetNewMission(int IDgiver, SOLTAZOTypeMission[] type)
+		public static SOLTAZOMissionInfo GetNewMission(int IDgiver, SOLTAZOTypeMission[] types)
 		{
 			// Integer Range excludes the upper bound, so every index from 0 to Length-1 can be
 			// picked. An empty array makes the indexing throw.
-			int step = UnityEngine.Random.Range(0,type.Length);
-			numMission = type[step];
-			return SOLTAZOMissionGeneration.GetInfo(numMission, IDgiver);
+			missionType = types[UnityEngine.Random.Range(0,types.Length)];
+			return SOLTAZOMissionGeneration.GetInfo(missionType, IDgiver);
 		}
 
 	}
