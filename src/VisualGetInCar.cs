@@ -431,7 +431,7 @@ public class VisualGetInCar : MonoBehaviour
         if (force)
         {
             // Anim
-            characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sit[seatType], 0, 0);
+            characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sit[seatType], 0, CommonCharacterInfo.DownLayer);
             var cull = characterInfo.Anim.cullingMode;
             // AlwaysAnimate lets Update(0) pose the bones even when culled, so the hips offset can
             // be read in this same frame. The old mode is restored after.
@@ -538,11 +538,11 @@ public class VisualGetInCar : MonoBehaviour
 
         bool loop = true;
         // Indexed as [side, seat type, command]. Command 0 mounts, and the exit uses 1.
-        characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, seatType, command], 0, 0);
+        characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, seatType, command], 0, CommonCharacterInfo.DownLayer);
 
         yield return null;
         // Get clip duration
-        float speed = characterInfo.Anim.GetCurrentAnimatorStateInfo(0).speed;
+        float speed = characterInfo.Anim.GetCurrentAnimatorStateInfo(CommonCharacterInfo.DownLayer).speed;
         // Zero speed would divide by zero, and reverse playback uses its magnitude. For example, a
         // 2 s clip at speed -0.5 gives 4 s.
         if (speed == 0) speed = 1f;
@@ -693,7 +693,7 @@ public class VisualGetInCar : MonoBehaviour
         switch (mvr)
         {
             case MotoVisualRemove.Standart:
-                characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, seatType, command], 0, 0);
+                characterInfo.Anim.CrossFadeInFixedTime(AnimHashes.Moto_Sitting[side, seatType, command], 0, CommonCharacterInfo.DownLayer);
                 // Yaw only, facing from pos toward the vehicle.
                 rot = Quaternion.Euler(0, Quaternion.LookRotation(vehPos - pos).eulerAngles.y, 0);
                 break;
@@ -738,7 +738,7 @@ public class VisualGetInCar : MonoBehaviour
         }
 
         // Get clip duration
-        float speed = characterInfo.Anim.GetCurrentAnimatorStateInfo(0).speed;
+        float speed = characterInfo.Anim.GetCurrentAnimatorStateInfo(CommonCharacterInfo.DownLayer).speed;
         if (speed == 0) speed = 1f;
         if (speed < 0) speed = -speed;
 

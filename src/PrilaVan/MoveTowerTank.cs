@@ -105,8 +105,8 @@ namespace PrilaVan {
 		}
 
 		void OnClickAttack(int id, bool state) {
-			// Only attack button 2 counts; firing continues every frame while it is held.
-			if(id != 2) return;     // не стрелять!        Устанавливает состояние стрельбы в updae
+			// Only the vehicle's attack button counts; firing continues every frame while it is held.
+			if(id != ButtonAttack.Vehicle) return;     // не стрелять!        Устанавливает состояние стрельбы в updae
 			attack = state;
 		}
 
