@@ -139,7 +139,7 @@ public class ControllerOfferEvents : MonoBehaviour
     }
 
     [ContextMenu("FFFF")]
-    void FFFF()
+    void ShowFillArmorOffer()
     {
         ShowOffer(TypeOffer.FillArmor);
     }
